@@ -1,0 +1,9 @@
+namespace VALLAREX.Windows
+{
+	public class Foo 
+	{
+		public Foo()
+		{
+		}
+	}
+}

@@ -1,0 +1,5 @@
+namespace VALLAREX.Conversions {
+    partial class frmMain {
+        private System.ComponentModel.Container components;
+    }
+}

@@ -1,0 +1,53 @@
+namespace VALLAREX.Conversions
+{
+	using System;
+	using System.Security.Cryptography;
+	using Microsoft.Win32;
+	using VALLAREX.Cosmo.Business;
+	using VALLAREX.DataAccess;
+	using VALLAREX.Utils;
+
+	//
+	//
+	/// <summary>
+	/// Classe CONVERSIONE RELEASE Versione PRODOTTO X.X.X Build X
+	/// </summary>
+	internal class Conv044000 : Conversion, IConversion  {
+		public Conv044000() { }
+		public Conv044000(DBHandler pDBH, LogWriter pLog) : base(pDBH, pLog) {
+		}
+
+		/// <summary>
+		/// sVersion and nInternal are read but not used; only the delta scripts and the version
+		/// record run.
+		/// </summary>
+		public override bool Update() {
+			bool fUpdated = false;
+			try {
+				string  sVersion = _cosmo.GetVersion();
+				int     nInternal = _cosmo.Internal();
+				
+				this._SmartTransaction = this._dbh.BeginTransaction();
+
+				// fase Update Studio da cosmoamd
+				this.UpdateViaEmbeddedDeltasScripts();
+				//
+				base.Update();
+				//
+				// termina transazione
+				this._SmartTransaction.Commit();
+
+			}
+			catch(Exception ex) {
+				this._log.WriteException(ex);
+				// rollback transazione
+				if(this._SmartTransaction != null) {
+					this._SmartTransaction.Rollback();
+				}
+				throw;
+			}
+			return fUpdated;
+		}
+
+	}
+}

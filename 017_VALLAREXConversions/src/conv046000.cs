@@ -1,0 +1,55 @@
+using System;
+using VALLAREX.DataAccess.Core;
+using VALLAREX.Cosmo.Interop;
+using VALLAREX.resources;
+using VALLAREX.Cosmo;
+
+namespace VALLAREX.Conversions
+{
+    /// <summary>
+    /// La classe implementa la conversione dalla versione successiva a quella precedente del
+    /// database schedulazioni. 
+    /// Database non viene ancora gestito dal Conversion Framework.
+    /// </summary>
+    class Conv046000 : Conversion, IConversion
+    {
+        /// <summary>Costruttore non invocabile</summary>
+        public Conv046000()
+        {
+        }
+
+        /// <summary>Costruttore con default</summary>
+        public Conv046000(DBHandler pDBH,
+            LogWriter pLog)
+            : base(pDBH, pLog)
+        { }
+
+        public override bool Update()
+        {
+            bool ret = false;
+            try
+            {
+                // These are called before the transaction opens, and their results are discarded.
+                // Any exception they raise is still logged and rethrown.
+                _cosmo.GetVersion();
+                _cosmo.Internal();
+                _SmartTransaction = _dbh.BeginTransaction();
+                UpdateViaEmbeddedDeltasScripts();
+                base.Update();
+                _SmartTransaction.Commit();
+            }
+            catch (Exception exc)
+            {
+                _log.WriteException(exc);
+                // This is null when the failure happened before BeginTransaction, for example in
+                // GetVersion.
+                if (_SmartTransaction != null)
+                {
+                    _SmartTransaction.Rollback();
+                }
+                throw;
+            }
+            return ret;
+        }
+    }
+}

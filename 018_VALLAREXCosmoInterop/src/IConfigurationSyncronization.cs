@@ -1,0 +1,7 @@
+namespace VALLAREX.Cosmo.Interop
+{
+    public interface IConfigurationSyncronization
+    {
+        SyncAllFromJaldarelIntegrationResponse SyncAllFromJaldarelIntegration(SyncronizationData pSyncronizationData);
+    }
+}

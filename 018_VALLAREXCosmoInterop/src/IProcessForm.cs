@@ -1,0 +1,10 @@
+namespace VALLAREX.Cosmo.Interop
+{
+    using System;
+
+    public interface IProcessForm
+    {
+        void SetNProcessi(Int32 pNProcessi);
+        void SetWindowsSize();
+    }
+}

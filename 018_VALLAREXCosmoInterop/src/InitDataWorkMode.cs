@@ -1,0 +1,8 @@
+namespace VALLAREX.Cosmo.Interop
+{
+    public enum InitDataWorkMode
+    {
+        InserAndUpdate = 0,
+        Delete = 1
+    }
+}

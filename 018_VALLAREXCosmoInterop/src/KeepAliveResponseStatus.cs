@@ -1,0 +1,10 @@
+namespace VALLAREX.Cosmo.Interop
+{
+    public enum KeepAliveResponseStatus
+    {
+        Ok,
+        UnknownReRegister,
+        UnknownNoMoreSessionsAvailableRegisterAnyway,
+        UnknownNoMoreSessionsAvailable
+    }
+}

@@ -1,0 +1,8 @@
+namespace VALLAREX.Cosmo.Interop
+{
+    public enum KnownLicenseParameter
+    {
+        NumPostLavoroInLicenza = 26,
+        SapCode = 31
+    }
+}

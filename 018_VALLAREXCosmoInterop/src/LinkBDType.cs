@@ -1,0 +1,10 @@
+namespace VALLAREX.Cosmo.Interop
+{
+    public enum LinkBDType
+    {
+        notset,
+        abbonamenti,
+        accesso,
+        novita,
+    }
+}

@@ -1,0 +1,9 @@
+namespace VALLAREX.Cosmo.Interop
+{
+    public enum LoginOutCome
+    {
+        Ok,
+        NoMoreSessionAvailableRegisteredAnyWay,
+        NoMoreSessionAvailableNotRegistered
+    }
+}

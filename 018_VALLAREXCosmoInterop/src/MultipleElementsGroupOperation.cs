@@ -1,0 +1,8 @@
+namespace VALLAREX.Cosmo.Interop
+{
+    public enum MultipleElementsGroupOperation
+    {
+        And,
+        Or
+    }
+}

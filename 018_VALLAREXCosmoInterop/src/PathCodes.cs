@@ -1,0 +1,21 @@
+namespace VALLAREX.Cosmo.Interop
+{
+    public enum PathCodes
+    {
+        BPOINT_INSTDIR_LOCALE,
+        BPOINT_SETUP_LOCALE,
+        BPOINT_SETUP_REMOTO,
+        COBOL_SETUP_LOCALE,
+        COBOL_SETUP_REMOTO,
+        COBOL_ANAG_REMOTO,
+        COBOL_SIS_REMOTO,
+        COBOL_TEMP_REMOTO,
+        COBOL_CONDIVISI_LOCALE,
+        COBOL_DICTELEM_REMOTO,
+        COBOL_TABELLE_REMOTO,
+        COBOL_COMUNI_REMOTO,
+        COBOL_CONDIVISI_REMOTO,
+        COBOL_JOBSPOOL_REMOTO,
+        COBOL_TEMP_LOCALE
+    }
+}

@@ -1,0 +1,11 @@
+namespace VALLAREX.Cosmo.Interop
+{
+    public enum ProductToolEnum
+    {
+        TB,
+        B2,
+        SIAR,
+        TM,
+        TESEO
+    }
+}

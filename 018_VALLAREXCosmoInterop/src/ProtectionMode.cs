@@ -1,0 +1,8 @@
+namespace VALLAREX.Cosmo.Interop
+{
+    public enum ProtectionMode
+    {
+        Hardware = 0,
+        Software = 1
+    }
+}

@@ -1,0 +1,11 @@
+namespace VALLAREX.Cosmo.Interop
+{
+  public enum CheckPermissionResultEnum
+  {
+    ok,
+    notAssignedToPractice,
+    disabled,
+    outOfDateLimit,
+    notAssignedToInvoiceIssuer
+  }
+}

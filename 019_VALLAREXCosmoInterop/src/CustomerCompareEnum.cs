@@ -1,0 +1,4 @@
+namespace VALLAREX.Cosmo.Interop
+{
+  public enum CustomerCompareEnum { serialId, subjectTypeandCode, complete }
+}

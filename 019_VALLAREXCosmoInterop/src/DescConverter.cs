@@ -1,0 +1,4 @@
+namespace VALLAREX.Cosmo.Interop
+{
+  public delegate string DescConverter(string pDescrizione);
+}

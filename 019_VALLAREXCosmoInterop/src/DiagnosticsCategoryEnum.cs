@@ -1,0 +1,12 @@
+namespace VALLAREX.Cosmo.Interop
+{
+  public enum DiagnosticsCategoryEnum
+  {
+    undefined,
+    studioMasterData,
+    generalStatistic,
+    studioPractice,
+    conversion,
+    studioStatistic
+  }
+}

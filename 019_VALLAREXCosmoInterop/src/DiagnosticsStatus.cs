@@ -1,0 +1,8 @@
+namespace VALLAREX.Cosmo.Interop
+{
+  public enum DiagnosticsStatus
+  {
+    ToFix,
+    Fixed
+  }
+}

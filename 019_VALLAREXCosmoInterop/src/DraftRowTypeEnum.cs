@@ -1,0 +1,11 @@
+namespace VALLAREX.Cosmo.Interop
+{
+  public enum DraftRowTypeEnum
+  {
+    undefined,
+    movexpense,
+    contract,
+    contractrow,
+    practice
+  }
+}

@@ -1,0 +1,11 @@
+using VALLAREX.Utils.OperationResult;
+
+namespace VALLAREX.Cosmo.Interop
+{
+    public interface IExportToParcParams: IExtendedProps
+    {
+        IExportToParcFieldsOptions ExportFieldsOptions { get; set; }
+
+        bool ExportDescrizioniAggiuntive { get; set; }
+    }
+}

@@ -1,0 +1,7 @@
+namespace VALLAREX.Cosmo.Interop
+{
+    public interface IStatus
+    {
+        StatusEnum Status { get; set; }
+    }
+}

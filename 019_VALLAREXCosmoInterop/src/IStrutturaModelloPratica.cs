@@ -1,0 +1,9 @@
+using System.Collections;
+
+namespace VALLAREX.Cosmo.Interop
+{
+    public interface IStrutturaModelloPratica : IStrutturaModelloPraticaRoot
+    {
+        ArrayList Templates { get; }
+    }
+}

@@ -1,0 +1,10 @@
+namespace VALLAREX.DataAccess.Core
+{
+    public enum DbEngineType
+    {
+        /// <summary>
+        /// Engine parsed from the "dbengine=" pseudo-key; PostgreSQL is the default.
+        /// </summary>
+        SQLServer, PostgreSQL
+    }
+}

@@ -1,0 +1,56 @@
+using System;
+
+namespace VALLAREX.Utils.Computer
+{
+    //
+    // Descrizione della famiglia cui appartiene la piattaforma OS
+    //
+    public enum OperatingSystemFamily
+    {
+        UNKNOWN,
+        WindowsNT
+    }
+
+    /// <summary>
+    /// Values start at 1, so default(OSSupport), which is 0, matches no member.
+    /// </summary>
+    public enum OSSupport
+    {
+        MainstreamSupport = 1,
+        ExtendedSupport = 2,
+        NonSupported = 3,
+        UnableToDetect = 4
+    }
+
+    [Serializable]
+    public class SystemInfo
+    {
+        public OperatingSystemFamily osFamily;
+        public string osName;
+        public string osVersionFull;
+        public string osVersionNumValue;
+        public string osVersionNumMinimal;
+        public OSSupport osIsSupported;
+        public string osAvailableRAM;
+
+        public string osDuedatePeriod;
+        public string osDuedateRelease;
+
+        /// <summary>
+        /// Every string starts empty, never null. Family and support stay UNKNOWN and
+        /// UnableToDetect until filled.
+        /// </summary>
+        public SystemInfo()
+        {
+            osFamily = OperatingSystemFamily.UNKNOWN;
+            osIsSupported = OSSupport.UnableToDetect;
+            osName = "";
+            osVersionFull = "";
+            osVersionNumValue = "";
+            osVersionNumMinimal = "";
+            osAvailableRAM = "";
+            osDuedatePeriod = "";
+            osDuedateRelease = "";
+        }
+    }
+}

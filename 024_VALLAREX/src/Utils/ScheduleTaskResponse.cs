@@ -1,0 +1,14 @@
+namespace VALLAREX.Utils
+{
+    public class ScheduleTaskResponse
+    {
+        /// <summary>
+        /// This holds the schedule name, which callers pass to RemoveSchedule.
+        /// </summary>
+        public string Token = "";
+
+        public ScheduleTaskResponse()
+        {
+        }
+    }
+}

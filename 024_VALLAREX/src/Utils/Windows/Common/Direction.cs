@@ -1,0 +1,11 @@
+namespace VALLAREX.Utils.Windows.Common
+{
+	/// <summary>
+	/// Explicit values fix Horizontal at 0, the default for unset fields.
+	/// </summary>
+	public enum Direction
+	{
+		Horizontal = 0,
+		Vertical = 1
+	}
+}
