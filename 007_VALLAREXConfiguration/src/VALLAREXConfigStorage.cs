@@ -172,7 +172,7 @@ namespace VALLAREX.Configuration
         {
             string tempFolder = string.Empty;
 
-            string systemVolume = Path.GetPathRoot(Environment.SystemDirectory);
+            string systemVolume = Path.GetPathRoot(Environment.SystemDirectory.Length > 0 ? Environment.SystemDirectory : Path.GetTempPath());
             
             bool isVista = false;
             OperatingSystem os = Environment.OSVersion;

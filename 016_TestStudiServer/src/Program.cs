@@ -19,7 +19,7 @@ namespace TestStudiServer
 				"Server",
 				"Name",
 				"default", "__default_value__",
-				VALLAREXConfigStorage.PARAMETER_TYPE.PARAMETER_PICKY, ref pippo);
+				VALLAREXConfigStorage.PARAMETER_TYPE.SYSTEM, ref pippo);
 
 			// The store returns the sentinel given as default when no host name is configured, so
 			// equality with it means the setting is missing and exit code -2 follows.
