@@ -202,7 +202,7 @@ namespace StartLoader
 			{
 				// The command file and the updater live one level above the launcher folder; for a
 				// launcher in C:\App\bin, app_path is C:\App.
-				app_path = sPath.Substring( 0, sPath.LastIndexOf("\\") );
+				app_path = sPath.Substring( 0, sPath.LastIndexOf(Path.DirectorySeparatorChar) );
 				commands = sPath + "\\" + "startnew.exe";
 				for(int i = 0; i < parametri.Length; i++)
 				{
@@ -222,7 +222,7 @@ namespace StartLoader
 				objWriter.WriteLine(commands);
 				objWriter.Close();
 				objWriter.Dispose();
-				exe_path = "\"" + app_path + "\\bin\\compupd.exe\"";
+				exe_path = app_path + "\\bin\\compupd.exe";
 				System.Diagnostics.Process myprocess = new System.Diagnostics.Process();
 				myprocess.StartInfo.FileName = exe_path;
 				myprocess.StartInfo.Arguments= "\"" + f_path + "\"";
