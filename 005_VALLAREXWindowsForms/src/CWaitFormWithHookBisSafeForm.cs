@@ -170,11 +170,11 @@ namespace VALLAREX.Windows.Forms
             _wbWebView2.CoreWebView2.IsMuted = true;
             _wbWebView2.CoreWebView2.Navigate(uri.AbsoluteUri);
 
-            this._boucingProgressBar.BlockNr = 12;
-            this._boucingProgressBar.BlockWidth = 16;
+            _boucingProgressBar.BlockNr = 12;
+            _boucingProgressBar.BlockWidth = 16;
 
-            this._boucingProgressBar.Visible = true;
-            this._boucingProgressBar.Start();
+            _boucingProgressBar.Visible = true;
+            _boucingProgressBar.Start();
 
             this.Show();
             // Stop only acts once this reference is set.

@@ -259,6 +259,15 @@ namespace VALLAREX.Windows.Forms
 		}
 
 		/// <summary>
+		/// Gets the direction the strip is laid out in, which Dock sets.
+		/// </summary>
+		[Browsable(false)]
+		public Direction Direction
+		{
+			get { return _direction; }
+		}
+
+		/// <summary>
 		/// Gets and sets if the control is docked to its parent and to which edge.
 		/// </summary>
 		[DefaultValue(typeof(DockStyle), "Top")]

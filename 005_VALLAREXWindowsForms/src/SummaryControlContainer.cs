@@ -24,7 +24,7 @@ namespace VALLAREX.Windows.Forms
         /// <summary>
         /// Reference of the VALLAREXDataGridViewSummary 
         /// </summary>
-        private VALLAREXDataGridViewSummary dgvSum;
+        private DataGridView dgvSum;
 
         /// <summary>
         /// Save initial height of the SummaryControlContainer
@@ -196,7 +196,13 @@ namespace VALLAREX.Windows.Forms
         /// The VallarexDataGridViewSummary that use and handle 
         /// the SummaryControlContainer
         /// </param>
-        public SummaryControlContainer(VALLAREXDataGridViewSummary dgvSum)
+        public SummaryControlContainer(VALLAREXDataGridViewSummary dgvSum) : this((DataGridView)dgvSum)
+        {
+            dgvSum.CreateSummary += new EventHandler(dgvSum_CreateSummary);
+        }
+
+        /// <summary>Attaches to any grid; the caller hooks the grid's CreateSummary event.</summary>
+        protected SummaryControlContainer(DataGridView dgvSum)
         {
             // Fails at construction because every handler below reads dgvSum, and this container
             // has no other way to learn about the grid's columns.
@@ -208,7 +214,6 @@ namespace VALLAREX.Windows.Forms
             sumBoxHash = new Hashtable();
             // Column add, remove, reorder and CreateSummary rebuild every box, while scroll, width
             // and row-header changes only move the existing boxes.
-            this.dgvSum.CreateSummary    += new EventHandler(dgvSum_CreateSummary);
 
             this.dgvSum.RowsAdded        += new DataGridViewRowsAddedEventHandler(dgvSum_RowsAdded);
             this.dgvSum.RowsRemoved      += new DataGridViewRowsRemovedEventHandler(dgvSum_RowsRemoved);
@@ -404,7 +409,7 @@ namespace VALLAREX.Windows.Forms
         /// <param name="e">
         /// Argument of the event
         /// </param>
-        private void dgvSum_CreateSummary(Object sender, EventArgs e)
+        protected void dgvSum_CreateSummary(Object sender, EventArgs e)
         {
             this.reCreateSumBoxes();
         }
