@@ -272,7 +272,7 @@ namespace VelvoBex
             // An existing signature file is decoded and countersigned in parallel:
             // ComputeSignature adds a new SignerInfo next to the existing ones. Any other content
             // is wrapped as new attached content.
-            if (SignedFileInfo.Load(content).ContentType == SignedFileInfo.FileContentType.FileSignatureInfo)
+            if (SignedFileInfo.Load(content).ContentType == SignedFileInfo.ContentTypes.SignedData)
             {
                 signedCms = new SignedCms(SubjectIdentifierType.IssuerAndSerialNumber);
                 signedCms.Decode(content);
@@ -938,7 +938,7 @@ namespace VelvoBex
         /// <returns>Contenuto della marca temporale.</returns>
         public static byte[] ExtractSignerTimeStamp(string filePath, int signerNumber = 1)
         {
-            return ExtractSignerTimeStamp(File.ReadAllBytes(filePath), 1);
+            return ExtractSignerTimeStamp(File.ReadAllBytes(filePath), signerNumber);
         }
         #endregion
         #endregion

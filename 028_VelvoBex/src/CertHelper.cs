@@ -350,8 +350,8 @@ namespace VelvoBex
       Logger(string.Format("***** certCSP.CspKeyContainerInfo.UniqueKeyContainerName --> {0}", certCSP.CspKeyContainerInfo.UniqueKeyContainerName));
 
       // A key counts as hardware if the CSP reports a hardware device, or if the provider name
-      // contains both "Bit4id" and "UKC".
-      return certCSP.CspKeyContainerInfo.HardwareDevice || (certCSP.CspKeyContainerInfo.ProviderName.Contains("Bit4id") && certCSP.CspKeyContainerInfo.ProviderName.Contains("UKC"));
+      // contains both "Bit4id" and "UKC" (Mono leaves the name null for a software key).
+      return certCSP.CspKeyContainerInfo.HardwareDevice || ((certCSP.CspKeyContainerInfo.ProviderName ?? "").Contains("Bit4id") && (certCSP.CspKeyContainerInfo.ProviderName ?? "").Contains("UKC"));
     }
 
     public static void ShowCertificate(byte[] certificate)
@@ -958,8 +958,7 @@ namespace VelvoBex
         // signer comes from the thumbprint comparison below.
         cms.CheckSignature(true);
 
-        X509Certificate2 ufficioSicurezzaDigitPACert = new X509Certificate2();
-        ufficioSicurezzaDigitPACert.Import(Properties.Resources.UfficioSicurezzaDigitPA);
+        X509Certificate2 ufficioSicurezzaDigitPACert = new X509Certificate2(Properties.Resources.UfficioSicurezzaDigitPA);
         // Only the first signer is compared. It must match, by thumbprint, the certificate
         // embedded in the resources.
         if (!cms.SignerInfos[0].Certificate.Thumbprint.Equals(ufficioSicurezzaDigitPACert.Thumbprint))
