@@ -19,7 +19,10 @@ namespace VALLAREX.Configuration
 		public enum PARAMETER_TYPE
 		{
 			SYSTEM = 1,
-			CLIENT = 2
+			CLIENT = 2,
+			// other names the callers use: the per-user ones mean the client copy, the rest the system file
+			USER = CLIENT, User = CLIENT, PT_USER = CLIENT, USER_PARAMETER = CLIENT,
+			Machine = SYSTEM, LICENSE = SYSTEM, VALUE = SYSTEM, STRING = SYSTEM, String = SYSTEM, LOCAL = SYSTEM, PLAIN_TEXT = SYSTEM, HKEY_LOCAL_MACHINE = SYSTEM
 		}
 		public const string DEFAULT_VALUE = "__default_value__";
 		public const string DEFAULT_NAME = "default";
@@ -84,11 +87,11 @@ namespace VALLAREX.Configuration
                     String systemTempFolder = WSIOTempManager.GetTempPath();
 
                     using (RegistryKey registryKeyLocalMachine = Registry.LocalMachine)
-                    using (RegistryKey registryKey = registryKeyLocalMachine.OpenSubKey(@"Software\Contoso Suites\SuiteJaldarel"))
+                    using (RegistryKey registryKey = registryKeyLocalMachine.OpenSubKey(@"Software\Solritia Dalnovik Italia\SuiteJaldarel"))
                     {
                         if (registryKey == null)
                         {
-                            throw new Exception(@"Software\Contoso Suites\SuiteJaldarel key not found");
+                            throw new Exception(@"Software\Solritia Dalnovik Italia\SuiteJaldarel key not found");
                         }
 
                         object obj = registryKey.GetValue("WKICONFIG");

@@ -821,7 +821,7 @@ namespace VALLAREX.Configuration
 		public const string SCHEMA_FILE_NAME = "WKISCHEMA";
 		public const string CONFIG_FILE_NAME  = "WKICONFIG";
 
-		public  const string VALLAREX_SUITE_JALDAREL = @"Software\Sample Vendor\SuiteJaldarel";
+		public  const string VALLAREX_SUITE_JALDAREL = @"Software\Solritia Dalnovik Italia\SuiteJaldarel";
 
 		
 		public static string GetRootSupportPath()
@@ -851,7 +851,7 @@ namespace VALLAREX.Configuration
 				string.Empty;
 			
 			string rootPath =
-				Path.GetPathRoot(System.Environment.SystemDirectory);
+				Path.GetPathRoot(System.Environment.SystemDirectory.Length > 0 ? System.Environment.SystemDirectory : Path.GetTempPath());
 			
 			bool isWinVistaOrWin7 = false;
 			System.OperatingSystem osInfo = System.Environment.OSVersion;
@@ -922,7 +922,7 @@ namespace VALLAREX.Configuration
 		}
 
 		/// <summary>
-		/// Reads the WKICONFIG value under HKLM\Software\Sample Vendor\SuiteJaldarel. It returns an
+		/// Reads the WKICONFIG value under HKLM\Software\Solritia Dalnovik Italia\SuiteJaldarel. It returns an
 		/// empty string when the key or value is missing or the read fails, so GetConfigDirectory
 		/// then gets an empty string.
 		/// </summary>

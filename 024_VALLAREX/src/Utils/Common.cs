@@ -3,7 +3,6 @@ using System.Collections;
 using System.Collections.Generic;
 using System.IO;
 using System.Resources;
-using CommonServicesRef;
 using Microsoft.Win32;
 using System.Windows.Forms;
 using System.Diagnostics;

@@ -3,7 +3,6 @@ using System.Xml;
 using System.Xml.Serialization;
 using System.Windows.Forms;
 using System.Data.SqlClient;
-using Microsoft.Services.Midabase;
 using System.IO;
 using System.Web;
 using System.Diagnostics;
@@ -182,9 +181,9 @@ namespace VALLAREX.Utils
         public void SmartAdd(CompareManifestsResponseItem pCompareManifestsResponseItem)
         {
             AllResponseItems.Add(pCompareManifestsResponseItem);
-            // Every outcome other than NoDifference, including parsing errors and missing targets,
+            // Every outcome other than OK, including parsing errors and missing targets,
             // counts as failed.
-            if (pCompareManifestsResponseItem.CompareOutcome != CompareOutcome.NoDifference)
+            if (pCompareManifestsResponseItem.CompareOutcome != CompareOutcome.OK)
             {
                 FailedResponseItems.Add(pCompareManifestsResponseItem);
             }

@@ -555,5 +555,60 @@ namespace VALLAREX.Utils
 			//get exit code
 			return l_objProcess.ExitCode;			
 		}
+
+		/// <summary>
+		/// Name of this computer.
+		/// </summary>
+		public static string PCNAME
+		{
+			get { return System.Environment.MachineName; }
+		}
+
+		/// <summary>
+		/// A new empty file in the user's temp folder.
+		/// </summary>
+		public static string GetTempFileName()
+		{
+			return System.IO.Path.GetTempFileName();
+		}
+
+		/// <summary>
+		/// Creates the folder with any missing parents; a failure throws when pRaiseException is
+		/// true, otherwise it returns false.
+		/// </summary>
+		public static bool CreateDirectoryRecursive(string pFullPathName, bool pRaiseException)
+		{
+			try
+			{
+				System.IO.Directory.CreateDirectory(Env.PreparePath(pFullPathName));
+			}
+			catch
+			{
+				if (pRaiseException)
+					throw;
+				return false;
+			}
+			return true;
+		}
+
+		/// <summary>
+		/// Turns the Windows firewall on or off for the domain, private and public profiles
+		/// (COM HNetCfg.FwPolicy2). Returns the outcome as text for the caller's log.
+		/// </summary>
+		public static string SetFirewall(bool pEnable)
+		{
+			try
+			{
+				NetFwTypeLib.INetFwPolicy2 l_objPolicy = (NetFwTypeLib.INetFwPolicy2)System.Activator.CreateInstance(System.Type.GetTypeFromProgID("HNetCfg.FwPolicy2", true));
+				l_objPolicy[NetFwTypeLib.NET_FW_PROFILE_TYPE2_.NET_FW_PROFILE2_DOMAIN] = pEnable;
+				l_objPolicy[NetFwTypeLib.NET_FW_PROFILE_TYPE2_.NET_FW_PROFILE2_PRIVATE] = pEnable;
+				l_objPolicy[NetFwTypeLib.NET_FW_PROFILE_TYPE2_.NET_FW_PROFILE2_PUBLIC] = pEnable;
+				return "Firewall enabled=" + pEnable;
+			}
+			catch (System.Exception l_Exception)
+			{
+				return "SetFirewall(" + pEnable + ") failed: " + l_Exception.Message;
+			}
+		}
 	}
 }

@@ -7,7 +7,6 @@ using VALLAREX.Utils.Trace;
 
 
 
-using VALLAREX.Utils.Environment;
 using System.Net.NetworkInformation;
 
 namespace VALLAREX.Utils.Computer

@@ -7,6 +7,10 @@ namespace VALLAREX.Utils.Computer
     {
         WINDOWS,
         LINUX,
-        UNKNOWN
+        UNKNOWN,
+        // names of the Cobol server's OS (018 ServerInfo.OS, 017)
+        Windows = WINDOWS,
+        Win32 = WINDOWS,
+        Unix = LINUX
     }
 }

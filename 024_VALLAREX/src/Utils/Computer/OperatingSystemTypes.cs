@@ -2,26 +2,6 @@ using System;
 
 namespace VALLAREX.Utils.Computer
 {
-    //
-    // Descrizione della famiglia cui appartiene la piattaforma OS
-    //
-    public enum OperatingSystemFamily
-    {
-        UNKNOWN,
-        WindowsNT
-    }
-
-    /// <summary>
-    /// Values start at 1, so default(OSSupport), which is 0, matches no member.
-    /// </summary>
-    public enum OSSupport
-    {
-        MainstreamSupport = 1,
-        ExtendedSupport = 2,
-        NonSupported = 3,
-        UnableToDetect = 4
-    }
-
     [Serializable]
     public class SystemInfo
     {

@@ -35,12 +35,12 @@ namespace VALLAREX.Utils.Trace
             if (Attributes.ContainsKey("eventLogName"))
                 m_eventLogName = Attributes["eventLogName"];
             // Replaced only when the whole value equals the token. The product name is read
-            // through reflection from a static field of a type loaded by name, which throws if
+            // through reflection from a static property of a type loaded by name, which throws if
             // that assembly is missing.
             if (m_eventLogName == "#PRODUCTNAME#")
             {
                 var t_systemparam = Type.GetType("vallarex.cosmo.Interop.SystemParameters, vallarex.cosmo.interop, Version=1.0.0.0, Culture=neutral, PublicKeyToken=77ec0c72eb87afeb", true, true);
-                m_eventLogName = m_eventLogName.Replace("#PRODUCTNAME#", t_systemparam.InvokeMember("PRODUCT_CONFIG", BindingFlags.GetField | BindingFlags.Static | BindingFlags.Public, null, null, null) as string);
+                m_eventLogName = m_eventLogName.Replace("#PRODUCTNAME#", t_systemparam.InvokeMember("PRODUCT_CONFIG", BindingFlags.GetProperty | BindingFlags.Static | BindingFlags.Public, null, null, null) as string);
             }
             m_eventSource = m_eventLogName;
 

@@ -143,6 +143,10 @@ namespace VALLAREX.Utils.Trace
 			CallContext.FreeNamedDataSlot("threadSourceLevels");
 		}
 
+		public static void SetSourceLevels(string sourceName, SourceLevels pSourceLevels) {
+			pfExtractTraceSource(sourceName).Switch.Level = pSourceLevels;
+		}
+
 		public static void SetThreadSourceLevels(SourceLevels pSourceLevels) {
 			CallContext.SetData("threadSourceLevels",pSourceLevels);
 		}

@@ -7,6 +7,7 @@ using System.Web;
 using System.Web.Services;
 using VALLAREX.Utils.DSSaasBroker;
 using VALLAREX.Utils.DSConfBrowser;
+using TraceContext = VALLAREX.Utils.Trace.TraceContext;
 namespace VALLAREX.Utils.WCF
 {
     /// <summary>
@@ -151,7 +152,7 @@ namespace VALLAREX.Utils.WCF
 
         private static string GetConnectionBrokerBrowserUrl(BrokerBrowserLocation pBrokerBrowserLocation)
         {
-            string lret = pBrokerBrowserLocation == BrokerBrowserLocation.TEST ? C_DSSaasBrowserURLClientTEST : C_DSSaasBrowserURLClientPROD;
+            string lret = pBrokerBrowserLocation == BrokerBrowserLocation.Test ? C_DSSaasBrowserURLClientTEST : C_DSSaasBrowserURLClientPROD;
             return lret;
 
         }

@@ -4,7 +4,6 @@ using System.Reflection;
 using System.Runtime.CompilerServices;
 
 
-using VALLAREX.Utils.StringBuilder;
 
 namespace VALLAREX.Utils.Trace
 {
@@ -31,6 +30,8 @@ namespace VALLAREX.Utils.Trace
 		private Assembly _assembly;
 		private Type _type;
 		private int _nestingLevel;
+		private bool _traceEnterExit = true;
+		private DateTime _start;
 
 		/// <summary>
 		/// Per-thread depth; each context raises it on construction and lowers it on Dispose, so
@@ -49,6 +50,19 @@ namespace VALLAREX.Utils.Trace
 			Trace.SetSourceLevels(sourceName, pSourceLevels);
 		}
 
+		/// <summary>
+		/// Level of every source for the current logical call (see Trace.GetSourceLevels).
+		/// </summary>
+		public static void SetThreadSourceLevels(SourceLevels pSourceLevels)
+		{
+			Trace.SetThreadSourceLevels(pSourceLevels);
+		}
+
+		public static void RemoveThreadSourceLevels()
+		{
+			Trace.RemoveThreadSourceLevels();
+		}
+
 		#region Constructors
 		/// <summary>
 		/// NoInlining keeps this frame on the stack so Init can find the caller two frames up.
@@ -63,6 +77,26 @@ namespace VALLAREX.Utils.Trace
 		public TraceContext(TraceEventType traceEventType)
 		{
 			Init(null, null, null, traceEventType);
+		}
+
+		/// <summary>
+		/// traceEnterExit false: no start and end lines (message inspectors, encoders).
+		/// </summary>
+		[MethodImpl(MethodImplOptions.NoInlining)] 
+		public TraceContext(bool traceEnterExit)
+		{
+			_traceEnterExit = traceEnterExit;
+			Init(null, null, null, TraceEventType.Verbose);
+		}
+
+		/// <summary>
+		/// Writes to the named source instead of the caller's assembly source.
+		/// </summary>
+		[MethodImpl(MethodImplOptions.NoInlining)] 
+		public TraceContext(string sourceName)
+		{
+			_sourceName = sourceName;
+			Init(null, null, null, TraceEventType.Verbose);
 		}
 
 		[MethodImpl(MethodImplOptions.NoInlining)] 
@@ -87,6 +121,13 @@ namespace VALLAREX.Utils.Trace
 		public TraceContext(Assembly assembly, Type type, string procedureName, TraceEventType traceEventType)
 		{
 			Init(assembly, type, procedureName, traceEventType);
+		}
+
+		[MethodImpl(MethodImplOptions.NoInlining)] 
+		public TraceContext(Assembly assembly, Type type, string procedureName, bool traceEnterExit)
+		{
+			_traceEnterExit = traceEnterExit;
+			Init(assembly, type, procedureName, TraceEventType.Verbose);
 		}
 		#endregion
 
@@ -149,7 +190,8 @@ namespace VALLAREX.Utils.Trace
 						}
 					}
 				}
-				_sourceName = Trace.GetSourceName(_assembly);
+				if (_sourceName == null)
+					_sourceName = Trace.GetSourceName(_assembly);
 				if (_type != null)
 				{
 					_className = _type.Name;
@@ -174,13 +216,15 @@ namespace VALLAREX.Utils.Trace
 				// The start message is written at the outer level and the depth is raised only
 				// afterwards, so entry and exit lines align.
 				_nestingLevel = _currentNestingLevel;
+				_start = DateTime.Now;
 
+				if (_traceEnterExit)
 				Trace.Write(this, _sourceName,
 					Trace.TraceStartMessage
 					.Replace("{static}", bStaticProcedure ? "static " : "")
 					.Replace("{_className}", _className)
 					.Replace("{_procedureName}", _procedureName)
-				, _TraceEventType);
+				, DateTime.Now, _TraceEventType);
 				_nestingLevel = ++_currentNestingLevel;
 			}
 			catch(Exception ex)
@@ -200,11 +244,13 @@ namespace VALLAREX.Utils.Trace
 			// Lowered before writing, so the end line appears at the same indent as the start
 			// line.
 			_nestingLevel = --_currentNestingLevel;
+			if (_traceEnterExit)
 			Trace.Write(this, _sourceName, 
 				Trace.TraceEndMessage
+				.Replace("_elapsed", (DateTime.Now - _start).TotalSeconds.ToString("0.000"))
 				.Replace("{_className}", _className)
 				.Replace("{_procedureName}", _procedureName)
-				, _TraceEventType);
+				, DateTime.Now, _TraceEventType);
 		}
 
 		public void TraceCall(string call, object[] parameters, object returnValue)
@@ -223,7 +269,7 @@ namespace VALLAREX.Utils.Trace
 					.Replace("{call}"		, call)
 					.Replace("{parameters}"	, parametersString)
 					.Replace("{returnValue}", returnValueString)
-				, traceEventType);
+				, DateTime.Now, traceEventType);
 		}
 
 		public void TraceError(Exception e)
@@ -234,7 +280,7 @@ namespace VALLAREX.Utils.Trace
 
 		public void TraceError(Exception e, TraceEventType traceEventType)
 		{
-			Trace.Write(this, _sourceName, e, traceEventType);
+			Trace.Write(this, _sourceName, e, DateTime.Now, traceEventType);
 		}
 
 		public void TraceMessage(string message)
@@ -244,7 +290,7 @@ namespace VALLAREX.Utils.Trace
 
 		public void TraceMessage(string message, TraceEventType traceEventType)
 		{
-			Trace.Write(this, _sourceName, message, traceEventType);
+			Trace.Write(this, _sourceName, message, DateTime.Now, traceEventType);
 		}
 
 		public void TraceValue(string name, object value)
@@ -262,7 +308,7 @@ namespace VALLAREX.Utils.Trace
 					.Replace("{type}"		, strValueType	)
 					.Replace("{name}"		, name			)
 					.Replace("{value}"		, strValue		)
-				, traceEventType);
+				, DateTime.Now, traceEventType);
 		}
 		#region Properties
 		public string ProcedureName

@@ -20,5 +20,7 @@ namespace VALLAREX.Utils.WCF.Encoders
 		/// All is 1 | 2 | 4 = 7, the union of every nonzero level.
 		/// </summary>
 		All = 7,
+		//     Best compression (the name of System.IO.Compression)
+		Optimal = Maximum,
 	}
 }

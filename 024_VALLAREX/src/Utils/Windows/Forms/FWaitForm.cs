@@ -140,7 +140,7 @@ namespace VALLAREX.Utils.Windows.Forms
         private int _minimum = 0;
         private int _maximum = 100;
         private waitFormStyle _waitFormStyle = waitFormStyle.Internet;
-        private waitFormType _waitFormType = waitFormType.Normal;
+        private waitFormType _waitFormType = waitFormType.Bouncing;
         private VALLAREXFormStartPosition _formStartPosition = VALLAREXFormStartPosition.CenterScreen;
 
         #region Dichiarazione campi riservati alla versione SMART
@@ -389,7 +389,7 @@ namespace VALLAREX.Utils.Windows.Forms
             this.pboxHourglass = new System.Windows.Forms.PictureBox();
             this.infinitelyProgressBar = new VALLAREX.Utils.Windows.Forms.InfinitelyProgressBar();
             this.linearProgressBar = new VALLAREX.Utils.Windows.Forms.LinearProgressBar();
-            this.bouncebarWait = new VALLAREX.Utils.Windows.Forms.BouncingProgressBar();
+            this.bouncebarWait = new VALLAREX.Windows.Forms.BouncingProgressBar();
             ((System.ComponentModel.ISupportInitialize)(this.pboxInternet)).BeginInit();
             ((System.ComponentModel.ISupportInitialize)(this.pboxGear)).BeginInit();
             ((System.ComponentModel.ISupportInitialize)(this.pboxCopy)).BeginInit();
@@ -533,7 +533,7 @@ namespace VALLAREX.Utils.Windows.Forms
 
         #region Private control's member variables
 
-        private VALLAREX.Utils.Windows.Forms.BouncingProgressBar bouncebarWait;
+        private VALLAREX.Windows.Forms.BouncingProgressBar bouncebarWait;
         private System.Windows.Forms.Label staticMessage;
         private System.Windows.Forms.PictureBox pboxInternet;
         private System.Windows.Forms.Label dynamicMessage;
@@ -656,7 +656,7 @@ namespace VALLAREX.Utils.Windows.Forms
 
             switch (_waitFormType)
             {
-                case waitFormType.Normal:
+                case waitFormType.Bouncing:
                     this.bouncebarWait.Visible = true;
                     this.linearProgressBar.Visible = false;
                     this.infinitelyProgressBar.Visible = false;
@@ -668,7 +668,7 @@ namespace VALLAREX.Utils.Windows.Forms
                     this.linearProgressBar.Visible = false;
                     this.infinitelyProgressBar.Start();
                     break;
-                // Any type other than Normal and Infinitively uses the linear bar. It is not
+                // Any type other than Bouncing and Infinitively uses the linear bar. It is not
                 // started; it moves only through SetLinearBarValue.
                 default:
                     this.linearProgressBar.Visible = true;
@@ -720,7 +720,7 @@ namespace VALLAREX.Utils.Windows.Forms
                 // stop.
                 switch (_waitFormType)
                 {
-                    case waitFormType.Normal:
+                    case waitFormType.Bouncing:
                         this.bouncebarWait.Stop();
                         this.bouncebarWait.Reset();
                         break;
@@ -791,7 +791,7 @@ namespace VALLAREX.Utils.Windows.Forms
         {
             switch (_waitFormType)
             {
-                case waitFormType.Normal:
+                case waitFormType.Bouncing:
                     this.bouncebarWait.Stop();
                     this.bouncebarWait.Reset();
                     break;

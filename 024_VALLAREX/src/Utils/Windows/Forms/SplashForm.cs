@@ -4,7 +4,7 @@ using System.Drawing;
 
 namespace VALLAREX.Utils.Windows.Forms
 {
-	public class SplashForm : DropShadowForm
+	public class SplashForm : VALLAREX.Windows.Forms.DropShadowForm
 	{
         /// <summary>
         /// Read once per constructor, so changing it affects only forms created afterwards.

@@ -1,0 +1,24 @@
+using System.Runtime.InteropServices;
+
+namespace VALLAREX.Configuration.Win32
+{
+	/// <summary>
+	/// OSVERSIONINFOEX of kernel32 GetVersionEx (OSInfo.GetWinOS).
+	/// </summary>
+	[StructLayout(LayoutKind.Sequential, CharSet = CharSet.Auto)] public struct OSVersionInfoEx
+	{
+		public const byte VER_NT_WORKSTATION = 1;
+
+		public uint   dwOSVersionInfoSize;
+		public uint   dwMajorVersion;
+		public uint   dwMinorVersion;
+		public uint   dwBuildNumber;
+		public uint   dwPlatformId;
+		[MarshalAs(UnmanagedType.ByValTStr, SizeConst=128)]public string    szCSDVersion;
+		public short  wServicePackMajor;
+		public short  wServicePackMinor;
+		public short  wSuiteMask;
+		public byte   wProductType;
+		public byte   wReserved;
+	};
+}
