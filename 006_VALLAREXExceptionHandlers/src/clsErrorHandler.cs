@@ -525,9 +525,9 @@ namespace VALLAREX.ExceptionHandlers
 
 			String vFileIni_SmtpSendRetry = String.Empty;
 
-			VALLAREXConfigStorage.GetParameter(SIOParameter.ProductName, "System", "smtpsendretry", "default", "3", VALLAREXConfigStorage.PARAMETER_TYPE.STRING, ref vFileIni_SmtpSendRetry);
-			VALLAREXConfigStorage.GetParameter(SIOParameter.ProductName, "System", "smtpserver", "default", "mail", VALLAREXConfigStorage.PARAMETER_TYPE.STRING, ref _smtpServer);
-			VALLAREXConfigStorage.GetParameter(SIOParameter.ProductName, "System", "smtpfromfield", "default", "", VALLAREXConfigStorage.PARAMETER_TYPE.STRING, ref _smtpFromField);
+			VALLAREXConfigStorage.GetParameter(SIOParameter.ProductName, "System", "smtpsendretry", "default", "3", VALLAREXConfigStorage.PARAMETER_TYPE.SYSTEM, ref vFileIni_SmtpSendRetry);
+			VALLAREXConfigStorage.GetParameter(SIOParameter.ProductName, "System", "smtpserver", "default", "mail", VALLAREXConfigStorage.PARAMETER_TYPE.SYSTEM, ref _smtpServer);
+			VALLAREXConfigStorage.GetParameter(SIOParameter.ProductName, "System", "smtpfromfield", "default", "", VALLAREXConfigStorage.PARAMETER_TYPE.SYSTEM, ref _smtpFromField);
 
             //************************************************
 			_smtpToField = SMTP_TO_FIELD;
@@ -572,8 +572,8 @@ namespace VALLAREX.ExceptionHandlers
 
 
 			// Salvataggio su INI dei parametri di configurazione
-			VALLAREXConfigStorage.SetParameter(SIOParameter.ProductName,"System", "smtpfromfield", null, VALLAREXConfigStorage.PARAMETER_TYPE.STRING, _smtpFromField);
-            VALLAREXConfigStorage.SetParameter(SIOParameter.ProductName, "System", "smtpserver", null, VALLAREXConfigStorage.PARAMETER_TYPE.STRING, _smtpServer);
+			VALLAREXConfigStorage.SetParameter(SIOParameter.ProductName,"System", "smtpfromfield", null, VALLAREXConfigStorage.PARAMETER_TYPE.SYSTEM, _smtpFromField);
+            VALLAREXConfigStorage.SetParameter(SIOParameter.ProductName, "System", "smtpserver", null, VALLAREXConfigStorage.PARAMETER_TYPE.SYSTEM, _smtpServer);
 
 
 			if (_mailRequested)
@@ -663,8 +663,8 @@ namespace VALLAREX.ExceptionHandlers
 					MessageBox.Show("Invio report terminato correttamente.\n\nPremere OK per continurare.", 
 						"Informazione", MessageBoxButtons.OK, MessageBoxIcon.Information);
 					// Salvataggio su INI dei parametri di configurazione
-					VALLAREXConfigStorage.SetParameter(SIOParameter.ProductName,"System", "smtpfromfield", null, VALLAREXConfigStorage.PARAMETER_TYPE.STRING, _smtpFromField);
-					VALLAREXConfigStorage.SetParameter(SIOParameter.ProductName, "System", "smtpserver", null, VALLAREXConfigStorage.PARAMETER_TYPE.STRING, _smtpServer);
+					VALLAREXConfigStorage.SetParameter(SIOParameter.ProductName,"System", "smtpfromfield", null, VALLAREXConfigStorage.PARAMETER_TYPE.SYSTEM, _smtpFromField);
+					VALLAREXConfigStorage.SetParameter(SIOParameter.ProductName, "System", "smtpserver", null, VALLAREXConfigStorage.PARAMETER_TYPE.SYSTEM, _smtpServer);
 				}
 			}		
 

@@ -188,6 +188,12 @@ namespace VALLAREX.SIO.Client.Libraries.Log
 			}
 		}
 
+		/// <summary>Scrive un messaggio di log della categoria data (la categoria precede il testo)</summary>
+		public static void WriteMessage(string pMessage, SIOLogType pType)
+		{
+			WriteMessage("[" + pType + "] " + pMessage);
+		}
+
 		/// <summary>Aggiorna i valori della memoria allocata</summary>
 		/// <param name="pMemoryActualAllocated">Il valore attuale della memoria allocata</param>
 		public static void UpdateMemoryAllocated(long pMemoryActualAllocated)

@@ -91,11 +91,11 @@ namespace VALLAREX.SIO.Client.Libraries.Utilities
             lastInterval = DateTime.Now;
             _recordingState = RecordingState.NO;
 
-            // Period and sleep are read with the bool type flag too, so a non-numeric value
-            // reaches the int.Parse fallbacks below.
-            VALLAREXConfigStorage.GetParameter("System", "Applicativi", "timerecording", "recordingenabled", DEFAULT_RECORDING_ENABLED.ToString(), VALLAREXConfigStorage.PARAMETER_TYPE.BOOL_TYPE, out _recordingEnabledString);
-            VALLAREXConfigStorage.GetParameter("System", "Applicativi", "timerecording", "recordingperiod", DEFAULT_RECORDING_PERIOD.ToString(), VALLAREXConfigStorage.PARAMETER_TYPE.BOOL_TYPE, out _recordingPeriodString);
-            VALLAREXConfigStorage.GetParameter("System", "Applicativi", "timerecording", "recordingsleep", DEFAULT_RECORDING_SLEEP.ToString(), VALLAREXConfigStorage.PARAMETER_TYPE.BOOL_TYPE, out _recordingSleepString);
+            // Period and sleep are read from the system file too; a non-numeric value reaches the
+            // int.Parse fallbacks below.
+            VALLAREXConfigStorage.GetParameter("System", "Applicativi", "timerecording", "recordingenabled", DEFAULT_RECORDING_ENABLED.ToString(), VALLAREXConfigStorage.PARAMETER_TYPE.SYSTEM, ref _recordingEnabledString);
+            VALLAREXConfigStorage.GetParameter("System", "Applicativi", "timerecording", "recordingperiod", DEFAULT_RECORDING_PERIOD.ToString(), VALLAREXConfigStorage.PARAMETER_TYPE.SYSTEM, ref _recordingPeriodString);
+            VALLAREXConfigStorage.GetParameter("System", "Applicativi", "timerecording", "recordingsleep", DEFAULT_RECORDING_SLEEP.ToString(), VALLAREXConfigStorage.PARAMETER_TYPE.SYSTEM, ref _recordingSleepString);
 
             try { _recordingEnabled = bool.Parse(_recordingEnabledString); }
             catch (Exception exc)

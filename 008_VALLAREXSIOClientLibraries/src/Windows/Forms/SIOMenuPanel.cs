@@ -774,7 +774,8 @@ namespace VALLAREX.SIO.Client.Libraries.Windows.Forms
         public enum Direction
         {
             Up,
-            Down
+            Down,
+            NEXT = Down
         }
 
         public void SelNextPos(Direction pDirection)

@@ -751,7 +751,20 @@ namespace VALLAREX.SIO.Client.Libraries.Windows.Forms
             ReverseBack,
             ReverseFore,
             HighlightBack,
-            HighlightFore
+            HighlightFore,
+            // nomi usati dai formati XML (001) e dalla finestra principale (002)
+            SectionOut = DefaultFore,
+            SectionIn = DefaultBack,
+            SectionOutHover = ReverseFore,
+            SectionInHover = ReverseBack,
+            SectionOutPressed = HighlightFore,
+            SectionInPressed = HighlightBack,
+            ButtonText = DefaultFore,
+            IconTray = DefaultBack,
+            ButtonFloatingTrayText = ReverseFore,
+            ButtonFloatingTray = ReverseBack,
+            SelectedTabBackNormal = HighlightFore,
+            SelectedTabBack = HighlightBack
         };
 
         public delegate void CommandHandler();        
