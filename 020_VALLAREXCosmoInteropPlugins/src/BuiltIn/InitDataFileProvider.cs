@@ -33,9 +33,9 @@ namespace VALLAREX.Cosmo.Interop.Plugins.BuiltIn
             { 
                 List<string> lFilesList = new List<string>();
 
-                // Only the Begin stage lists files. Any other stage returns an empty list and
+                // Only the StagePLUGINS stage lists files. Any other stage returns an empty list and
                 // never touches the directory.
-                if (Stage == InitDataStage.Begin)
+                if (Stage == InitDataStage.StagePLUGINS)
                 {
                     if (string.IsNullOrEmpty(m_InitDataDirectory))
                         throw new Exception("string.IsNullOrEmpty(m_InitDataDirectory). This likely means that this plugin has not been registred without a configuration section where the initdtadirectory is specififed");

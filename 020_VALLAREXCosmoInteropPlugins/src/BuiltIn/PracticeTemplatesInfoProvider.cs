@@ -59,7 +59,7 @@ namespace VALLAREX.Cosmo.Interop.Plugins.BuiltIn
             {
                 // The path is read from the value attribute of the studiofilesdirectory child. An
                 // empty value leaves the folder unset, so GetPracticeTemplatesInfo will throw.
-                XmlNode l_StudioFilesDirectoryValueNode = pConfigurationNode.GetNodeSafe("studiofilesdirectory/@value");
+                XmlNode l_StudioFilesDirectoryValueNode = XMLUtils.GetNodeSafe(pConfigurationNode, "studiofilesdirectory/@value");
                 
                 m_PracticeTemplatesDir = l_StudioFilesDirectoryValueNode.InnerText;
 

@@ -18,6 +18,7 @@ namespace VALLAREX.Cosmo.Interop.Plugins.DataManagers
     /// </summary>
     public enum WKCustomerType
     {
+        Unknown = 0,
         PhysicalPerson = 1,
         LegalPerson = 2,
         All = 3,

@@ -461,8 +461,8 @@ namespace VALLAREX.Cosmo.Interop.Plugins.Manifest
 
                     // check the intregration names, cannot be different
 
-                    string lTemplateIntegrationName = ldocTemplate.GetNodeSafe("/PluginManifest/@integrationname").InnerText;
-                    string lActualIntegrationName = ldocActual.GetNodeSafe("/PluginManifest/@integrationname").InnerText;
+                    string lTemplateIntegrationName = XMLUtils.GetNodeSafe(ldocTemplate, "/PluginManifest/@integrationname").InnerText;
+                    string lActualIntegrationName = XMLUtils.GetNodeSafe(ldocActual, "/PluginManifest/@integrationname").InnerText;
                     
                     // The merge only runs between manifests of the same integration. Changing the
                     // integration requires a full install.
@@ -553,7 +553,7 @@ namespace VALLAREX.Cosmo.Interop.Plugins.Manifest
                 {
                     // Each entry needs an xpath attribute. Its expression runs against the whole
                     // actual manifest, and every match is removed.
-                    string lXpath = lremoveNode.GetNodeSafe("@xpath").InnerText;
+                    string lXpath = XMLUtils.GetNodeSafe(lremoveNode, "@xpath").InnerText;
 
                     lTContext.TraceMessage("lXpath=" + lXpath, TraceEventType.Information);
 
@@ -847,8 +847,8 @@ namespace VALLAREX.Cosmo.Interop.Plugins.Manifest
                     return;
                 }
 
-                l_className = l_node.GetNodeSafe("@classname").InnerText;
-                l_AssemblyPath = l_node.GetNodeSafe("@assemblypath").InnerText;
+                l_className = XMLUtils.GetNodeSafe(l_node, "@classname").InnerText;
+                l_AssemblyPath = XMLUtils.GetNodeSafe(l_node, "@assemblypath").InnerText;
             } // extractclassInto
         }
 

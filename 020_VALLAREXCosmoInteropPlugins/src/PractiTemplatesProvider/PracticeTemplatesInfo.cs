@@ -2,7 +2,6 @@ using System;
 using System.Xml.Serialization;
 using VALLAREX.Cosmo.Interop.Plugins.StudioEvents;
 using VALLAREX.Cosmo.Interop.Plugins.PractiTemplatesProvider;
-using VALLAREX.Utils.Win;
 using VALLAREX.Utils.Trace;
 using VALLAREX.Utils;
 using VALLAREX.Cosmo.Interop.Plugins.Operations;

@@ -5,7 +5,7 @@ namespace VALLAREX.Cosmo.Interop.Plugins.Specific.GALLEVEX
     /// <summary>
     /// Wrapper around the bootstrap result.
     /// </summary>
-    public class DSResponse
+    public partial class DSResponse
     {
 
         public DSResult DSAnagResult;

@@ -1,6 +1,6 @@
 namespace VALLAREX.Cosmo.Interop.Plugins.Specific.GALLEVEX
 {
-	public class DSResponse
+	public partial class DSResponse
 	{
 		/// <summary>
 		/// Starts at 0. No other values are defined in this class.
