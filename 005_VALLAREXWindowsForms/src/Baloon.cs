@@ -78,6 +78,7 @@ namespace VALLAREX.Windows.Forms
 			TopRight = 1,
 			BottomLeft = 2,
 			BottomRight = 3,
+			Top = TopLeft,
 		}
 		#endregion
 

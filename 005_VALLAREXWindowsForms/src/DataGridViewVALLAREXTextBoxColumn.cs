@@ -62,7 +62,9 @@ namespace VALLAREX.Windows.Forms
 		{
 			Help = 0,
 			Calcolatrice,
-			Calendario
+			Calendario,
+			ERROR = Help, CALC = Calcolatrice, DATE = Calendario,
+			Calculator = Calcolatrice, Calendar = Calendario
 		}
 		public Control EditControl
 		{

@@ -30,5 +30,14 @@ namespace VALLAREX.Windows.Forms
 
 		#endregion
 
+		private ToolTip _toolTip;
+
+		/// <summary>Shows pText as the button's tool tip.</summary>
+		public void SetToolTip(string pText)
+		{
+			if (_toolTip == null)
+				_toolTip = new ToolTip();
+			_toolTip.SetToolTip(this, pText);
+		}
 	}
 }

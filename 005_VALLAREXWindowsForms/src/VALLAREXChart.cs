@@ -26,6 +26,9 @@ namespace VALLAREX.Windows.Forms
 
 		public VALLAREXChart()
 		{
+			// The wrapped chart fills this control, which the layout places and sizes.
+			_tChart.Dock = DockStyle.Fill;
+			Controls.Add(_tChart);
 		}
 
 		#endregion

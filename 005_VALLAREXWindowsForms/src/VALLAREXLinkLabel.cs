@@ -20,5 +20,14 @@ namespace VALLAREX.Windows.Forms {
             _layoutContainer = pValue;
         }
         #endregion
+
+        private ToolTip _toolTip;
+
+        /// <summary>Shows pText as the link's tool tip.</summary>
+        public void SetToolTip(string pText) {
+            if (_toolTip == null)
+                _toolTip = new ToolTip();
+            _toolTip.SetToolTip(this, pText);
+        }
 	}
 }

@@ -2491,12 +2491,17 @@ namespace VALLAREX.Windows.Forms
 		
 
 
+		// The input managers of the SIO client name the same values in their own words: those of
+		// the character layouts (FormatTextBox...) and those of the XML layouts (Alpha...). Each
+		// COBOL field kind (Specie, Len, Decimali) gets the same value under both names.
 		public enum Format 
 		{
 			None = 0,
 			Date = 1,
 			Number = 2,
-			Text = 3
+			Text = 3,
+			FormatTextBox = Text, FormatNumData = Date, FormatNumber = Number,
+			Alpha = Text, Numeric = Number
 		}
 
 		public enum DateFormat
@@ -2509,14 +2514,23 @@ namespace VALLAREX.Windows.Forms
 			yyyy_yyyy = 5,
 			dd_mm_yy = 6,
 			dd_mm_yyyy = 7,
-			yyyy = 8
+			yyyy = 8,
+			FormatDateMonthYear = mm_yy, MonthOfYear = mm_yy,
+			FormatDateYearMonth = yy_yy, YearOfMonth = yy_yy,
+			FormatDateFixed = dd_mm_yy, DayMonthYear = dd_mm_yy,
+			FormatDateG = dd_mm_yyyy, YearMonthDay = dd_mm_yyyy,
+			FormatDateDFixed = dd_mm_yy, HourMinuteSecond = dd_mm_yy,
+			FormatDateFull = dd_mm_yyyy, HourMinuteSecondTenth = dd_mm_yyyy,
+			FormatDateMonth = yy, YearMonthDayHourMinute = yy
 		}
 
 		public enum SignType
 		{
 			OnlyPositive = 0,
 			Signed = 1,
-			MinusSigned = 2
+			MinusSigned = 2,
+			InVisibleSign = OnlyPositive, None = OnlyPositive,
+			VisibleSign = Signed, Minus = Signed
 		}
 
 		public enum TextFormat
@@ -2524,7 +2538,10 @@ namespace VALLAREX.Windows.Forms
 			None = 0,
 			Password = 1,
 			Lowercase = 2,
-			Uppercase = 3
+			Uppercase = 3,
+			FormatTextNone = None, Normal = None, FixedLen = None,
+			FormatTextPassword = Password, PassWord = Password, Invisible = Password,
+			FormatTextUpper = Uppercase
 		}
 
 

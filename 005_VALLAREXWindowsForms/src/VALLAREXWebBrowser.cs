@@ -53,7 +53,7 @@ namespace VALLAREX.Windows.Forms
 			_ArrivatiDatiDaPagina?.Invoke(this, e);
 		}
 
-		System.Threading.ManualResetEvent oSignalEvent;         // Solo per framework compatibili (NET >= ver. 3.0)
+		System.Threading.ManualResetEvent oSignalEvent = new System.Threading.ManualResetEvent(false);        // Solo per framework compatibili (NET >= ver. 3.0)
 
 		// Con questo metodo chiamiamo il metodo C# dal JavaScript
 		public void postMessage(object jsonMessage)

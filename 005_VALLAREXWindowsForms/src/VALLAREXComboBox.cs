@@ -1,0 +1,31 @@
+using System;
+using System.Windows.Forms;
+
+namespace VALLAREX.Windows.Forms
+{
+	/// <summary>
+	/// Field of an XML layout shown as a drop-down list of choices.
+	/// </summary>
+	public class VALLAREXComboBox : ComboBox, IWKIControl
+	{
+		/// <summary>
+		/// The container this control exists in, if single field.
+		/// </summary>
+		protected string _layoutContainer = "";
+
+		/// <summary>
+		/// Closing code of the field (SispacField.Chiusura): 1 ends the input when the value is chosen.
+		/// </summary>
+		public int _chiusura;
+
+		public string GetLayoutContainer()
+		{
+			return _layoutContainer;
+		}
+
+		public void SetLayoutContainer(string pValue)
+		{
+			_layoutContainer = pValue;
+		}
+	}
+}
