@@ -58,7 +58,7 @@ namespace VALLAREX.UpdateGraf {
                 using (RegistryKey localMachineKey = Registry.LocalMachine) {
                     // Opened from the 32- or 64-bit view matching the process, as
                     // Registry.LocalMachine defaults to it.
-                    using (RegistryKey gestioneGraficaKey = localMachineKey.OpenSubKey(@"SOFTWARE\Solritia Dalnovik Italia\SuiteExtensions")) {
+                    using (RegistryKey gestioneGraficaKey = localMachineKey.OpenSubKey(@"Software\Example Vendor\SuiteExtensions")) {
                         if (gestioneGraficaKey != null) {
                             object graficaValue = gestioneGraficaKey.GetValue("PlugInManifestPath");
                             if (graficaValue != null) {
@@ -77,7 +77,7 @@ namespace VALLAREX.UpdateGraf {
             // Missing key, missing value or an empty value all end in this exception, so callers
             // never get an empty path.
             if (string.IsNullOrEmpty(lPathBpoint)) {
-                throw new Exception(@"chiave SOFTWARE\Solritia Dalnovik Italia\SuiteExtensions\PlugInManifestPath non trovata");
+                throw new Exception(@"chiave Software\Example Vendor\SuiteExtensions\PlugInManifestPath non trovata");
             }
 
             return lPathBpoint;
