@@ -5,6 +5,8 @@ namespace VALLAREX.DataAccess.Core
         /// <summary>
         /// Engine parsed from the "dbengine=" pseudo-key; PostgreSQL is the default.
         /// </summary>
-        SQLServer, PostgreSQL
+        SQLServer, PostgreSQL,
+        // Other spellings used by the callers.
+        PostGreSQL = PostgreSQL, Npgsql = PostgreSQL, SqlServer = SQLServer
     }
 }

@@ -32,6 +32,9 @@ namespace VALLAREX.DataAccess.Core
         UInt64=20,
         VarNumeric=21,
         Text = 24,
+        // Other spellings used by the callers.
+        Int = Int32,
+        VarChar = String,
     }
 
 }

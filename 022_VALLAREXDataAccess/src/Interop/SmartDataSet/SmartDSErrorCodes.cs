@@ -30,5 +30,10 @@ namespace VALLAREX.DataAccess.Interop.SmartDataSet
         InvalidInstance = 21,
         Internal = 22,
         ValNotEditable = 23,
+        // Other names used by the column handlers.
+        ValColExceededMaxLength = ValColTooLongValue,
+        ValColExceededMinLength = ValColTooShortValue,
+        ValColExpressionNotAllowed = ValColNotAllowedValue,
+        ValColNotAllowedValueByRegEx = ValColRegularExpression,
     }
 }
