@@ -77,11 +77,11 @@ namespace WSConsole
             Configuration config = ConfigurationManager.OpenExeConfiguration( System.Windows.Forms.Application.ExecutablePath );
             // Settings[key] is null for a key the file lacks. Every key written here must already
             // exist in the file, or this line throws NullReferenceException.
-            config.AppSettings.Settings["WSConsole.Config.Coupon"].Value                        =   this._appConfig.Coupon;
-            config.AppSettings.Settings["WSConsole.Config.SecurityCode"].Value                  =   this._appConfig.SecurityCode;
-            config.AppSettings.Settings["WSConsole.Config.Login"].Value                         =   this._appConfig.Login;
-            config.AppSettings.Settings["WSConsole.Config.License"].Value                       =   this._appConfig.License;
-            config.AppSettings.Settings["WSConsole.Config.Name"].Value                          =   this._appConfig.Name;
+            config.AppSettings.Settings["WSConsole.Console.Coupon"].Value                        =   this._appConfig.Coupon;
+            config.AppSettings.Settings["WSConsole.Console.SecurityCode"].Value                  =   this._appConfig.SecurityCode;
+            config.AppSettings.Settings["WSConsole.Console.Login"].Value                         =   this._appConfig.Login;
+            config.AppSettings.Settings["WSConsole.Console.License"].Value                       =   this._appConfig.License;
+            config.AppSettings.Settings["WSConsole.Console.Name"].Value                          =   this._appConfig.Name;
             
             config.AppSettings.Settings["WSConsole.Sender.Title"].Value                         =   this._appConfig.Title;
             config.AppSettings.Settings["WSConsole.Sender.firstName"].Value                     =   this._appConfig.firstName;
@@ -104,6 +104,7 @@ namespace WSConsole
             config.AppSettings.Settings["WSConsole.Sender.FromFax"].Value                       =   this._appConfig.FromFax;
             
             config.AppSettings.Settings["WSConsole.Proxy.Server"].Value                         =   this._appConfig.ProxyServer;
+            config.AppSettings.Settings["WSConsole.Proxy.Port"].Value                           =   this._appConfig.ProxyPort;
             config.AppSettings.Settings["WSConsole.Proxy.Domain"].Value                         =   this._appConfig.ProxyDomain;
             config.AppSettings.Settings["WSConsole.Proxy.UserName"].Value                       =   this._appConfig.ProxyUserName;
             config.AppSettings.Settings["WSConsole.Proxy.Password"].Value                       =   this._appConfig.ProxyPassword;

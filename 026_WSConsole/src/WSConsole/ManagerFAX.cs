@@ -82,7 +82,7 @@ namespace WSConsole
         /// Returns false without contacting the service if initialization fails. Returns true once
         /// sendMessage completes. Service faults of type ConsoleWsException are rethrown as local
         /// ConsoleWsException with the server's code and text, and an oversized document throws
-        /// MSG01001.
+        /// MSG01008.
         /// </summary>
         public static bool Send()
         {
@@ -111,7 +111,7 @@ namespace WSConsole
                 // check runs before the file is opened, so an oversized file is never read.
                 if (MyFileInfo.Length > 3000000) // electronic document must not exceed 3MB
                 {
-                    throw new ConsoleWsException("MSG01001", Errors.ResourceManager.GetString("MSG01001"));
+                    throw new ConsoleWsException("MSG01008", Errors.ResourceManager.GetString("MSG01008"));
                 }
                 using (System.IO.BinaryReader b = new System.IO.BinaryReader(System.IO.File.Open(MyFileInfo.FullName, System.IO.FileMode.Open, System.IO.FileAccess.Read)))
                 {

@@ -88,7 +88,7 @@ namespace WSConsole
             FileInfo _file = new FileInfo(_documentPath);
             if (_file.Length > 3000000)
             {
-                throw new ConsoleWsException("MSG01001", Errors.ResourceManager.GetString("MSG01001"));
+                throw new ConsoleWsException("MSG01008", Errors.ResourceManager.GetString("MSG01008"));
             }
 
             using (BinaryReader reader = new BinaryReader(File.Open(_file.FullName, FileMode.Open, FileAccess.Read)))

@@ -36,7 +36,7 @@ namespace WSConsole
 		private System.Windows.Forms.Label staticMessage;
 		private System.Windows.Forms.PictureBox pboxIcon;
 		private System.Windows.Forms.Label dynamicMessage;
-        private linearProgressBar linearProgressBar;
+        private VALLAREX.Windows.Forms.LinearProgressBar linearProgressBar;
 		#endregion private controls
 		
 		#region required designer variable
@@ -81,7 +81,7 @@ namespace WSConsole
 			this.staticMessage = new System.Windows.Forms.Label();
 			this.pboxIcon = new System.Windows.Forms.PictureBox();
 			this.dynamicMessage = new System.Windows.Forms.Label();
-            this.linearProgressBar = new WSConsole.linearProgressBar();
+            this.linearProgressBar = new VALLAREX.Windows.Forms.LinearProgressBar();
             this.bouncebarWait = new WSConsole.bouncingProgressBar();
 			((System.ComponentModel.ISupportInitialize)(this.pboxIcon)).BeginInit();
 			this.SuspendLayout();

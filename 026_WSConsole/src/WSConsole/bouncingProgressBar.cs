@@ -5,6 +5,7 @@ namespace WSConsole
 	using System.Drawing;
 	using System.Drawing.Drawing2D;
 	using System.Windows.Forms;
+	using VALLAREX.Windows.Common;
 
 	/// <summary>
 	/// Risorsa common a tutti i progetti.

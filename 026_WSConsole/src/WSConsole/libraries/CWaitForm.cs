@@ -38,7 +38,7 @@ namespace WSConsole.libraries
 
         public void removeWaitForm()
         {
-            _waitForm.Stop();
+            _waitForm.Invoke(new CloseCallback(_waitForm.Stop));
         }
 
         public Boolean bouncingBar
