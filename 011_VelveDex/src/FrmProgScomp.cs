@@ -249,6 +249,8 @@ namespace VelveDex
 			try
 			{
 
+				// Senza SetPortNumber vale la porta di srvagg.cfg (default 11000)
+				if (_NumeroPortaSocket == 0) _NumeroPortaSocket = GetPortNumber();
 				// Connect to a remote device.  
 				IPEndPoint remoteEP = new IPEndPoint(Dns.Resolve(_NomeDelServer).AddressList[0], _NumeroPortaSocket);
 

@@ -1,5 +1,6 @@
 using System;
 using System.IO;
+using VALLAREX.Configuration.Win32;
 
 namespace VelveDex
 {
@@ -48,7 +49,7 @@ namespace VelveDex
         private static String GetTempPath()
         {
             string pathTemp = string.Empty;
-            string pathRoot = Path.GetPathRoot(Environment.SystemDirectory);
+            string pathRoot = Path.GetPathRoot(Environment.SystemDirectory.Length > 0 ? Environment.SystemDirectory : Path.GetTempPath());
             bool isPropVista = false;
 
             if (Environment.OSVersion.Platform == PlatformID.Win32NT)

@@ -1,5 +1,6 @@
 using System;
 using System.Runtime.InteropServices;
+using VALLAREX.Configuration.Win32;
 
 namespace VelveDex
 {
