@@ -8,6 +8,7 @@ using VALLAREX.Utils.Trace;
 
 
 using System.Net.NetworkInformation;
+using OSVersionInfo = VALLAREX.Configuration.Win32.OSVersionInfoEx;
 
 namespace VALLAREX.Utils.Computer
 {

@@ -2,6 +2,7 @@ using System;
 using System.Runtime.InteropServices;
 using VALLAREX.Utils.Computer;
 using Microsoft.Win32;
+using OSVersionInfo = VALLAREX.Configuration.Win32.OSVersionInfoEx;
 
 namespace VALLAREX.Utils.Computer
 {

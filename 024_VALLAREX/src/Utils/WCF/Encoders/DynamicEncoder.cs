@@ -635,7 +635,7 @@ namespace VALLAREX.Utils.WCF.Encoders
 			}
 			IDataCompressor compressor = (compressionProviderElement != null) ? compressionProviderElement.Instance as IDataCompressor : null;
 		
-			using (Stream compressedStream = compressor.GetStream(stream, CompressionMode.Compress, compressionAlgorithm, compressionLevel, false))
+			using (Stream compressedStream = compressor.GetStream(stream, CompressionMode.Compress, compressionAlgorithm, compressionLevel, true))
 			{
 				DefaultEncoder.WriteMessage(message, compressedStream);
 			}

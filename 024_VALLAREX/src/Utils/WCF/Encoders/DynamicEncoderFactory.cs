@@ -58,6 +58,10 @@ namespace VALLAREX.Utils.WCF.Encoders
 
 		public override MessageEncoder CreateSessionEncoder()
 		{
+			// Mono's net.tcp transport frames only its own text, MTOM and binary encoders (the receiver
+			// refuses any other): there a session gets the inner default encoder, uncompressed.
+			if (Env.IsMono && _innerFactories.ContainsKey(DefaultMessageEncoding))
+				return _innerFactories[DefaultMessageEncoding].CreateSessionEncoder();
 			// Replaces the shared encoder, so Encoder afterwards returns the latest session
 			// encoder.
 			_encoder = new DynamicEncoder(this, true);
