@@ -123,7 +123,7 @@ namespace Steema.TeeChart.Styles
 	{
 		internal override void AddTo(GraphPane pPane, Color pColor)
 		{
-			pPane.AddBar(Title, Positions(), Values.ToArray(), pColor);
+			pPane.AddBar(Title, Positions(), Values.ToArray(), pColor).Bar.Fill = new Fill(pColor);
 		}
 	}
 
@@ -131,7 +131,7 @@ namespace Steema.TeeChart.Styles
 	{
 		internal override void AddTo(GraphPane pPane, Color pColor)
 		{
-			pPane.AddBar(Title, Values.ToArray(), Positions(), pColor);
+			pPane.AddBar(Title, Values.ToArray(), Positions(), pColor).Bar.Fill = new Fill(pColor);
 		}
 	}
 

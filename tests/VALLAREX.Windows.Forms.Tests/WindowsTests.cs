@@ -1,0 +1,121 @@
+using System;
+using System.Drawing;
+using System.IO;
+using System.Linq;
+using System.Windows.Forms;
+using Steema.TeeChart.Styles;
+using VALLAREX.Windows.Forms;
+using Xunit;
+
+namespace VALLAREX.Windows.Forms.Tests
+{
+    // The windows and bars that the SIO client opens from this library, with the calls it makes.
+    public class WindowsTests
+    {
+        [Fact]
+        public void WaitFormShowsUntilRemoved()
+        {
+            // As BWaitForm and the help renders show it while data is loading.
+            CWaitForm.displayWaitFormBouncing("Caricamento dati in corso", string.Empty, waitFormStyle.waitFormProgressBarScrolling, Color.White);
+            Assert.True(CWaitForm.IsWaitFormActive);
+            // The form opens on the wait form's own thread.
+            for (int i = 0; i < 50 && !Application.OpenForms.Cast<Form>().Any(f => f is FWaitForm && f.Visible); i++)
+                System.Threading.Thread.Sleep(100);
+            Assert.Contains(Application.OpenForms.Cast<Form>(), f => f is FWaitForm && f.Visible);
+            CWaitForm.removeWaitForm();
+            Assert.False(CWaitForm.IsWaitFormActive);
+        }
+
+        [Fact]
+        public void CalendarAssistantOpensOnTheFieldDate()
+        {
+            // As the input managers open it on the date of the field being typed.
+            using (Form form = new Form())
+            {
+                CalendarAssistant assistant = new CalendarAssistant();
+                assistant.Bounds = new Rectangle(10, 10, 20, 20);
+                form.Controls.Add(assistant);
+                form.Show();
+                assistant.Value = new DateTime(2024, 3, 15);
+                assistant.GridCalendarClick();
+                Form drop = Application.OpenForms.Cast<Form>().Single(f => f.Controls.OfType<MonthCalendar>().Any());
+                Assert.True(drop.Visible);
+                Assert.Equal(new DateTime(2024, 3, 15), drop.Controls.OfType<MonthCalendar>().Single().SelectionStart);
+                drop.Close();
+            }
+        }
+
+        [Fact]
+        public void FolderViewerListsFoldersAndDocuments()
+        {
+            string root = Path.Combine(Path.GetTempPath(), "docs005-" + Guid.NewGuid().ToString("N"));
+            Directory.CreateDirectory(Path.Combine(root, "2023"));
+            Directory.CreateDirectory(Path.Combine(root, "2024"));
+            File.WriteAllText(Path.Combine(root, "lettera.txt"), "x");
+            using (WinExplorer viewer = new WinExplorer(root))
+            {
+                TreeView tree = viewer.Controls.OfType<TreeView>().Single();
+                ListView list = viewer.Controls.OfType<ListView>().Single();
+                TreeNode top = tree.Nodes.Cast<TreeNode>().Single();
+                Assert.Equal("Documenti office", top.Text);
+                Assert.Equal(new[] { "2023", "2024" }, top.Nodes.Cast<TreeNode>().Select(n => n.Text).OrderBy(n => n));
+                Assert.Equal("lettera.txt", list.Items.Cast<ListViewItem>().Single().Text);
+            }
+            Directory.Delete(root, true);
+        }
+
+        [Fact]
+        public void ToolsBarLaysOutTheButtonsAndPutsTheRestBehindTheChevron()
+        {
+            // The main window builds its bar from Text-style buttons, as SispacMainRender does.
+            using (Form form = new Form())
+            {
+                form.ClientSize = new Size(300, 200);
+                ToolsBar bar = new ToolsBar();
+                form.Controls.Add(bar);
+                for (int i = 0; i < 10; i++)
+                {
+                    ToolsBarItem item = new ToolsBarItem();
+                    item.Style = ToolsBarItemStyle.Text;
+                    item.Image = new Bitmap(16, 16);
+                    item.Text = "F" + i;
+                    bar.ToolItems.Add(item);
+                }
+                form.Show();
+                Rectangle first = bar.ToolItems[0].ItemRectangle;
+                Assert.Equal(6, first.X);
+                Assert.True(first.Width > 16);
+                Rectangle chevron = bar.ToolItems.Cast<ToolsBarItem>().Select(i => i.ItemRectangle).Single(r => r.Right == bar.Width);
+                Assert.Equal(18, chevron.Width);
+            }
+        }
+
+        [Fact]
+        public void ChartDrawsTheSeriesItIsGiven()
+        {
+            // As SispacXmlRender.InitializeChart fills a chart field of an XML layout.
+            using (Form form = new Form())
+            {
+                VALLAREXChart chart = new VALLAREXChart();
+                chart.Bounds = new Rectangle(0, 0, 300, 200);
+                form.Controls.Add(chart);
+                chart.Series.Add(new Bar());
+                chart.Series[0].Color = Color.Red;
+                chart.Series[0].Add(10, "gen");
+                chart.Series[0].Add(20, "feb");
+                chart.Text = "Fatturato";
+                form.Show();
+                Assert.Same(chart, chart.ChartControl.Parent);
+                using (Bitmap image = new Bitmap(300, 200))
+                {
+                    chart.ChartControl.DrawToBitmap(image, new Rectangle(0, 0, 300, 200));
+                    int red = 0;
+                    for (int x = 0; x < 300; x++)
+                        for (int y = 0; y < 200; y++)
+                            if (image.GetPixel(x, y).ToArgb() == Color.Red.ToArgb()) red++;
+                    Assert.True(red > 100, "red pixels: " + red);
+                }
+            }
+        }
+    }
+}
