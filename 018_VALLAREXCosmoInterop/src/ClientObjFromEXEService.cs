@@ -1057,13 +1057,13 @@ namespace VALLAREX.Cosmo.Interop
 
 			switch (pWKSyncronizationSettings.UserSyncronizationSettings)
 			{
-				case Plugins.DataManager.WKSyncronizationOptions.MasterSelPlugged:
+				case Plugins.DataManager.WKSyncronizationOptions.MasterSelfPlugged:
 					res.m_ConfigurationSyncronizationMode = ConfigurationSyncronizationOptions.MasterSelPlugged;
 					break;
 				case Plugins.DataManager.WKSyncronizationOptions.MasterInJALDARELIntegration:
 					res.m_ConfigurationSyncronizationMode = ConfigurationSyncronizationOptions.MasterInJALDARELIntegration;
 					break;
-				case Plugins.DataManager.WKSyncronizationOptions.WKSyncronizationOptions_NotApplicable:
+				case Plugins.DataManager.WKSyncronizationOptions.None:
 					res.m_ConfigurationSyncronizationMode = ConfigurationSyncronizationOptions.None;
 					break;
 				default:

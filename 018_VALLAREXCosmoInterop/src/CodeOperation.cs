@@ -94,7 +94,7 @@ namespace VALLAREX.Cosmo.Interop
         {
             using (TraceContext ctx = new TraceContext())
             {
-                OperationBase ret = null;
+                OperationBase ret = new CodeOperation();
                 try
                 {
                     XmlNodeList list = pNode.ChildNodes;

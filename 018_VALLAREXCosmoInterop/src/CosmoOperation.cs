@@ -102,6 +102,11 @@ namespace VALLAREX.Cosmo.Interop
 
 		#region Xml
 
+		public override OperationBase FromXml(XmlNode pNode)
+		{
+			throw new NotSupportedException();
+		}
+
 		/// <summary>
 		/// Crea l'elemento &lt;cosmo&gt; dell'xml commands.xml
 		/// </summary>

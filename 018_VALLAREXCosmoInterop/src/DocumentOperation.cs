@@ -65,6 +65,11 @@ namespace VALLAREX.Cosmo.Interop
 		}
 		#region Xml
 
+		public override OperationBase FromXml(XmlNode pNode)
+		{
+			throw new NotSupportedException();
+		}
+
 		/// <summary>
 		/// Crea il nodo &lt;document&gt; dell'xml commands.
 		/// </summary>

@@ -73,6 +73,11 @@ namespace VALLAREX.Cosmo.Interop
 			return (OperationParam)_params[pIndex] ;
 		}
 
+		public override OperationBase FromXml(XmlNode pNode)
+		{
+			throw new NotSupportedException();
+		}
+
 		public override XmlNode ToXml(XmlDocument pDoc)
 		{
 			using (TraceContext ctx = new TraceContext())

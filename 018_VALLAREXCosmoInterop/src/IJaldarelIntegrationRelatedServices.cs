@@ -2,10 +2,7 @@ namespace VALLAREX.Cosmo.Interop
 {
     using System;
     using System.ServiceModel;
-    using VALLAREX.DataAccess.Entities;
     using VALLAREX.DataAccess.Interop;
-    using VALLAREX.DataAccess.Libero;
-    using VALLAREX.DataAccess.SaaS;
     using VALLAREX.Utils;
 
     [VALLAREX.Utils.WCF.UseNetDataContractSerializerAttribute]

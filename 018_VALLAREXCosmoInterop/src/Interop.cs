@@ -5,11 +5,8 @@ using System.ServiceModel;
 using System.Text;
 using System.Runtime.InteropServices;
 using VALLAREX.Utils.Trace;
-using VALLAREX.Utils.EventLogging;
 using VALLAREX.Configuration;
-using VALLAREX.Utils.Streams;
 using VALLAREX.Utils.Computer ;
-using VALLAREX.Utils.Memory ;
 using System.Configuration ;
 namespace VALLAREX .Cosmo.Interop 
 {

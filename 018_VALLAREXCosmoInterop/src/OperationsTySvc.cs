@@ -149,7 +149,7 @@ namespace VALLAREX.Cosmo.Interop
 				}
 
 				// Type and parameters are converted here; types with no plugin match, such as
-				// Drill, become None.
+				// Drill, become Unknown.
 				WKOperation wkOpe = new WKOperation(pfMapType(this.Type), this.SubType, name, pfMapParams(this.Parameters));
 				return wkOpe; 
 			}
@@ -417,7 +417,7 @@ namespace VALLAREX.Cosmo.Interop
 			}
 		}
 		/// <summary>
-		/// Maps only the four types with plugin equivalents; every other value yields None.
+		/// Maps only the four types with plugin equivalents; every other value yields Unknown.
 		/// </summary>
 		private WKOperationType pfMapType(OperationType poperationType)
 		{
@@ -427,7 +427,7 @@ namespace VALLAREX.Cosmo.Interop
 					return WKOperationType.Code;
 
 				case OperationType.Execution:
-					return WKOperationType.Execution;
+					return WKOperationType.Exe;
 
 				case OperationType.Method:
 					return WKOperationType.Method;
@@ -436,7 +436,7 @@ namespace VALLAREX.Cosmo.Interop
 					return WKOperationType.Web;
 
 				default:
-					return WKOperationType.None;
+					return WKOperationType.Unknown;
 			}
 		}
 	}

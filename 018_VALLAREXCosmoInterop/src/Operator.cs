@@ -224,7 +224,7 @@ namespace VALLAREX.Cosmo.Interop
 		/// <summary>
 		/// Indica lo stato corrente degli oggetti di classe Operator
 		/// </summary>
-		private EntityState entityState = EntityState.Fetched;
+		private EntityState entityState = EntityState.Unmodified;
 		/// <summary>
 		/// Contiene delle informazioni aggiuntive in chiave/valore legate all'oggetto in uso.
 		/// </summary>

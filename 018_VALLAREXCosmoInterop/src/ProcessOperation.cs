@@ -115,6 +115,11 @@ namespace VALLAREX.Cosmo.Interop
 			set{_endDate  = value;}
 		}
 
+		public override OperationBase FromXml(XmlNode pNode)
+		{
+			throw new NotSupportedException();
+		}
+
 		public override XmlNode ToXml(XmlDocument pDoc)
 		{
 			XmlNode root = pDoc.CreateElement("process");

@@ -1,6 +1,5 @@
 using System;
 using System.Text;
-using VALLAREX.Cosmo.Interop.Plugin;
 
 namespace VALLAREX.Cosmo.Interop
 {

@@ -2,7 +2,6 @@ using System;
 using VALLAREX.Cosmo.Interop;
 using VALLAREX.Cosmo.Interop.Plugins.DataManagers;
 using VALLAREX.Cosmo.Interop.Plugins;
-using VALLAREX.Cosmo.Interop.Plugins.Miscellaneous.UniqueIDProviders;
 
 namespace VALLAREX.Cosmo.Interop 
 {

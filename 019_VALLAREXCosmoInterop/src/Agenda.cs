@@ -356,7 +356,7 @@ namespace VALLAREX.Cosmo.Interop {
         /// </summary>
         public static DateTime? DataAvvisoCalc(DateTime? pDate, Avviso pAvviso)
         {
-            if (pAvviso == null || pAvviso.Tipo == Avviso.TipoAvvisoEnum.none)
+            if (pAvviso == null || pAvviso.Tipo == Avviso.TipoAvvisoEnum.no)
                 return null;
 
             if (pAvviso.Tipo == Avviso.TipoAvvisoEnum.data)

@@ -4,7 +4,7 @@ using System.Collections.Generic;
 using System.Data;
 using System.Text;
 using System.Xml;
-using StudioClassesUtils;
+using static VALLAREX.Cosmo.Interop.StudioClassesUtils;
 
 namespace VALLAREX.Cosmo.Interop
 {

@@ -235,6 +235,7 @@ namespace VALLAREX.Cosmo.Interop
 			this._vatnumber = new SingleFieldQry();
 			this._code = new SingleFieldQry();
 			this._companyname = new SingleFieldQry();
+			this._denomination = new SingleFieldQry();
 		}
 
 		public ArrayList CampiOrderBy
@@ -279,6 +280,10 @@ namespace VALLAREX.Cosmo.Interop
 		public SingleFieldQry Name { get { return this._name; } set { this._name = value; } }
 		public SingleFieldQry CompanyName { get { return this._companyname; } set { this._companyname = value; } }
 		public SingleFieldQry Code { get { return this._code; } set { this._code = value; } }
+		public SingleFieldQry Denomination { get { return this._denomination; } set { this._denomination = value; } }
+		private bool _fieldConditionSum;
+		public bool FieldConditionSum { get { return this._fieldConditionSum; } set { this._fieldConditionSum = value; } }
+		public void InitFromSubjectQuery(ISubjectQuery pQuery) { SubjectQuery.InitFromSubjectQuery(pQuery, this); }
 
 		private MasterDataQry.MasterDataTypeEnum _subjectTypeQry;
 		public MasterDataQry.MasterDataTypeEnum SubjectTypeQry 

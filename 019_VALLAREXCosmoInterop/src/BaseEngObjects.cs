@@ -29,7 +29,7 @@ namespace VALLAREX.Cosmo.Interop
             /// Sets the disabled date back to unset and the flag to false.
             /// </summary>
             public void Clear() {
-                _disabledDate.Set();
+                _disabledDate.Set(null);
                 _disabled = false;
             }
         }
@@ -61,7 +61,7 @@ namespace VALLAREX.Cosmo.Interop
                 set { _disabled = value; }
             }
             public void Clear() {
-                _disabledDate.Set();
+                _disabledDate.Set(null);
                 _disabled = false;
             }
         }

@@ -3,7 +3,6 @@ using System;
 using VALLAREX.Cosmo.Interop.Plugins;
 using VALLAREX.Cosmo.Interop.Plugins.DataManagers;
 using VALLAREX.Cosmo.Interop;
-using VALLAREX.Cosmo.Interop.IO;
 
 namespace VALLAREX.Cosmo.Interop 
 {

@@ -2,7 +2,6 @@ using System;
 using System.Security.Cryptography.X509Certificates;
 using VALLAREX.Cosmo.Interop;
 using VALLAREX.Utils;
-using VALLAREX.Cosmo.Interop.IO;
 
 namespace VALLAREX.Cosmo.Interop 
 {

@@ -1,7 +1,6 @@
 using System;
 using System.Collections;
 using VALLAREX.Cosmo.Interop;
-using StudioClassesUtils;
 
 namespace VALLAREX.Cosmo.Interop
 {

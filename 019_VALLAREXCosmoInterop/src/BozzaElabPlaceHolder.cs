@@ -1,5 +1,4 @@
 using System;
-using StudioClassesUtils;
 
 namespace VALLAREX.Cosmo.Interop
 {

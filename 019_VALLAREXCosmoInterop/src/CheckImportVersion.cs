@@ -2,7 +2,6 @@ using System;
 using System.Xml;
 using System.Collections;
 using System.Reflection;
-using VALLAREX.Prodotto.Data;
 
 namespace VALLAREX.Cosmo.Interop
 {

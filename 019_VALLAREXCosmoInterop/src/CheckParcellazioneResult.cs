@@ -2,7 +2,7 @@ using System;
 using System.Collections;
 using System.Xml;
 using System.Text;
-using StudioClassesUtils;
+using static VALLAREX.Cosmo.Interop.StudioClassesUtils;
 
 namespace VALLAREX.Cosmo.Interop
 {

@@ -6,7 +6,6 @@ using System.Xml;
 using System.Collections.Generic;
 using System.Linq;
 
-using VALLAREX.Interop;
 
 namespace VALLAREX.Cosmo.Interop
 	{
@@ -103,7 +102,7 @@ namespace VALLAREX.Cosmo.Interop
 			set { _clienteId=value; }
 			}
 
-		private Movimento.EntityReferenceEnum _movementHook = Movimento.EntityReferenceEnum.invalid;
+		private Movimento.EntityReferenceEnum _movementHook = Movimento.EntityReferenceEnum.undefined;
 		public Movimento.EntityReferenceEnum MovementHook
 			{
 			get { return (_movementHook); }

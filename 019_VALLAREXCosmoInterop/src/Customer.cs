@@ -4,7 +4,6 @@ using System.Text;
 using VALLAREX.Cosmo.Interop;
 using VALLAREX.Cosmo.Interop.Plugins.DataManagers;
 using VALLAREX.Cosmo.Interop.Plugins;
-using VALLAREX.Cosmo.Interop.Plugins.Miscellaneous.UniqueIDProviders;
 
 namespace VALLAREX.Cosmo.Interop 
 {
@@ -22,8 +21,8 @@ namespace VALLAREX.Cosmo.Interop
 		/// </summary>
 		public static string MapFromWKCustomerTypeToString(WKCustomerType pWKCustomerType)
 		{
-			if(pWKCustomerType==WKCustomerType.JuridicalPerson)return PERSONAGIURIDICA;
-			if(pWKCustomerType==WKCustomerType.NaturalPerson)return PERSONAFISICA;
+			if(pWKCustomerType==WKCustomerType.LegalPerson)return PERSONAGIURIDICA;
+			if(pWKCustomerType==WKCustomerType.PhysicalPerson)return PERSONAFISICA;
 			throw new Exception("Unkwown WKCustomerType value=" + pWKCustomerType.ToString());
 		}
 
@@ -75,8 +74,8 @@ namespace VALLAREX.Cosmo.Interop
 
 		private static WKCustomerType pfmapCustType(string p)
 		{
-			if(p==PERSONAFISICA)return WKCustomerType.NaturalPerson;
-			if(p==PERSONAGIURIDICA)return WKCustomerType.JuridicalPerson;
+			if(p==PERSONAFISICA)return WKCustomerType.PhysicalPerson;
+			if(p==PERSONAGIURIDICA)return WKCustomerType.LegalPerson;
             // A missing type or "0" maps to Unknown so that customers loaded without a type can
             // still be converted.
             if (p == "0" ||  string.IsNullOrEmpty(p)) return WKCustomerType.Unknown;

@@ -134,11 +134,11 @@ namespace VALLAREX.Cosmo.Interop
                     case ContactType.All:
                         return WKContactType.All;
                     case ContactType.FiscalAddress:
-                        return WKContactType.fiscaladdress;
+                        return WKContactType.FiscalAddress;
                     case ContactType.LegalRegisteredHeadquartersOrMainAddress:
-                        return WKContactType.legalregisteredheadquarters;
+                        return WKContactType.LegalRegisteredHeadquartersOrMainAddress;
                     case ContactType.OperationalHeadquartersOrAdditionalAddress:
-                        return WKContactType.operationalheadquarters;
+                        return WKContactType.OperationalHeadquartersOrAdditionalAddress;
                     default:
                         throw new Exception("Don't know how to map " + pContactType.ToString());
                 }

@@ -4,7 +4,6 @@ using System.Text;
 
 using VALLAREX.Cosmo.Interop.Plugins.DataManagers;
 using VALLAREX.Cosmo.Interop;
-using VALLAREX.Cosmo.Interop.IO;
 
 namespace VALLAREX.Cosmo.Interop 
 {
@@ -102,8 +101,8 @@ namespace VALLAREX.Cosmo.Interop
 			/// </summary>
 			private static WKCustomerType pfmapCustType(string p)
 			{
-				if(p=="2")return WKCustomerType.NaturalPerson;
-				if(p=="1")return WKCustomerType.JuridicalPerson;
+				if(p=="2")return WKCustomerType.PhysicalPerson;
+				if(p=="1")return WKCustomerType.LegalPerson;
 				throw new Exception("Unknown value " + p + " found for Contact type");
 			}
 

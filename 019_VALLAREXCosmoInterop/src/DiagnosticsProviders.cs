@@ -228,7 +228,7 @@ namespace VALLAREX.Cosmo.Interop
                         "settings",
                         "fixdiagnostics",
                         "true",
-                        VALLAREXConfigStorage.PARAMETER_TYPE.Local,
+                        VALLAREXConfigStorage.PARAMETER_TYPE.SYSTEM,
                         ref parameterValue);
 
                     try

@@ -4,12 +4,7 @@ using System.Collections.Generic;
 
 using VALLAREX.Utils;
 using VALLAREX.Utils.Trace;
-using VALLAREX.ConfObjects;
-using VALLAREX.ConfObjects.Diagnostics;
 using VALLAREX.DataAccess;
-using VALLAREX.ConfObjects.DataAccess;
-using VALLAREX.ConfObjects.BusinessLogic;
-using VALLAREX.ConfObjects.Common;
 
 namespace VALLAREX.Cosmo.Interop
 {

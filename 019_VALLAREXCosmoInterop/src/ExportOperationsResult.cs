@@ -1,5 +1,5 @@
 using System;
-using VALLAREX.Cosmo.Interop.Import;
+using static VALLAREX.Cosmo.Interop.Import;
 using System.Collections;
 
 namespace VALLAREX.Cosmo.Interop

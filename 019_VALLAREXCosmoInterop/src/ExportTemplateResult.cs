@@ -3,7 +3,6 @@ using System.Data;
 
 namespace VALLAREX.Cosmo.Interop
 {
-	using Import;
 	/// <summary>
 	/// ExportTemplateResult
 	/// classe di ritorno per l'esportazione dei dati utili per il template

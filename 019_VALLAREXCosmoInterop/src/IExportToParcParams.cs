@@ -1,4 +1,3 @@
-using VALLAREX.Utils.OperationResult;
 
 namespace VALLAREX.Cosmo.Interop
 {

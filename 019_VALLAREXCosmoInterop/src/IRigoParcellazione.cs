@@ -1,6 +1,5 @@
 using System;
 
-using VALLAREX.Utils.OperationResult;
 
 namespace VALLAREX.Cosmo.Interop
 {

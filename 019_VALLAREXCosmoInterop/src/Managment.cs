@@ -1,12 +1,8 @@
 using System;
 using System.Collections;
 using VALLAREX.DataAccess;
-using VALLAREX.DataAccess.Dao;
 using VALLAREX.DataAccess.Globalization;
-using VALLAREX.DataAccess.Objects;
 using VALLAREX.DataAccess.Utils;
-using VALLAREX.DataAccess.Files;
-using VALLAREX.DataAccess.Security;
 using VALLAREX.Cosmo.Interop;
 using VALLAREX.Cosmo.Interop.Plugins;
 using System.Collections.Generic;

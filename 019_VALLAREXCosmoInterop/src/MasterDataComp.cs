@@ -1,7 +1,6 @@
 using System;
 using System.Collections;
 using System.Text;
-using VALLAREX.Utility;
 
 namespace VALLAREX.Cosmo.Interop
 {

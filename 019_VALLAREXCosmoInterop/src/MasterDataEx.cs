@@ -2,7 +2,6 @@ using System;
 using System.Collections;
 
 using System.Text;
-using VALLAREX.Utility;
 
 namespace VALLAREX.Cosmo.Interop
 {
@@ -42,7 +41,7 @@ namespace VALLAREX.Cosmo.Interop
 
         protected string _group;
 
-        private MasterData.GenderEnum _gender = GenderEnum.unknown;
+        private MasterData.GenderEnum _gender = GenderEnum.unspecified;
 
         private DataUpdateFactList _masterDataList = null;
 

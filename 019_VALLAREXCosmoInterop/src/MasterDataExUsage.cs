@@ -1,5 +1,4 @@
 using System;
-using VALLAREX.Utility;
 
 namespace VALLAREX.Cosmo.Interop
 {

@@ -961,7 +961,7 @@ namespace VALLAREX.Cosmo.Interop
 									// equal. A new model therefore never counts as modified
 									// through its subtree.
 									if (item.InBetweenVersionResult == CheckImportVersion.CompareInBetweenVersionEnum.isdifferent ||
-										(item.InBetweenVersionResult != CheckImportVersion.CompareInBetweenVersionEnum.isnew && item.CompareSubTreeVersionResult != CheckImportVersion.CompareSubTreeVersionEnum.isequal)) 
+										(item.InBetweenVersionResult != CheckImportVersion.CompareInBetweenVersionEnum.isnew && item.CompareSubTreeVersionResult != CheckImportVersion.CompareResult.VersionCompareResultEnum.equal)) 
 									{
 										addModel = true;
 										break;

@@ -1,9 +1,5 @@
 using System;
-using VALLAREX.Object;
-using VALLAREX.DBUtils;
-using VALLAREX.Utilities;
 
-using VALLAREX.ADAPTER.Cliente;
 
 namespace VALLAREX.Cosmo.Interop {
 	/// <summary>

@@ -4,7 +4,6 @@ using System;
 using System.Data.Common;
 using System.Runtime.Serialization.Formatters.Binary;
 using System.IO;
-using VALLAREX.ParameterBag;
 using System.Collections;
 #endregion
 

@@ -1,12 +1,5 @@
 using System;
-using VALLAREX.ADAPTER.Agenda;
-using VALLAREX.Object;
-using VALLAREX.DBUtils;
-using VALLAREX.Utilities;
 
-using VALLAREX.ADAPTER.CatalogoAttivita;
-using VALLAREX.ADAPTER.Cliente;
-using VALLAREX.ADAPTER.PraticaAttivitaLav;
 
 using System.Runtime.Serialization;
 using System.Runtime.Serialization.Formatters.Binary;

@@ -1,7 +1,6 @@
 using System.Collections.Generic;
 using System.Xml.Serialization;
 using System.IO.Compression;
-using VALLAREX.Cosmo.Interop.ClientRequestBase;
 
 namespace VALLAREX.Cosmo.Interop
 {

@@ -2,7 +2,6 @@ using System;
 using System.Collections;
 using System.Text;
 using System.Xml.Serialization;
-using VALLAREX.Utils.OP;
 using System.Collections.Generic;
 
 namespace VALLAREX.Cosmo.Interop

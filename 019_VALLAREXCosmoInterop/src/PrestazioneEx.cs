@@ -1,10 +1,5 @@
 using System;
-using VALLAREX.ConfigurationSvc;
-using VALLAREX.Interop.PublicCustomerSvc;
-using VALLAREX.Interop.APIEngineSvc;
-using VALLAREX.Interop.AuthenticationModelSvc;
 using VALLAREX.Utils;
-using VALLAREX.Interop.Plugins.DataTableInfo;
 using System.IO;
 using System.Runtime.Serialization.Formatters.Binary;
 

@@ -7,12 +7,7 @@ using System.Text;
 using System.IO;
 using System.Runtime.Serialization.Formatters.Binary;
 using System.Data.OleDb;
-using VALLAREX.ConfigurationSvc;
-using VALLAREX.Interop.PublicCustomerSvc;
-using VALLAREX.Interop.APIEngineSvc;
-using VALLAREX.Interop.AuthenticationModelSvc;
 using VALLAREX.Utils;
-using VALLAREX.Interop.Plugins.DataTableInfo;
 using VALLAREX.DataAccess.Interop;
 
 namespace VALLAREX.Cosmo.Interop

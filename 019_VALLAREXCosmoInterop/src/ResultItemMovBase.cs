@@ -826,7 +826,7 @@ namespace VALLAREX.Cosmo.Interop
                     // otherwise the selection must match its "A" or "P" code.
                     if (pSelect.TipoPratica != StrutturaQry.TipoPraticaEnum.tutte && pResultItemMovBase.PraticaTipo != null)
                     {
-                        blnTipoPratica = (pSelect.TipoPratica == StrutturaQry.TipoPraticaEnum.adempimenti && pResultItemMovBase.PraticaTipo == ResultItemMovBase.PRATICATIPO_ADEMPIMENTO) ||
+                        blnTipoPratica = (pSelect.TipoPratica == StrutturaQry.TipoPraticaEnum.adempimento && pResultItemMovBase.PraticaTipo == ResultItemMovBase.PRATICATIPO_ADEMPIMENTO) ||
                                          (pSelect.TipoPratica == StrutturaQry.TipoPraticaEnum.professionali && pResultItemMovBase.PraticaTipo == ResultItemMovBase.PRATICATIPO_PROFESSIONALE);
                     }
                     blnSelect = blnSelect == false ? false : blnTipoPratica;

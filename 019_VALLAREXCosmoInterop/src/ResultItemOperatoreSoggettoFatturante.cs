@@ -215,22 +215,22 @@ namespace VALLAREX.Cosmo.Interop
 		/// makes it error; otherwise the billing-entity item's own result is used. Address and
 		/// customer results are not considered.
 		/// </summary>
-		public override ddl.LogicaDataAccess.ResultItemBase.ResultCodeEnum Result
+		public override ResultItemBase.ResultCodeEnum Result
 		{
 			get
 			{
-				ddl.LogicaDataAccess.ResultItemBase.ResultCodeEnum ris = ddl.LogicaDataAccess.ResultItemBase.ResultCodeEnum.success;
+				ResultItemBase.ResultCodeEnum ris = ResultItemBase.ResultCodeEnum.success;
 				// This cast throws if ResultOperatorixSF holds any item that is not a
 				// ResultItemOperatoreSoggettoFatturante.
 				foreach (ResultItemOperatoreSoggettoFatturante ros in ResultOperatorixSF)
 				{
-					if (ros.Result != ddl.LogicaDataAccess.ResultItemBase.ResultCodeEnum.success)
+					if (ros.Result != ResultItemBase.ResultCodeEnum.success)
 					{
-						ris = ddl.LogicaDataAccess.ResultItemBase.ResultCodeEnum.error;
+						ris = ResultItemBase.ResultCodeEnum.error;
 						break;
 					}
 				}
-				if (ris == ddl.LogicaDataAccess.ResultItemBase.ResultCodeEnum.success)
+				if (ris == ResultItemBase.ResultCodeEnum.success)
 				{
 					ris = ResultSF.Result;
 				}

@@ -1,7 +1,7 @@
 using System;
 using System.Collections;
 using System.Xml;
-using StudioClassesUtils;
+using static VALLAREX.Cosmo.Interop.StudioClassesUtils;
 
 namespace VALLAREX.Cosmo.Interop
 {

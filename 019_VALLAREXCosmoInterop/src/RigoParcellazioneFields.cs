@@ -4,7 +4,6 @@ using System.Text;
 
 using VALLAREX;
 using VALLAREX.Cosmo.Interop;
-using VALLAREX.ObjFx;
 
 
 namespace VALLAREX.Cosmo.Interop

@@ -2,7 +2,6 @@ using System;
 using System.Collections.Generic;
 using System.Collections;
 using System.Text;
-using VALLAREX.DomainManager;
 
 namespace VALLAREX.Cosmo.Interop {
     /// <summary>

@@ -3,7 +3,6 @@ using System.Collections;
 using System.Collections.Generic;
 using System.Runtime.Serialization.Formatters.Binary;
 using System.Text;
-using VALLAREX.Utility;
 
 namespace VALLAREX.Cosmo.Interop
 {

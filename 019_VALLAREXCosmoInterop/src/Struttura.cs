@@ -4,7 +4,6 @@ using System.Collections.Generic;
 using System.Diagnostics;
 using System.Text;
 
-using VALLAREX.Cosmo.Interop.PluginsClasses;
 
 using VALLAREX.Utils;
 using VALLAREX.Utils.Trace;
@@ -1115,7 +1114,7 @@ namespace VALLAREX.Cosmo.Interop
                     Struttura.Pratica bP = (Struttura.Pratica)b;
                     // k flips the sign for descending order. For example, Ids 5 and 3 give 1
                     // ascending and -1 descending.
-                    Int32 k = _dir == OrderByDirectionEnum.ASC ? 1 : -1;
+                    Int32 k = _dir == OrderByDirectionEnum.ascending ? 1 : -1;
                     int value = 0;
                     switch (_sort)
                     {

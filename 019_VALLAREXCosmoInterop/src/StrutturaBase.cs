@@ -4,8 +4,6 @@ using System.Collections.Generic;
 using System.Xml.Serialization;
 using VALLAREX.Cosmo.Interop;
 using VALLAREX.Utils.Trace;
-using VALLAREX.Utils.Archive;
-using VALLAREX.DataAccess.Query;
 using System.IO;
 using System.Runtime.Serialization.Formatters.Binary;
 

@@ -1,5 +1,4 @@
 using System;
-using VALLAREX.Cosmo.Query;
 
 namespace VALLAREX.Cosmo.Interop {
 	

@@ -3,17 +3,10 @@ using System.Collections;
 using System.Collections.Generic;
 using System.Data.SqlClient;
 using System.Xml;
-using VALLAREX.ActionServices;
-using VALLAREX.ConfigService.Helpers;
 using VALLAREX.Cosmo.Interop;
-using VALLAREX.Cosmo.Interop.Dummy;
 using VALLAREX.Cosmo.Interop.Plugins;
-using VALLAREX.Data;
-using VALLAREX.Data.DBClient;
-using VALLAREX.Logging;
 using VALLAREX.Utils;
 using VALLAREX.Utils.Trace;
-using VALLAREX.Cosmo.lib.Plugins.cfg;
 
 namespace VALLAREX.Cosmo.Interop {
    
@@ -1037,6 +1030,10 @@ namespace VALLAREX.Cosmo.Interop {
 
          #region Hierarchy
          public int ChildCount { get { return _list.Count; } }
+         public void AddChild(object c) {
+            // A task is a leaf: it takes no child.
+            throw new Exception(StudioClassesUtils.ExcetptionInvalidTypeMsg(c));
+         }
          #endregion
 
          #region IStrutturaModelloPraticaTemplate Members

@@ -1,6 +1,5 @@
 using System;
 using System.Xml.Serialization;
-using VALLAREX.StudioBase.Objects;
 using System.Runtime.Serialization;
 using System.Collections;
 
@@ -281,7 +280,7 @@ namespace VALLAREX.Cosmo.Interop {
 
 					// Ascending gives a multiplier of 1 and descending -1, so for ids 5 and 3 the
 					// result is 1 ascending and -1 descending.
-					sign = _dir == OrderByDirectionEnum.ASC ? 1 : -1;
+					sign = _dir == OrderByDirectionEnum.ascending ? 1 : -1;
 
 					int result = 0;
 

@@ -1,5 +1,4 @@
 using System;
-using VALLAREX.Cosmo.Query;
 
 namespace VALLAREX.Cosmo.Interop {
     /// <summary>
@@ -12,7 +11,7 @@ namespace VALLAREX.Cosmo.Interop {
         /// <summary>
         /// query used to retrieve practice-activity-task with aggregation if present.
         /// </summary>
-        public Cosmo.Query.StrutturaQry Query = null;
+        public StrutturaQry Query = null;
 
         /// <summary>
         /// Query stays null here until assigned, so callers must set it before use.

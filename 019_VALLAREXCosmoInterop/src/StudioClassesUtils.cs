@@ -194,7 +194,7 @@ namespace VALLAREX.Cosmo.Interop
         public static int IntCompare(int v1, int v2, OrderByDirectionEnum dir)
         {
             int res = 0;
-            int sign = (dir == OrderByDirectionEnum.asc ? 1 : -1);
+            int sign = (dir == OrderByDirectionEnum.ascending ? 1 : -1);
             if (v1 == v2)
             {
                 res = 0;

@@ -98,17 +98,17 @@ namespace VALLAREX.Cosmo.Interop
 		}
 
 		/// <summary>
-		/// Only physicalPerson and collaboratore give SubjectType2; every other behavior, undefined
-		/// included, gives SubjectType1.
+		/// Only physicalPerson and collaboratore give MasterData.PHYSICALSUBJECT; every other behavior, undefined
+		/// included, gives MasterData.LEGALSUBJECT.
 		/// </summary>
 		public static string SubjectTypeBehaviorToSubjectType(CommonConstantsSA.SubjectTypeBehaviorEnum pBehavior)
 		{
 			// se è fisica o collaboratore oggi torna 2.
-			string subjectType = CommonConstantsSA.SubjectType1;
+			string subjectType = MasterData.LEGALSUBJECT;
 			if ((pBehavior == CommonConstantsSA.SubjectTypeBehaviorEnum.physicalPerson)||
 				(pBehavior == CommonConstantsSA.SubjectTypeBehaviorEnum.collaboratore))
 			{
-				subjectType = CommonConstantsSA.SubjectType2;
+				subjectType = MasterData.PHYSICALSUBJECT;
 			}
 			return subjectType;
 		}

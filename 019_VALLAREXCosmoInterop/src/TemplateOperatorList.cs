@@ -71,7 +71,7 @@ namespace VALLAREX.Cosmo.Interop
 
                 TSC.CompareTree = comparePart;
 
-                if (comparePart != TemplateStructBase.CompareTreeEnum.none)
+                if (comparePart != TemplateStructBase.CompareTreeEnum.notContained)
                 {
 
                     switch (comparePart)

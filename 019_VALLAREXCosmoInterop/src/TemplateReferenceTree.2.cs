@@ -2,7 +2,6 @@ using System;
 using System.Collections.Generic;
 using System.Runtime.Remoting;
 
-using StrutturaModelloPratica;
 
 
 using VALLAREX.DataAccess.Globalization;
@@ -66,12 +65,12 @@ namespace VALLAREX.Cosmo.Interop
 			/// <summary>
 			/// Unset ids read back as null through NullableInt.
 			/// </summary>
-			private NullableInt _templateId = new VALLAREX.NullableInt(); //may be null
-			private NullableInt _templateActivityId = new VALLAREX.NullableInt(); //may be null
+			private NullableInt _templateId = new NullableInt(); //may be null
+			private NullableInt _templateActivityId = new NullableInt(); //may be null
 			private string _templateActivityDesc;
 
-			private NullableInt _defftemplateId = new VALLAREX.NullableInt(); //may be null
-			private NullableInt _difftemplateActivityId = new VALLAREX.NullableInt();
+			private NullableInt _defftemplateId = new NullableInt(); //may be null
+			private NullableInt _difftemplateActivityId = new NullableInt();
 
 			private TemplateReferenceTreeCompareTaskList _taskDifferent;
 			private TemplateReferenceTreeCompareTaskList _taskNotPresent;

@@ -2,7 +2,6 @@ using System;
 using System.Collections.Generic;
 using System.Runtime.Remoting;
 
-using StrutturaModelloPratica;
 
 
 using VALLAREX.DataAccess.Globalization;
@@ -67,12 +66,12 @@ namespace VALLAREX.Cosmo.Interop
 			/// <summary>
 			/// Unset ids read back as null through NullableInt.
 			/// </summary>
-			private NullableInt _templatePracticeId = new VALLAREX.NullableInt(); //template_practice in the case of no refresh template upate, or existing id in the case of update
-			private NullableInt _taskId = new VALLAREX.NullableInt();
-			private NullableInt _activityId = new VALLAREX.NullableInt();
+			private NullableInt _templatePracticeId = new NullableInt(); //template_practice in the case of no refresh template upate, or existing id in the case of update
+			private NullableInt _taskId = new NullableInt();
+			private NullableInt _activityId = new NullableInt();
 			private string _taskDesc;
-			private NullableInt _diffactivityId = new VALLAREX.NullableInt(); //may be null
-			private NullableInt _difftemplatePracticeId = new VALLAREX.NullableInt(); //may be null
+			private NullableInt _diffactivityId = new NullableInt(); //may be null
+			private NullableInt _difftemplatePracticeId = new NullableInt(); //may be null
 
 			private TemplateReferenceTreeCompareDocList _docNotPresent;
 			#endregion

@@ -3,7 +3,6 @@ using System.Collections;
 using System.Collections.Generic;
 using System.Runtime.Remoting;
 
-using StrutturaModelloPratica;
 
 
 using VALLAREX.DataAccess.Globalization;

@@ -2,7 +2,6 @@ using System;
 using System.Runtime.Remoting;
 using System.Runtime.InteropServices;
 
-using StrutturaModelloPratica;
 
 
 using VALLAREX.DataAccess.Globalization;

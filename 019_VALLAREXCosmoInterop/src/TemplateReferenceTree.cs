@@ -5,7 +5,6 @@ using System.Collections;
 using System.Runtime.Remoting;
 using System.Runtime.Serialization.Formatters.Binary;
 
-using StrutturaModelloPratica;
 
 
 using VALLAREX.DataAccess.Globalization;

@@ -3,7 +3,6 @@ using System.Collections;
 using System.Runtime.Remoting;
 using System.Runtime.Serialization.Formatters.Binary;
 
-using StrutturaModelloPratica;
 
 namespace VALLAREX.Cosmo.Interop
 {

@@ -1,7 +1,6 @@
 using System;
 using System.Runtime.Remoting;
 
-using StrutturaModelloPratica;
 
 
 using VALLAREX.DataAccess.Globalization;

@@ -1,7 +1,6 @@
 using System;
 using System.Collections.Generic;
 using System.Runtime.Remoting;
-using StrutturaModelloPratica;
 
 
 using VALLAREX.DataAccess.Globalization;
@@ -52,7 +51,7 @@ namespace VALLAREX.Cosmo.Interop
 			/// <summary>
 			/// Stored through NullableInt so an unset id reads back as null.
 			/// </summary>
-			private NullableInt _templateId = new VALLAREX.NullableInt();
+			private NullableInt _templateId = new NullableInt();
 		
 			private TemplateReferenceTreeCompareActivityList _activityDifferent;
 			private TemplateReferenceTreeCompareActivityList _activityNotPresent;

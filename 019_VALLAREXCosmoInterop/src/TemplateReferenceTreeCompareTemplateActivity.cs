@@ -2,7 +2,6 @@ using System;
 using System.Collections.Generic;
 using System.Runtime.Remoting;
 
-using StrutturaModelloPratica;
 
 
 using VALLAREX.DataAccess.Globalization;

@@ -7,7 +7,6 @@ using System.Collections.Generic;
 using System.Runtime.Remoting;
 using System.Runtime.Serialization.Formatters.Binary;
 
-using StrutturaModelloPratica;
 
 namespace VALLAREX.Cosmo.Interop
 {

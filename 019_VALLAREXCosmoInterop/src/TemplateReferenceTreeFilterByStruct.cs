@@ -4,7 +4,6 @@ using VALLAREX.Utils.Trace;
 using VALLAREX.Cosmo.Interop.Plugins;
 using VALLAREX.Cosmo.Interop;
 using System.Collections.Generic;
-using VALLAREX.DB;
 
 namespace VALLAREX.Cosmo.Interop
 {

@@ -4,7 +4,6 @@ using System.Collections.Generic;
 using System.Runtime.Serialization.Formatters.Binary;
 using System.IO;
 using System.Text;
-using VALLAREX.Cosmo.Gui.WKChannel.Import;
 
 namespace VALLAREX.Cosmo.Interop
 {
@@ -85,7 +84,7 @@ namespace VALLAREX.Cosmo.Interop
 
                 TSC.CompareTree = comparePart;
 
-                if (comparePart != TemplateStructBase.CompareTreeEnum.none)
+                if (comparePart != TemplateStructBase.CompareTreeEnum.notContained)
                 {
 
                     switch (comparePart)

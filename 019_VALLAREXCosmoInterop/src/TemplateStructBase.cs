@@ -4,7 +4,6 @@ using System.Collections.Generic;
 using System.Data;
 using System.Runtime.Serialization.Formatters.Binary;
 using System.IO;
-using VALLAREX.Utility;
 
 namespace VALLAREX.Cosmo.Interop
 {

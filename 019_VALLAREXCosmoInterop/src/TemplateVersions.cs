@@ -70,7 +70,7 @@ namespace VALLAREX.Cosmo.Interop
                 this._endDate.Set(mp.EndDate);
                 // An empty or null studio id marks a wk template; any studio id marks a studio
                 // template.
-                this._templateType = string.IsNullOrEmpty(mp.IdStudio) ? TemplateTypeEnum.wk : TemplateTypeEnum.studio;
+                this._templateType = string.IsNullOrEmpty(mp.IdStudio) ? TemplateTypeEnum.vallarex : TemplateTypeEnum.studio;
                 this._desc = mp.Description;
                 this._versionDesc = mp.VersionDesc;
                 this._note = mp.Note;

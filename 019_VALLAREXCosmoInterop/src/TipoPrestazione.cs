@@ -1,12 +1,7 @@
 using System;
 using System.Collections;
 using System.Text;
-using VALLAREX.ConfigurationSvc;
-using VALLAREX.Interop.PublicCustomerSvc;
-using VALLAREX.Interop.APIEngineSvc;
-using VALLAREX.Interop.AuthenticationModelSvc;
 using VALLAREX.Utils;
-using VALLAREX.Interop.Plugins.DataTableInfo;
 
 namespace VALLAREX.Cosmo.Interop
 {

@@ -8,7 +8,6 @@ using VALLAREX.Utils;
 using VALLAREX.Utils.Trace;
 using Microsoft.Win32;
 using VALLAREX.Cosmo.Interop.Plugins;
-using VALLAREX.Cosmo.Interop.DAO;
 
 namespace VALLAREX.Cosmo.Interop
 {

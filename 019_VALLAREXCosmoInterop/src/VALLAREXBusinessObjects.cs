@@ -1,11 +1,8 @@
 using System;
-using VALLAREX.Cosmo.Interop.Sospesi;
-using VALLAREX.Cosmo.Interop.Utils;
 using System.Collections;
 using System.Data;
 using System.ServiceModel;
 using System.Runtime.Serialization;
-using VALLAREX.Cosmo.Interop.Utils.Dao;
 namespace VALLAREX.Cosmo.Interop
 {
     //*****************************************************************************
@@ -891,19 +888,19 @@ namespace VALLAREX.Cosmo.Interop
 
         public string Alias(int pId)
         {
-            return GetStringField(pId, AliasDefinition.ColNameGet(AliasDefinition.Aliases.alias));
+            return GetStringField(pId, AliasDefinition.ColNameGet(0));
         }
         public string Alias1(int pId)
         {
-            return GetStringField(pId, AliasDefinition.ColNameGet(AliasDefinition.Aliases.alias1));
+            return GetStringField(pId, AliasDefinition.ColNameGet(1));
         }
         public string Alias2(int pId)
         {
-            return GetStringField(pId, AliasDefinition.ColNameGet(AliasDefinition.Aliases.alias2));
+            return GetStringField(pId, AliasDefinition.ColNameGet(2));
         }
         public string Alias3(int pId)
         {
-            return GetStringField(pId, AliasDefinition.ColNameGet(AliasDefinition.Aliases.alias3));
+            return GetStringField(pId, AliasDefinition.ColNameGet(3));
         }
         public string Responsabile(int pId)
         {
@@ -1278,7 +1275,7 @@ namespace VALLAREX.Cosmo.Interop
 		}
 	}
     [Serializable()]
-    public class MovimentoPlaceHolder : VALLAREX.Cosmo.Interop.Protocols.IMovimentoPlaceHolder {
+    public class MovimentoPlaceHolder : IMovimentoPlaceHolder {
         int _id = 0;
         public bool PlaceHolder {
             // Always true: the type only marks a movement slot by id for the IMovimentoPlaceHolder

@@ -380,7 +380,7 @@ namespace VALLAREX.Cosmo.Interop {
 			{
 				bool lFind = false;
 				foreach (Address lAddress in this)
-					if (lAddress.Status != StatusEnum.undefined && lAddress.Status != StatusEnum.unmodified) 
+					if (lAddress.Status != StatusEnum.undefined && lAddress.Status != StatusEnum.unchanged) 
 					{
 						lFind = true;
 						break;

@@ -1,6 +1,6 @@
 using System;
 using System.Xml;
-using StudioClassesUtils;
+using static VALLAREX.Cosmo.Interop.StudioClassesUtils;
 
 
 namespace VALLAREX.Cosmo.Interop

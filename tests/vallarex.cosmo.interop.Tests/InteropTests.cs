@@ -1,0 +1,209 @@
+using System;
+using System.Collections;
+using System.Data;
+using System.IO;
+using System.Security.Cryptography;
+using System.Text;
+using System.Xml;
+using VALLAREX.Cosmo.Interop;
+using VALLAREX.Cosmo.Interop.Plugins.BuiltIn;
+using VALLAREX.Cosmo.Interop.Plugins.Manifest;
+using VALLAREX.Cosmo.Interop.Plugins.Operations;
+using Xunit;
+
+[assembly: CollectionBehavior(DisableTestParallelization = true)]
+
+namespace VALLAREX.Cosmo.Interop.Tests
+{
+    public class InteropTests : IDisposable
+    {
+        readonly string m_Dir = Path.Combine(Path.GetTempPath(), "interoptests" + Guid.NewGuid().ToString("N"));
+        // Each test its own configuration name: providers live as long as the process.
+        readonly string m_Conf = "_t" + Guid.NewGuid().ToString("N");
+
+        static InteropTests()
+        {
+            // The machine registry of Mono in a folder of the tests' own (read at the first access).
+            Environment.SetEnvironmentVariable("MONO_REGISTRY_PATH", Path.Combine(Path.GetTempPath(), "interopregistry" + Guid.NewGuid().ToString("N")));
+        }
+
+        public InteropTests() { Directory.CreateDirectory(m_Dir); }
+
+        public void Dispose() { try { Directory.Delete(m_Dir, true); } catch { } }
+
+        string Write(string pName, string pText)
+        {
+            string l_path = Path.Combine(m_Dir, pName);
+            File.WriteAllText(l_path, pText);
+            return l_path;
+        }
+
+        [Fact]
+        public void SystemParametersComeFromTheManifestOrTheDefaults()
+        {
+            // No manifest registered for this configuration: the product's defaults.
+            Assert.Equal("BPSTUDIO", SystemParameters.PRODUCT_BEHAVIOUR(m_Conf));
+            Assert.Equal("Direzione Studio", SystemParameters.PRODUCT_NAME(m_Conf));
+            Assert.Equal("Direzione Studio", SystemParameters.PRODUCT_DESCRIPTION(m_Conf));
+            Assert.Equal("©2015-" + DateTime.Now.Year + " Northwind Software", SystemParameters.PRODUCT_COPYRIGHT(m_Conf));
+            Assert.Equal("Northwind Software", SystemParameters.PRODUCT_TRADEMARK(m_Conf));
+
+            string l_conf2 = m_Conf + "b";
+            new ManifestInstallAndUpdate(l_conf2).RegisterPluginsOnRegistry(Write("actual_manifest.xml",
+                "<PluginManifest integrationname='BPOINT'><legacyinfo productbehaviour='BPOINT' productname='Nome'" +
+                " productdescription='Descrizione' productcopyright='Copyright' producttrademark='Marchio'/></PluginManifest>"));
+            Assert.Equal("BPOINT", SystemParameters.PRODUCT_BEHAVIOUR(l_conf2));
+            Assert.Equal("Nome", SystemParameters.PRODUCT_NAME(l_conf2));
+            Assert.Equal("Descrizione", SystemParameters.PRODUCT_DESCRIPTION(l_conf2));
+            Assert.Equal("Copyright", SystemParameters.PRODUCT_COPYRIGHT(l_conf2));
+            Assert.Equal("Marchio", SystemParameters.PRODUCT_TRADEMARK(l_conf2));
+
+            // An integration whose manifest lacks a value has no default.
+            string l_conf3 = m_Conf + "c";
+            new ManifestInstallAndUpdate(l_conf3).RegisterPluginsOnRegistry(Write("other_manifest.xml",
+                "<PluginManifest integrationname='CENTRIC'><legacyinfo productname='Nome'/></PluginManifest>"));
+            Assert.Equal("Nome", SystemParameters.PRODUCT_NAME(l_conf3));
+            Assert.ThrowsAny<Exception>(() => SystemParameters.PRODUCT_TRADEMARK(l_conf3));
+        }
+
+        [Fact]
+        public void MenuDataSetTakesAPluginMenu()
+        {
+            DataSet l_menu = MenuInfo.GetMenuDataSet();
+            foreach (string l_table in new[] { MenuInfo.TAB_PANE, MenuInfo.TAB_MENUITEM, MenuInfo.TAB_SUBMENU, MenuInfo.TAB_SUBMENUITEM,
+                MenuInfo.TAB_OPERATION, MenuInfo.TAB_COBOLOPERATION, MenuInfo.TAB_CODEOPERATION, MenuInfo.TAB_DOCOPERATION,
+                MenuInfo.TAB_DRILLOPERATION, MenuInfo.TAB_EXEOPERATION, MenuInfo.TAB_WEBOPERATION, MenuInfo.TAB_OPERATIONPARAM,
+                MenuInfo.TAB_IPSOAEXCHANGE, MenuInfo.TAB_PROJECT })
+                Assert.NotNull(l_menu.Tables[l_table]);
+            foreach (string l_rel in new[] { MenuInfo.FK_MENUPANE, MenuInfo.FK_MENUITEMPARENT, MenuInfo.FK_MENUITEMOPERATION,
+                MenuInfo.FK_PANEOPERATION, MenuInfo.FK_SUBMENUITEMSUBMENU, MenuInfo.FK_SUBMENUITEMPARENT, MenuInfo.FK_SUBMENUITEMOPERATION,
+                MenuInfo.FK_COBOLOPERATION, MenuInfo.FK_CODEOPERATION, MenuInfo.FK_DOCOPERATION, MenuInfo.FK_DRILLOPERATION,
+                MenuInfo.FK_EXEOPERATION, MenuInfo.FK_WEBOPERATION, MenuInfo.FK_OPERATIONPARAM, MenuInfo.FK_DRILLOPERATIONSUBMENU })
+                Assert.NotNull(l_menu.Relations[l_rel]);
+
+            // The host menu: one pane with an item running a code operation.
+            l_menu.Tables[MenuInfo.TAB_OPERATION].Rows.Add(1, "ophost");
+            l_menu.Tables[MenuInfo.TAB_CODEOPERATION].Rows.Add(1, "labelhost");
+            l_menu.Tables[MenuInfo.TAB_PANE].Rows.Add(1, "panehost");
+            DataRow l_item = l_menu.Tables[MenuInfo.TAB_MENUITEM].NewRow();
+            l_item[MenuInfo.COL_PANEID] = 1;
+            l_item[MenuInfo.COL_NR] = 1;
+            l_item[MenuInfo.COL_OPERATION] = 1;
+            l_menu.Tables[MenuInfo.TAB_MENUITEM].Rows.Add(l_item);
+
+            // A plugin menu file with the same ids: a pane with an item and its child, one operation.
+            string l_file = Write("menu.xml",
+                "<menuds><pane><id>1</id><nome>paneplugin</nome></pane>" +
+                "<menuitem><paneid>1</paneid><nr>1</nr><testo>Plugin</testo><operationid>1</operationid></menuitem>" +
+                "<menuitem><paneid>1</paneid><nr>2</nr><parentnr>1</parentnr><testo>Figlio</testo></menuitem>" +
+                "<operation><id>1</id><nome>opplugin</nome><tipo>COD</tipo></operation>" +
+                "<codeoperation><operationid>1</operationid><label>labelplugin</label></codeoperation>" +
+                "<operationparam><operationid>1</operationid><nr>1</nr><nome>p</nome><param>v</param></operationparam></menuds>");
+            new BasicMenuExtenderFromDatasetFile { DsFilePath = l_file }.Append(l_menu, new WKSessionInfoBase());
+
+            DataRow l_pane = l_menu.Tables[MenuInfo.TAB_PANE].Rows.Find(2);
+            Assert.Equal("paneplugin", l_pane[MenuInfo.COL_NAME]);
+            Assert.Equal("panehost", l_menu.Tables[MenuInfo.TAB_PANE].Rows.Find(1)[MenuInfo.COL_NAME]);
+            DataRow[] l_items = l_pane.GetChildRows(MenuInfo.FK_MENUPANE);
+            Assert.Equal(2, l_items.Length);
+            DataRow l_top = Array.Find(l_items, r => (int)r[MenuInfo.COL_NR] == 1);
+            Assert.Equal("Figlio", Assert.Single(l_top.GetChildRows(MenuInfo.FK_MENUITEMPARENT))[MenuInfo.COL_TEXT]);
+            DataRow l_operation = l_top.GetParentRow(MenuInfo.FK_MENUITEMOPERATION);
+            Assert.Equal("opplugin", l_operation[MenuInfo.COL_NAME]);
+            Assert.Equal("labelplugin", Assert.Single(l_operation.GetChildRows(MenuInfo.FK_CODEOPERATION))[MenuInfo.COL_LABEL]);
+            Assert.Equal("v", Assert.Single(l_operation.GetChildRows(MenuInfo.FK_OPERATIONPARAM))[MenuInfo.COL_PARAM]);
+            Assert.Equal("labelhost", l_menu.Tables[MenuInfo.TAB_CODEOPERATION].Rows.Find(1)[MenuInfo.COL_LABEL]);
+        }
+
+        [Fact]
+        public void PasswordHashAndPadlock()
+        {
+            var l_pwd = new Password("segreta");
+            Assert.Equal("segreta", l_pwd.Text);
+            l_pwd.IsEncrypted = true;
+            l_pwd.Text = "segreta";
+            Assert.Equal(Convert.ToBase64String(MD5.Create().ComputeHash(Encoding.ASCII.GetBytes("segreta"))), l_pwd.Text);
+            Assert.Equal("segreta", l_pwd.CosmoText);
+
+            var l_all = new KeyCollection();
+            l_all.Add(new PACKey(PACKey.PAC_MENUST_Backup));
+            l_all.Add(new PACKey(PACKey.PAC_MENUST_Teleassistenza));
+            var l_user = new KeyCollection();
+            l_user.Add(new PACKey("MENUST", "MENUST", "BACKUP", "", ""));
+            var l_padlock = new Padlock(l_all, l_user);
+            Assert.True(l_padlock.Unlock(PACKey.PAC_NULL));
+            Assert.True(l_padlock.Unlock(PACKey.PAC_MENUST_Backup));
+            Assert.False(l_padlock.Unlock(PACKey.PAC_MENUST_Teleassistenza));
+            Assert.False(l_padlock.Unlock(PACKey.PAC_COMUNI_Fax));
+        }
+
+        [Fact]
+        public void MailAndSmsMessagesAreValidated()
+        {
+            string l_error;
+            var l_sms = new CommManagerSMSMessage();
+            Assert.False(l_sms.Validate(out l_error));
+            Assert.Equal("Lista Destinatari Vuota", l_error);
+            var l_to = new SMSDestinationInfo();
+            l_to.SMSAddressInfo.SMSNumber = "3331234567";
+            l_sms.SMSDestinationInfo.Add(l_to);
+            l_sms.SMSMessageContent.Body = "Testo";
+            Assert.False(l_sms.Validate(out l_error));
+            Assert.Contains("Mittente SMS", l_error);
+            l_sms.SenderInfo.Studio.Sms = "Studio";
+            Assert.True(l_sms.Validate(out l_error));
+
+            var l_mail = new CommManagerMailMessage();
+            var l_dest = new MailDestinationInfo();
+            l_dest.ReceiverInfo.Company = "Rossi Srl";
+            l_dest.MailAddressInfo.Street = "Via Roma";
+            l_dest.MailAddressInfo.AddressNumber = "1";
+            l_dest.MailAddressInfo.City = "Milano";
+            l_dest.MailAddressInfo.StateOrProvince = "MI";
+            l_dest.MailAddressInfo.ZipOrPostalCode = "20100";
+            l_mail.MailDestinationInfo.Add(l_dest);
+            SenderInfo l_from = l_mail.SenderInfo;
+            l_from.FirstName = "Mario";
+            l_from.LastName = "Bianchi";
+            l_from.Street = "Via Verdi";
+            l_from.AddressNumber = "2";
+            l_from.City = "Roma";
+            l_from.StateOrProvince = "RM";
+            l_from.ZipOrPostalCode = "00100";
+            l_mail.MailMessageContent.DocumentPath = Path.Combine(m_Dir, "lettera.pdf");
+            Assert.False(l_mail.Validate(out l_error));
+            Assert.Equal("Il Documento specificato non esiste.", l_error);
+            Write("lettera.pdf", "%PDF");
+            Assert.True(l_mail.Validate(out l_error));
+            l_dest.ReceiverInfo.Company = new string('x', 45);
+            Assert.False(l_mail.Validate(out l_error));
+            Assert.Contains("44 caratteri", l_error);
+        }
+
+        [Fact]
+        public void OperationsToAndFromXml()
+        {
+            var l_doc = new XmlDocument();
+            var l_exe = new ExeOperation(3, "Calcolatrice", @"C:\bin\calc.exe");
+            l_exe.AddParameter("modo", "string", "sci");
+            XmlNode l_exeXml = l_exe.ToXml(l_doc);
+            Assert.Equal("exec", l_exeXml.Name);
+            Assert.Equal(@"C:\bin\calc.exe", l_exeXml.SelectSingleNode("pathname").InnerText);
+            Assert.Equal("sci", l_exeXml.SelectSingleNode("param[@name='modo']").InnerText);
+            IWKOperation l_wk = l_exe.ToWKOperation();
+            Assert.Equal(WKOperationType.Exe, l_wk.WKOperationType);
+            Assert.Equal("sci", l_wk.Parameters["MODO"].ParamValue);
+            Assert.Equal(WKOperationType.Unknown, new DrillOperation("menu.xml").ToWKOperation().WKOperationType);
+
+            var l_code = new CodeOperation(4, "Codice", "etichetta");
+            l_code.AddParameter("p", "int", 5);
+            XmlNode l_codeXml = l_code.ToXml(l_doc);
+            Assert.Equal("etichetta", l_codeXml.SelectSingleNode("label").InnerText);
+            Assert.Equal("etichetta", l_code.ToWKOperation().Name);
+            OperationBase l_read = new CodeOperation().FromXml(l_codeXml);
+            Assert.Equal(OperationType.Code, l_read.Type);
+            Assert.Equal(l_codeXml.InnerXml, l_read.Description);
+            Assert.Throws<NotSupportedException>(() => new ExeOperation().FromXml(l_exeXml));
+        }
+    }
+}
