@@ -153,7 +153,7 @@ namespace VALLAREX.Windows.Forms
 			string[] dirs = Directory.GetDirectories(pCurrentFolder);
 			for (int i = 0; i < dirs.Length; i++)
 			{                
-				string name = dirs[i].Substring(dirs[i].LastIndexOf("\\") + 1);
+				string name = Path.GetFileName(dirs[i]);
 				// Only top-level folders refresh the list with the root's files, once per folder
 				// found.
 				if (pCurrentFolder.Equals(_filter))
