@@ -21,20 +21,27 @@ namespace VALLAREX.Utils.Tests
 {
     [ServiceContract]
     [UseNetDataContractSerializer]
-    public interface ICountServices
+    public interface IIndexServices
     {
         [OperationContract]
-        Hashtable Count(ArrayList words);
+        Hashtable Index(ArrayList words);
     }
 
-    public class CountServices : ICountServices
+    // Word -> ArrayList of positions: the DataContractSerializer cannot read that back, Mono's
+    // NetDataContractSerializer neither.
+    public class IndexServices : IIndexServices
     {
-        public Hashtable Count(ArrayList words)
+        public Hashtable Index(ArrayList words)
         {
-            Hashtable counts = new Hashtable();
-            foreach (string w in words)
-                counts[w] = counts.ContainsKey(w) ? (int)counts[w] + 1 : 1;
-            return counts;
+            Hashtable index = new Hashtable();
+            for (int i = 0; i < words.Count; i++)
+            {
+                if (!index.ContainsKey(words[i]))
+                    index[words[i]] = new ArrayList();
+                ((ArrayList)index[words[i]]).Add(i);
+            }
+            index["by"] = SmartContext.GetSmartContext().ExtendedInfo[SmartContext.WELLKNOWNEXTENDEDINFO_USERNAME];
+            return index;
         }
     }
 
@@ -240,27 +247,32 @@ namespace VALLAREX.Utils.Tests
         }
 
         [Fact]
-        public void ContractWithNetDataContractSerializerCarriesHashtableAndArrayListOverTheRuntimeBinding()
+        public void ContractWithNetDataContractSerializerCarriesCollectionsAndTheSmartContextOverTheRuntimeBinding()
         {
             TcpListener probe = new TcpListener(IPAddress.Loopback, 0);
             probe.Start();
             int port = ((IPEndPoint)probe.LocalEndpoint).Port;
             probe.Stop();
             CustomBinding binding = new CustomBinding(RuntimeEncoding(), new TcpTransportBindingElement());
-            string address = "net.tcp://localhost:" + port + "/count";
+            string address = "net.tcp://localhost:" + port + "/index";
 
-            using (ServiceHost host = new ServiceHost(typeof(CountServices)))
+            using (ServiceHost host = new ServiceHost(typeof(IndexServices)))
             {
-                host.AddServiceEndpoint(typeof(ICountServices), binding, address);
+                host.AddServiceEndpoint(typeof(IIndexServices), binding, address);
+                // Mono's ServiceHost does not collect service behaviours from the class's attributes.
+                host.Description.Behaviors.Add(new ServerSmartContextInjectorAttribute());
                 host.Open();
-                ChannelFactory<ICountServices> factory = new ChannelFactory<ICountServices>(binding, address);
-                ICountServices proxy = factory.CreateChannel();
-                Hashtable counts = proxy.Count(new ArrayList { "iva", "irpef", "iva" });
+                ChannelFactory<IIndexServices> factory = new ChannelFactory<IIndexServices>(binding, address);
+                factory.Endpoint.Behaviors.Add(new ClientSmartContextBehavior());
+                IIndexServices proxy = factory.CreateChannel();
+                SmartContext.GetSmartContext().ExtendedInfo[SmartContext.WELLKNOWNEXTENDEDINFO_USERNAME] = "mario";
+                Hashtable index = proxy.Index(new ArrayList { "iva", "irpef", "iva" });
                 ((IClientChannel)proxy).Close();
                 factory.Close();
 
-                Assert.Equal(2, counts["iva"]);
-                Assert.Equal(1, counts["irpef"]);
+                Assert.Equal(new object[] { 0, 2 }, ((ArrayList)index["iva"]).ToArray());
+                Assert.Equal(new object[] { 1 }, ((ArrayList)index["irpef"]).ToArray());
+                Assert.Equal("mario", index["by"]);
             }
         }
     }

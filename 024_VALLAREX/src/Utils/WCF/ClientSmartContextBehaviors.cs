@@ -22,6 +22,7 @@ namespace VALLAREX.Utils.WCF
         }
         public void AddBindingParameters(System.ServiceModel.Description.ServiceEndpoint endpoint, System.ServiceModel.Channels.BindingParameterCollection bindingParameters)
         {
+            UseNetDataContractSerializerAttribute.ApplyIfDeclared(endpoint.Contract);
         }
 
 

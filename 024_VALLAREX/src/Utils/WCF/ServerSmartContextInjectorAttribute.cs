@@ -26,6 +26,8 @@ namespace VALLAREX.Utils.WCF
         public void AddBindingParameters(ServiceDescription serviceDescription, ServiceHostBase serviceHostBase, System.Collections.ObjectModel.Collection<ServiceEndpoint> endpoints, BindingParameterCollection bindingParameters)
         {
             // No binding parameters are added.
+            foreach (ServiceEndpoint l_endpoint in endpoints)
+                UseNetDataContractSerializerAttribute.ApplyIfDeclared(l_endpoint.Contract);
             return;
         }
 

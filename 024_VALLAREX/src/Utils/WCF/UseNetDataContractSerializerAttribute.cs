@@ -20,6 +20,7 @@ namespace VALLAREX.Utils.WCF
     {
         public void AddBindingParameters(ContractDescription contractDescription, ServiceEndpoint endpoint, BindingParameterCollection bindingParameters)
         {
+            ReplaceSerializer(contractDescription);
         }
 
         public void ApplyClientBehavior(ContractDescription contractDescription, ServiceEndpoint endpoint, ClientRuntime clientRuntime)
@@ -34,6 +35,7 @@ namespace VALLAREX.Utils.WCF
 
         public void Validate(ContractDescription contractDescription, ServiceEndpoint endpoint)
         {
+            ReplaceSerializer(contractDescription);
         }
 
         private static void ReplaceSerializer(ContractDescription contractDescription)
@@ -41,12 +43,24 @@ namespace VALLAREX.Utils.WCF
             foreach (OperationDescription operation in contractDescription.Operations)
             {
                 DataContractSerializerOperationBehavior behavior = operation.Behaviors.Find<DataContractSerializerOperationBehavior>();
-                if (behavior != null && !(behavior is NetDataContractSerializerOperationBehavior))
+                if (!(behavior is NetDataContractSerializerOperationBehavior))
                 {
-                    operation.Behaviors.Remove(behavior);
+                    if (behavior != null)
+                        operation.Behaviors.Remove(behavior);
                     operation.Behaviors.Add(new NetDataContractSerializerOperationBehavior(operation));
                 }
             }
+        }
+
+        /// <summary>
+        /// Mono's WCF does not collect contract behaviours from the contract's attributes and builds the
+        /// formatters before applying behaviours: the SmartContext behaviours (client and server) apply this
+        /// one through here while the binding parameters are gathered.
+        /// </summary>
+        internal static void ApplyIfDeclared(ContractDescription contractDescription)
+        {
+            if (contractDescription.ContractType != null && IsDefined(contractDescription.ContractType, typeof(UseNetDataContractSerializerAttribute)))
+                ReplaceSerializer(contractDescription);
         }
 
         private class NetDataContractSerializerOperationBehavior : DataContractSerializerOperationBehavior
