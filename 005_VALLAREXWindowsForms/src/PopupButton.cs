@@ -35,7 +35,7 @@ namespace VALLAREX.Windows.Forms
         #region Constructor
 
         /// <summary>
-        /// Initialize a new instance of the VALLAREX.Windows.Forms.PopupButton class.
+        /// Initialize a new instance of the VALLAREX.Utils.Windows.Forms.PopupButton class.
         /// </summary>
         public PopupButton()
         {
@@ -43,7 +43,7 @@ namespace VALLAREX.Windows.Forms
         }
 
         /// <summary>
-        /// Initialize a new instance of the VALLAREX.Windows.Forms.PopupButton class.
+        /// Initialize a new instance of the VALLAREX.Utils.Windows.Forms.PopupButton class.
         /// </summary>
         /// <param name="pImageList">ImageList object contains images used on control.</param>
         /// <param name="pImageIndexEnabled">Image index in the ImageList, when control is enabled.</param>
@@ -53,7 +53,7 @@ namespace VALLAREX.Windows.Forms
         }
 
         /// <summary>
-        /// Initializes a new instance of the VALLAREX.Windows.Forms.PopupButton class.
+        /// Initializes a new instance of the VALLAREX.Utils.Windows.Forms.PopupButton class.
         /// </summary>
         /// <param name="pImageList">ImageList object contains images used on control.</param>
         /// <param name="pImageIndexEnabled">Image index in the ImageList, when control is enabled.</param>
@@ -64,7 +64,7 @@ namespace VALLAREX.Windows.Forms
         }
 
         /// <summary>
-        /// Initialize a new instance of the VALLAREX.Windows.Forms.PopupButton class.
+        /// Initialize a new instance of the VALLAREX.Utils.Windows.Forms.PopupButton class.
         /// </summary>
         /// <param name="pImageList">ImageList object contains images used on control.</param>
         /// <param name="pImageIndexEnabled">Image index in the ImageList, when control is enabled.</param>
