@@ -36,7 +36,10 @@ namespace VelvoBex.Tests
                 "[pol]\npolicyIdentifier=2.999.1\nCPS.1=http://cps.example.test/cps\n");
             OpenSsl("req -x509 -newkey rsa:2048 -nodes -sha256 -days 30 -keyout ca.key -out ca.pem -subj /C=IT/O=Certificatore/CN=CA_di_prova");
             OpenSsl("x509 -in ca.pem -outform der -out ca.cer");
-            OpenSsl("req -new -newkey rsa:2048 -nodes -keyout signer.key -out signer.csr -subj /C=IT/O=VALLAREX/CN=Rossi_Mario/GN=Mario/SN=Rossi/serialNumber=TINIT-RSSMRA80A01H501U/dnQualifier=1");
+            // The signer's key is a fixed one: Mono's store loses about one key in 25 that certmgr stores (it pads D, DP, DQ or
+            // InverseQ with a zero byte that BoringSSL refuses as DER), and the example then finds the certificate without its key.
+            File.Copy(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "signer.key"), F("signer.key"));
+            OpenSsl("req -new -key signer.key -out signer.csr -subj /C=IT/O=VALLAREX/CN=Rossi_Mario/GN=Mario/SN=Rossi/serialNumber=TINIT-RSSMRA80A01H501U/dnQualifier=1");
             OpenSsl("x509 -req -in signer.csr -CA ca.pem -CAkey ca.key -set_serial 2 -days 30 -sha256 -extfile ext.cnf -extensions signer -out signer.pem");
             OpenSsl("pkcs12 -export -in signer.pem -inkey signer.key -out signer.pfx -passout pass:prova -keypbe PBE-SHA1-3DES -certpbe PBE-SHA1-3DES -macalg sha1");
             Signer = new X509Certificate2(F("signer.pfx"), "prova", X509KeyStorageFlags.Exportable);
