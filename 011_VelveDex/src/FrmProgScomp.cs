@@ -369,8 +369,8 @@ namespace VelveDex
 				catch (SocketException se)
 				{
 					this._Registratore.Write(String.Format("SocketException : {0}", se.ToString()));
-					ChiudiFormScomp();
 					_CodiceDiRitorno = ERR_COMUNICAZIONE_VIA_SOCKET;
+					ChiudiFormScomp();
 				}
 				catch (Exception e)
 				{

@@ -77,10 +77,22 @@ namespace VelveDex.Tests
         // Clicks the button of the dialog with this title (the window names under Mono are the control texts).
         static void Premi(string titolo, string pulsante)
         {
-            string finestra = Esegui("xdotool", "search --sync --onlyvisible --name \"^" + titolo + "$\"").Split('\n')[0];
-            Match m = Regex.Match(Esegui("xwininfo", "-tree -id " + finestra), @"(0x[0-9a-f]+) """ + Regex.Escape(pulsante) + @""":");
-            Assert.True(m.Success, pulsante + " not in " + titolo);
-            Esegui("xdotool", "mousemove --window " + m.Groups[1].Value + " 5 5 click 1");
+            string cerca = "search --onlyvisible --name \"^" + titolo + "$\"";
+            // the other test projects' windows share the display: raise the dialog before the click, and click
+            // again while it stays open; xdotool search stops at once (BadWindow) when another window closes
+            bool premuto = false;
+            for (int i = 0; i < 20; i++)
+            {
+                string finestra = Esegui("xdotool", premuto ? cerca : "search --sync" + cerca.Substring(6)).Split('\n')[0];
+                if (finestra.Length == 0 && premuto && Esegui("xdotool", cerca).Length == 0) return;
+                if (finestra.Length == 0) continue;
+                Match m = Regex.Match(Esegui("xwininfo", "-tree -id " + finestra), @"(0x[0-9a-f]+) """ + Regex.Escape(pulsante) + @""":");
+                if (!m.Success && premuto) continue;
+                Assert.True(m.Success, pulsante + " not in " + titolo);
+                Esegui("xdotool", "windowraise " + finestra + " mousemove --window " + m.Groups[1].Value + " 5 5 click 1");
+                premuto = true;
+                System.Threading.Thread.Sleep(1000);
+            }
         }
 
         int VelveDex(Action dialoghi)
