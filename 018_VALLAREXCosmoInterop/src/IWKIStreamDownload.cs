@@ -56,6 +56,15 @@ namespace VALLAREX.Cosmo.Interop
 
     }
 
+    /// <summary>
+    /// The stream service as the client reaches it (IWKIStream1.svc): download and upload in one contract.
+    /// </summary>
+    [ServiceContract]
+    [UseNetDataContractSerializer]
+    public interface IWKIStream1 : IWKIStreamDownload1, IWKIStreamUpload1
+    {
+    }
+
 
 
 }
