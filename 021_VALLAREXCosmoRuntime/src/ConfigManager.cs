@@ -97,10 +97,10 @@ namespace VALLAREX.Cosmo.Runtime
                 // Both lookups read the Machine-scoped "default" attribute. The literal
                 // "__default_value__" is the sentinel for "not configured", so a stored value
                 // equal to it also counts as missing.
-                VALLAREXConfigStorage.GetParameter(ProductConfig, CONFIG_SEZIONE_CLIENT, CONFIG_CHIAVE_PATHCLIENT, "default", "__default_value__", VALLAREXConfigStorage.PARAMETER_TYPE.Machine, out PRes);
+                VALLAREXConfigStorage.GetParameter(ProductConfig, CONFIG_SEZIONE_CLIENT, CONFIG_CHIAVE_PATHCLIENT, "default", "__default_value__", VALLAREXConfigStorage.PARAMETER_TYPE.Machine, ref PRes);
                 if(PRes == "__default_value__")
                 {
-                    VALLAREXConfigStorage.GetParameter(ProductConfig, CONFIG_SEZIONE_SERVER, CONFIG_CHIAVE_PATHSERVER, "default", "__default_value__", VALLAREXConfigStorage.PARAMETER_TYPE.Machine, out PRes);
+                    VALLAREXConfigStorage.GetParameter(ProductConfig, CONFIG_SEZIONE_SERVER, CONFIG_CHIAVE_PATHSERVER, "default", "__default_value__", VALLAREXConfigStorage.PARAMETER_TYPE.Machine, ref PRes);
                     // Reached only when neither the Client nor the Server path is configured. The
                     // message names only the Client section and key, even though the Server lookup
                     // failed too.
@@ -148,8 +148,8 @@ namespace VALLAREX.Cosmo.Runtime
                     {
                         // Recupera il nome dell'ultimo utente e l'ultimo studio in uso
                         string lastUsername = String.Empty, lastStudio = String.Empty;
-                        VALLAREXConfigStorage.GetParameter(ProductConfig, CONFIG_SEZIONE_CLIENT, "Login", "LastUserName", "", VALLAREXConfigStorage.PARAMETER_TYPE.User, out lastUsername);                        
-                        VALLAREXConfigStorage.GetParameter(ProductConfig, CONFIG_SEZIONE_CLIENT, "Login", "LastTrademark", "", VALLAREXConfigStorage.PARAMETER_TYPE.User, out lastStudio);
+                        VALLAREXConfigStorage.GetParameter(ProductConfig, CONFIG_SEZIONE_CLIENT, "Login", "LastUserName", "", VALLAREXConfigStorage.PARAMETER_TYPE.User, ref lastUsername);                        
+                        VALLAREXConfigStorage.GetParameter(ProductConfig, CONFIG_SEZIONE_CLIENT, "Login", "LastTrademark", "", VALLAREXConfigStorage.PARAMETER_TYPE.User, ref lastStudio);
 
                         // Se ci sono entrambi
                         if (!String.IsNullOrEmpty(lastUsername) && !String.IsNullOrEmpty(lastStudio))
@@ -215,14 +215,14 @@ namespace VALLAREX.Cosmo.Runtime
         public static bool GetAnyServerPresence()
         {
             string PRes = String.Empty;
-            VALLAREXConfigStorage.GetParameter(ConfigManager.ProductConfig, ConfigManager.CONFIG_SEZIONE_SERVER, ConfigManager.CONFIG_CHIAVE_PATHSERVER, "default", "__default_value__", VALLAREXConfigStorage.PARAMETER_TYPE.Machine, out PRes);
+            VALLAREXConfigStorage.GetParameter(ConfigManager.ProductConfig, ConfigManager.CONFIG_SEZIONE_SERVER, ConfigManager.CONFIG_CHIAVE_PATHSERVER, "default", "__default_value__", VALLAREXConfigStorage.PARAMETER_TYPE.Machine, ref PRes);
             return PRes != "__default_value__";
         }
 
         public static bool GetServerPresence()
         {
             string PRes = String.Empty;
-            VALLAREXConfigStorage.GetParameter(ConfigManager.ProductConfig, ConfigManager.CONFIG_SEZIONE_SERVER, ConfigManager.CONFIG_CHIAVE_PATHSERVER, "default", "__default_value__", VALLAREXConfigStorage.PARAMETER_TYPE.Machine, out PRes);
+            VALLAREXConfigStorage.GetParameter(ConfigManager.ProductConfig, ConfigManager.CONFIG_SEZIONE_SERVER, ConfigManager.CONFIG_CHIAVE_PATHSERVER, "default", "__default_value__", VALLAREXConfigStorage.PARAMETER_TYPE.Machine, ref PRes);
             if (PRes == "__default_value__")//non ci sono configurazioni server per il path del bpoint.bid (significa che non sono su un server quindi server non presente)
                 return false;
 

@@ -178,10 +178,10 @@ namespace VALLAREX.Cosmo.Runtime
         public static VALLAREX.Cosmo.Interop.SistInfoCode GetSistInfoCode(string productConfig)
         {
             if (productConfig == "CENTRIC")
-                return VALLAREX.Cosmo.Interop.SistInfoCode.A;
+                return VALLAREX.Cosmo.Interop.SistInfoCode.CENTRIC;
             else if (productConfig == "BPSTUDIO"
                 || productConfig == "BPOINT")
-                return VALLAREX.Cosmo.Interop.SistInfoCode.D_EG_SCAD_ANN;
+                return VALLAREX.Cosmo.Interop.SistInfoCode.SISTE;
             else
                 throw new System.ApplicationException("Invalid Product config: '" + productConfig + "'");
         }

@@ -14,7 +14,6 @@ using VALLAREX.Configuration;
 using VALLAREX.Cosmo.Interop;
 using VALLAREX.Cosmo.Interop.Plugins.Operations;
 using VALLAREX.Cosmo.Interop.Plugins.Menues;
-using VALLAREX.Cosmo.Interop.Plugins.Forms;
 using VALLAREX.Cosmo.Interop.Plugins.Manifest;
 using VALLAREX.Cosmo.Runtime;
 using VALLAREX.Utils;

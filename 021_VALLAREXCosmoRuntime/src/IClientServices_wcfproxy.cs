@@ -4,7 +4,6 @@ using System.Diagnostics;
 using System.Runtime.Remoting;
 using System.Windows.Forms;
 using VALLAREX.Cosmo.Interop;
-using VALLAREX.Dirstudio.Interop;
 using VALLAREX.Utils.Trace;
 
 namespace VALLAREX.Cosmo.Runtime

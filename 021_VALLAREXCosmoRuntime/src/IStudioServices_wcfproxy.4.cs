@@ -4,13 +4,9 @@ using System.Diagnostics;
 using System.Runtime.CompilerServices;
 using System.ServiceModel;
 using VALLAREX.Cosmo.Interop;
-using C = VALLAREX.Cosmo.Client;
-using VALLAREX.Utils.Collections;
 using System.Data.Common;
 using System.Collections.Generic;
 using System.Windows.Forms;
-using VALLAREX.Utils.ExceptionManagment;
-using VALLAREX.Cosmo.WcfProxies;
 using Trace = VALLAREX.Utils.Trace;
 
 namespace VALLAREX.Cosmo.Runtime

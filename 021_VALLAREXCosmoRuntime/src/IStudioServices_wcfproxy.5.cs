@@ -4,8 +4,7 @@ using System.Collections.Generic;
 using System.Diagnostics;
 using System.ServiceModel;
 using VALLAREX.Cosmo.Interop;
-using VALLAREX.Cosmo.Interop.DirezioneStudio;
-using VALLAREX.Cosmo.Interop.ExportObjMasterData;
+using static VALLAREX.Cosmo.Interop.ExportObjMasterData;
 using VALLAREX.Utils;
 using VALLAREX.Utils.Trace;
 

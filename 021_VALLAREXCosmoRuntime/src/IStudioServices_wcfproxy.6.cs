@@ -5,7 +5,6 @@ using VALLAREX.Cosmo.Interop;
 using VALLAREX.Utils.Trace;
 using System.Diagnostics;
 using System.Data;
-using VALLAREX.Cosmo.Runtime.Services;
 using System.ServiceModel;
 
 namespace VALLAREX.Cosmo.Runtime

@@ -6,7 +6,8 @@ using System.Data;
 using System.Collections.Generic;
 
 using VALLAREX.Cosmo.Interop;
-using VALLAREX.Cosmo.Interop.Struttura;
+using Attivita = VALLAREX.Cosmo.Interop.Struttura.Attivita;
+using Lavoro = VALLAREX.Cosmo.Interop.Struttura.Lavoro;
 using VALLAREX.Utils.Trace;
 using VALLAREX.Cosmo.Interop.Plugins;
 

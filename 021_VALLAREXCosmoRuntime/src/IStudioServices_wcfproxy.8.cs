@@ -6,7 +6,8 @@ using System.Runtime.Serialization.Formatters.Binary;
 using System.Diagnostics;
 
 using VALLAREX.Cosmo.Interop;
-using VALLAREX.Cosmo.Interop.Struttura;
+using Attivita = VALLAREX.Cosmo.Interop.Struttura.Attivita;
+using Lavoro = VALLAREX.Cosmo.Interop.Struttura.Lavoro;
 
 using VALLAREX.Utils.Trace;
 

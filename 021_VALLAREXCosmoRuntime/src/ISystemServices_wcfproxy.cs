@@ -8,7 +8,6 @@ using VALLAREX.Cosmo.Interop;
 using VALLAREX.DataAccess.Globalization;
 using VALLAREX.Utils;
 using VALLAREX.Utils.Computer;
-using VALLAREX.Utils.Messages;
 using VALLAREX.Utils.Trace;
 
 namespace VALLAREX.Cosmo.Runtime

@@ -19,7 +19,7 @@ namespace VALLAREX.Cosmo.Runtime
 				DataSet ds = svc.GetMenuData();
 
 				IPluginInstancesProvider clientWise = ClientPluginInstancesProvider.ConfiguredProvider;
-				System.Collections.Generic.IList<IMenuExtender> extenders = clientWise.GetMenuExtenders(MenuExtenderType.BaseMenu);
+				System.Collections.Generic.IList<IMenuExtender> extenders = clientWise.GetMenuExtenders(MenuExtenderType.Client);
 
 				if (extenders.Count == 0)
 					tcx.TraceMessage("No menu extended found");

@@ -1,14 +1,13 @@
 using System;
-using Utils = VALLAREX.Utils;
 using Cfg = VALLAREX.Configuration;
-using DAL = VALLAREX.DataAccess.Configuration;
-using Cosmo = VALLAREX.Cosmo.Interop;
 using System.Data;
 using System.Data.Sql;
 using System.ServiceModel;
 
 namespace VALLAREX.Cosmo.Runtime
 {
+    using Utils = VALLAREX.Utils;
+    using Cosmo = VALLAREX.Cosmo.Interop;
 
     #region Public Wcf Proxy classes (for the client)
 

@@ -5,12 +5,6 @@ namespace VALLAREX.Cosmo.Runtime {
 
 	using VALLAREX.Cosmo.Interop;
 	using VALLAREX.Cosmo.Interop.Plugins;
-	using VALLAREX.Cosmo.Utilities;
-	using VALLAREX.Cosmo.Base;
-	using VALLAREX.Cosmo.Object;
-	using VALLAREX.Cosmo.DataAccess;
-	using VALLAREX.Cosmo.DataAccess.Interop;
-	using VALLAREX.Cosmo.TextResources;
 	using VALLAREX.Utils;
 	using VALLAREX.Utils.WCF;
 	using VALLAREX.Utils.Trace;

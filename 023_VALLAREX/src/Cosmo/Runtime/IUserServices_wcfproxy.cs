@@ -5,11 +5,8 @@ using System.Diagnostics;
 using System.ServiceModel;
 
 using VALLAREX.Utils;
-using VALLAREX.Utils.Crittografia;
-using VALLAREX.Utils.Data;
 using VALLAREX.Utils.Trace;
 using VALLAREX.Cosmo.Interop;
-using VALLAREX.DataAccess.VALLAREXDataProvider;
 
 namespace VALLAREX.Cosmo.Runtime
 {

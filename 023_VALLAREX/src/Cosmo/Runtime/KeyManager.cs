@@ -1,7 +1,6 @@
 using System;
 using VALLAREX.Utils.Trace;
 using VALLAREX.Configuration;
-using VALLAREX.Cosmo.Components;
 using VALLAREX.Cosmo.Interop;
 using Locale = VALLAREX.Cosmo.Runtime.Locale;
 
