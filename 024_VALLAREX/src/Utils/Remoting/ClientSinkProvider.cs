@@ -1,5 +1,4 @@
 using System;
-using System.Collections;
 using System.Diagnostics;
 using System.IO;
 using System.Runtime.Remoting.Channels;
@@ -22,23 +21,15 @@ namespace VALLAREX.Utils.Remoting
             return new ClientSink(Next.CreateSink(channel, url, remoteChannelData));
         }
 
-        class ClientSink : BaseChannelSinkWithProperties, IMessageSink, IClientChannelSink
+        class ClientSink : PassThroughSink, IMessageSink
         {
-            readonly IClientChannelSink m_Next;
-
-            public ClientSink(IClientChannelSink next)
+            public ClientSink(IClientChannelSink next) : base(next)
             {
-                m_Next = next;
             }
 
             public IMessageSink NextSink
             {
-                get { return (IMessageSink)m_Next; }
-            }
-
-            public IClientChannelSink NextChannelSink
-            {
-                get { return m_Next; }
+                get { return (IMessageSink)NextChannelSink; }
             }
 
             public IMessage SyncProcessMessage(IMessage msg)
@@ -49,26 +40,6 @@ namespace VALLAREX.Utils.Remoting
             public IMessageCtrl AsyncProcessMessage(IMessage msg, IMessageSink replySink)
             {
                 return NextSink.AsyncProcessMessage(msg, replySink);
-            }
-
-            public void ProcessMessage(IMessage msg, ITransportHeaders requestHeaders, Stream requestStream, out ITransportHeaders responseHeaders, out Stream responseStream)
-            {
-                m_Next.ProcessMessage(msg, requestHeaders, requestStream, out responseHeaders, out responseStream);
-            }
-
-            public void AsyncProcessRequest(IClientChannelSinkStack sinkStack, IMessage msg, ITransportHeaders headers, Stream stream)
-            {
-                m_Next.AsyncProcessRequest(sinkStack, msg, headers, stream);
-            }
-
-            public void AsyncProcessResponse(IClientResponseChannelSinkStack sinkStack, object state, ITransportHeaders headers, Stream stream)
-            {
-                sinkStack.AsyncProcessResponse(headers, stream);
-            }
-
-            public Stream GetRequestStream(IMessage msg, ITransportHeaders headers)
-            {
-                return null;
             }
         }
     }
@@ -86,27 +57,20 @@ namespace VALLAREX.Utils.Remoting
             return new RawSink(Next.CreateSink(channel, url, remoteChannelData), url);
         }
 
-        class RawSink : BaseChannelSinkWithProperties, IClientChannelSink
+        class RawSink : PassThroughSink
         {
-            readonly IClientChannelSink m_Next;
             readonly string m_Url;
 
-            public RawSink(IClientChannelSink next, string url)
+            public RawSink(IClientChannelSink next, string url) : base(next)
             {
-                m_Next = next;
                 m_Url = url;
             }
 
-            public IClientChannelSink NextChannelSink
-            {
-                get { return m_Next; }
-            }
-
-            public void ProcessMessage(IMessage msg, ITransportHeaders requestHeaders, Stream requestStream, out ITransportHeaders responseHeaders, out Stream responseStream)
+            public override void ProcessMessage(IMessage msg, ITransportHeaders requestHeaders, Stream requestStream, out ITransportHeaders responseHeaders, out Stream responseStream)
             {
                 Stopwatch watch = Stopwatch.StartNew();
                 long sent = requestStream.CanSeek ? requestStream.Length : -1;
-                m_Next.ProcessMessage(msg, requestHeaders, requestStream, out responseHeaders, out responseStream);
+                base.ProcessMessage(msg, requestHeaders, requestStream, out responseHeaders, out responseStream);
                 long received = responseStream != null && responseStream.CanSeek ? responseStream.Length : -1;
                 using (TraceContext tc = new TraceContext())
                 {
@@ -114,21 +78,44 @@ namespace VALLAREX.Utils.Remoting
                         m_Url, msg.Properties["__MethodName"], sent, received, watch.ElapsedMilliseconds));
                 }
             }
+        }
+    }
 
-            public void AsyncProcessRequest(IClientChannelSinkStack sinkStack, IMessage msg, ITransportHeaders headers, Stream stream)
-            {
-                m_Next.AsyncProcessRequest(sinkStack, msg, headers, stream);
-            }
+    /// <summary>
+    /// Client channel sink that hands each request to the next sink as it is; the sinks above derive from it.
+    /// </summary>
+    public class PassThroughSink : BaseChannelSinkWithProperties, IClientChannelSink
+    {
+        readonly IClientChannelSink m_Next;
 
-            public void AsyncProcessResponse(IClientResponseChannelSinkStack sinkStack, object state, ITransportHeaders headers, Stream stream)
-            {
-                sinkStack.AsyncProcessResponse(headers, stream);
-            }
+        public PassThroughSink(IClientChannelSink next)
+        {
+            m_Next = next;
+        }
 
-            public Stream GetRequestStream(IMessage msg, ITransportHeaders headers)
-            {
-                return null;
-            }
+        public IClientChannelSink NextChannelSink
+        {
+            get { return m_Next; }
+        }
+
+        public virtual void ProcessMessage(IMessage msg, ITransportHeaders requestHeaders, Stream requestStream, out ITransportHeaders responseHeaders, out Stream responseStream)
+        {
+            m_Next.ProcessMessage(msg, requestHeaders, requestStream, out responseHeaders, out responseStream);
+        }
+
+        public virtual void AsyncProcessRequest(IClientChannelSinkStack sinkStack, IMessage msg, ITransportHeaders headers, Stream stream)
+        {
+            m_Next.AsyncProcessRequest(sinkStack, msg, headers, stream);
+        }
+
+        public void AsyncProcessResponse(IClientResponseChannelSinkStack sinkStack, object state, ITransportHeaders headers, Stream stream)
+        {
+            sinkStack.AsyncProcessResponse(headers, stream);
+        }
+
+        public Stream GetRequestStream(IMessage msg, ITransportHeaders headers)
+        {
+            return null;
         }
     }
 }

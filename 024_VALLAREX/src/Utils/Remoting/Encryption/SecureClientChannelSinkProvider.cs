@@ -23,24 +23,17 @@ namespace VALLAREX.Utils.Remoting.Encryption
         }
     }
 
-    internal class SecureClientChannelSink : BaseChannelSinkWithProperties, IClientChannelSink
+    internal class SecureClientChannelSink : PassThroughSink
     {
-        readonly IClientChannelSink m_Next;
         readonly object m_Lock = new object();
         Guid m_TransactionID;
         SymmetricAlgorithm m_SharedKey;
 
-        public SecureClientChannelSink(IClientChannelSink next)
+        public SecureClientChannelSink(IClientChannelSink next) : base(next)
         {
-            m_Next = next;
         }
 
-        public IClientChannelSink NextChannelSink
-        {
-            get { return m_Next; }
-        }
-
-        public void ProcessMessage(IMessage msg, ITransportHeaders requestHeaders, Stream requestStream, out ITransportHeaders responseHeaders, out Stream responseStream)
+        public override void ProcessMessage(IMessage msg, ITransportHeaders requestHeaders, Stream requestStream, out ITransportHeaders responseHeaders, out Stream responseStream)
         {
             byte[] request = ReadAll(requestStream);
             for (int attempt = 0; ; attempt++)
@@ -56,7 +49,7 @@ namespace VALLAREX.Utils.Remoting.Encryption
                 }
                 requestHeaders[CommonHeaders.Transaction] = SecureTransaction.SendingEncryptedMessage.ToString();
                 requestHeaders[CommonHeaders.ID] = id;
-                m_Next.ProcessMessage(msg, requestHeaders, new MemoryStream(Transform(key.CreateEncryptor(), request)), out responseHeaders, out responseStream);
+                NextChannelSink.ProcessMessage(msg, requestHeaders, new MemoryStream(Transform(key.CreateEncryptor(), request)), out responseHeaders, out responseStream);
 
                 string transaction = (string)responseHeaders[CommonHeaders.Transaction];
                 if (transaction == SecureTransaction.SendingEncryptedResult.ToString())
@@ -84,7 +77,7 @@ namespace VALLAREX.Utils.Remoting.Encryption
                 headers[CommonHeaders.PublicKey] = rsa.ToXmlString(false);
                 ITransportHeaders responseHeaders;
                 Stream responseStream;
-                m_Next.ProcessMessage(msg, headers, new MemoryStream(), out responseHeaders, out responseStream);
+                NextChannelSink.ProcessMessage(msg, headers, new MemoryStream(), out responseHeaders, out responseStream);
                 if ((string)responseHeaders[CommonHeaders.Transaction] != SecureTransaction.SendingSharedKey.ToString())
                     throw new SecureRemotingException("The server did not send the shared key");
 
@@ -109,22 +102,12 @@ namespace VALLAREX.Utils.Remoting.Encryption
                 return transform.TransformFinalBlock(data, 0, data.Length);
         }
 
-        public void AsyncProcessRequest(IClientChannelSinkStack sinkStack, IMessage msg, ITransportHeaders headers, Stream stream)
+        public override void AsyncProcessRequest(IClientChannelSinkStack sinkStack, IMessage msg, ITransportHeaders headers, Stream stream)
         {
             ITransportHeaders responseHeaders;
             Stream responseStream;
             ProcessMessage(msg, headers, stream, out responseHeaders, out responseStream);
             sinkStack.AsyncProcessResponse(responseHeaders, responseStream);
-        }
-
-        public void AsyncProcessResponse(IClientResponseChannelSinkStack sinkStack, object state, ITransportHeaders headers, Stream stream)
-        {
-            sinkStack.AsyncProcessResponse(headers, stream);
-        }
-
-        public Stream GetRequestStream(IMessage msg, ITransportHeaders headers)
-        {
-            return null;
         }
     }
 }
