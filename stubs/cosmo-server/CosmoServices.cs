@@ -18,6 +18,7 @@ namespace CosmoServer
         private readonly string m_Folder;
         private readonly XmlElement m_Settings;
         private readonly object m_Lock = new object();
+        private static readonly string[] SmartLicenceParameters = { "activationsmart", "serversmart", "trialperiodsmart", "forcedsmart", "forcedpremium", "setupsmart" };
         private readonly Dictionary<string, KeyValuePair<string, long>> m_Chunks = new Dictionary<string, KeyValuePair<string, long>>();
 
         public CosmoServices(string folder)
@@ -65,6 +66,9 @@ namespace CosmoServer
         public string GetServerParameter(string keyName, string attributeName)
         {
             Called("ISystemServices.GetServerParameter");
+            // The DS-SMART licence and trial settings are never answered: no trial or forced configuration is open.
+            if (Array.IndexOf(SmartLicenceParameters, attributeName.ToLowerInvariant()) >= 0)
+                return "";
             foreach (XmlElement parameter in m_Settings.SelectNodes("parameter"))
             {
                 if (string.Equals(parameter.GetAttribute("key"), keyName, StringComparison.OrdinalIgnoreCase)

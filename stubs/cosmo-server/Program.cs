@@ -4,7 +4,11 @@
 // (ChannelCache.pfCreateBinding without SSL: DynamicEncoderMessageBindingElement over binary encoding, GZip, then
 // TCP), each contract at net.tcp://localhost:<port>/<baseaddress>/<Contract>.svc, the SmartContext read as the
 // server does (ServerSmartContextInjectorAttribute), parameters through the UseNetDataContractSerializer formatter.
-// Every licence operation refuses: the licence of a module is "not found" (-110).
+// Every licence operation refuses: the licence of a module is "not found" (-110), and the DS-SMART licence and trial
+// settings (Setup/activationsmart, serversmart, trialperiodsmart, forcedsmart, forcedpremium, setupsmart) are never
+// answered, whatever the settings say.
+//
+// An operation is added as Contracts.cs says: its declaration there, its body in CosmoServices.cs.
 //
 // Start: mono CosmoServer.exe <folder> [port]   (port 0 or none: a free one; prints "listening <base address>" when
 // ready; stops at the end of its input)
@@ -12,7 +16,7 @@
 // The folder is the server's installation, the root of the names it is asked for:
 //   cosmoserver.xml        its settings, all optional:
 //                          <cosmoserver baseaddress="bpointds" ping="true" pinginterval="120" chunksize="1048576">
-//                            <parameter key="Setup" attribute="trialperiodsmart" value="60"/>  (GetServerParameter;
+//                            <parameter key="Setup" attribute="language" value="it-IT"/>  (GetServerParameter;
 //                          </cosmoserver>                                  keys and attributes without case)
 //                          baseaddress is the client's Client/remoting/wcfbaseaddress; ping and pinginterval answer
 //                          IDebugInterface.PingInfo; chunksize is the largest piece the stream service sends at once.

@@ -26,7 +26,7 @@ namespace VALLAREX.Cosmo.Runtime.Tests
             ServerDir = F("server");
             Directory.CreateDirectory(ServerDir);
             File.WriteAllText(Path.Combine(ServerDir, "cosmoserver.xml"),
-                "<cosmoserver ping='true' pinginterval='1'><parameter key='Setup' attribute='trialperiodsmart' value='60'/></cosmoserver>");
+                "<cosmoserver ping='true' pinginterval='1'><parameter key='Setup' attribute='language' value='it-IT'/></cosmoserver>");
             File.WriteAllText(Path.Combine(ServerDir, "menu.xml"),
                 "<menuds><pane><id>1</id><nome>server</nome></pane><operation><id>1</id><nome>opserver</nome></operation></menuds>");
             string root = Directory.GetParent(AppDomain.CurrentDomain.BaseDirectory).FullName;
@@ -103,8 +103,8 @@ namespace VALLAREX.Cosmo.Runtime.Tests
         {
             ISystemServices system = (ISystemServices)DynaCaller.Invoke(typeof(ISystemServices));
 
-            Assert.Equal("60", system.GetServerParameter("setup", "TrialPeriodSmart"));
-            Assert.Equal("", system.GetServerParameter("Setup", "serversmart"));
+            Assert.Equal("it-IT", system.GetServerParameter("setup", "Language"));
+            Assert.Equal("", system.GetServerParameter("Setup", "country"));
             Assert.Same(system, DynaCaller.Invoke(typeof(ISystemServices)));
         }
 
