@@ -161,8 +161,8 @@ namespace InstallerSetupClient
                 {
                     log.Write("stardsnet ret=" + ps.ExitCode.ToString());
                     // Only -100 forces a rollback; other nonzero codes are logged and setup
-                    // continues.
-                    if (ps.ExitCode == -100)
+                    // continues. Exit codes are one byte on Linux: -100 arrives as 156.
+                    if ((sbyte)ps.ExitCode == -100)
                     {
                         _forcerollback = true;
                         return;

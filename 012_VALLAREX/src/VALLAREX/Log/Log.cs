@@ -49,7 +49,7 @@ namespace VALLAREX.Log
         {
             string path = string.Empty;
 
-            string rootPath = Env.PreparePath(new string[] { System.IO.Path.GetPathRoot(Environment.SystemDirectory) });
+            string rootPath = Env.PreparePath(new string[] { System.IO.Path.GetPathRoot(Environment.SystemDirectory.Length > 0 ? Environment.SystemDirectory : Path.GetTempPath()) });
             bool isServiceSession = false;
 
             // An empty user name on Windows NT is taken as a service session, which logs to the

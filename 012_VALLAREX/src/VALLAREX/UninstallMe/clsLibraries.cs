@@ -33,7 +33,7 @@ namespace VALLAREX.UninstallMe
         /// </summary>
         static clsLibraries()
         {
-            _winrootPath = Path.GetDirectoryName(Environment.GetFolderPath(Environment.SpecialFolder.System));
+            _winrootPath = Path.GetDirectoryName(Environment.SystemDirectory.Length > 0 ? Environment.SystemDirectory : Path.GetTempPath());
             _programPath = Environment.GetFolderPath(Environment.SpecialFolder.ProgramFiles);
             _tempUserPath = Path.GetDirectoryName(Environment.GetFolderPath(Environment.SpecialFolder.ApplicationData));
         }
@@ -149,7 +149,7 @@ namespace VALLAREX.UninstallMe
                     catch (Exception ex)
                     {
                         tc.TraceError(ex, TraceEventType.Warning);
-                        String lMsgTemp = String.Format(Locale.CLSLIBRARIES_MSG_IMPCANCCARTELLA, pFolderPath, ex.Message);
+                        String lMsgTemp = String.Format(Locale.CLSLIBRARIES_MSG_IMPCANCCARTELLA, pFolderPath, ex.Message, String.Empty);
                         lDialogRes = System.Windows.Forms.MessageBox.Show(lMsgTemp, String.Empty, System.Windows.Forms.MessageBoxButtons.RetryCancel, System.Windows.Forms.MessageBoxIcon.Error);
                     }
                 } while (lDialogRes != System.Windows.Forms.DialogResult.Cancel && lDialogRes != System.Windows.Forms.DialogResult.None);
