@@ -362,6 +362,11 @@ namespace VALLAREX.Cosmo.Interop
         /// </summary>
         public static string PRODUCT_CONFIG { get { return "BPOINT"; } }
 
+        /// <summary>
+        /// The text of a false setting in the configuration store.
+        /// </summary>
+        public const string FALSE = "FALSE";
+
         //BreakPoint = per definire lo stile dei messaggi utilizzati lato launcher
 
         public static string PRODUCT_BEHAVIOUR(string pConfigurationName){return msPluginInstancesProvider(pConfigurationName).GetLegacyInfo("productbehaviour");}
