@@ -600,6 +600,234 @@ namespace VALLAREX.Conversions {
                 return ResourceManager.GetString("CLSMAIN_MSG_VSDB", resourceCulture);
             }
         }
+        
+        internal static string CONVERSIONINFO_MSG_IMPVSATT {
+            get {
+                return ResourceManager.GetString("CONVERSIONINFO_MSG_IMPVSATT", resourceCulture);
+            }
+        }
+        
+        internal static string CONVERSIONINFO_MSG_VSDBKO {
+            get {
+                return ResourceManager.GetString("CONVERSIONINFO_MSG_VSDBKO", resourceCulture);
+            }
+        }
+        
+        internal static string COSMODB_MSG_BPOINTDBKO {
+            get {
+                return ResourceManager.GetString("COSMODB_MSG_BPOINTDBKO", resourceCulture);
+            }
+        }
+        
+        internal static string COSMODB_MSG_CREATEFOLDERKO {
+            get {
+                return ResourceManager.GetString("COSMODB_MSG_CREATEFOLDERKO", resourceCulture);
+            }
+        }
+        
+        internal static string COSMODB_MSG_CREATESLSERVERDBOK {
+            get {
+                return ResourceManager.GetString("COSMODB_MSG_CREATESLSERVERDBOK", resourceCulture);
+            }
+        }
+        
+        internal static string COSMODB_MSG_CREAZDBKO {
+            get {
+                return ResourceManager.GetString("COSMODB_MSG_CREAZDBKO", resourceCulture);
+            }
+        }
+        
+        internal static string COSMODB_MSG_DBTEMPLATE1KO {
+            get {
+                return ResourceManager.GetString("COSMODB_MSG_DBTEMPLATE1KO", resourceCulture);
+            }
+        }
+        
+        internal static string COSMODB_MSG_ENTITADBCOSMOKO {
+            get {
+                return ResourceManager.GetString("COSMODB_MSG_ENTITADBCOSMOKO", resourceCulture);
+            }
+        }
+        
+        internal static string COSMODB_MSG_ENTITAOK {
+            get {
+                return ResourceManager.GetString("COSMODB_MSG_ENTITAOK", resourceCulture);
+            }
+        }
+        
+        internal static string COSMODB_MSG_ENTITASTORMOK {
+            get {
+                return ResourceManager.GetString("COSMODB_MSG_ENTITASTORMOK", resourceCulture);
+            }
+        }
+        
+        internal static string COSMODB_MSG_INSDATIINIZOK {
+            get {
+                return ResourceManager.GetString("COSMODB_MSG_INSDATIINIZOK", resourceCulture);
+            }
+        }
+        
+        internal static string COSMODB_MSG_INSDATIINIZSTORMOK {
+            get {
+                return ResourceManager.GetString("COSMODB_MSG_INSDATIINIZSTORMOK", resourceCulture);
+            }
+        }
+        
+        internal static string COSMODB_MSG_PRIMARELEASE {
+            get {
+                return ResourceManager.GetString("COSMODB_MSG_PRIMARELEASE", resourceCulture);
+            }
+        }
+        
+        internal static string COSMODB_MSG_TABLESPACEKO {
+            get {
+                return ResourceManager.GetString("COSMODB_MSG_TABLESPACEKO", resourceCulture);
+            }
+        }
+        
+        internal static string COSMODB_MSG_VUOTATABELLAPAC {
+            get {
+                return ResourceManager.GetString("COSMODB_MSG_VUOTATABELLAPAC", resourceCulture);
+            }
+        }
+        
+        internal static string COSMODB_MSG_WKIADMINKO {
+            get {
+                return ResourceManager.GetString("COSMODB_MSG_WKIADMINKO", resourceCulture);
+            }
+        }
+        
+        internal static string COSMODB_MSG_WKIGROUPKO {
+            get {
+                return ResourceManager.GetString("COSMODB_MSG_WKIGROUPKO", resourceCulture);
+            }
+        }
+        
+        internal static string COSMODB_MSG_WKIUSERKO {
+            get {
+                return ResourceManager.GetString("COSMODB_MSG_WKIUSERKO", resourceCulture);
+            }
+        }
+        
+        internal static string DBHANDLER_MSG_AUTADMINDBKO {
+            get {
+                return ResourceManager.GetString("DBHANDLER_MSG_AUTADMINDBKO", resourceCulture);
+            }
+        }
+        
+        internal static string DBHANDLER_MSG_DBKO {
+            get {
+                return ResourceManager.GetString("DBHANDLER_MSG_DBKO", resourceCulture);
+            }
+        }
+        
+        internal static string DBHANDLER_MSG_DBTEMPL1 {
+            get {
+                return ResourceManager.GetString("DBHANDLER_MSG_DBTEMPL1", resourceCulture);
+            }
+        }
+        
+        internal static string DBHANDLER_MSG_IMPCONNDB {
+            get {
+                return ResourceManager.GetString("DBHANDLER_MSG_IMPCONNDB", resourceCulture);
+            }
+        }
+        
+        internal static string LOGWRITER_MSG_LOGFILEKO {
+            get {
+                return ResourceManager.GetString("LOGWRITER_MSG_LOGFILEKO", resourceCulture);
+            }
+        }
+        
+        internal static string WKICONVERSIONS_GLOB_AGGDBINT0001 {
+            get {
+                return ResourceManager.GetString("WKICONVERSIONS_GLOB_AGGDBINT0001", resourceCulture);
+            }
+        }
+        
+        internal static string WKICONVERSIONS_GLOB_AGGDBINT00011 {
+            get {
+                return ResourceManager.GetString("WKICONVERSIONS_GLOB_AGGDBINT00011", resourceCulture);
+            }
+        }
+        
+        internal static string WKICONVERSIONS_GLOB_AGGDBINT00012 {
+            get {
+                return ResourceManager.GetString("WKICONVERSIONS_GLOB_AGGDBINT00012", resourceCulture);
+            }
+        }
+        
+        internal static string WKICONVERSIONS_GLOB_AGGDBINT0002 {
+            get {
+                return ResourceManager.GetString("WKICONVERSIONS_GLOB_AGGDBINT0002", resourceCulture);
+            }
+        }
+        
+        internal static string WKICONVERSIONS_GLOB_AGGDBINT0003 {
+            get {
+                return ResourceManager.GetString("WKICONVERSIONS_GLOB_AGGDBINT0003", resourceCulture);
+            }
+        }
+        
+        internal static string WKICONVERSIONS_GLOB_AGGDBINT0004 {
+            get {
+                return ResourceManager.GetString("WKICONVERSIONS_GLOB_AGGDBINT0004", resourceCulture);
+            }
+        }
+        
+        internal static string WKICONVERSIONS_GLOB_AGGDBINT0005 {
+            get {
+                return ResourceManager.GetString("WKICONVERSIONS_GLOB_AGGDBINT0005", resourceCulture);
+            }
+        }
+        
+        internal static string WKICONVERSIONS_GLOB_AGGDBINT0006 {
+            get {
+                return ResourceManager.GetString("WKICONVERSIONS_GLOB_AGGDBINT0006", resourceCulture);
+            }
+        }
+        
+        internal static string WKICONVERSIONS_GLOB_AGGDBINT0007 {
+            get {
+                return ResourceManager.GetString("WKICONVERSIONS_GLOB_AGGDBINT0007", resourceCulture);
+            }
+        }
+        
+        internal static string WKICONVERSIONS_GLOB_AGGDBINT0008 {
+            get {
+                return ResourceManager.GetString("WKICONVERSIONS_GLOB_AGGDBINT0008", resourceCulture);
+            }
+        }
+        
+        internal static string WKICONVERSIONS_GLOB_AGGDBINT0009 {
+            get {
+                return ResourceManager.GetString("WKICONVERSIONS_GLOB_AGGDBINT0009", resourceCulture);
+            }
+        }
+        
+        internal static string WKICONVERSIONS_GLOB_AGGDBINT000XXX {
+            get {
+                return ResourceManager.GetString("WKICONVERSIONS_GLOB_AGGDBINT000XXX", resourceCulture);
+            }
+        }
+        
+        internal static string WKICONVERSIONS_GLOB_AGGDBINT0010 {
+            get {
+                return ResourceManager.GetString("WKICONVERSIONS_GLOB_AGGDBINT0010", resourceCulture);
+            }
+        }
+        
+        internal static string WKICONVERSIONS_GLOB_AGGDBINT0011 {
+            get {
+                return ResourceManager.GetString("WKICONVERSIONS_GLOB_AGGDBINT0011", resourceCulture);
+            }
+        }
+        
+        internal static string WKICONVERSIONS_GLOB_AGGOK {
+            get {
+                return ResourceManager.GetString("WKICONVERSIONS_GLOB_AGGOK", resourceCulture);
+            }
+        }
     }
 }
 #pragma warning restore 1591

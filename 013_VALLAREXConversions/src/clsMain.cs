@@ -52,7 +52,7 @@ namespace VALLAREX.Conversions
 
         private static void SetUpdateReturnCodeField(VALLAREX.Cosmo.Interop.MakeConvReturnCode pUpdateReturnCode)
         {
-            if (ms_UpdateReturnCodeField == VALLAREX.Cosmo.Interop.MakeConvReturnCode.None)
+            if (ms_UpdateReturnCodeField == VALLAREX.Cosmo.Interop.MakeConvReturnCode.OK)
             {
                 ms_UpdateReturnCodeField = pUpdateReturnCode;
             }
@@ -271,7 +271,7 @@ namespace VALLAREX.Conversions
                         //Setup Remoting
                         pfSetupRemoting();
                         DateTime ldtstart = DateTime.Now;
-                        while (CosmoDB.RemoteMakeConv.m_RemoteMakeConvStatus != RemoteMakeConvStatus.Started)
+                        while (CosmoDB.RemoteMakeConv.m_RemoteMakeConvStatus != RemoteMakeConvStatus.running)
                         {
                             lgTc.TraceMessage("Waiting for start", System.Diagnostics.TraceEventType.Information);
 
@@ -318,7 +318,7 @@ namespace VALLAREX.Conversions
                 }
                 catch (Exception ex)
                 {
-                    clsMain.SetUpdateReturnCodeField(VALLAREX.Cosmo.Interop.MakeConvReturnCode.UnExpectedException);
+                    clsMain.SetUpdateReturnCodeField(VALLAREX.Cosmo.Interop.MakeConvReturnCode.GenericError);
                     Message.Show(ex.ToString());
                 }
                 finally
@@ -331,7 +331,7 @@ namespace VALLAREX.Conversions
                     catch (Exception ex)
                     {
                         lgTc.TraceError(ex, System.Diagnostics.TraceEventType.Error);
-                        SetUpdateReturnCodeField(VALLAREX.Cosmo.Interop.MakeConvReturnCode.UnExpectedException);
+                        SetUpdateReturnCodeField(VALLAREX.Cosmo.Interop.MakeConvReturnCode.GenericError);
                     }
                     try
                     {
@@ -375,7 +375,7 @@ namespace VALLAREX.Conversions
             {
                 try
                 {
-                    if (ms_UpdateReturnCodeField == VALLAREX.Cosmo.Interop.MakeConvReturnCode.None)
+                    if (ms_UpdateReturnCodeField == VALLAREX.Cosmo.Interop.MakeConvReturnCode.OK)
                     {
                         LivePatchUpdateExInfo llLivePatchUpdateExInfo = CosmoDB.MakeConvDriver.LivePatchUpdateExInfo;
                         if (llLivePatchUpdateExInfo != null)
@@ -408,7 +408,7 @@ namespace VALLAREX.Conversions
                 try
                 {
                     lgTc.TraceMessage("clsMain.ms_UpdateReturnCodeField=" + clsMain.ms_UpdateReturnCodeField, System.Diagnostics.TraceEventType.Information);
-                    VALLAREXConfigStorage.SetParameter(SystemParameters.PRODUCT_CONFIG, "Server", "Settings", "lastmakeconvexitcode", VALLAREXConfigStorage.PARAMETER_TYPE.VALUE, MakeConvReturnCode.None);
+                    VALLAREXConfigStorage.SetParameter(SystemParameters.PRODUCT_CONFIG, "Server", "Settings", "lastmakeconvexitcode", VALLAREXConfigStorage.PARAMETER_TYPE.VALUE, MakeConvReturnCode.OK);
                 }
                 catch (Exception ex)
                 {lgTc.TraceError(ex, System.Diagnostics.TraceEventType.Error);
@@ -489,7 +489,7 @@ namespace VALLAREX.Conversions
                     {
                         CosmoDB.ms_log.WriteException(Locale.CLSMAIN_MSG_VALKEYPATHCOSMOKO);
                         Message.Show(Locale.CLSMAIN_MSG_VALKEYPATHCOSMOKO, ServerSystemParameters.PRODUCT_NAME, MessageBoxIcon.Error);
-                        clsMain.SetUpdateReturnCodeField(MakeConvReturnCode.MakeConv_VALLAREXConfigGe_ProductPathIsEmpty);
+                        clsMain.SetUpdateReturnCodeField(MakeConvReturnCode.ErrGettingCosmoPath);
                         return;
                     }
 
@@ -498,7 +498,7 @@ namespace VALLAREX.Conversions
                         CosmoDB.ms_log.WriteException(Locale.CLSMAIN_MSG_VALKEYPATHKO);
                         Message.Show(Locale.CLSMAIN_MSG_VALKEYPATHKO2, ServerSystemParameters.PRODUCT_NAME, MessageBoxIcon.Error);
                         CosmoDB.ms_log.WriteMessage(Locale.CLSMAIN_MSG_PROCAGGINT);
-                        clsMain.SetUpdateReturnCodeField(MakeConvReturnCode.MakeConv_VALLAREXConfigGe_BPointPathIsEmpty);
+                        clsMain.SetUpdateReturnCodeField(MakeConvReturnCode.ErrGettingBPointPath);
                         return;
                     }
 
@@ -527,7 +527,7 @@ namespace VALLAREX.Conversions
                         CosmoDB.ms_log.WriteException(Locale.CLSMAIN_MSG_UTENTEKO);
                         Message.Show(Locale.CLSMAIN_MSG_UTENTEKO2, ServerSystemParameters.PRODUCT_NAME, MessageBoxIcon.Error);
                         CosmoDB.ms_log.WriteMessage(Locale.CLSMAIN_MSG_PROCAGGINT);
-                        clsMain.SetUpdateReturnCodeField(MakeConvReturnCode.MakeConv_CurrentUserIsntAdministrator);
+                        clsMain.SetUpdateReturnCodeField(MakeConvReturnCode.NoAdmin);
                         return;
                     }
                     #endregion // utente non amministratore
@@ -612,7 +612,7 @@ namespace VALLAREX.Conversions
                                 user = PostgreSQLServices.SYSADMINLOGIN;
                                 pwd = PostgreSQLServices.SYSADMINPWD;
                                 #region connectionStrings
-                                m_ConnectionStringInfo_WKIADMIN = DataLayer.ContextBasedConnectionStringInfoProvider.GetConnectionStringInfo(SmartContext.GetSmartContext());
+                                m_ConnectionStringInfo_WKIADMIN = VALLAREX.DataAccess.Interop.SmartContextBasedConnectionStringInfoProvider.GetConnectionStringInfo(SmartContext.GetSmartContext());
                                 m_ConnectionStringInfo_SA = new VALLAREX.DataAccess.Utils.ConnectionStringInfo(VALLAREX.DataAccess.Utils.ConnectionStringInfo.ReplaceUserNameAndPwdInCnString(m_ConnectionStringInfo_WKIADMIN.ProvidedCnString, user, pwd));
                                 #endregion
                             }
@@ -706,7 +706,7 @@ namespace VALLAREX.Conversions
                         CosmoDB.ms_log.WriteException(ex);
                     }
                     lgTc.TraceError(ex, System.Diagnostics.TraceEventType.Error);
-                    SetUpdateReturnCodeField(MakeConvReturnCode.UnExpectedException);
+                    SetUpdateReturnCodeField(MakeConvReturnCode.GenericError);
                     return;
                 }
                 finally
@@ -912,7 +912,7 @@ namespace VALLAREX.Conversions
             using (TraceContext lgTc = new TraceContext())
             {
                 String lcheckLicense = "true";
-                LicenseProductType lLicenseProductType = LicenseProductType.Generic;
+                LicenseProductType lLicenseProductType = LicenseProductType.BPOINTDS;
                 VALLAREXConfigStorage.GetParameter(VALLAREX.Cosmo.Interop.SystemParameters.PRODUCT_CONFIG, "Server", "Settings", "checklicenseonupdate", "true", VALLAREXConfigStorage.PARAMETER_TYPE.VALUE, ref lcheckLicense);
                 if (lcheckLicense.ToUpper() == "FALSE")
                 {
@@ -1066,7 +1066,7 @@ namespace VALLAREX.Conversions
                             str = new StringBuilder(string.Format(Locale.CLSMAIN_MSG_PROCAGGINT, new object[0]));
                             CosmoDB.ms_log.WriteMessage(str.ToString());
                             Message.Show(Locale.CLSMAIN_MSG_SERVPOSTGRESQLKO, ServerSystemParameters.PRODUCT_NAME, MessageBoxIcon.Error);
-                            clsMain.SetUpdateReturnCodeField(MakeConvReturnCode.DBNoServer);
+                            clsMain.SetUpdateReturnCodeField(MakeConvReturnCode.ErrConnectDB);
                             return;
                         }
                         #endregion // server DB non attivo
@@ -1098,7 +1098,7 @@ namespace VALLAREX.Conversions
                                                 CosmoDB.ms_log.WriteMessage("Login Failed and UserInteractionAllowed=false. Exiting");
                                                 CosmoDB.ms_log.WriteMessage(Locale.CLSMAIN_MSG_PROCAGGINT);
                                                 Message.Show(Locale.CLSMAIN_MSG_CONVDATIKO, VALLAREX.Cosmo.Business.ServerSystemParameters.PRODUCT_NAME, MessageBoxIcon.Error);
-                                                clsMain.SetUpdateReturnCodeField(MakeConvReturnCode.DBNoAccess);
+                                                clsMain.SetUpdateReturnCodeField(MakeConvReturnCode.DBLoginFailed);
                                                 return;
                                             }
                                             if (CosmoDB.MakeConvDriver.IsRemoteMK)
@@ -1106,7 +1106,7 @@ namespace VALLAREX.Conversions
                                                 Message.Show(Locale.CLSMAIN_MSG_ERRLOGIN, VALLAREX.Cosmo.Business.ServerSystemParameters.PRODUCT_NAME, MessageBoxIcon.Error);
                                                 String lstrAdminLogin = "";
                                                 String lstrAdminPwd = "";
-                                                DialogResult lres = CosmoDB.RemoteMakeConv.ProvidesaCredentials(ref lstrAdminLogin, ref lstrAdminPwd);
+                                                DialogResult lres = CosmoDB.RemoteMakeConv.ProvidesaCredentials(out lstrAdminLogin, out lstrAdminPwd);
                                                 if (lres == DialogResult.OK)
                                                 {
                                                     user = lstrAdminLogin;
@@ -1116,7 +1116,7 @@ namespace VALLAREX.Conversions
                                                 {
                                                     CosmoDB.ms_log.WriteMessage(Locale.CLSMAIN_MSG_PROCAGGINT);
                                                     Message.Show(Locale.CLSMAIN_MSG_CONVDATIKO, VALLAREX.Cosmo.Business.ServerSystemParameters.PRODUCT_NAME, MessageBoxIcon.Error);
-                                                    clsMain.SetUpdateReturnCodeField(MakeConvReturnCode.DBNoAccess);
+                                                    clsMain.SetUpdateReturnCodeField(MakeConvReturnCode.DBLoginFailed);
                                                     return;
                                                 }
                                             }
@@ -1135,7 +1135,7 @@ namespace VALLAREX.Conversions
                                                 {
                                                     CosmoDB.ms_log.WriteMessage(Locale.CLSMAIN_MSG_PROCAGGINT);
                                                     Message.Show(Locale.CLSMAIN_MSG_CONVDATIKO, VALLAREX.Cosmo.Business.ServerSystemParameters.PRODUCT_NAME, MessageBoxIcon.Error);
-                                                    clsMain.SetUpdateReturnCodeField(MakeConvReturnCode.DBNoAccess);
+                                                    clsMain.SetUpdateReturnCodeField(MakeConvReturnCode.DBLoginFailed);
                                                     return;
                                                 }
                                             }
@@ -1187,7 +1187,7 @@ namespace VALLAREX.Conversions
                                         CosmoDB.ms_log.WriteException(ex);
                                         Message.Show(Locale.CLSMAIN_MSG_ERRCREAZDB, VALLAREX.Cosmo.Business.ServerSystemParameters.PRODUCT_NAME, MessageBoxIcon.Error);
                                         CosmoDB.ms_log.WriteException(Locale.CLSMAIN_MSG_PROCAGGINT);
-                                        clsMain.SetUpdateReturnCodeField(MakeConvReturnCode.DBUnExpectedException);
+                                        clsMain.SetUpdateReturnCodeField(MakeConvReturnCode.ErrorCreateDB);
                                         throw;
                                     }
                                 }
@@ -1225,7 +1225,7 @@ namespace VALLAREX.Conversions
                                         CosmoDB.ms_log.WriteException(ex);
                                         Message.Show(Locale.CLSMAIN_MSG_ERRCREAZDB, VALLAREX.Cosmo.Business.ServerSystemParameters.PRODUCT_NAME, MessageBoxIcon.Error);
                                         CosmoDB.ms_log.WriteException(Locale.CLSMAIN_MSG_PROCAGGINT);
-                                        clsMain.SetUpdateReturnCodeField(MakeConvReturnCode.DBUnExpectedException);
+                                        clsMain.SetUpdateReturnCodeField(MakeConvReturnCode.ErrorCreateDB);
                                         throw;
                                     }
                                 }
@@ -1251,14 +1251,14 @@ namespace VALLAREX.Conversions
                                 CosmoDB.ms_log.WriteException(Locale.CLSMAIN_MSG_DBTEMPL1LOCKATO);
                                 CosmoDB.ms_log.WriteException(Locale.CLSMAIN_MSG_PROCAGGINT);
                                 Message.Show(Locale.CLSMAIN_MSG_ERRCONVDBLOCKATO, VALLAREX.Cosmo.Business.ServerSystemParameters.PRODUCT_NAME, MessageBoxIcon.Error);
-                                clsMain.SetUpdateReturnCodeField(MakeConvReturnCode.ErrDBProvidedSetupIsLocked);
+                                clsMain.SetUpdateReturnCodeField(MakeConvReturnCode.DbLocked);
                                 throw;
                             }
                             if (ex.Code == (int)ConversionException.ConversionExceptionCode.SqlServerErrBuildDb)
                             {
                                 CosmoDB.ms_log.WriteException(Locale.CLSMAIN_MSG_PROCAGGINT);
                                 Message.Show(Locale.CLSMAIN_MSG_ERRCREAZENTITADB, VALLAREX.Cosmo.Business.ServerSystemParameters.PRODUCT_NAME, MessageBoxIcon.Error);
-                                clsMain.SetUpdateReturnCodeField(MakeConvReturnCode.ErrDBBuildJet);
+                                clsMain.SetUpdateReturnCodeField(MakeConvReturnCode.ErrorCreateDBEntities);
                                 throw;
                             }
                             lgTc.TraceError(ex, System.Diagnostics.TraceEventType.Error);
@@ -1324,7 +1324,7 @@ namespace VALLAREX.Conversions
                     if (ex.Code == (int)ConversionException.ConversionExceptionCode.ConsistencyOfDatabaseCorrupted)
                     {
                         Message.Show(Locale.CLSMAIN_MSG_ERRVSDBKO2, ServerSystemParameters.PRODUCT_NAME, MessageBoxIcon.Error);
-                        clsMain.SetUpdateReturnCodeField(MakeConvReturnCode.Db_Inconsistent);
+                        clsMain.SetUpdateReturnCodeField(MakeConvReturnCode.DBVERSIONERROR);
                     }
                     throw;
                 }
@@ -1720,7 +1720,7 @@ namespace VALLAREX.Conversions
                     if (!CanAccessDatabase)
                         return;
 
-                    BMessage lObj = new BMessage(BMessage.State.NEW, -1, -1, null);
+                    BMessage lObj = new BMessage(BMessage.State.inserted, -1, -1, null);
                     lObj.Tipo = "S";
                     lObj.Sottotipo = "V";
                     lObj.Argomento = "Aggiornamento";
@@ -3121,7 +3121,7 @@ namespace VALLAREX.Conversions
 
                         lgTc.TraceMessage("Raising Exception to Abort update procedure");
 
-                        clsMain.SetUpdateReturnCodeField(MakeConvReturnCode.FileCopyFail);
+                        clsMain.SetUpdateReturnCodeField(MakeConvReturnCode.CouldNotCopyFiles);
                         ms_FileCopyHistoryManager.RollBack();
                         throw new InteropException("Update Procedure Aborted. Fallita copia di " + err.Split('|')[0]);
                     }

@@ -6,7 +6,6 @@ using System.Resources;
 using System.Reflection;
 using System.Timers;
 
-using VALLAREX.ConfigUtility;
 using System.Threading;
 
 namespace VALLAREX.Conversions

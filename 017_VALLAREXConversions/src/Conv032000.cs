@@ -1,10 +1,7 @@
 using System;
 using System.Text;
 
-using VALLAREX.ActivationLib;
-using VALLAREX.ObjectCosmo;
 using VALLAREX.DataAccess.Core;
-using VALLAREX.Require;
 
 namespace VALLAREX.Conversions
 {

@@ -2,7 +2,6 @@ using System;
 using System.Text;
 using Npgsql;
 using VALLAREX.DataAccess.Core;
-using VALLAREX.ConfigReader;
 using VALLAREX.Cosmo;
 
 namespace VALLAREX.Conversions

@@ -2,11 +2,7 @@ using System;
 using System.Text;
 using System.Text.RegularExpressions;
 using System.Collections;
-using VALLAREX.Utility.Log;
 using VALLAREX.DataAccess.Core;
-using VALLAREX.Model.Cosmonet;
-using VALLAREX.Model.Cosmonet.Business;
-using VALLAREX.Model.Cosmonet.Dictionary;
 
 namespace VALLAREX.Conversions
 {

@@ -4,7 +4,6 @@ using System.Text;
 using System.Data;
 using VALLAREX.Conversions;
 using VALLAREX.DataAccess.Core;
-using VALLAREX.Core;
 
 namespace VALLAREX.Conversions
 {

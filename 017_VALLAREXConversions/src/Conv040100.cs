@@ -1,6 +1,5 @@
 using System;
 
-using VALLAREX.ActiveX.COM;
 
 using VALLAREX.DataAccess.Core;
 using VALLAREX.DataAccess;

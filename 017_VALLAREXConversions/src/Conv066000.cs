@@ -3,7 +3,6 @@ using System.Diagnostics;
 using VALLAREX.DataAccess;
 using VALLAREX.Utils;
 using VALLAREX.Utils.Trace;
-using VALLAREX.Utils.Io;
 
 namespace VALLAREX.Conversions
 {

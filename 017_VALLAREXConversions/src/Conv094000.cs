@@ -1,5 +1,4 @@
 using System;
-using VALLAREX.Core;
 using VALLAREX.Utils.Trace;
 using System.Diagnostics;
 

@@ -3,7 +3,6 @@ namespace VALLAREX.Conversions {
 	using System.Xml.Schema;
 	using System.Diagnostics;
 	using VALLAREX.Cosmo.Business;
-	using VALLAREX.Cosmo.BlockBusiness;
 	using VALLAREX.DataAccess.Core;
 	using VALLAREX.Utils;
 	using VALLAREX.Utils.Trace;

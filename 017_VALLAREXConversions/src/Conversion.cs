@@ -3,7 +3,6 @@
 using System;
 using System.Resources;
 using VALLAREX.DataAccess.Core;
-using VALLAREX.ResourceUtils;
 
 #endregion
 

@@ -61,5 +61,26 @@ namespace VALLAREX.Conversions
         /// </summary>
         public const int MANIFEST_NOT_VALID = 1000;
 
+        /// <summary>
+        /// Codici delle DataConversionException, come le lanciano DBHandler e CosmoDB
+        /// </summary>
+        public enum ConversionExceptionCode
+        {
+            NoConnectionDataForVALLAREXAccess = DataConversionException.AUTHENTICATION_ERROR,
+            SqlServerErrNoService = DataConversionException.SERVER_ERROR,
+            SqlServerNotConnectable = DataConversionException.DBMISSING_ERROR,
+            SqlServerErrDatabaseLocked = DataConversionException.DBBUSY_ERROR,
+            SqlServerErrBuildDb = DataConversionException.DBCREATE_ERROR,
+            SqlServerRegUsrLocked = DataConversionException.NOPATH_ERROR,
+            ConsistencyOfDatabaseCorrupted = DataConversionException.DBVERSION_ERROR
+        }
+    }
+
+    /// <summary>
+    /// Codici di errore del motore delle conversioni
+    /// </summary>
+    public static class ErrCode
+    {
+        public const int CosmoDbException = DataConversionException.DBCREATE_ERROR;
     }
 }

@@ -345,11 +345,11 @@ namespace VALLAREX.Conversions
 			VALLAREX.Cosmo.Interop.CheckConfigurationResult configurationValues = postgreSQLServices.CheckConfiguration2(_dh.Connection.ConnectionStringInfo, out result);
 			// The result is a flag set, so both problems can be reported together. LATIN1 is
 			// tested first and wins when both flags are set.
-			if ( (configurationValues & VALLAREX.Cosmo.Interop.CheckConfigurationResult.LATIN1Missing ) == VALLAREX.Cosmo.Interop.CheckConfigurationResult.LATIN1Missing) 
+			if ( (configurationValues & VALLAREX.Cosmo.Interop.CheckConfigurationResult.ConfigEncodingError ) == VALLAREX.Cosmo.Interop.CheckConfigurationResult.ConfigEncodingError) 
 				{
 					throw new VALLAREX.Cosmo.Interop.InteropException(-1000, "Il Database server non è configurato correttamente per un problema di encoding. (LATIN1 atteso). Controllare il file di configurazione di PostgreSQL (postgresql.conf), occorre sia presente la entry client_encoding = latin1." + Environment.NewLine + Environment.NewLine + " La procedura sarà terminata." + Environment.NewLine + Environment.NewLine + "(Result=" + result+ ")");
 				}
-			if ( (configurationValues & VALLAREX.Cosmo.Interop.CheckConfigurationResult.UTF8Missing ) == VALLAREX.Cosmo.Interop.CheckConfigurationResult.UTF8Missing) 
+			if ( (configurationValues & VALLAREX.Cosmo.Interop.CheckConfigurationResult.OSEncodingError ) == VALLAREX.Cosmo.Interop.CheckConfigurationResult.OSEncodingError) 
 				{
 					throw new VALLAREX.Cosmo.Interop.InteropException(-1000, "Il Database server non è configurato correttamente in quanto è stata rilevata una anomalia di encoding all’interno  del file “/etc/sysconfig/i18n" + Environment.NewLine + "Controllare che il suddetto file di configurazione contenga l’entry “LANG” terminante con la sequenza di caratteri “UTF-8" + Environment.NewLine + Environment.NewLine + "La procedura sarà terminata." + Environment.NewLine + Environment.NewLine + "(Result=" + result+ ")");
 				}

@@ -136,27 +136,27 @@ namespace VALLAREX.Conversions
 							{
 								_conn.Open();
 							}
-							catch(NpgsqlException l_NpgsqlException)
+							catch(PostgresException l_NpgsqlException)
 							{
-								l_tc.TraceMessage("NpgsqlException.Code=" + l_NpgsqlException.Code,TraceEventType.Information);
+								l_tc.TraceMessage("NpgsqlException.Code=" + l_NpgsqlException.SqlState,TraceEventType.Information);
 								// 28000 and 28P01 are the PostgreSQL SQLSTATE codes for an invalid
 								// authorization specification and a wrong password, so both
 								// surface as the same authentication error 1010 without a call
 								// stack.
-								if ((l_NpgsqlException.Code == "28000")
-									|| (l_NpgsqlException.Code == "28P01"))
+								if ((l_NpgsqlException.SqlState == "28000")
+									|| (l_NpgsqlException.SqlState == "28P01"))
 								{
 									l_ShowCallstack = false;
 									throw new DataConversionException(1010, Locale.DBHANDLER_MSG_AUTADMINDBKO, l_NpgsqlException); 
 								}
-								else if (l_NpgsqlException.Code == "3D000")
+								else if (l_NpgsqlException.SqlState == "3D000")
 								{
 									// pg db non esistente
 									l_ShowCallstack = false;
 									StringBuilder l_StringBuilder = new StringBuilder(string.Format(Locale.DBHANDLER_MSG_DBKO, _conn.Database));
 									throw new DataConversionException(1030, l_StringBuilder.ToString(), l_NpgsqlException);
 								}
-								else if (l_NpgsqlException.Code == "55006")
+								else if (l_NpgsqlException.SqlState == "55006")
 								{			
 									throw new DataConversionException(1040, Locale.DBHANDLER_MSG_DBTEMPL1,l_NpgsqlException); 
 								}

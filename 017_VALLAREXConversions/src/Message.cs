@@ -9,7 +9,6 @@ using Npgsql;
 using VALLAREX.Configuration;
 using VALLAREX.Cosmo.Business;
 using VALLAREX.Cosmo.Interop;
-using VALLAREX.Bintfnet;
 using VALLAREX.Utils;
 using VALLAREX.Utils.Trace;
 using VALLAREX.DataAccess.Core;
@@ -184,6 +183,14 @@ namespace VALLAREX.Conversions
 			}
 		}
 	
+
+		/// <summary>
+		/// Records an entry with the OK button only.
+		/// </summary>
+		public static void AddMessageBoxEntry(string pMessage, string title, MessageBoxIcon pMessageBoxIcon)
+		{
+			AddMessageBoxEntry(pMessage, title, pMessageBoxIcon, System.Windows.Forms.MessageBoxButtons.OK);
+		}
 
 		/// <summary>
 		/// Any failure while building or storing the entry is traced as a warning and swallowed, so

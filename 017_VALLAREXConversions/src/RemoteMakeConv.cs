@@ -83,11 +83,11 @@ namespace VALLAREX.Conversions
                         Stopwatch mySW = new Stopwatch();
                         ThreadStart lts = () =>
                              {
-                                 // None and Asterisk map to StatusUpdateType.None. Every other
+                                 // None and Asterisk map to StatusUpdateType.Information. Every other
                                  // icon maps to Warning.
                                  if (pMessageBoxIcon == MessageBoxIcon.None || pMessageBoxIcon == MessageBoxIcon.Asterisk)
                                  {
-                                     m_IMakeConvCallBack.ProgressUpdate(ptext, StatusUpdateType.None);
+                                     m_IMakeConvCallBack.ProgressUpdate(ptext, StatusUpdateType.Information);
                                  }
                                  else
                                  {
@@ -117,7 +117,7 @@ namespace VALLAREX.Conversions
                         // and the catch rethrows it.
                         if (pMessageBoxIcon == MessageBoxIcon.None || pMessageBoxIcon == MessageBoxIcon.Asterisk)
                         {
-                            m_IMakeConvCallBack.ProgressUpdate(ptext, StatusUpdateType.None);
+                            m_IMakeConvCallBack.ProgressUpdate(ptext, StatusUpdateType.Information);
                         }
                         else
                         {

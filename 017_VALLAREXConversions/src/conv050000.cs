@@ -2,7 +2,6 @@ using System;
 using VALLAREX.DataAccess.Core;
 using VALLAREX.Cosmo.Interop;
 using System.IO;
-using VALLAREX.resources;
 using VALLAREX.Cosmo;
 using VALLAREX.Cosmo.Business;
 using VALLAREX.Configuration;
@@ -108,13 +107,13 @@ namespace VALLAREX.Conversions
                 string lfilename = "anagdb";
 
                 if (!VALLAREXConfigStorage.GetParameter(SystemParameters.PRODUCT_CONFIG, "Server", "DbAnagrafico", "path", "",
-                                                            VALLAREXConfigStorage.PARAMETER_TYPE.USER_PARAMETER, out lAccessDB))
+                                                            VALLAREXConfigStorage.PARAMETER_TYPE.USER_PARAMETER, ref lAccessDB))
                 {
                     // Legge la path COSMOLOCALE per ricostruire il path del mdb
                     string lDir = CosmoNetServices.ServerPathCosmoLocale;
 
 
-                    lAccessDB = StringUtilsLite.PreparePath(lDir, "arc", "dati") + @"\" + lfilename + ".mdb";
+                    lAccessDB = Env.PreparePath(lDir, "arc", "dati") + @"\" + lfilename + ".mdb";
                     if (!System.IO.File.Exists(lAccessDB))
                     {
                         lTraceContextProcInvocation.TraceMessage("File " + lAccessDB + " does not exists. returning null", System.Diagnostics.TraceEventType.Warning);

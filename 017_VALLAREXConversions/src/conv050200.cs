@@ -1,7 +1,6 @@
 using System;
 using VALLAREX.DataAccess.Core;
 using VALLAREX.Cosmo.Interop;
-using VALLAREX.resources;
 using VALLAREX.Utils.Trace;
 using VALLAREX.Utils;
 

@@ -2,7 +2,6 @@ using System;
 using VALLAREX.DataAccess.Core;
 using VALLAREX.Cosmo.Interop;
 using System.Data;
-using VALLAREX.resources;
 using VALLAREX.Utils.Trace;
 
 namespace VALLAREX.Conversions

@@ -1,6 +1,5 @@
 using System;
 using VALLAREX.DataAccess.Core;
-using VALLAREX.resources;
 using VALLAREX.DataAccess.Utils;
 using VALLAREX.Cosmo;
 using VALLAREX.Cosmo.Business;
@@ -49,11 +48,11 @@ namespace VALLAREX.Conversions
             }
             catch (SmartException exc)
             {
-                NpgsqlException lNpgex = exc.InnerException as NpgsqlException;
+                PostgresException lNpgex = exc.InnerException as PostgresException;
                 if (lNpgex != null)
                 {
                     // 3F000: "cosmonet.version" does not exist
-                    if (lNpgex.Code == "3F000")
+                    if (lNpgex.SqlState == "3F000")
                     {
                         _log.WriteWarning(Locale.COSMODB_MSG_ENTITADBCOSMOKO);
                     }
@@ -68,6 +67,16 @@ namespace VALLAREX.Conversions
                 }
             }
             return ret;
+        }
+
+        /// <summary>
+        /// Determine if the role exists on the server
+        /// </summary>
+        public override bool CheckUserExists(string pname)
+        {
+            SmartCommand lCmd = _dh.GetCommand("SELECT CAST(COUNT(*) as int) FROM pg_roles WHERE rolname = :name");
+            lCmd.Parameters.Add(lCmd.CreateParameter("name", SmartDbType.String, pname));
+            return (int)lCmd.ExecuteScalar() > 0;
         }
 
         /// <summary>
@@ -158,10 +167,10 @@ namespace VALLAREX.Conversions
                         lTraceContextProcInvocation.TraceError(exc, System.Diagnostics.TraceEventType.Error);
                     }
                     catch { }
-                    NpgsqlException myPGSQLExc = exc.InnerException as Npgsql.NpgsqlException;
+                    PostgresException myPGSQLExc = exc.InnerException as Npgsql.PostgresException;
                     if (myPGSQLExc != null)
                     {
-                        if (myPGSQLExc.Code != "42710")
+                        if (myPGSQLExc.SqlState != "42710")
                         {
                             _log.WriteException(exc);
                         }
@@ -211,15 +220,15 @@ namespace VALLAREX.Conversions
                 }
                 catch (SmartException exc)
                 {
-                    NpgsqlException myPGSQLExc = exc.InnerException as Npgsql.NpgsqlException;
+                    PostgresException myPGSQLExc = exc.InnerException as Npgsql.PostgresException;
                     if (myPGSQLExc != null)
                     {
-                        if (myPGSQLExc.Code == "42710")
+                        if (myPGSQLExc.SqlState == "42710")
                         {
                             _log.WriteException(exc);
                         }
                         // template1 is met by a other connection.the template cannot be associated as long there ar other attached session.
-                        else if (myPGSQLExc.Code == "55006")
+                        else if (myPGSQLExc.SqlState == "55006")
                         {
                             throw new DataConversionException(1040, Locale.COSMODB_MSG_DBTEMPLATE1KO);
                         }
@@ -277,11 +286,11 @@ namespace VALLAREX.Conversions
                 }
                 catch (SmartException exc)
                 {
-                    NpgsqlException myPGSQLExc = exc.InnerException as Npgsql.NpgsqlException;
+                    PostgresException myPGSQLExc = exc.InnerException as Npgsql.PostgresException;
                     // tollerabile
                     if (myPGSQLExc != null)
                     {
-                        if (myPGSQLExc.Code == "42710")
+                        if (myPGSQLExc.SqlState == "42710")
                         {
                             _log.WriteWarning(Locale.COSMODB_MSG_WKIADMINKO);
                         }
@@ -307,10 +316,10 @@ namespace VALLAREX.Conversions
                 }
                 catch (SmartException exc)
                 {
-                    NpgsqlException myPGSQLExc = exc.InnerException as Npgsql.NpgsqlException;
+                    PostgresException myPGSQLExc = exc.InnerException as Npgsql.PostgresException;
                     if (myPGSQLExc != null)
                     {
-                        if (myPGSQLExc.Code == "42710")
+                        if (myPGSQLExc.SqlState == "42710")
                         {
                             _log.WriteWarning(Locale.COSMODB_MSG_WKIUSERKO);
                         }
@@ -336,11 +345,11 @@ namespace VALLAREX.Conversions
                 }
                 catch (SmartException exc)
                 {
-                    NpgsqlException myPGSQLExc = exc.InnerException as Npgsql.NpgsqlException;
+                    PostgresException myPGSQLExc = exc.InnerException as Npgsql.PostgresException;
 
                     if (myPGSQLExc != null)
                     {
-                        if (myPGSQLExc.Code == "42710")
+                        if (myPGSQLExc.SqlState == "42710")
                         {
                             _log.WriteWarning(Locale.COSMODB_MSG_WKIGROUPKO);
                         }
