@@ -9,6 +9,7 @@ using System.Windows.Forms;
 using Microsoft.Win32;
 
 using VALLAREX.Configuration;
+using VelveDex;
 
 namespace Start
 {
@@ -159,7 +160,7 @@ namespace Start
                             }
                             // lancio il client grafico
                             Process processBpSp = new Process();
-                            processBpSp.StartInfo.FileName = sProgramToRunBpSp;
+                            processBpSp.StartInfo.FileName = sProgramToRunBpSp.Trim('"');
                             processBpSp.StartInfo.Arguments = sParametri;
                             processBpSp.StartInfo.WorkingDirectory = _sPathClient + "\\bin";
                             processBpSp.StartInfo.CreateNoWindow = false;
@@ -220,7 +221,7 @@ namespace Start
                                 }
                                 // lancio il client grafico
                                 Process processBpSp = new Process();
-                                processBpSp.StartInfo.FileName = sProgramToRunBpSp;
+                                processBpSp.StartInfo.FileName = sProgramToRunBpSp.Trim('"');
                                 processBpSp.StartInfo.Arguments = sParametri;
                                 processBpSp.StartInfo.WorkingDirectory = _sPathClient + "\\bin";
                                 processBpSp.StartInfo.CreateNoWindow = false;
@@ -438,7 +439,7 @@ namespace Start
                     }
                     // lancio il client grafico
                     Process processBpSp = new Process();
-                    processBpSp.StartInfo.FileName = sProgramToRunBpSp;
+                    processBpSp.StartInfo.FileName = sProgramToRunBpSp.Trim('"');
                     processBpSp.StartInfo.Arguments = sParametri;
                     processBpSp.StartInfo.WorkingDirectory = _sPathClient + "\\bin";
                     processBpSp.StartInfo.CreateNoWindow = false;
@@ -894,7 +895,7 @@ namespace Start
                 {
                     _Registratore.Write("BPointSp - LanciaScompattazioneAggiornamento - sComandoAggiornamento = " + sComandoAggiornamento + "\r\n\t\tsParametri = " + sParamAggiornamento);
                     Process procInstallaPatch = new Process();
-                    procInstallaPatch.StartInfo.FileName = sComandoAggiornamento;
+                    procInstallaPatch.StartInfo.FileName = sComandoAggiornamento.Trim('"');
                     procInstallaPatch.StartInfo.Arguments = sParamAggiornamento;
                     procInstallaPatch.StartInfo.CreateNoWindow = false;
                     procInstallaPatch.StartInfo.WindowStyle = ProcessWindowStyle.Normal;
@@ -989,7 +990,7 @@ namespace Start
                 _Registratore.Write("BPointSp - GestioneComponenti - sComando =" + sComandoComponenti);
                 _Registratore.Write("BPointSp - GestioneComponenti - sParametri =" + sParamComponenti);
                 Process procInstallaComp = new Process();
-                procInstallaComp.StartInfo.FileName = sComandoComponenti;
+                procInstallaComp.StartInfo.FileName = sComandoComponenti.Trim('"');
                 procInstallaComp.StartInfo.Arguments = sParamComponenti;
                 procInstallaComp.StartInfo.CreateNoWindow = false;
                 procInstallaComp.StartInfo.WindowStyle = ProcessWindowStyle.Normal;

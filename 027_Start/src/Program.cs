@@ -8,6 +8,7 @@ using System.Globalization;
 
 using System.IO.Compression;
 using IWshRuntimeLibrary;          // Riferimento a Microsoft.IWshRuntimeLibrary
+using VelveDex;
 
 namespace Start
 {

@@ -7,6 +7,7 @@ using System.Security.Principal;
 using System.Threading;
 using System.Windows.Forms;
 using VALLAREX.Configuration;
+using VelveDex;
 
 namespace Start
 {
@@ -158,7 +159,7 @@ namespace Start
                             {
                                 _Registratore.Write("EseguiStudi - Lancio soldebex in modalita test connessione");
                                 Process process1 = new Process();
-                                process1.StartInfo.FileName = sProgramToRunSTI;
+                                process1.StartInfo.FileName = sProgramToRunSTI.Trim('"');
                                 process1.StartInfo.Arguments = sParametri;
                                 process1.StartInfo.WorkingDirectory = this._sPathClient + "\\bin";
                                 process1.StartInfo.CreateNoWindow = false;
@@ -204,7 +205,7 @@ namespace Start
                             // client.
                             Process process2 = new Process{
                                 StartInfo = { 
-                                FileName = sProgramToRunSTI, 
+                                FileName = sProgramToRunSTI.Trim('"'), 
                                 Arguments = sParametri, 
                                 WorkingDirectory = this._sPathClient + "\\bin", 
                                 CreateNoWindow = false, 
