@@ -81,12 +81,13 @@ namespace Start
 			{
 				
 
-				// This must be registered before any type from an embedded assembly is touched, or
-				// the runtime will fail to find those assemblies.
-				AppDomain.CurrentDomain.AssemblyResolve += new System.ResolveEventHandler(FindAssembly);
-
 				Application.EnableVisualStyles();
 				Application.SetCompatibleTextRenderingDefault(false);
+
+				// This must be registered before any type from an embedded assembly is touched, or
+				// the runtime will fail to find those assemblies. It follows the Windows Forms set-up,
+				// whose start under Mono probes an optional assembly that is not embedded.
+				AppDomain.CurrentDomain.AssemblyResolve += new System.ResolveEventHandler(FindAssembly);
 
 				// Per evitare problemi di localizzazione con il filesystem
 				Thread.CurrentThread.CurrentUICulture = System.Globalization.CultureInfo.InvariantCulture;

@@ -2,6 +2,7 @@ using System;
 using System.ComponentModel;
 using System.Diagnostics;
 using System.IO;
+using System.Runtime.CompilerServices;
 using System.Security.Principal;
 using System.Windows.Forms;
 
@@ -60,7 +61,10 @@ namespace Start
 
         /// <summary>
         /// The user's temporary folder of the suite (WSIOTEMP), the one of the configuration store.
+        /// Not inlined: Program.Main calls it, and the configuration store is an embedded assembly
+        /// that may be loaded only once Main has registered FindAssembly.
         /// </summary>
+        [MethodImpl(MethodImplOptions.NoInlining)]
         public static string GetMyTemp()
         {
             return VALLAREXConfigStorage.GetTempPath();
