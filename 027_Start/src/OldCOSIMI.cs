@@ -61,9 +61,11 @@ namespace Start
                     _Registratore.Write("OldCOSIMI - AggiornaFileINI - Non esiste la cartella " + _sPathProdotto);
                     return FALSE;
                 }
-                foreach (string sFileIni in Directory.GetFiles(_sPathProdotto, "*.ini"))
+                foreach (string sFileIni in Directory.GetFiles(_sPathProdotto))
                 {
-                    if (ScriviValoreIni(sFileIni, SEZIONE_AMBIENTE, CHIAVE_PATH, _sAmbiente))
+                    // the extension without regard to case, as on Windows (TESEO.INI)
+                    if (Path.GetExtension(sFileIni).Equals(".ini", StringComparison.OrdinalIgnoreCase)
+                        && ScriviValoreIni(sFileIni, SEZIONE_AMBIENTE, CHIAVE_PATH, _sAmbiente))
                     {
                         _Registratore.Write("OldCOSIMI - AggiornaFileINI - Aggiornato " + sFileIni);
                     }
