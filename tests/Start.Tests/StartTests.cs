@@ -2,10 +2,10 @@ using System;
 using System.CodeDom.Compiler;
 using System.Diagnostics;
 using System.IO;
-using System.Text.RegularExpressions;
 using System.Xml;
 using Microsoft.CSharp;
 using Xunit;
+using static Suite.Tests.Dialoghi;
 
 namespace Start.Tests
 {
@@ -136,37 +136,6 @@ namespace Start.Tests
                 livello = trovato.ChildNodes;
             }
             return trovato.GetAttribute("value");
-        }
-
-        static string Esegui(string exe, string args)
-        {
-            ProcessStartInfo psi = new ProcessStartInfo(exe, args) { UseShellExecute = false, RedirectStandardOutput = true };
-            using (Process p = Process.Start(psi))
-            {
-                System.Threading.Tasks.Task<string> output = p.StandardOutput.ReadToEndAsync();
-                if (!p.WaitForExit(30000)) { p.Kill(); throw new TimeoutException(exe + " " + args); }
-                return output.Result;
-            }
-        }
-
-        // Clicks the button of the dialog with this title (the window names under Mono are the control texts);
-        // other test projects' windows share the display: raise the dialog first, click again while it stays open.
-        static void Premi(string titolo, string pulsante)
-        {
-            string cerca = "search --onlyvisible --name \"^" + titolo + "$\"";
-            bool premuto = false;
-            for (int i = 0; i < 20; i++)
-            {
-                string finestra = Esegui("xdotool", premuto ? cerca : "search --sync" + cerca.Substring(6)).Split('\n')[0];
-                if (finestra.Length == 0 && premuto && Esegui("xdotool", cerca).Length == 0) return;
-                if (finestra.Length == 0) continue;
-                Match m = Regex.Match(Esegui("xwininfo", "-tree -id " + finestra), @"(0x[0-9a-f]+) """ + Regex.Escape(pulsante) + @""":");
-                if (!m.Success && premuto) continue;
-                Assert.True(m.Success, pulsante + " not in " + titolo);
-                Esegui("xdotool", "windowraise " + finestra + " mousemove --window " + m.Groups[1].Value + " 5 5 click 1");
-                premuto = true;
-                System.Threading.Thread.Sleep(1000);
-            }
         }
 
         [Fact]
