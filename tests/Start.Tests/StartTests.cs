@@ -11,18 +11,19 @@ namespace Start.Tests
 {
     // Each test lays out a client folder (start\startnew.exe and Start.exe, bin, clientgrafico\bin\soldebex.exe),
     // a registry (MONO_REGISTRY_PATH) that names a configuration of its own, and a data folder (XDG_DATA_HOME:
-    // the Programs menu and the application data), then starts startnew with mono, as a shortcut would.
+    // the Programs menu and the application data), then starts startnew with mono, as a shortcut would, as a
+    // user of its own (USER), whose WSIOTEMP folder Start may clean.
     public class StartTests : IDisposable
     {
         readonly string _dir = Path.Combine(Path.GetTempPath(), "start-" + Guid.NewGuid().ToString("N"));
         readonly string _client, _dati, _config;
+        readonly string _utente = "start" + Guid.NewGuid().ToString("N").Substring(0, 8);
 
         public StartTests()
         {
             _client = Path.Combine(_dir, "client");
             _dati = Path.Combine(_dir, "dati");
-            // the store keeps a copy of it in WSIOTEMP under the same name, so the name is the test's own
-            _config = Path.Combine(_dir, Path.GetFileName(_dir) + ".xml");
+            _config = Path.Combine(_dir, "wkiconfig.xml");
             Directory.CreateDirectory(Path.Combine(_client, "start"));
             Directory.CreateDirectory(Path.Combine(_client, "bin"));
             Directory.CreateDirectory(Path.Combine(_client, "clientgrafico", "bin"));
@@ -36,7 +37,7 @@ namespace Start.Tests
         public void Dispose()
         {
             Directory.Delete(_dir, true);
-            File.Delete(Path.Combine(WsioTemp(), Path.GetFileName(_config)));
+            if (Directory.Exists(WsioTemp())) Directory.Delete(WsioTemp(), true);
         }
 
         static string OutDir()
@@ -47,9 +48,9 @@ namespace Start.Tests
         }
 
         // the user's folder of the suite's temporary files, as the configuration store makes it
-        static string WsioTemp()
+        string WsioTemp()
         {
-            return Path.Combine(Path.GetPathRoot(Path.GetTempPath()), "WSIOTEMP", Environment.UserName);
+            return Path.Combine(Path.GetPathRoot(Path.GetTempPath()), "WSIOTEMP", _utente);
         }
 
         void Registro(string chiave, string valori)
@@ -101,6 +102,7 @@ namespace Start.Tests
             psi.EnvironmentVariables["MONO_IOMAP"] = "all";
             psi.EnvironmentVariables["MONO_REGISTRY_PATH"] = Path.Combine(_dir, "registry");
             psi.EnvironmentVariables["XDG_DATA_HOME"] = _dati;
+            psi.EnvironmentVariables["USER"] = _utente;
             return Process.Start(psi);
         }
 
@@ -164,8 +166,8 @@ namespace Start.Tests
             File.WriteAllText(Path.Combine(webview, "Default", "Cookies"), "x");
             Registro(@"software\microsoft\windows nt\currentversion\profilelist\s-1-5-21-1000",
                 "<value name=\"ProfileImagePath\" type=\"string\">" + Path.Combine(_dir, "profilo") + "</value>");
-            string tmp = Path.Combine(WsioTemp(), "wsio", Path.GetFileName(_dir) + ".tmp");
-            string pdf = Path.Combine(WsioTemp(), Path.GetFileName(_dir) + ".pdf");
+            string tmp = Path.Combine(WsioTemp(), "wsio", "stampa.tmp");
+            string pdf = Path.Combine(WsioTemp(), "stampa.pdf");
             Directory.CreateDirectory(Path.GetDirectoryName(tmp));
             File.WriteAllText(tmp, "");
             File.WriteAllText(pdf, "");
