@@ -1,6 +1,5 @@
 using System;
 using VALLAREX.SIO.Client.Libraries.Utilities;
-using VALLAREX.SIO.Client.Libraries.Collections;
 using System.Collections;
 
 using System.Drawing;
@@ -12,7 +11,6 @@ using System.Xml;
 using System.Windows.Forms;
 using VALLAREX.SIO.Client.Libraries.Windows.Forms;
 using VALLAREX.SIO.Client.Libraries.Log;
-using VALLAREX.SIO.Client.Libraries.Service;
 using VALLAREX.Windows.Forms;
 using VALLAREX.Windows.Common;
 using VALLAREX.Configuration;
@@ -1937,7 +1935,7 @@ namespace VALLAREX.SIO.Client.Layout
                                         // backslash is used as it stands.
                                         if (_id.Equals(FRM_MENUXML) && pControl.Name.Equals(MAIN_PANEL))
                                         {
-                                            VALLAREXConfigStorage.GetParameter(SIOParameter.ProductName, "Menu", "LogoSfondo", "Image", "", VALLAREXConfigStorage.PARAMETER_TYPE.REG_SZ, ref logoSfondo);
+                                            VALLAREXConfigStorage.GetParameter(SIOParameter.ProductName, "Menu", "LogoSfondo", "Image", "", VALLAREXConfigStorage.PARAMETER_TYPE.CLIENT, ref logoSfondo);
                                             if (logoSfondo.Equals(string.Empty))
                                                 img = _logoSfondo;
                                             else
@@ -2617,7 +2615,7 @@ namespace VALLAREX.SIO.Client.Layout
                 }
                 else if(_id.Equals(FRM_MENUXML) && pPictureBox.Name.Equals(PICTUREBOX_LOGO))		//SPAC-50
                 {
-                    VALLAREXConfigStorage.GetParameter(SIOParameter.ProductName, "Menu", "LogoStudio", "Image", "", VALLAREXConfigStorage.PARAMETER_TYPE.REG_SZ, ref img);
+                    VALLAREXConfigStorage.GetParameter(SIOParameter.ProductName, "Menu", "LogoStudio", "Image", "", VALLAREXConfigStorage.PARAMETER_TYPE.CLIENT, ref img);
                     if (img.Equals(string.Empty))
                         logo = _logoStudio;
                     else
