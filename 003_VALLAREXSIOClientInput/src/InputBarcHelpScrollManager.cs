@@ -1,6 +1,5 @@
 using System;
 using System.Windows.Forms;
-using VALLAREX.Windows.Controls;
 
 namespace VALLAREX.SIO.Client.Input
 {

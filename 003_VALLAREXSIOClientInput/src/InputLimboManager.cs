@@ -140,8 +140,8 @@ namespace VALLAREX.SIO.Client.Input {
 			_inputObject = _textboxObject;
 			base.InputVisible = true;
 			this.InputFocus();
-			_inputObject.ObjFormat = VALLAREXTextBox.Format.Numeric;
-			_inputObject.ObjTextFormat = VALLAREXTextBox.TextFormat.FixedLen;
+			_textboxObject.ObjFormat = VALLAREXTextBox.Format.Numeric;
+			_textboxObject.ObjTextFormat = VALLAREXTextBox.TextFormat.FixedLen;
 			LimboSearchTagResult tagResult = null;
 			string notFoundCode = string.Empty;
 			
@@ -341,8 +341,8 @@ namespace VALLAREX.SIO.Client.Input {
 			_inputObject = _textboxObject;
 			InputVisible = true;
 			InputFocus();
-			_inputObject.ObjFormat = VALLAREXTextBox.Format.Numeric;
-			_inputObject.ObjTextFormat = VALLAREXTextBox.TextFormat.FixedLen;
+			_textboxObject.ObjFormat = VALLAREXTextBox.Format.Numeric;
+			_textboxObject.ObjTextFormat = VALLAREXTextBox.TextFormat.FixedLen;
 		}
 
 		public void Reset() {

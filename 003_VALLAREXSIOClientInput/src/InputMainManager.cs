@@ -540,7 +540,7 @@ namespace VALLAREX.SIO.Client.Input
             }
 
             // Se la sospensiva è terminata non si deve più sollevare l'evento
-            if (this._inputStopped && !this._acceptNonSospensiva) 
+            if (InputManager._inputStopped && !this._acceptNonSospensiva) 
 			{
 				// Bufferizza gli eventi keydown e keypress
 				this._keyboardBufferKeyPress.Add(null);

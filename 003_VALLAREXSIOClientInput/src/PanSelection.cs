@@ -2,7 +2,6 @@ using System;
 using System.Windows.Forms;
 using System.Drawing.Imaging;
 using System.Drawing;
-using VALLAREX.Windows.Controls;
 
 namespace VALLAREX.SIO.Client.Input
 {
