@@ -10,7 +10,6 @@ using VALLAREX.ExceptionHandlers;
 using VALLAREX.SIO.Client.Layout;
 using VALLAREX.SIO.Client.Input;
 
-using VALLAREX.SIO.Client.Libraries.DataDictionary;
 using VALLAREX.SIO.Client.Libraries.Windows.Forms;
 using VALLAREX.SIO.Client.Libraries;
 using VALLAREX.SIO.Client.Libraries.Utilities;

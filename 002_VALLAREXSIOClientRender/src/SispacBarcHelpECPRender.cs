@@ -2,18 +2,11 @@ using System;
 using System.IO;
 using System.Windows.Forms;
 using System.Drawing;
-using VALLAREX.Utility;
 using VALLAREX.SIO;
 using VALLAREX.Windows.Forms;
 using VALLAREX.SIO.Client.Layout;
-using VALLAREX.SIO.Client.Libraries.Exceptions;
-using VALLAREX.SIO.Client.Libraries.Managers;
-using VALLAREX.SIO.Client.Libraries.Telecontrol2000;
 using VALLAREX.SIO.Client.Libraries.Utilities;
-using VALLAREX.SIO.Client.Libraries.SispacCentro;
-using VALLAREX.SIO.Client.Layout.Telecontrol2000;
 using VALLAREX.SIO.Client.Input;
-using VALLAREX.SIO.Client.Input.Telecontrol2000;
 
 namespace VALLAREX.SIO.Client.Render
 {
@@ -272,10 +265,10 @@ namespace VALLAREX.SIO.Client.Render
 
             for (int i = 0; i < ((BarcHelpEcpLayout)_layout).Numcampi; i++)
 			{
-				size = ((BarcHelpEcpLayout)_layout).Fields[i].Len * 8;
+				size = ((SispacField)((BarcHelpEcpLayout)_layout).Fields[i]).Len * 8;
 				bordo = bordo + size;
 				ColumnHeader num = new ColumnHeader();
-				num.Text = ((BarcHelpEcpLayout)_layout).Fields[i].Nome; 
+				num.Text = ((SispacField)((BarcHelpEcpLayout)_layout).Fields[i]).Nome; 
 				num.Width = size;
                 _inputBarcHelpEcpManager.LvListView.Columns.Add(num);             
 			}

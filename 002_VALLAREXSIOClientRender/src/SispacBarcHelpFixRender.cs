@@ -7,8 +7,6 @@ using VALLAREX.SIO.Client.Layout;
 using VALLAREX.SIO.Client.Input;
 
 using VALLAREX.Windows.Common;
-using VALLAREX.Exceptions;
-using VALLAREX.Exceptions.Handlers;
 
 
 namespace VALLAREX.SIO.Client.Render

@@ -763,7 +763,7 @@ namespace VALLAREX.SIO.Client.Render
                             string outputPath = string.Empty;
 
                             VALLAREXConfigStorage.GetParameter(SIOParameter.ProductName, "ExportDir", "BarchelpExportDir", "default", 
-                                _excelExportPathName, VALLAREXConfigStorage.PARAMETER_TYPE.isDirectory,  ref outputPath);
+                                _excelExportPathName, VALLAREXConfigStorage.PARAMETER_TYPE.CLIENT,  ref outputPath);
 
                             _saveDialog = new SaveFileDialog();
                             _saveDialog.DefaultExt = EXCEL_EXPORT_EXT;
@@ -1923,7 +1923,9 @@ namespace VALLAREX.SIO.Client.Render
         public enum statusEnum
         {
             giveMeMore,
-            stopped
+            stopped,
+            // the name read by the BarcHelp operation (004) once the page is complete
+            Error = stopped
         }
 		#endregion Enum
     }

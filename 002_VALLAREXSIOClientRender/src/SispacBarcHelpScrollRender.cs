@@ -35,6 +35,9 @@ namespace VALLAREX.SIO.Client.Render
 		private const int WS_VSCROLL = 0x00200000;
 		private const int GWL_STYLE = -16;
 		protected const int MAX_DISPLAYED_RECORD = 99999;
+		// Where the window opens when no main window gives the field position (as the fixed help).
+		protected const int BARC_DEFAULT_START_X = 100;
+		protected const int BARC_DEFAULT_START_Y = 100;
 		protected static string[] row;
 
 		[System.Runtime.InteropServices.DllImport("user32", CharSet = System.Runtime.InteropServices.CharSet.Auto)]
@@ -433,14 +436,14 @@ namespace VALLAREX.SIO.Client.Render
 			{
 				// Estimates width as characters times font size plus one, e.g. 10 characters at 8
 				// pt is 90 pixels.
-				wColumn = ((BarcHelpLayout)_layout).Fields[i].Len*(Convert.ToInt32(_mainForm.Font.Size) + 1);
+				wColumn = ((SispacField)((BarcHelpLayout)_layout).Fields[i]).Len*(Convert.ToInt32(_mainForm.Font.Size) + 1);
 				if (((BarcHelpLayout)_layout).PrenotazioneHelp =="1" && i == 0 )
 					wColumn += 15;
 				ColumnHeader header = new ColumnHeader();
-				if (((BarcHelpLayout)_layout).GetAlignment()[i] == HorizontalAlignment.Right)
+				if ((HorizontalAlignment)((BarcHelpLayout)_layout).GetAlignment()[i] == HorizontalAlignment.Right)
 					header.TextAlign = HorizontalAlignment.Right;
 
-				header.Text = ((BarcHelpLayout)_layout).Fields[i].Nome;
+				header.Text = ((SispacField)((BarcHelpLayout)_layout).Fields[i]).Nome;
 				int wHeader = header.Text.Length*(Convert.ToInt32(_mainForm.Font.Size) + 1);
 				// The wider of data and header text, plus 10 pixels of padding.
 				wColumn = Math.Max(wColumn,wHeader)+ 10;
@@ -473,6 +476,137 @@ namespace VALLAREX.SIO.Client.Render
 			} 
 			_mainForm.Width =wNavigationPanel;	
 		}			
+		/// <summary>
+		/// Adds one host record to the list, by the same rules as the fixed help; the list keeps
+		/// up to MAX_DISPLAYED_RECORD rows, so a whole archive scrolls in the window.
+		/// </summary>
+		public override void AggiungiCampi(string pStringacampi, byte[] pCodiceRiga)
+		{
+			ListView lista = _inputBarcHelpManager.LvListView;
+			// Checking rows from the record's selector is not a user reservation.
+			lista.ItemChecked -= new ItemCheckedEventHandler(_inputBarcHelpManager.LvListView_ItemChecked);
+			int funzione = _inputBarcHelpManager.FunSelected;
+			switch (funzione)
+			{
+				// The host re-reads records to bring its pointer in line: no row is added, and
+				// after Items.Count-1 records the function asked before comes back.
+				case InputBarcHelpManager.SYNC_COBOL_POINTER_UP:
+				case InputBarcHelpManager.SYNC_COBOL_POINTER_DOWN:
+					_numRecord = 1;
+					if (_syncCounter < lista.Items.Count - 2)
+						_syncCounter++;
+					else
+					{
+						_inputBarcHelpManager.FunSelected = _previousFunSelected;
+						_syncCounter = 0;
+					}
+					Status = statusEnum.giveMeMore;
+					_lastReadDirectionDonwn = funzione == InputBarcHelpManager.SYNC_COBOL_POINTER_DOWN;
+					return;
+				// A new reading fills an empty list.
+				case InputBarcHelpManager.KEY_GOTO_CHAR:
+					_inputBarcHelpManager.FunSelected = InputBarcHelpManager.READ_NEXT_RECORD_DOWN_LOOP;
+					_action = 0;
+					_numRecord = 1;
+					_record2Read = _maxDisplayedRecords;
+					goto case InputBarcHelpManager.KEY_AGGIORNA_LISTA;
+				case InputBarcHelpManager.KEY_AGGIORNA_LISTA:
+				case InputBarcHelpManager.KEY_FIRST:
+				case InputBarcHelpManager.KEY_LAST:
+				case InputBarcHelpManager.KEY_GOTO_CONFIRM:
+					lista.Items.Clear();
+					_insertionPoint = 0;
+					_lastReadDirectionDonwn = funzione != InputBarcHelpManager.KEY_FIRST;
+					break;
+				case InputBarcHelpManager.READ_NEXT_RECORD_DOWN:
+				case InputBarcHelpManager.READ_NEXT_RECORD_DOWN_LOOP:
+					if (lista.Items.Count == _maxDisplayedRecords)
+						lista.Items[0].Remove();
+					_insertionPoint = lista.Items.Count;
+					_lastReadDirectionDonwn = true;
+					break;
+				case InputBarcHelpManager.READ_NEXT_RECORD_UP:
+				case InputBarcHelpManager.READ_NEXT_RECORD_UP_LOOP:
+					_insertionPoint = 0;
+					if (lista.Items.Count == _maxDisplayedRecords)
+						lista.Items[lista.Items.Count - 1].Remove();
+					_lastReadDirectionDonwn = false;
+					break;
+				case InputBarcHelpManager.KEY_START_READ:
+					_onAcceptItemFocus = FocusItem.first;
+					break;
+			}
+
+			_numRecordRead++;
+			// CampoDiOffset: 11 characters a field, 1-based start column (2 digits) and length (2).
+			BarcHelpLayout layout = (BarcHelpLayout)_layout;
+			int inizio = int.Parse(layout.CampoDiOffset.Substring(0, 2)) - 1;
+			int lunghezza = int.Parse(layout.CampoDiOffset.Substring(2, 2));
+			// Inserting can raise list events that change the function: it is kept.
+			int corrente = _inputBarcHelpManager.FunSelected;
+			ListViewItem riga = lista.Items.Insert(_insertionPoint, pStringacampi.Substring(inizio, lunghezza));
+			_inputBarcHelpManager.FunSelected = corrente;
+			if (layout.PrenotazioneHelp == "1")
+				lista.CheckBoxes = true;
+			else if (lista.SmallImageList == null)
+			{
+				ImageList altezzaRiga = new ImageList();
+				altezzaRiga.ImageSize = new Size(1, 16);
+				lista.SmallImageList = altezzaRiga;
+			}
+			// The first character selects: "C" unchecked, "R" checked (reserved).
+			string selettore = pStringacampi.Substring(0, 1);
+			if (selettore == "C")
+				riga.Checked = false;
+			else if (selettore == "R")
+				riga.Checked = true;
+			for (int i = 1; i < ((SispacLayout)_layout).Numcampi; i++)
+			{
+				inizio = int.Parse(layout.CampoDiOffset.Substring(i * 11, 2)) - 1;
+				lunghezza = int.Parse(layout.CampoDiOffset.Substring(i * 11 + 2, 2));
+				riga.SubItems.Add(pStringacampi.Substring(inizio, lunghezza).TrimEnd((char[])null));
+			}
+			riga.Tag = pCodiceRiga;
+
+			// While records are still expected the host is asked for more, and a one-shot read
+			// goes on as its continuation.
+			_record2Read--;
+			if (_record2Read > 0)
+			{
+				Status = statusEnum.giveMeMore;
+				switch (_inputBarcHelpManager.FunSelected)
+				{
+					case InputBarcHelpManager.KEY_AGGIORNA_LISTA:
+					case InputBarcHelpManager.KEY_GOTO_CONFIRM:
+						_numRecord = 1;
+						_action = 0;
+						_inputBarcHelpManager.FunSelected = InputBarcHelpManager.READ_NEXT_RECORD_DOWN_LOOP;
+						break;
+					case InputBarcHelpManager.KEY_START_READ:
+						_numRecord = 1;
+						_inputBarcHelpManager.FunSelected = InputBarcHelpManager.READ_NEXT_RECORD_DOWN_LOOP;
+						break;
+					case InputBarcHelpManager.KEY_FIRST:
+						_action = 0;
+						_inputBarcHelpManager.FunSelected = InputBarcHelpManager.READ_NEXT_RECORD_DOWN_LOOP;
+						break;
+					case InputBarcHelpManager.KEY_LAST:
+						_action = 1;
+						_inputBarcHelpManager.FunSelected = InputBarcHelpManager.READ_NEXT_RECORD_UP_LOOP;
+						break;
+				}
+			}
+			else
+				Status = statusEnum.stopped;
+
+			if (_stopListLoading)
+			{
+				_stopListLoading = false;
+				Status = statusEnum.stopped;
+				ShowPanelMessage("Interrotto");
+			}
+		}
+
 		protected override void PanCommandDraw(int pTop)
 		{
 			_inputBarcHelpManager.PanCommand.Left = 0;

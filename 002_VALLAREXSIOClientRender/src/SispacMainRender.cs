@@ -1134,13 +1134,13 @@ namespace VALLAREX.SIO.Client.Render {
 		private void menuItemLogoStudio_Click(object sender, EventArgs e) {
 			OpenFileDialog objFileDialog = new OpenFileDialog();
 			string pathOld = string.Empty;
-			VALLAREXConfigStorage.GetParameter(SIOParameter.ProductName, "Menu", "LogoStudio", "Image", "", VALLAREXConfigStorage.PARAMETER_TYPE.REG_SZ, ref pathOld);
+			VALLAREXConfigStorage.GetParameter(SIOParameter.ProductName, "Menu", "LogoStudio", "Image", "", VALLAREXConfigStorage.PARAMETER_TYPE.CLIENT, ref pathOld);
 			objFileDialog.Title = "Logo Studio";
 			objFileDialog.FileName = pathOld;
 			objFileDialog.Filter = "Image Files (*.bmp,*.gif,*.ico,*.jpg,*.png)|*.bmp;*.gif;*.ico;*.jpg;*.png||";
 			DialogResult objDialog = objFileDialog.ShowDialog();
 			if (objDialog == DialogResult.OK) {
-				VALLAREXConfigStorage.SetParameter(SIOParameter.ProductName, "Menu", "LogoStudio", "Image", VALLAREX.Configuration.VALLAREXConfigStorage.PARAMETER_TYPE.REG_SZ, objFileDialog.FileName);
+				VALLAREXConfigStorage.SetParameter(SIOParameter.ProductName, "Menu", "LogoStudio", "Image", VALLAREX.Configuration.VALLAREXConfigStorage.PARAMETER_TYPE.CLIENT, objFileDialog.FileName);
 
 				try {
 					SispacXmlLayout layout = (SispacXmlLayout)SispacLayoutManager.GetLayout(SIOParameter.FRM_MENUXML);
@@ -1172,13 +1172,13 @@ namespace VALLAREX.SIO.Client.Render {
 		private void menuItemLogoSfondo_Click(object sender, EventArgs e) {
 			OpenFileDialog objFileDialog = new OpenFileDialog();
 			string pathOld= string.Empty;
-			VALLAREXConfigStorage.GetParameter(SIOParameter.ProductName,"Menu","LogoSfondo","Image","",VALLAREXConfigStorage.PARAMETER_TYPE.REG_SZ,ref pathOld);
+			VALLAREXConfigStorage.GetParameter(SIOParameter.ProductName,"Menu","LogoSfondo","Image","",VALLAREXConfigStorage.PARAMETER_TYPE.CLIENT,ref pathOld);
 			objFileDialog.Title = "Logo Sfondo";
 			objFileDialog.FileName=pathOld;
 			objFileDialog.Filter = "Image Files (*.bmp,*.gif,*.ico,*.jpg,*.png)|*.bmp;*.gif;*.ico;*.jpg;*.png||";
 			DialogResult objDialog = objFileDialog.ShowDialog();
 			if(objDialog == DialogResult.OK) {
-				VALLAREXConfigStorage.SetParameter(SIOParameter.ProductName,"Menu","LogoSfondo","Image", VALLAREX.Configuration.VALLAREXConfigStorage.PARAMETER_TYPE.REG_SZ,objFileDialog.FileName);
+				VALLAREXConfigStorage.SetParameter(SIOParameter.ProductName,"Menu","LogoSfondo","Image", VALLAREX.Configuration.VALLAREXConfigStorage.PARAMETER_TYPE.CLIENT,objFileDialog.FileName);
 
 				try {
 					SispacXmlLayout layout = (SispacXmlLayout)SispacLayoutManager.GetLayout(SIOParameter.FRM_MENUXML);
@@ -1199,7 +1199,7 @@ namespace VALLAREX.SIO.Client.Render {
 			try {
 				// Deletes the saved logo paths under "Menu" before restoring the built-in images.
 				// Any failure is ignored without a message.
-				VALLAREXConfigStorage.DelParameter(SIOParameter.ProductName,"Menu","","",VALLAREXConfigStorage.PARAMETER_TYPE.REG_SZ);
+				VALLAREXConfigStorage.DelParameter(SIOParameter.ProductName,"Menu","","",VALLAREXConfigStorage.PARAMETER_TYPE.CLIENT);
 				SispacXmlLayout layout = (SispacXmlLayout)SispacLayoutManager.GetLayout(SIOParameter.FRM_MENUXML);
 				Panel objTop = (Panel)layout.ControlsHashtable["pn_titoloMenuXml"];
 				PictureBox objLogo = (PictureBox)objTop.Controls["pb_logo"];
@@ -2975,7 +2975,7 @@ namespace VALLAREX.SIO.Client.Render {
 		//////////////////////////////////////////////////////////////////////
 		/// Gestione Ridisegno Semplice
 		/////////////////////////////////////////////////////////////////////
-		public void Refresh() {
+		public override void Refresh() {
 			// After XML windows were hidden, the whole screen is repainted and the snapshot is
 			// reset to a fresh image, so the next Refresh compares against it.
 			if(this._xmlHidden) {

@@ -2,13 +2,10 @@ using System;
 using System.IO;
 using System.Drawing;
 using System.Collections;
-using VALLAREX.Utility;
 using VALLAREX.SIO.Client.Layout;
 using VALLAREX.SIO.Client.Input;
 using VALLAREX.SIO.Client.Libraries.Utilities;
-using VALLAREX.SIO.Client.Libraries.NewRender;
 using System.Windows.Forms;
-using NewRender;
 
 namespace VALLAREX.SIO.Client.Render
 {
@@ -346,7 +343,7 @@ namespace VALLAREX.SIO.Client.Render
 			return actualRenderingFont;
 		}
 
-        public void Refresh()
+        public override void Refresh()
         {
             _form.Font = this.GetActualRenderingFont();
             UpdateHelp();

@@ -85,6 +85,11 @@ namespace VALLAREX.SIO.Client.Render
 
         public abstract void RefreshScreen();
 
+        /// <summary>
+        /// Repaints after a field change (Render.Accept); the main, XML and help renders do it their way.
+        /// </summary>
+        public virtual void Refresh() { }
+
         public abstract void EraseLayout(ILayout pLayput);
 
         public abstract Stream ReadVideo();

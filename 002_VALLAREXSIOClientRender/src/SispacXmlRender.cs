@@ -11,7 +11,6 @@ using VALLAREX.SIO.Client.Layout;
 using VALLAREX.SIO.Client.Libraries.Windows.Forms;
 using VALLAREX.SIO.Client.Input;
 using VALLAREX.SIO.Client.Libraries.Utilities;
-using VALLAREX.Exceptionhandlers;
 using VALLAREX.Configuration.Win32;
 using VALLAREX.Windows.Win32;
 
@@ -2377,7 +2376,7 @@ namespace VALLAREX.SIO.Client.Render {
 		/// Every open container gets the current rendering font size, and so does the control at
 		/// the same position in the main form. The input font follows the last container.
 		/// </summary>
-		public void Refresh() {
+		public override void Refresh() {
 			ILayout layout;
 			float sizeF = 0;
 			Control container = null;

@@ -21,7 +21,10 @@ namespace VALLAREX.SIO.Client.Input
 			Fix = 0,
 			Scroll = 1,
 			Card = 2,
-			CardScroll = 3
+			CardScroll = 3,
+			// nomi usati dai render di help (002)
+			helpFix = Fix, cardPanel = Card,
+			BARCHELPMOD = Scroll, BARCHELPTREEMOD = CardScroll
 		}
 		#endregion
 
