@@ -37,8 +37,15 @@ namespace VALLAREX.Windows.Win32
 		/// <summary>Greys (false) or enables (true) the close button and Close entry of a window.</summary>
 		public static void EnableCloseButton(int pHwnd, bool pEnable)
 		{
-			IntPtr menu = GetSystemMenu(new IntPtr(pHwnd), false);
-			EnableMenuItem(menu, SC_CLOSE, MF_BYCOMMAND | (pEnable ? 0 : MF_GRAYED));
+			try
+			{
+				IntPtr menu = GetSystemMenu(new IntPtr(pHwnd), false);
+				EnableMenuItem(menu, SC_CLOSE, MF_BYCOMMAND | (pEnable ? 0 : MF_GRAYED));
+			}
+			catch (EntryPointNotFoundException)
+			{
+				// Mono's user32 has no window menu: there the close button stays as it is.
+			}
 		}
 
 		public static void DisableCloseButton(int pHwnd)
