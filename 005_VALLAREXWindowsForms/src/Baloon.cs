@@ -707,7 +707,17 @@ namespace VALLAREX.Windows.Forms
 			{
 				throw new ApplicationException("The bitmap must be 32ppp with alpha-channel.");
 			}
-			IntPtr hdcScreen	= User32.GetDC(IntPtr.Zero);
+			IntPtr hdcScreen;
+			try
+			{
+				hdcScreen		= User32.GetDC(IntPtr.Zero);
+			}
+			catch (EntryPointNotFoundException)
+			{
+				// Mono has no layered windows: there the balloon is the window's background.
+				BackgroundImage	= new Bitmap(bitmap);
+				return;
+			}
 			IntPtr hDC			= Gdi32.CreateCompatibleDC(hdcScreen);
 			IntPtr hBitmap		= IntPtr.Zero;
 			IntPtr	hOldBitmap	= IntPtr.Zero;
