@@ -65,12 +65,27 @@ namespace VALLAREX.Configuration
 			/// <summary>
 			/// Passing -1 for both sizes asks Windows to trim the working set of the process.
 			/// </summary>
-			[DllImport("Kernel32.dll", CharSet = CharSet.Ansi, SetLastError = true, ExactSpelling = true)]
-			public static extern bool SetProcessWorkingSetSize(    
+			[DllImport("Kernel32.dll", EntryPoint = "SetProcessWorkingSetSize", CharSet = CharSet.Ansi, SetLastError = true, ExactSpelling = true)]
+			private static extern bool SetProcessWorkingSetSizeW32(    
 				System.IntPtr hProcess,
 				int dwMinimumWorkingSetSize,
 				int dwMaximumWorkingSetSize   
 				);
+
+			/// <summary>
+			/// Mono's kernel32 has no working set to trim: there the call does nothing and answers false.
+			/// </summary>
+			public static bool SetProcessWorkingSetSize(System.IntPtr hProcess, int dwMinimumWorkingSetSize, int dwMaximumWorkingSetSize)
+			{
+				try
+				{
+					return SetProcessWorkingSetSizeW32(hProcess, dwMinimumWorkingSetSize, dwMaximumWorkingSetSize);
+				}
+				catch (System.EntryPointNotFoundException)
+				{
+					return false;
+				}
+			}
 
 		}
 
