@@ -1,7 +1,6 @@
 using System;
 using System.Collections.Generic;
 using System.IO;
-using System.Text;
 using System.Windows.Forms;
 using VALLAREX.ExceptionHandlers;
 using VALLAREX.SIO.Client.Layout;
@@ -11,78 +10,6 @@ using Xunit;
 
 namespace VALLAREX.SIO.Client.Layout.Tests
 {
-    // Formats as SIONET hands them to the Open operation: the .fo bytes, or the path of an XML layout.
-    public static class Formats
-    {
-        static readonly Encoding Cp1252 = Encoding.GetEncoding(1252);
-
-        // One 80-byte field record of a SPAC .fo file.
-        static byte[] Field(string name, int row, int col, int len, int tipo, int attr, string tooltip)
-        {
-            List<byte> f = new List<byte>(Cp1252.GetBytes(name.PadRight(16, '\0')));
-            f.AddRange(new byte[] { (byte)row, (byte)col, (byte)len, 0, (byte)tipo, 0, 0, 0 });
-            f.AddRange(new byte[35]);                    // TabF
-            f.Add(0);                                    // nuove funzionalita
-            f.Add((byte)attr);                           // attribute, zero-based SPAC code
-            f.AddRange(Cp1252.GetBytes(tooltip.PadRight(19, '\0')));
-            return f.ToArray();
-        }
-
-        // A 3x20 window at row 5, column 10 with two fields and its screen image.
-        public static MemoryStream Binary(int lines)
-        {
-            List<byte> fo = new List<byte> { (byte)lines, 20, 5, 10, 2, 1 };
-            fo.AddRange(Field("CODICE", 1, 8, 6, 2, 2, "Codice cliente"));
-            fo.AddRange(Field("IMPORTO", 2, 8, 9, 4, 0, "*"));
-            string screen = "Codice:             Importo:            " + new string(' ', 20);
-            foreach (char c in screen) { fo.Add((byte)c); fo.Add(255); }
-            MemoryStream ms = new MemoryStream();
-            ms.Write(fo.ToArray(), 0, fo.Count);
-            return ms;
-        }
-
-        public static string XmlFile(string dir, string name)
-        {
-            string path = Path.Combine(dir, name);
-            File.WriteAllText(path,
-@"<Layout>
-  <id>" + name + @"</id>
-  <version>2.00</version>
-  <project>SISPAC.Formati</project>
-  <SispacLayoutExtension><RCTop>3</RCTop><RCLeft>2</RCLeft><RCWidth>60</RCWidth><RCHeight>12</RCHeight></SispacLayoutExtension>
-  <GenericElement>
-    <id>pnlMain</id>
-    <Panel><x>0</x><y>0</y><width>480</width><height>200</height></Panel>
-    <id>lblCodice</id>
-    <containerName>pnlMain</containerName>
-    <Label><x>8</x><y>10</y><text>Codice</text></Label>
-    <id>txtCodice</id>
-    <containerName>pnlMain</containerName>
-    <TextBox><x>80</x><y>10</y><width>100</width><maxLength>6</maxLength><tipo>2</tipo></TextBox>
-    <id>chkAttivo</id>
-    <containerName>pnlMain</containerName>
-    <CheckBox><x>80</x><y>40</y><text>Attivo</text></CheckBox>
-  </GenericElement>
-</Layout>");
-            return path;
-        }
-
-        public static MemoryStream PathStream(string path)
-        {
-            MemoryStream ms = new MemoryStream();
-            byte[] b = Utils.StringToBA(path);
-            ms.Write(b, 0, b.Length);
-            return ms;
-        }
-    }
-
-    // Collects what the dispatcher is handed instead of the mail dialog of the default handler.
-    public class Recorder : Handler
-    {
-        public readonly List<Exception> Seen = new List<Exception>();
-        public void Handle(ExceptionEvent anEvent) { Seen.Add(anEvent.GetException()); }
-    }
-
     public class LayoutManagerTests
     {
         readonly Recorder _errors = new Recorder();
