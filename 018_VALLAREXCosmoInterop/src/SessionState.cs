@@ -37,6 +37,14 @@ namespace VALLAREX.Cosmo.Interop
         /// <summary>
         /// errore non prevsito (vedi error messages)
         /// </summary>
-        Error
+        Error,
+        /// <summary>
+        /// Operatore autenticato sullo studio
+        /// </summary>
+        Authenticated,
+        /// <summary>
+        /// Operatore autenticato, con la configurazione dello studio già impostata
+        /// </summary>
+        Configured
     }
 }
