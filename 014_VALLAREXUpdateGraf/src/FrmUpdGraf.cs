@@ -4,8 +4,6 @@ using System.Data;
 using System.Windows.Forms;
 using System.IO;
 using VALLAREX.UpdateGraf;
-using vallarex.cosmo.interop;
-using vallarex.cosmo.runtime.Configurations;
 using System.Reflection;
 using Microsoft.Win32;
 using System.Xml;

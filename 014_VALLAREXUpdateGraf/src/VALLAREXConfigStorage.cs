@@ -321,7 +321,7 @@ namespace VALLAREX.UpdateGraf
 				layerXML.ReaderWriterLock.AcquireReaderLock(-1);
 
 				if(layerXML.Navigate(
-					(int)VALLAREXLayerXMLBaseClass.FIND_MODE.FIND,
+					(int)NavigationModality.nmRead,
 					productName, 
 					sectionName, 
 					keyName, 
@@ -485,7 +485,7 @@ namespace VALLAREX.UpdateGraf
 			{
 				layerXML.ReaderWriterLock.AcquireWriterLock(-1);
 				if(layerXML.Navigate(
-					(int)VALLAREXLayerXMLBaseClass.FIND_MODE.APPEND,
+					(int)NavigationModality.nmWrite,
 					productName, 
 					sectionName, 
 					keyName, 
@@ -589,7 +589,7 @@ namespace VALLAREX.UpdateGraf
 		{
 			string vallarexTemp = string.Empty;
 
-			string pathRoot = Path.GetPathRoot(System.Environment.SystemDirectory);
+			string pathRoot = Path.GetPathRoot(System.Environment.SystemDirectory.Length > 0 ? System.Environment.SystemDirectory : Path.GetTempPath());
 			bool win7 = false;
 
 			OperatingSystem myOS = System.Environment.OSVersion;

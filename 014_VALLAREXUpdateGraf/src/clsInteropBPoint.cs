@@ -86,6 +86,26 @@ namespace VALLAREX.UpdateGraf {
 
 
         /// <summary>
+        /// Import where a Direzione Studio product is installed (the form asks no server details then): the
+        /// operator is authenticated on the studio by the Cosmo server, which also names the B.Point SP server, its
+        /// installation and the studio's configuration; the records then go there as in the overload below, with the
+        /// studio for the trademark and no server login of their own (the operator's session stands for it).
+        /// </summary>
+        public static void StartUpdateBP(string par, string pSourceDir, string pDestinationDir, string pUser,
+                                                    string pPwd, string pStudio) {
+
+            string lState = AuthenticateUser(pUser, pPwd, pStudio);
+            if (lState == null)
+                throw new Exception("Autenticazione dell'operatore " + pUser + " sullo studio " + pStudio + " non riuscita");
+            FrmUpdGraf._logfile.WriteMessage("Autenticazione=" + lState, "INF");
+
+            ISystemServices lSystem = (ISystemServices)DynaCaller.Invoke(typeof(ISystemServices));
+            StartUpdateBP(par, pSourceDir, pDestinationDir, pUser, pPwd, lSystem.GetCobolServerName(), "", "", "",
+                          lSystem.GetServerPath(PathCodes.COBOL_SIS_REMOTO), pStudio, "SP", lSystem.GetServerPath(PathCodes.COBOL_SETUP_REMOTO));
+        }
+
+
+        /// <summary>
         /// crea la stringa d'avvio per UPDGR
         /// </summary>
         /// <param name="par"></param>
