@@ -103,7 +103,7 @@ namespace VALLAREX.UpdateGraf
 			try {
 				//'Dichiara le variabili
 				string StringaTemp;
-				string[] DirInfo = System.IO.Directory.GetDirectories(Sorgente);
+				string[] DirInfo = Array.ConvertAll(System.IO.Directory.GetDirectories(Sorgente), d => d.Replace('/', '\\'));
 				string[] FileInfo = System.IO.Directory.GetFiles(Sorgente);
 
 				//'Esce se non ci sono file o directory da copiare
@@ -119,12 +119,15 @@ namespace VALLAREX.UpdateGraf
 							System.IO.Directory.CreateDirectory(StringaTemp);
 							// The new folder takes the access rights of its parent source folder,
 							// not of the subfolder being copied.
-							System.IO.Directory.SetAccessControl(StringaTemp, System.IO.Directory.GetAccessControl(Sorgente));
+							// Windows ACLs: Mono has none on Linux (PlatformNotSupportedException).
+							if (Environment.OSVersion.Platform != PlatformID.Unix)
+								System.IO.Directory.SetAccessControl(StringaTemp, System.IO.Directory.GetAccessControl(Sorgente));
 						}
 						Copia(DirInfo[da], Destinazione + DirInfo[da].Substring(DirInfo[da].LastIndexOf('\\')));
 					}
 				}
-				FileInfo = System.IO.Directory.GetFiles(Sorgente);
+				// Mono joins the names with '/': backslashes as everywhere here, for the name cut below.
+				FileInfo = Array.ConvertAll(System.IO.Directory.GetFiles(Sorgente), f => f.Replace('/', '\\'));
 				for (int fi = 0; fi <= FileInfo.GetUpperBound(0); fi++) {
 					// Raised before the copy, so a listener sees the bare file name even if the
 					// copy then fails; with no handler attached this throws.

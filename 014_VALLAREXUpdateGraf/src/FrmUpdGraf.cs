@@ -562,7 +562,7 @@ namespace VALLAREX.UpdateGraf
 					}
 					if (Directory.Exists(pathInstSrc + "\\PROT\\Protbil_tutbil"))
 					{
-						string[] filesBil = Directory.GetFiles(pathInstSrc + "\\PROT\\Protbil_tutbil");
+						string[] filesBil = Array.ConvertAll(Directory.GetFiles(pathInstSrc + "\\PROT\\Protbil_tutbil"), f => f.Replace('/', '\\'));
 						for (int i = 0; i <= filesBil.GetUpperBound(0); i++)
 						{
 							copiaProt = true;
