@@ -25,6 +25,12 @@ namespace CosmoServer
 
         [OperationContract]
         OperatingSystemFamily GetCobolServerOperatingSystem();
+
+        [OperationContract]
+        String GetCobolServerName();
+
+        [OperationContract]
+        String GetServerPath(PathCodes pPathCode);
     }
 
     [ServiceContract(Name = "ISystemServices")]
@@ -85,6 +91,9 @@ namespace CosmoServer
     {
         [OperationContract]
         string Ping(string pIn);
+
+        [OperationContract]
+        UserSessionClient CreateUserSession(UserSessionClient pSession);
     }
 
     [ServiceContract(Name = "IStudioServices")]

@@ -108,6 +108,24 @@ namespace CosmoServer
             return OwnOperatingSystem();
         }
 
+        public string GetCobolServerName()
+        {
+            Called("IServerPathInfo.GetCobolServerName");
+            return Environment.MachineName;
+        }
+
+        public string GetServerPath(PathCodes pPathCode)
+        {
+            // The folders of the server's installation, as its settings name them: <path code="COBOL_SETUP_REMOTO" value="..."/>.
+            Called("IServerPathInfo.GetServerPath");
+            foreach (XmlElement path in m_Settings.SelectNodes("path"))
+            {
+                if (path.GetAttribute("code") == pPathCode.ToString())
+                    return path.GetAttribute("value");
+            }
+            return "";
+        }
+
         private static OperatingSystemFamily OwnOperatingSystem()
         {
             switch (Environment.OSVersion.Platform)
@@ -180,12 +198,37 @@ namespace CosmoServer
             return menu;
         }
 
-        // ---- services the client only pings ----
+        // ---- IUserServices ----
 
         string IUserServicesService.Ping(string pIn)
         {
             return Pinged("IUserServices", pIn);
         }
+
+        public UserSessionClient CreateUserSession(UserSessionClient pSession)
+        {
+            // The sign-in is not rebuilt: an operator of the settings (<operator studio="..." username="..." password="..."/>)
+            // is authenticated on its studio, anyone else is refused.
+            Called("IUserServices.CreateUserSession");
+            pSession.State = SessionState.Error;
+            pSession.ErrCode = UserSessionClient.ErrorCode.NotUser;
+            foreach (XmlElement user in m_Settings.SelectNodes("operator"))
+            {
+                if (string.Equals(user.GetAttribute("studio"), pSession.Studio.ID, StringComparison.OrdinalIgnoreCase)
+                    && string.Equals(user.GetAttribute("username"), pSession.Operator.Username, StringComparison.OrdinalIgnoreCase))
+                {
+                    bool right = user.GetAttribute("password") == pSession.Operator.Password.Text;
+                    pSession.State = right ? SessionState.Authenticated : SessionState.Error;
+                    pSession.ErrCode = UserSessionClient.ErrorCode.WrongPassword;
+                    pSession.Message = right ? "" : "Password errata";
+                    return pSession;
+                }
+            }
+            pSession.Message = "Operatore non trovato";
+            return pSession;
+        }
+
+        // ---- services the client only pings ----
 
         string IStudioServicesService.Ping(string pIn)
         {

@@ -20,6 +20,10 @@
 //                          </cosmoserver>                                  keys and attributes without case)
 //                          baseaddress is the client's Client/remoting/wcfbaseaddress; ping and pinginterval answer
 //                          IDebugInterface.PingInfo; chunksize is the largest piece the stream service sends at once.
+//                          Also inside: <operator studio="ST01" username="rossi" password="..."/>, the operators that
+//                          IUserServices.CreateUserSession authenticates on their studio (studio and name without case),
+//                          and <path code="COBOL_SETUP_REMOTO" value="/u/bpointsp"/>, IServerPathInfo.GetServerPath's
+//                          answers.
 //   menu.xml               the menu DataSet (schema menuds of the interop) that IClientServices.GetMenuData answers
 //   <any path>             the files IWKIStream1.GetStream serves, named from the folder with \ or / ("prg\com\...")
 // and it writes there:
