@@ -141,7 +141,8 @@ namespace VALLAREX.UpdateGraf
                     // aborts through the outer catch.
                     if(!File.Exists(oProc.StartInfo.FileName))
                         throw new   Exception("Il file " + oProc.StartInfo.FileName + " non esiste");
-                    oProc.StartInfo.Arguments = "MIGRA_TM " + sPathTmp + " " + PathElab;
+                    // The folders are quoted: a space would split them, and Mono reads a bare backslash as an escape.
+                    oProc.StartInfo.Arguments = "MIGRA_TM \"" + sPathTmp + "\" \"" + PathElab + "\"";
                     FrmUpdGraf._logfile.WriteMessage("ExecGetAnag. Filename=" + oProc.StartInfo.FileName + " Arguments=" + oProc.StartInfo.Arguments, "INF");
 
                     oProc.Start();
