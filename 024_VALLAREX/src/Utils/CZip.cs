@@ -4,7 +4,7 @@ using ICSharpCode.SharpZipLib.Zip;
 namespace VALLAREX.Utils
 {
     /// <summary>
-    /// Counterpart of CUnzip: packs one file into a zip archive (RollFileListener's old logs).
+    /// Counterpart of CUnzip: packs one file (RollFileListener's old logs) or a folder (the support files) into a zip archive.
     /// </summary>
     public static class CZip
     {
@@ -23,6 +23,39 @@ namespace VALLAREX.Utils
                     fs.CopyTo(zos);
                 }
                 zos.CloseEntry();
+            }
+        }
+
+        /// <summary>
+        /// Writes pZipFile with the files of pSourceDir and its subfolders, named from pSourceDir.
+        /// </summary>
+        public static void ZipDir(string pSourceDir, string pZipFile)
+        {
+            new FastZip().CreateZip(pZipFile, pSourceDir, true, null);
+        }
+
+        /// <summary>
+        /// Writes pZipFile with the files of pLogDir (not its subfolders); pZipFile may lie in pLogDir itself.
+        /// </summary>
+        public static void GetZippedLogFiles(string pLogDir, string pZipFile)
+        {
+            string lName = Path.GetFileName(pZipFile);
+            string[] lFiles = Directory.GetFiles(pLogDir);
+            using (ZipOutputStream zos = new ZipOutputStream(File.Create(pZipFile)))
+            {
+                foreach (string lFile in lFiles)
+                {
+                    if (Path.GetFileName(lFile) == lName)
+                        continue;
+                    ZipEntry entry = new ZipEntry(Path.GetFileName(lFile));
+                    entry.DateTime = File.GetLastWriteTime(lFile);
+                    zos.PutNextEntry(entry);
+                    using (FileStream fs = File.OpenRead(lFile))
+                    {
+                        fs.CopyTo(zos);
+                    }
+                    zos.CloseEntry();
+                }
             }
         }
     }
