@@ -35,6 +35,15 @@ namespace VALLAREX.StartDSNet
         ///<summary> Combine with enum CSIDLFlags  or enum CSIDL </summary> 
         Mask             = 0xFF00
     }
+
+    /// <summary> The folders that WindowsSpecialFolders resolves (CSIDL values), and the flag that creates one </summary>
+    enum enuCSIDLPhysical
+    {
+        CommonStartMenu         = WindowsSpecialFolders.kCSIDL_COMMON_STARTMENU,
+        CommonPrograms          = WindowsSpecialFolders.kCSIDL_COMMON_PROGRAMS,
+        CommonDesktopDirectory  = WindowsSpecialFolders.kCSIDL_COMMON_DESKTOPDIRECTORY,
+        FlagCreate              = enuCSIDLFlags.Create
+    }
     #endregion
 
     #region SLGP_FLAGS

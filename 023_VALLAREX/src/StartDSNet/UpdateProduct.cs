@@ -11,21 +11,18 @@ using VALLAREX.Cosmo.Components;
 using VALLAREX.Cosmo.Runtime;
 using VALLAREX.Configuration;
 using Microsoft.Win32;
-using VALLAREX.Utils.Cryptography;
 using VALLAREX.Utils.Windows;
 using VALLAREX.Utils.Windows.Forms;
-using VALLAREX.Utils.Xml;
 using System.ServiceModel.Security;
 using System.ServiceModel.Channels;
 using System.ServiceModel;
 using System.Net.Security;
 using System.Runtime.CompilerServices;
-using VALLAREX.Data;
+using VALLAREX.Utils.Pdl;
 using System.Reflection;
 using VALLAREX.Utils.Windows.Win32;
 using VALLAREX.Utils.Trace;
 using VALLAREX.Cosmo.Interop.Exceptions;
-using VALLAREX.Cosmo.VstoInterface;
 
 namespace VALLAREX.StartDSNet
 {
@@ -48,9 +45,9 @@ namespace VALLAREX.StartDSNet
             }
         }
 
-        private const string WKIRUN_FILENAME = "wkirun";
-        private const string ASSEMBLYLAUNCHER_FILENAME = "vallarex.assemblylauncher";
-        private const string BPOINT_FILENAME = "bpoint";
+        internal const string WKIRUN_FILENAME = "wkirun";
+        internal const string ASSEMBLYLAUNCHER_FILENAME = "vallarex.assemblylauncher";
+        internal const string BPOINT_FILENAME = "bpoint";
         private const string FILE_AMBIENTE = "ambver" ;
         private const string FILE_AMBIENTE_DS = "bpambver" ;
 
@@ -144,7 +141,7 @@ namespace VALLAREX.StartDSNet
                             Utils.CheckOtherSessionsActive(out lRitornaSubito);
                             if (!lRitornaSubito)
                             {
-                                if (l_DSCopy == DownloadForClientOutome.SmartSyncPerformed)
+                                if (l_DSCopy == DownloadForClientOutome.Required)
                                 {
                                     tracer.TraceMessage("Scrittura per rendering WSIO.");
                                     VALLAREXConfigStorage.SetParameter(SystemParameters.PRODUCT_CONFIG, "Client", "Settings", "Deactivate43Scaling", VALLAREXConfigStorage.PARAMETER_TYPE.SYSTEM, "true");
@@ -444,7 +441,7 @@ namespace VALLAREX.StartDSNet
 
                 l_trace.TraceMessage("RequiresCopy=" + pRequiresCopy);
                 
-                if (pRequiresCopy != DownloadForClientOutome.SmartSyncPerformed )
+                if (pRequiresCopy != DownloadForClientOutome.Required )
                 {
                     l_flagok = true;
                 }

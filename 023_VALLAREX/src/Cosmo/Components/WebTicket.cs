@@ -157,7 +157,7 @@ namespace VALLAREX.Cosmo.Components
 
                 #region Get last used resource contact 
                 trace.TraceMessage("webticket::webticket(Lettura ultimo contatto usato...)");
-                VALLAREXConfigStorage.GetParameter(ConfigManager.ProductConfig, "Client", "Settings", "lastusedcontact", "", VALLAREXConfigStorage.PARAMETER_TYPE.CLIENT, out m_lastusedcontact);
+                VALLAREXConfigStorage.GetParameter(ConfigManager.ProductConfig, "Client", "Settings", "lastusedcontact", "", VALLAREXConfigStorage.PARAMETER_TYPE.CLIENT, ref m_lastusedcontact);
                 trace.TraceMessage("webticket::webticket:Lettura ultimo contatto usato -> Letto vale: " + m_lastusedcontact );
                 #endregion
 
@@ -1216,7 +1216,7 @@ namespace VALLAREX.Cosmo.Components
                     string keyvalue = string.Empty;
                     string humankeyvalue = string.Empty;
                     LicenseAccount account = new LicenseAccount();
-                    webkeyr.ReadKeyParameter(out account, out keyvalue, out humankeyvalue);
+                    webkeyr.ReadKeyParameter(ref account, ref keyvalue, ref humankeyvalue);
 
                     string sistematipo = "";
                     // sistematipo stays empty when the behaviour is not the first value and the

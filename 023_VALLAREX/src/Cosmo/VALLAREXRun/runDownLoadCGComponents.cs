@@ -82,7 +82,7 @@ namespace VALLAREX.Cosmo.VALLAREXRun
                             {
                                 if (lDownLoadToClientResponse.DownloadForClientOutome != DownloadForClientOutome.NotAppicable)
                                 {
-                                    if (lDownLoadToClientResponse.DownloadForClientOutome == DownloadForClientOutome.Downloading)
+                                    if (lDownLoadToClientResponse.DownloadForClientOutome == DownloadForClientOutome.Required)
                                     {
                                         try
                                         {

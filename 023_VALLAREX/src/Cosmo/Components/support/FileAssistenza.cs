@@ -4,7 +4,6 @@ using System.IO;
 using VALLAREX.Cosmo.Runtime;
 using VALLAREX.Configuration;
 using VALLAREX.Utils;
-using VALLAREX.Utils.IO;
 using VALLAREX.Cosmo.Interop;
 using VALLAREX.Utils.Windows.Forms;
 

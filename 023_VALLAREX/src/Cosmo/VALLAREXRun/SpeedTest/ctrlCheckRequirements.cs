@@ -90,7 +90,7 @@ namespace VALLAREX.Cosmo.VALLAREXRun.SpeedTest
             frmCheckList objCheckList;
             using (VALLAREX.Utils.Trace.TraceContext objTrace = new VALLAREX.Utils.Trace.TraceContext())
             {
-                Utils.Windows.Forms.CWaitForm.displayWaitFormBouncing("Verifica requisiti in corso al server " + _server, "Attendere prego..", VALLAREX.Utils.Windows.Forms.waitFormStyle.Gear, VALLAREX.Utils.Windows.Forms.VALLAREXFormStartPosition.DownRight);
+                global::VALLAREX.Utils.Windows.Forms.CWaitForm.displayWaitFormBouncing("Verifica requisiti in corso al server " + _server, "Attendere prego..", VALLAREX.Utils.Windows.Forms.waitFormStyle.Gear, VALLAREX.Utils.Windows.Forms.VALLAREXFormStartPosition.DownRight);
 
                 string endpointname = "tcp://" + host + ":" + port + @"/" + "ENDPOINT11";
                 string productclient = "client";
@@ -98,11 +98,11 @@ namespace VALLAREX.Cosmo.VALLAREXRun.SpeedTest
                 string pathpermission = string.Empty;
                 //Temp
                 string pathcheck1 = VALLAREX.Configuration.WSIOTempManager.GetRootTempPath();
-                string pathcheck4 = Utils.Env.PreparePath(VALLAREX.Configuration.WSIOTempManager.GetRootTempPath(), @"wsio\downloadtempfiles");
+                string pathcheck4 = global::VALLAREX.Utils.Env.PreparePath(VALLAREX.Configuration.WSIOTempManager.GetRootTempPath(), @"wsio\downloadtempfiles");
                 //VALLAREXCosimi
-                string pathcheck2 = Utils.Env.PreparePath(System.Environment.GetFolderPath(System.Environment.SpecialFolder.ProgramFiles), "VALLAREXCosimi");
+                string pathcheck2 = global::VALLAREX.Utils.Env.PreparePath(System.Environment.GetFolderPath(System.Environment.SpecialFolder.ProgramFiles), "VALLAREXCosimi");
                 //VALLAREXCosimi Bpoint/Client/Bin
-                string pathcheck3 = Utils.Env.PreparePath(System.Environment.GetFolderPath(System.Environment.SpecialFolder.ProgramFiles), @"VALLAREXCosimi\Bpoint\client\bin");
+                string pathcheck3 = global::VALLAREX.Utils.Env.PreparePath(System.Environment.GetFolderPath(System.Environment.SpecialFolder.ProgramFiles), @"VALLAREXCosimi\Bpoint\client\bin");
 
                 #region client path permission check
 
@@ -123,12 +123,12 @@ namespace VALLAREX.Cosmo.VALLAREXRun.SpeedTest
                             {
                                 Directory.CreateDirectory(s);
                             }
-                            Utils.Env.SetFullControl(s);
+                            global::VALLAREX.Utils.Env.SetFullControl(s);
                             Directory.GetAccessControl(s);
                             objTrace.TraceMessage("GestioneRequisitiDS-Permessi sul path=" + s);
 
                             // test di scrittura di un file ed eliminazione.
-                            string file = Utils.Env.PreparePath(s, "testfileclient.txt");
+                            string file = global::VALLAREX.Utils.Env.PreparePath(s, "testfileclient.txt");
                             if (!File.Exists(file))
                             {
                                 File.Create(file).Close();
@@ -159,7 +159,7 @@ namespace VALLAREX.Cosmo.VALLAREXRun.SpeedTest
                     try
                     {
                         string s = System.Environment.GetFolderPath(System.Environment.SpecialFolder.System);
-                        string file = Utils.Env.PreparePath(s, "testfileclient.txt");
+                        string file = global::VALLAREX.Utils.Env.PreparePath(s, "testfileclient.txt");
                         pathpermission = file;
                         File.Create(file).Close();
                         objTrace.TraceMessage("GestioneRequisitiDS-creato file su system32=" + file);
@@ -296,8 +296,8 @@ namespace VALLAREX.Cosmo.VALLAREXRun.SpeedTest
                                 {
                                     VALLAREX.Utils.CUnzip.UnZipStream(new MemoryStream(lDownload.Content), pathcheck4);
 
-                                    string testFilePath = Utils.Env.PreparePath(pathcheck4, @"tempterm\testfile.exe");
-                                    string obsoletiver = Utils.Env.PreparePath(pathcheck4, @"com\bpoint\bin\cpy\client\obsoleti_client.xml");
+                                    string testFilePath = global::VALLAREX.Utils.Env.PreparePath(pathcheck4, @"tempterm\testfile.exe");
+                                    string obsoletiver = global::VALLAREX.Utils.Env.PreparePath(pathcheck4, @"com\bpoint\bin\cpy\client\obsoleti_client.xml");
                                     if (File.Exists(testFilePath) && File.Exists(obsoletiver))
                                     {
                                         File.Delete(testFilePath);
@@ -384,7 +384,7 @@ namespace VALLAREX.Cosmo.VALLAREXRun.SpeedTest
                     }
                     CheckRequirementsList[CheckType.RemoteMK]._checkSide = productserver;
                 }
-                Utils.Windows.Forms.CWaitForm.removeWaitForm();
+                global::VALLAREX.Utils.Windows.Forms.CWaitForm.removeWaitForm();
 
                 #region build response message string
 
