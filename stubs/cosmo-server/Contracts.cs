@@ -27,9 +27,34 @@ namespace CosmoServer
         OperatingSystemFamily GetCobolServerOperatingSystem();
     }
 
+    [ServiceContract(Name = "IPluginManagement")]
+    [UseNetDataContractSerializer]
+    public interface IPluginManagementService
+    {
+        [OperationContract]
+        String GetManifestIntegrationName();
+    }
+
+    [ServiceContract(Name = "IJaldarelIntegrationRelatedServices")]
+    [UseNetDataContractSerializer]
+    public interface IJaldarelIntegrationRelatedServicesService
+    {
+        [OperationContract]
+        void CancellaFile();
+
+        [OperationContract]
+        DownLoadToClientResponse2 DownloadJALDARELClientGraficoComponentsToClient2(DownLoadRequest DownLoadRequest);
+
+        [OperationContract]
+        DownLoadToClientResponse2 DownloadDSComponentsToClient2(DownLoadRequest DownLoadRequest);
+
+        [OperationContract]
+        NextChunkResponse GetNextChunk(NextChunkRequest NextChunkRequest);
+    }
+
     [ServiceContract(Name = "ISystemServices")]
     [UseNetDataContractSerializer]
-    public interface ISystemServicesService : IServerPathInfoService
+    public interface ISystemServicesService : IServerPathInfoService, IPluginManagementService, IJaldarelIntegrationRelatedServicesService
     {
         [OperationContract]
         string Ping(string pIn);
@@ -41,6 +66,9 @@ namespace CosmoServer
 
         [OperationContract]
         string GetServerParameter(string keyName, string attributeName);
+
+        [OperationContract]
+        bool IsServerUpdating(out string sFileInUso);
     }
 
     [ServiceContract(Name = "IDebugInterface")]
@@ -66,6 +94,9 @@ namespace CosmoServer
 
         [OperationContract(Name = "ReadServiceInformationByNameEx")]
         String ReadServiceInformationByName(LicenseProductType productName, ref LicenseAccount pLicenseAccount, String pService, Int32 pParameter);
+
+        [OperationContract]
+        void ReadKeyParameter(ref LicenseAccount pLicenseAccount, ref String pKeyValue, ref String pKeyData);
     }
 
     [ServiceContract(Name = "IClientServices")]

@@ -5,7 +5,10 @@ using System.Collections.Generic;
 using System.Data;
 using System.Diagnostics;
 using System.IO;
+using System.Security;
+using System.Text;
 using System.Xml;
+using ICSharpCode.SharpZipLib.Zip;
 using VALLAREX.Cosmo.Interop;
 using VALLAREX.Utils;
 using VALLAREX.Utils.Computer;
@@ -89,6 +92,125 @@ namespace CosmoServer
             return 1;
         }
 
+        public bool IsServerUpdating(out string sFileInUso)
+        {
+            // The server is being updated while updating.lck stands in its folder.
+            Called("ISystemServices.IsServerUpdating");
+            sFileInUso = Path.Combine(m_Folder, "updating.lck");
+            return File.Exists(sFileInUso);
+        }
+
+        public string GetManifestIntegrationName()
+        {
+            // The integration of the plugins the server distributes to its clients (forclients/manifest.xml).
+            Called("IPluginManagement.GetManifestIntegrationName");
+            string manifest = Path.Combine(Path.Combine(m_Folder, "forclients"), "manifest.xml");
+            if (!File.Exists(manifest))
+                return "";
+            XmlDocument document = new XmlDocument();
+            document.Load(manifest);
+            return document.DocumentElement.GetAttribute("integrationname");
+        }
+
+        public void CancellaFile()
+        {
+            Called("IJaldarelIntegrationRelatedServices.CancellaFile");
+        }
+
+        public DownLoadToClientResponse2 DownloadDSComponentsToClient2(DownLoadRequest DownLoadRequest)
+        {
+            Called("IJaldarelIntegrationRelatedServices.DownloadDSComponentsToClient2");
+            return DownloadImage("dssrvimage", DownLoadRequest);
+        }
+
+        public DownLoadToClientResponse2 DownloadJALDARELClientGraficoComponentsToClient2(DownLoadRequest DownLoadRequest)
+        {
+            Called("IJaldarelIntegrationRelatedServices.DownloadJALDARELClientGraficoComponentsToClient2");
+            return DownloadImage("cobolsrvimage", DownLoadRequest);
+        }
+
+        /// <summary>
+        /// The client components of a product are the tree of a folder (none: not applicable); its manifest lists
+        /// each file with its size and time, and a client whose manifest is the same is up to date. The others get the
+        /// tree zipped, with the manifest as manifest.xml.new, in chunks.
+        /// </summary>
+        private DownLoadToClientResponse2 DownloadImage(string image, DownLoadRequest request)
+        {
+            string folder = Path.Combine(m_Folder, image);
+            if (!Directory.Exists(folder))
+                return new DownLoadToClientResponse2(DownloadForClientOutome.NotAppicable);
+            StringBuilder manifest = new StringBuilder("<manifest>");
+            List<string> files = new List<string>(Directory.GetFiles(folder, "*", SearchOption.AllDirectories));
+            files.Sort(StringComparer.Ordinal);
+            foreach (string file in files)
+                manifest.Append("<file name=\"" + SecurityElement.Escape(Relative(folder, file)) + "\" size=\"" + new FileInfo(file).Length +
+                    "\" date=\"" + File.GetLastWriteTimeUtc(file).Ticks + "\"/>");
+            string manifestContent = manifest.Append("</manifest>").ToString();
+            if (request.CurrentClientManifestContent == manifestContent)
+                return new DownLoadToClientResponse2(DownloadForClientOutome.UpToDate) { ServerManifestContent = manifestContent };
+            DownLoadToClientResponse2 response = new DownLoadToClientResponse2(DownloadForClientOutome.Required) { ServerManifestContent = manifestContent };
+            if (request.CheckOnlyDownloadForClientOutomeDoNotDownloadNewComponents)
+                return response;
+            string zip = Path.GetTempFileName();
+            Zip(folder, files, zip, manifestContent);
+            string nextChunkId;
+            bool isLast;
+            response.Content = ReadChunk(zip, 0, out nextChunkId, out isLast);
+            response.IsLastChunk = isLast;
+            response.NextChunkId = nextChunkId;
+            if (isLast)
+                File.Delete(zip);
+            return response;
+        }
+
+        public NextChunkResponse GetNextChunk(NextChunkRequest NextChunkRequest)
+        {
+            Called("IJaldarelIntegrationRelatedServices.GetNextChunk");
+            KeyValuePair<string, long> chunk;
+            lock (m_Lock)
+            {
+                chunk = m_Chunks[NextChunkRequest.ChunkId];
+                m_Chunks.Remove(NextChunkRequest.ChunkId);
+            }
+            NextChunkResponse response = new NextChunkResponse();
+            string nextChunkId;
+            bool isLast;
+            response.Content = ReadChunk(chunk.Key, chunk.Value, out nextChunkId, out isLast);
+            response.IsLastChunk = isLast;
+            response.NextChunkId = nextChunkId;
+            if (isLast)
+                File.Delete(chunk.Key);
+            return response;
+        }
+
+        private static string Relative(string folder, string file)
+        {
+            return file.Substring(folder.Length + 1).Replace(Path.DirectorySeparatorChar, '/');
+        }
+
+        /// <summary>
+        /// Zips the files of folder (names from it, times kept, so the same tree gives the same bytes), and the
+        /// manifest as manifest.xml.new when one is given.
+        /// </summary>
+        private static void Zip(string folder, List<string> files, string zip, string manifest)
+        {
+            using (ZipOutputStream output = new ZipOutputStream(File.Create(zip)))
+            {
+                foreach (string file in files)
+                {
+                    output.PutNextEntry(new ZipEntry(Relative(folder, file)) { DateTime = File.GetLastWriteTime(file) });
+                    using (FileStream input = File.OpenRead(file))
+                        input.CopyTo(output);
+                }
+                if (manifest != null)
+                {
+                    output.PutNextEntry(new ZipEntry("manifest.xml.new") { DateTime = new DateTime(2000, 1, 1) });
+                    byte[] bytes = Encoding.UTF8.GetBytes(manifest);
+                    output.Write(bytes, 0, bytes.Length);
+                }
+            }
+        }
+
         public string GetBpointServerName()
         {
             Called("IServerPathInfo.GetBpointServerName");
@@ -156,6 +278,13 @@ namespace CosmoServer
             return Refuse(pLicenseAccount);
         }
 
+        public void ReadKeyParameter(ref LicenseAccount pLicenseAccount, ref string pKeyValue, ref string pKeyData)
+        {
+            Called("ILicenseServices.ReadKeyParameter");
+            pKeyValue = Refuse(pLicenseAccount);
+            pKeyData = "";
+        }
+
         private static string Refuse(LicenseAccount pLicenseAccount)
         {
             pLicenseAccount._licenseStatus.HardwareKeyErrCode = -110;
@@ -213,10 +342,13 @@ namespace CosmoServer
         {
             Called("IWKIStream1.GetStream");
             // Options may follow the name after '|' (DELETEWHENDONE=TRUE...).
-            string name = StreamRequest.Name.Split('|')[0];
+            string[] options = StreamRequest.Name.Split('|');
+            string name = options[0];
             string file = Path.Combine(m_Folder, name.Replace('\\', Path.DirectorySeparatorChar).Replace('/', Path.DirectorySeparatorChar));
             StreamResponse1 response = new StreamResponse1();
-            if (!File.Exists(file))
+            if (name == "#forclients#")
+                file = ZipForClients(options);
+            if (file == null || !File.Exists(file))
             {
                 response.NameExists = false;
                 return response;
@@ -234,6 +366,35 @@ namespace CosmoServer
             response.IsLastChunk = isLast;
             response.NextChunkId = nextChunkId;
             return response;
+        }
+
+        /// <summary>
+        /// #forclients#: the plugins the server distributes to its clients (the folder forclients), zipped, without the
+        /// subfolders that EXCLUDESUBDIRS=a,b names; null when there are none.
+        /// </summary>
+        private string ZipForClients(string[] options)
+        {
+            string folder = Path.Combine(m_Folder, "forclients");
+            if (!Directory.Exists(folder))
+                return null;
+            List<string> excluded = new List<string>();
+            foreach (string option in options)
+            {
+                if (option.StartsWith("EXCLUDESUBDIRS=", StringComparison.OrdinalIgnoreCase))
+                    excluded.AddRange(option.Substring("EXCLUDESUBDIRS=".Length).ToLowerInvariant().Split(','));
+            }
+            List<string> files = new List<string>();
+            foreach (string file in Directory.GetFiles(folder, "*", SearchOption.AllDirectories))
+            {
+                string relative = Relative(folder, file);
+                if (relative.IndexOf('/') < 0 || !excluded.Contains(relative.Substring(0, relative.IndexOf('/')).ToLowerInvariant()))
+                    files.Add(file);
+            }
+            files.Sort(StringComparer.Ordinal);
+            // made again at each request, beside the folder
+            string zip = Path.Combine(m_Folder, "forclients.zip");
+            Zip(folder, files, zip, null);
+            return zip;
         }
 
         public NextChunkResponse1 GetNextchunk(NextChunkRequest1 NextChunkRequest1)
