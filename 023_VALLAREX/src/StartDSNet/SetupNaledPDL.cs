@@ -34,7 +34,7 @@ namespace VALLAREX.StartDSNet
                         lConfigFileExists = File.Exists(lConfigfile);
                     }
 
-                    String lInstallDir = Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.ProgramFiles), @"VALLAREXCosimi");
+                    String lInstallDir = Path.GetFullPath(Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.ProgramFiles), @"VALLAREXCosimi"));
                     lTraceContext.TraceMessage("lInstallDir=" + lInstallDir);
                     bool linstalldirexists = Directory.Exists(lInstallDir);
                     bool linstalldirhasfullcontroleveryone = false;

@@ -126,7 +126,7 @@ namespace VALLAREX.StartDSNet
 		{
 			get
 			{
-				return  Environment.SystemDirectory;
+				return  Environment.SystemDirectory.Length > 0 ? Environment.SystemDirectory : Path.GetTempPath();
 				
 			}
 		}
