@@ -15,15 +15,20 @@ namespace VALLAREX.Utils
         {
             using (ZipOutputStream zos = new ZipOutputStream(File.Create(pZipFile)))
             {
-                ZipEntry entry = new ZipEntry(Path.GetFileName(pSourceFile));
-                entry.DateTime = File.GetLastWriteTime(pSourceFile);
-                zos.PutNextEntry(entry);
-                using (FileStream fs = File.OpenRead(pSourceFile))
-                {
-                    fs.CopyTo(zos);
-                }
-                zos.CloseEntry();
+                pfAddFile(zos, pSourceFile);
             }
+        }
+
+        private static void pfAddFile(ZipOutputStream zos, string pSourceFile)
+        {
+            ZipEntry entry = new ZipEntry(Path.GetFileName(pSourceFile));
+            entry.DateTime = File.GetLastWriteTime(pSourceFile);
+            zos.PutNextEntry(entry);
+            using (FileStream fs = File.OpenRead(pSourceFile))
+            {
+                fs.CopyTo(zos);
+            }
+            zos.CloseEntry();
         }
 
         /// <summary>
@@ -45,16 +50,8 @@ namespace VALLAREX.Utils
             {
                 foreach (string lFile in lFiles)
                 {
-                    if (Path.GetFileName(lFile) == lName)
-                        continue;
-                    ZipEntry entry = new ZipEntry(Path.GetFileName(lFile));
-                    entry.DateTime = File.GetLastWriteTime(lFile);
-                    zos.PutNextEntry(entry);
-                    using (FileStream fs = File.OpenRead(lFile))
-                    {
-                        fs.CopyTo(zos);
-                    }
-                    zos.CloseEntry();
+                    if (Path.GetFileName(lFile) != lName)
+                        pfAddFile(zos, lFile);
                 }
             }
         }
