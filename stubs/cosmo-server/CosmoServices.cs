@@ -151,35 +151,18 @@ namespace CosmoServer
             DownLoadToClientResponse2 response = new DownLoadToClientResponse2(DownloadForClientOutome.Required) { ServerManifestContent = manifestContent };
             if (request.CheckOnlyDownloadForClientOutomeDoNotDownloadNewComponents)
                 return response;
-            string zip = Path.GetTempFileName();
+            // made again at each request, beside the folder
+            string zip = folder + ".zip";
             Zip(folder, files, zip, manifestContent);
-            string nextChunkId;
-            bool isLast;
-            response.Content = ReadChunk(zip, 0, out nextChunkId, out isLast);
-            response.IsLastChunk = isLast;
-            response.NextChunkId = nextChunkId;
-            if (isLast)
-                File.Delete(zip);
+            response.Content = ReadChunk(zip, 0, out response.NextChunkId, out response.IsLastChunk);
             return response;
         }
 
         public NextChunkResponse GetNextChunk(NextChunkRequest NextChunkRequest)
         {
             Called("IJaldarelIntegrationRelatedServices.GetNextChunk");
-            KeyValuePair<string, long> chunk;
-            lock (m_Lock)
-            {
-                chunk = m_Chunks[NextChunkRequest.ChunkId];
-                m_Chunks.Remove(NextChunkRequest.ChunkId);
-            }
             NextChunkResponse response = new NextChunkResponse();
-            string nextChunkId;
-            bool isLast;
-            response.Content = ReadChunk(chunk.Key, chunk.Value, out nextChunkId, out isLast);
-            response.IsLastChunk = isLast;
-            response.NextChunkId = nextChunkId;
-            if (isLast)
-                File.Delete(chunk.Key);
+            response.Content = NextChunk(NextChunkRequest.ChunkId, out response.NextChunkId, out response.IsLastChunk);
             return response;
         }
 
@@ -400,19 +383,20 @@ namespace CosmoServer
         public NextChunkResponse1 GetNextchunk(NextChunkRequest1 NextChunkRequest1)
         {
             Called("IWKIStream1.GetNextchunk");
+            NextChunkResponse1 response = new NextChunkResponse1();
+            response.Content = NextChunk(NextChunkRequest1.ChunkId, out response.NextChunkId, out response.IsLastChunk);
+            return response;
+        }
+
+        private byte[] NextChunk(string chunkId, out string nextChunkId, out bool isLast)
+        {
             KeyValuePair<string, long> chunk;
             lock (m_Lock)
             {
-                chunk = m_Chunks[NextChunkRequest1.ChunkId];
-                m_Chunks.Remove(NextChunkRequest1.ChunkId);
+                chunk = m_Chunks[chunkId];
+                m_Chunks.Remove(chunkId);
             }
-            NextChunkResponse1 response = new NextChunkResponse1();
-            string nextChunkId;
-            bool isLast;
-            response.Content = ReadChunk(chunk.Key, chunk.Value, out nextChunkId, out isLast);
-            response.IsLastChunk = isLast;
-            response.NextChunkId = nextChunkId;
-            return response;
+            return ReadChunk(chunk.Key, chunk.Value, out nextChunkId, out isLast);
         }
 
         private byte[] ReadChunk(string file, long offset, out string nextChunkId, out bool isLast)

@@ -22,12 +22,13 @@
 //                          IDebugInterface.PingInfo; chunksize is the largest piece the stream service sends at once.
 //   menu.xml               the menu DataSet (schema menuds of the interop) that IClientServices.GetMenuData answers
 //   <any path>             the files IWKIStream1.GetStream serves, named from the folder with \ or / ("prg\com\...")
-//   forclients/            the plugins distributed to the clients: GetStream's special name #forclients# (zipped, less
-//                          the subfolders named by EXCLUDESUBDIRS=a,b), and its manifest.xml's integrationname is the
-//                          answer of ISystemServices.GetManifestIntegrationName
+//   forclients/            the plugins distributed to the clients: GetStream's special name #forclients# (zipped into
+//                          forclients.zip beside it, less the subfolders named by EXCLUDESUBDIRS=a,b), and its
+//                          manifest.xml's integrationname is the answer of ISystemServices.GetManifestIntegrationName
 //   dssrvimage/, cobolsrvimage/  the client components of Direzione Studio and of the graphic client
 //                          (DownloadDSComponentsToClient2, DownloadJALDARELClientGraficoComponentsToClient2: the tree
-//                          zipped with its manifest as manifest.xml.new, in chunks; none: not applicable)
+//                          zipped with its manifest as manifest.xml.new into <image>.zip beside it, in chunks; none:
+//                          not applicable)
 //   updating.lck           while it stands, ISystemServices.IsServerUpdating answers true
 // and it writes there:
 //   calls.log              one line "<contract>.<operation>" per call received
