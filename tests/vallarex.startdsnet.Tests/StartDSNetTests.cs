@@ -90,6 +90,7 @@ namespace VALLAREX.StartDSNet.Tests
         public StartDSNetTests(Servers servers)
         {
             m_Servers = servers;
+            RemoveRootImages();
             m_Work = Path.Combine(m_Dir, "work");
             m_Suite = Path.Combine(m_Work, "VALLAREXCosimi");
             m_Config = Path.Combine(m_Suite, "wkisuite.config.xml");
@@ -100,8 +101,6 @@ namespace VALLAREX.StartDSNet.Tests
             Directory.CreateDirectory(Path.Combine(m_Dir, "bin"));
             File.Copy(Path.Combine(Path.GetDirectoryName(Servers.Out("")), "stubs", "windows-installers", "regsvr32"), Path.Combine(m_Dir, "bin", "regsvr32"));
             Process.Start("chmod", "+x \"" + Path.Combine(m_Dir, "bin", "regsvr32") + "\"").WaitForExit();
-            foreach (string image in ms_RootImages)
-                if (Directory.Exists(WsioTemp(image))) Directory.Delete(WsioTemp(image), true);
             foreach (string entry in Directory.GetFileSystemEntries(m_Servers.ServerDir))
                 if (Directory.Exists(entry)) Directory.Delete(entry, true); else File.Delete(entry);
             File.WriteAllText(Path.Combine(m_Servers.BrokerDir, "calls.log"), "");
@@ -118,6 +117,14 @@ namespace VALLAREX.StartDSNet.Tests
         {
             Directory.Delete(m_Dir, true);
             if (Directory.Exists(WsioTemp(m_User))) Directory.Delete(WsioTemp(m_User), true);
+            RemoveRootImages();
+        }
+
+        // the server images and lock files that the launcher keeps in the WSIOTEMP root, shared by all users
+        private static void RemoveRootImages()
+        {
+            foreach (string image in ms_RootImages)
+                if (Directory.Exists(WsioTemp(image))) Directory.Delete(WsioTemp(image), true);
         }
 
         private static string WsioTemp(string name)
