@@ -24,7 +24,7 @@ namespace Suite.Tests
         public static void Premi(string titolo, string pulsante)
         {
             string cerca = "search --onlyvisible --name \"^" + titolo + "$\"";
-            // the other test projects' windows share the display: raise the dialog before the click, and click
+            // raise the dialog before the click, and click
             // again while it stays open; xdotool search stops at once (BadWindow) when another window closes
             bool premuto = false;
             for (int i = 0; i < 20; i++)
