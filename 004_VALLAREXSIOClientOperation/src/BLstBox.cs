@@ -47,7 +47,7 @@ namespace VALLAREX.SIO.Client.Operation
             wArgin[1] = wArgin1[1];
             int _reqVis = Utils.BAToInt(wArgin, true);
             SIOListBox sioListBox = new SIOListBox(_text, _elencoRig, _reqVis, SIOParameter.ActualRenderingFont);
-            _layout = new SispacLayout(_project, "SispacRender");
+            _layout = new SispacLayout(_project, "SispacRender", "", null);
             _render = RenderFactory.GetRender(_layout);
             if (_render != null)
             {

@@ -67,7 +67,7 @@ namespace VALLAREX.SIO.Client.Operation
                 wPath = wPath + "\\" + _localFileName;
             }
             SIOTesto testo = new SIOTesto(fileNameWthoutPath, wPath, _editMode);
-            _layout = new SispacLayout(_project, "SispacRender");
+            _layout = new SispacLayout(_project, "SispacRender", "", null);
             _render = RenderFactory.GetRender(_layout);
             // The owner and font are set only when a render exists; without one the dialog opens
             // unowned.

@@ -1,7 +1,5 @@
 using System;
 using VALLAREX.SIO.Client.Libraries;
-using VALLAREX.SIO.Client.Libraries.Delegates;
-using VALLAREX.SIO.Client.Libraries.Messages;
 using VALLAREX.SIO.Client.Layout;
 using VALLAREX.SIO.Client.Render;
 using VALLAREX.SIO.Client.Libraries.Utilities;

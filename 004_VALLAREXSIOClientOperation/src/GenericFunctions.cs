@@ -11,7 +11,6 @@ using VALLAREX.SIO.Client.Render;
 
 using System.Data;
 
-using VALLAREX.SIO.Client.Libraries.Controls;
 
 using VALLAREX.SIO.Client.Libraries.Utilities;
 using VALLAREX.SIO.Client.Libraries.Windows.Forms;
@@ -23,7 +22,6 @@ using System.Data.OleDb;
 
 using VALLAREX.ExceptionHandlers;
 using VALLAREX.Configuration;
-using VALLAREX.Applications;
 using VALLAREX.Windows.Forms;
 
 namespace VALLAREX.SIO.Client.Operation

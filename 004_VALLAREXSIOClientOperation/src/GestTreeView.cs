@@ -9,7 +9,6 @@ using VALLAREX.SIO.Client.Render;
 
 using VALLAREX.SIO.Client.Libraries.Windows.Forms;
 using VALLAREX.SIO.Client.Libraries.Utilities;
-using VALLAREX.SIO.Client.Libraries.Utilities.Messages;
 
 namespace VALLAREX.SIO.Client.Operation
 {

@@ -4,9 +4,6 @@ using System.Windows.Forms;
 
 using VALLAREX.ExceptionHandlers;
 using VALLAREX.Windows.Forms;
-using VALLAREX.Utilities;
-using VALLAREX.Collections;
-using VALLAREX.Io;
 
 using VALLAREX.SIO.Client.Libraries.Const;
 using VALLAREX.SIO.Client.Layout;

@@ -3,10 +3,7 @@ using System.Data;
 using System.IO;
 
 using VALLAREX.SIO.Client.Render;
-using VALLAREX.SIO.Client.Libraries.Communication;
-using VALLAREX.SIO.Client.Libraries.ObjectManagement;
 using VALLAREX.SIO.Client.Libraries.Utilities;
-using VALLAREX.SIO.Client.Libraries.Utilities.Data;
 
 using VALLAREX.Windows;
 

@@ -2,7 +2,6 @@ using System;
 using System.Collections;
 using System.Data;
 
-using VALLAREX.SIO.Client.Controlli;
 using VALLAREX.SIO.Client.Layout;
 using VALLAREX.SIO.Client.Render;
 using VALLAREX.SIO.Client.Libraries.Const;

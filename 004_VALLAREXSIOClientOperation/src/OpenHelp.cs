@@ -16,7 +16,7 @@ namespace VALLAREX.SIO.Client.Operation
       	{
         	RenderFactory.SetOpenHelpNewModality(true);
 
-            oResult = new OperationResult();
+            IOperationResult oResult = new OperationResult();
             return oResult;
         }
     }  

@@ -6,9 +6,7 @@ using System.Data.SqlClient;
 using System.Data.Sql;
 using System.Data;
 
-using VALLAREX.SIO.Client.Controlli;
 using VALLAREX.SIO.Client.Layout;
-using VALLAREX.SIO.Client.Libraries.Ambienti;
 using VALLAREX.SIO.Client.Libraries.Const;
 using VALLAREX.SIO.Client.Libraries.Utilities;
 using VALLAREX.SIO.Client.Render;
@@ -25,6 +23,13 @@ namespace VALLAREX.SIO.Client.Operation
 		protected IRender _render;
 		protected IOperationResult _result;
 		protected static Timer _displayTimer;
+
+		/// <summary>
+		/// The result under the names that operations written for another version of this class use.
+		/// </summary>
+		protected IOperationResult b { get { return _result; } set { _result = value; } }
+		protected IOperationResult OperationResult { get { return _result; } set { _result = value; } }
+
 		protected ILayoutManager GetLayoutManager(IOperationMessage pMessage)
 		{
 			//Prendo l'identificativo del layout
@@ -40,7 +45,7 @@ namespace VALLAREX.SIO.Client.Operation
 			string prj = (string) pMessage.GetParameter("pProject").Value;
 			string id = (string) pMessage.GetParameter("pId").Value;
 			string ver = "";
-			if(pMessage.GetParameter("version") != null)
+			if(pMessage.GetParameter("pVersion") != null)
 			{
 				ver = (string) pMessage.GetParameter("pVersion").Value;
 			}
@@ -502,8 +507,8 @@ namespace VALLAREX.SIO.Client.Operation
 					// back. Nothing else in the five-parameter case is acted on.
 					if(((SispacLayout) _layout).Ripetizioni > 1 && ((SispacLayout) _layout).ContaScroll > 0)
 					{
-						ShowSispacFields sf = new ShowSispacFields(_render, _layout);
-						sf.Scroll((SispacLayout) _layout, SIOConst.ComandiScroll.UNSCROLL);
+						ShowSispacFields sfScroll = new ShowSispacFields(_render, _layout);
+						sfScroll.Scroll((SispacLayout) _layout, SIOConst.ComandiScroll.UNSCROLL);
 					}
 					return new OperationResult();
 				}

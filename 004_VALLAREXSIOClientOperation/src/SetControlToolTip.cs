@@ -3,8 +3,6 @@ using System.Windows.Forms;
 using System.Data;
 using System.Xml.Xsl;
 using VALLAREX.SIO.Client.Libraries;
-using VALLAREX.SIO.Client.Libraries.Delegates;
-using VALLAREX.SIO.Client.Libraries.Messages;
 using VALLAREX.SIO.Client.Layout;
 using VALLAREX.SIO.Client.Libraries.Utilities;
 using VALLAREX.SIO.Client.Render;

@@ -1,7 +1,6 @@
 #region Using
 using System;
 
-using VALLAREX.Utilities;
 using VALLAREX.ExceptionHandlers;
 
 using VALLAREX.SIO.Client.Libraries.Const;

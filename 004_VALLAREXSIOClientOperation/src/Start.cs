@@ -67,8 +67,8 @@ namespace VALLAREX.SIO.Client.Operation
 					SIOParameter.IsGraphic = false;
 
 					// Prendo il pathname per Windows
-					VALLAREXConfigStorage.GetParameter("BPSTUDIO", "Client", "Path", "default", "__default_value__", VALLAREXConfigStorage.PARAMETER_TYPE.USER, ref PathLocale);
-					VALLAREXConfigStorage.GetParameter("BPSTUDIO", "Client", "PathCosmo", "default", "__default_value__", VALLAREXConfigStorage.PARAMETER_TYPE.USER, ref PathApplicativo);
+					VALLAREXConfigStorage.GetParameter("BPSTUDIO", "Client", "Path", "default", "__default_value__", VALLAREXConfigStorage.PARAMETER_TYPE.CLIENT, ref PathLocale);
+					VALLAREXConfigStorage.GetParameter("BPSTUDIO", "Client", "PathCosmo", "default", "__default_value__", VALLAREXConfigStorage.PARAMETER_TYPE.CLIENT, ref PathApplicativo);
 					
 					// imposto i pathname delle immagini e del bOffice
 					PathImg = PathLocale + @"\..\img";
@@ -121,8 +121,8 @@ namespace VALLAREX.SIO.Client.Operation
 
 					SIOParameter.IsGraphic = false;
 
-					VALLAREXConfigStorage.GetParameter("BPOINT", "Client", "Path", "default", "__default_value__", VALLAREXConfigStorage.PARAMETER_TYPE.USER, ref PathLocale);
-					VALLAREXConfigStorage.GetParameter("BPOINT", "Client", "PathCosmo", "default", "__default_value__", VALLAREXConfigStorage.PARAMETER_TYPE.USER, ref PathApplicativo);
+					VALLAREXConfigStorage.GetParameter("BPOINT", "Client", "Path", "default", "__default_value__", VALLAREXConfigStorage.PARAMETER_TYPE.CLIENT, ref PathLocale);
+					VALLAREXConfigStorage.GetParameter("BPOINT", "Client", "PathCosmo", "default", "__default_value__", VALLAREXConfigStorage.PARAMETER_TYPE.CLIENT, ref PathApplicativo);
 
 					// imposto i pathname delle immagini e del bOffice
 					PathImg = PathLocale + @"\..\img";
@@ -170,12 +170,12 @@ namespace VALLAREX.SIO.Client.Operation
 				case "8880":// SOLDEBEX
 
 					string NumLogin = string.Empty;
-					VALLAREXConfigStorage.PARAMETER_TYPE tipoAmbiente = VALLAREXConfigStorage.PARAMETER_TYPE.USER;
+					VALLAREXConfigStorage.PARAMETER_TYPE tipoAmbiente = VALLAREXConfigStorage.PARAMETER_TYPE.CLIENT;
 					
 					try
 					{
 						// When IS_TERMINAL_SERVER is exactly "TRUE" (case-sensitive here), the
-						// system settings below are read with PARAMETER_TYPE.ALL instead of USER.
+						// system settings below are read with PARAMETER_TYPE.SYSTEM instead of CLIENT.
 						NumLogin = Environment.GetEnvironmentVariable("IS_TERMINAL_SERVER");
 					}
 					catch
@@ -183,11 +183,11 @@ namespace VALLAREX.SIO.Client.Operation
 					}
 
 					if (NumLogin != null && NumLogin.Equals("TRUE"))
-						tipoAmbiente = VALLAREXConfigStorage.PARAMETER_TYPE.ALL;
+						tipoAmbiente = VALLAREXConfigStorage.PARAMETER_TYPE.SYSTEM;
 
 					SIOParameter.IsGraphic = false;
 
-					VALLAREXConfigStorage.GetParameter("SOLDEBEX", "Generali", "rootDirLocale", "default", "__default_value__", VALLAREXConfigStorage.PARAMETER_TYPE.USER, ref PathLocale);
+					VALLAREXConfigStorage.GetParameter("SOLDEBEX", "Generali", "rootDirLocale", "default", "__default_value__", VALLAREXConfigStorage.PARAMETER_TYPE.CLIENT, ref PathLocale);
 
 					// imposto i pathname delle immagini e del bOffice
 					PathImg = PathLocale + @"\..\img";
@@ -407,7 +407,7 @@ namespace VALLAREX.SIO.Client.Operation
 			string sValue = string.Empty;
 
 			// Prendo il pathname dal registry per il client
-            VALLAREXConfigStorage.GetParameter(pNomeProdotto, "Client", "Path", "default", "__default_value__", VALLAREXConfigStorage.PARAMETER_TYPE.USER, ref sValue);
+            VALLAREXConfigStorage.GetParameter(pNomeProdotto, "Client", "Path", "default", "__default_value__", VALLAREXConfigStorage.PARAMETER_TYPE.CLIENT, ref sValue);
 			// Graphic products append "pMessag" instead of "pIntes", and their image folder is two
 			// levels up.
 			SIOParameter.PathLocale = sValue;
@@ -420,7 +420,7 @@ namespace VALLAREX.SIO.Client.Operation
 			{
                 // For BPOINT the application path comes from "PathCosmo", and a non-null
                 // AMB_DUP_BPOINT environment variable takes its place.
-                VALLAREXConfigStorage.GetParameter(pNomeProdotto, "Client", "PathCosmo", "default", "__default_value__", VALLAREXConfigStorage.PARAMETER_TYPE.USER, ref sValue);
+                VALLAREXConfigStorage.GetParameter(pNomeProdotto, "Client", "PathCosmo", "default", "__default_value__", VALLAREXConfigStorage.PARAMETER_TYPE.CLIENT, ref sValue);
 				string sValueLettDup = Environment.GetEnvironmentVariable("AMB_DUP_BPOINT");
 
 				// Controllo se il pathname del programmi è stato sovrascritto con chiave passata nel batch di lancio
@@ -429,14 +429,14 @@ namespace VALLAREX.SIO.Client.Operation
 			}
 			else
 			{   // Prendo il pathname dal registry per il server
-                VALLAREXConfigStorage.GetParameter(pNomeProdotto, "Server", "Path", "default", "__default_value__", VALLAREXConfigStorage.PARAMETER_TYPE.ALL, ref sValue);
+                VALLAREXConfigStorage.GetParameter(pNomeProdotto, "Server", "Path", "default", "__default_value__", VALLAREXConfigStorage.PARAMETER_TYPE.SYSTEM, ref sValue);
 
 				// The "__default_value__" marker means the common settings had no server path, so
 				// the per-user settings are tried next.
 				if (sValue.Equals("__default_value__"))
 				{
 					// se non trovo il percorso del server tra i parametri comuni lo cerco tra quelli dell'utente
-                    VALLAREXConfigStorage.GetParameter(pNomeProdotto, "Server", "Path", "default", "__default_value__", VALLAREXConfigStorage.PARAMETER_TYPE.USER, ref sValue);
+                    VALLAREXConfigStorage.GetParameter(pNomeProdotto, "Server", "Path", "default", "__default_value__", VALLAREXConfigStorage.PARAMETER_TYPE.CLIENT, ref sValue);
 				}
 			}
 

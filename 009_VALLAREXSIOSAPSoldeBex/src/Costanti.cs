@@ -4,13 +4,10 @@ namespace VALLAREX.SIO.SAP.SoldeBex
 	using System.Runtime.InteropServices;
 	using System.IO;
 
-	using VALLAREX.SIO.Client.Libraries.Format;
 	using VALLAREX.SIO.Client.Libraries.Utilities;
-	using VALLAREX.SIO.Client.Libraries.Dataset;
 	using VALLAREX.SIO.Client.Libraries.Log;
 
 	using VALLAREX.SIO.Client.Layout;
-    using VALLAREX.SIO.Client.Libraries.Exceptions;
     using VALLAREX.SIO.Client.Operation;    
 
     /// <summary>

@@ -10,11 +10,8 @@ namespace VALLAREX.SIO.SAP.SoldeBex
     using System.Runtime.Remoting.Channels.Tcp;
     using System.Runtime.Remoting;
 
-    using VALLAREX.SIO.Client.Libraries.Format;
     using VALLAREX.SIO.Client.Libraries.Utilities;
-    using VALLAREX.SIO.Client.Libraries.Dataset;
     using VALLAREX.SIO.Client.Libraries.Log;
-    using VALLAREX.SIO.Client.Libraries.Exceptions;      
 
     using VALLAREX.SIO.Client.Layout;
     using VALLAREX.SIO.Client.Operation;
@@ -316,7 +313,7 @@ namespace VALLAREX.SIO.SAP.SoldeBex
                             ArrayList returnArgs = (ArrayList)operationResult.Result;
                             byte[] fieldValue = Utils.StringToBA((string)returnArgs[0]);
                             SispacField field = (SispacField)returnArgs[1];
-                            string fieldType = field.Tipo;
+                            string fieldType = field.Tipo.ToString();
                             
                             // Status slot 1 gets the operation's result code here, not rc.
                             pParametri.SetValue(Utils.IntToBA(returnCode, Costanti.DIM_STATUS), 1);
