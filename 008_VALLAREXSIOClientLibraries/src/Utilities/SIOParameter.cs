@@ -15,7 +15,8 @@ namespace VALLAREX.SIO.Client.Libraries.Utilities
 	/// </summary>
 	public class SIOParameter
 	{
-		public enum RenderingType { Form, MdiChild, ExternalControl, Desktop, SIOFONT }
+		/// <summary>Desktop: il nome che le operazioni danno a Form, il client in una finestra sua.</summary>
+		public enum RenderingType { Form, MdiChild, ExternalControl, SIOFONT, Desktop = Form }
 		/// <summary>Stato della guida operativa: Opened e i suoi sinonimi valgono "attiva".</summary>
 		public enum GuideState { Closed = 0, Opened = 1, Enabled = Opened, Active = Opened, OPENED = Opened }
 
@@ -197,12 +198,15 @@ namespace VALLAREX.SIO.Client.Libraries.Utilities
 			return dir;
 		}
 
-		/// <summary>Marchio mostrato nei titoli: il prodotto del client, vuoto se non noto.</summary>
+		/// <summary>
+		/// Marchio mostrato nei titoli dopo il prodotto del client: la linea di prodotto del framework
+		/// (Start), vuoto se non nota; il separatore lo mette chi lo mostra.
+		/// </summary>
 		public static string GetBrand()
 		{
-			if (ClientProduct == null || ClientProduct.Trim().Length == 0)
+			if (ProductName == null || ProductName.Trim().Length == 0)
 				return string.Empty;
-			return " - " + ClientProduct.Trim();
+			return ProductName.Trim();
 		}
 
 		/// <summary>Vero per i prodotti della linea Jaldarel (BPOINT, BPSTUDIO, STI) che usano la sua icona.</summary>
