@@ -17,6 +17,24 @@
 //                 importoeuro= importoextra=      e.g.  end messaggio="CONFERMA DATI (S/N):"
 //   wait <ms>     lets the windows work for that long (the user reads, types, clicks) before the next call
 //   # ...         a comment, to the end of the line
+//
+// The elements SIONET reads, by call (element 1 is the status slot that comes back, where not said otherwise;
+// the end-of-call block closes every call):
+//   81 session start    1 framework "8880".."8894", 2 terminal, 3 job, 4 heading, 5 message, 6-9 unused, 10 help key
+//   75 open format      2 format name, 3 the .fo bytes (@file) or, for an XML format, its file's path
+//   83 display          2 refresh ("S", "N", " "...), 3 format, 4 the format again (the whole format) or the first
+//                       field, 5.. the fields' values
+//   84 accept           1 key (comes back: the key pressed), 2 format, 3 field, 4 value slot (comes back: the value)
+//   85 close            2 format
+//   86 read screen      2 comes back: the 80x24 screen, a character and an attribute per position
+//   87 write screen     3 the screen image (3840 bytes)
+//   88 end              -
+//   73 generic function 1 function, 2 service, 3 reply slot, 4.. data; e.g. 40/7 the application's name,
+//                       60/21 "S" shows the main window
+// e.g.   call 81 "8880" "T01" "LAV01" "DITTA" "MSG" "" "" "" "" "F1" end
+//        call 73 "60" "21" "":4 "S" end
+//        call 75 "":4 "anagr01.fo" @anagr01.fo end
+//        call 84 "0000" "anagr01.fo" "CODICE" "":6 end
 using System;
 using System.Collections.Generic;
 using System.Globalization;
