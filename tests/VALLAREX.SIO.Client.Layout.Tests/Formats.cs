@@ -17,7 +17,7 @@ namespace VALLAREX.SIO.Client.Layout.Tests
         {
             List<byte> f = new List<byte>(Cp1252.GetBytes(name.PadRight(16, '\0')));
             f.AddRange(new byte[] { (byte)row, (byte)col, (byte)len, 0, (byte)tipo, 0, 0, 0 });
-            f.AddRange(new byte[35]);                    // TabF
+            f.AddRange(Cp1252.GetBytes(new string('S', 35)));  // TabF: every key active in the field
             f.Add(0);                                    // nuove funzionalita
             f.Add((byte)attr);                           // attribute, zero-based SPAC code
             f.AddRange(Cp1252.GetBytes(tooltip.PadRight(19, '\0')));
