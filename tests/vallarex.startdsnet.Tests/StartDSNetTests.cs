@@ -12,69 +12,6 @@ using Xunit;
 
 namespace VALLAREX.StartDSNet.Tests
 {
-    // The stand-ins on loopback: the Cosmo server (out/CosmoServer.exe, its folder laid by each test) and the broker
-    // (out/DSSaasBroker.exe) whose customers STUDIO1 and BLOCCATO (a blocking notice) are served by that server.
-    public sealed class Servers : IDisposable
-    {
-        public readonly string Dir = Path.Combine(Path.GetTempPath(), "startdsnet-servers-" + Guid.NewGuid().ToString("N"));
-        public readonly string ServerDir, BrokerDir, ServerPort, BrokerUrl;
-        private readonly Process m_Server, m_Broker;
-
-        public Servers()
-        {
-            ServerDir = Path.Combine(Dir, "server");
-            BrokerDir = Path.Combine(Dir, "broker");
-            Directory.CreateDirectory(ServerDir);
-            Directory.CreateDirectory(BrokerDir);
-            string listening;
-            m_Server = Start("CosmoServer.exe", ServerDir, out listening);
-            ServerPort = listening.Split(':')[2].Split('/')[0];
-            string customer = "server='localhost' port='" + ServerPort + "' vdir='bpointds' secured='false'";
-            File.WriteAllText(Path.Combine(BrokerDir, "customers.xml"), "<customers>" +
-                "<customer code='STUDIO1' description='Studio Uno' " + customer + " studioid='ST01'/>" +
-                "<customer code='BLOCCATO' description='Studio bloccato' " + customer + " studioid='ST02'>" +
-                "<notification type='block'>Servizio sospeso</notification></customer></customers>");
-            m_Broker = Start("DSSaasBroker.exe", Path.Combine(BrokerDir, "customers.xml"), out listening);
-            BrokerUrl = listening.Substring("listening ".Length);
-        }
-
-        public static string Out(string file)
-        {
-            string root = AppDomain.CurrentDomain.BaseDirectory;
-            while (!File.Exists(Path.Combine(root, "VALLAREX.sln")))
-                root = Path.GetDirectoryName(root);
-            return Path.Combine(root, "out", file);
-        }
-
-        private static Process Start(string exe, string arg, out string listening)
-        {
-            Process p = Process.Start(new ProcessStartInfo("mono", "\"" + Out(exe) + "\" \"" + arg + "\" 0")
-            {
-                UseShellExecute = false, RedirectStandardInput = true, RedirectStandardOutput = true
-            });
-            listening = p.StandardOutput.ReadLine();
-            Assert.StartsWith("listening ", listening);
-            return p;
-        }
-
-        public string[] Calls(string dir)
-        {
-            string log = Path.Combine(dir, "calls.log");
-            return File.Exists(log) ? File.ReadAllLines(log) : new string[0];
-        }
-
-        public void Dispose()
-        {
-            foreach (Process p in new[] { m_Server, m_Broker })
-            {
-                p.StandardInput.Close();
-                if (!p.WaitForExit(10000))
-                    p.Kill();
-            }
-            Directory.Delete(Dir, true);
-        }
-    }
-
     // Each test is a workstation of its own: a registry (MONO_REGISTRY_PATH), a user (USER: its WSIOTEMP folder), a
     // working folder where the launcher makes VALLAREXCosimi (Mono has no Program Files folder), the all-users profile
     // of the shell32 stand-in (ALLUSERSPROFILE) and regsvr32's stand-in in the PATH. It starts the launcher with mono,
