@@ -1,25 +1,27 @@
 using System;
-using System.CodeDom.Compiler;
 using System.Diagnostics;
 using System.IO;
 using System.Runtime.InteropServices;
 using System.Text;
 using System.Text.RegularExpressions;
 using System.Xml;
-using Microsoft.CSharp;
 using Microsoft.Win32;
+using Suite.Tests;
 using Xunit;
 
 namespace InstallerSetupClient.Tests
 {
-    // Each test lays out a client installation (<dir>/bpoint/start/install holding the setup's files) and runs
-    // the custom actions of InstallerSetupClient.exe with the setup host stand-in, out/InstallUtil.exe.
+    // Each test lays out a client installation (<dir>/bpoint/start/install holding the setup's files, the launcher's
+    // libraries in <dir>/bpoint/start where the setup puts the launcher) and runs the custom actions of
+    // InstallerSetupClient.exe with the setup host stand-in, out/InstallUtil.exe, as a user of its own (its WSIOTEMP
+    // folder) in <dir>, where the launcher keeps the suite's folder VALLAREXCosimi.
     public class InstallerSetupClientTests : IDisposable
     {
         static readonly string RegistryFolder = Path.Combine(Path.GetTempPath(), "installer-registry-" + Guid.NewGuid().ToString("N"));
         // Not under /tmp: the uninstall deletes the setup's files whose path holds "tmp".
         readonly string _dir = Path.Combine(Path.GetPathRoot(Path.GetTempPath()), "WSIOTEMP", "installer-" + Guid.NewGuid().ToString("N"));
-        readonly string _root, _start, _install;
+        readonly string _user = "isc" + Guid.NewGuid().ToString("N").Substring(0, 8);
+        readonly string _root, _start, _install, _config;
 
         static InstallerSetupClientTests()
         {
@@ -32,14 +34,23 @@ namespace InstallerSetupClient.Tests
             _root = Path.Combine(_dir, "bpoint");
             _start = Path.Combine(_root, "start");
             _install = Path.Combine(_start, "install");
+            _config = Path.Combine(_dir, "VALLAREXCosimi", "wkisuite.config.xml");
             Directory.CreateDirectory(_install);
-            foreach (string file in new[] { "InstallerSetupClient.exe", "InstallerSetupClient.exe.config", "libshell32.so" })
+            foreach (string file in new[] { "InstallerSetupClient.exe", "InstallerSetupClient.exe.config", "libshell32.so", "vallarex.startdsnet.exe", "vallarex.startdsnet.exe.config" })
                 File.Copy(Path.Combine(OutDir(), file), Path.Combine(_install, file));
+            foreach (string file in Directory.GetFiles(OutDir(), "*.dll"))
+                File.Copy(file, Path.Combine(_start, Path.GetFileName(file)));
+            File.Copy(Path.Combine(OutDir(), "libshell32.so"), Path.Combine(_start, "libshell32.so"));
+            using (RegistryKey key = Registry.LocalMachine.CreateSubKey(@"Software\Solritia Dalnovik Italia\SuiteJaldarel"))
+            {
+                key.SetValue("WKICONFIG", _config);
+                key.SetValue("WKISCHEMA", Path.Combine(_dir, "VALLAREXCosimi", "wkisuite.schema.xsd"));
+            }
         }
 
         public void Dispose()
         {
-            Process.Start("rm", "-rf \"" + _dir + "\"").WaitForExit();
+            Process.Start("rm", "-rf \"" + _dir + "\" \"" + Path.Combine(Path.GetDirectoryName(_dir), _user) + "\"").WaitForExit();
         }
 
         static string OutDir()
@@ -53,7 +64,9 @@ namespace InstallerSetupClient.Tests
         {
             ProcessStartInfo psi = new ProcessStartInfo("mono", "\"" + Path.Combine(OutDir(), "InstallUtil.exe") + "\" " + args + " \"" + Path.Combine(_install, "InstallerSetupClient.exe") + "\"");
             psi.UseShellExecute = false;
+            psi.WorkingDirectory = _dir;
             psi.EnvironmentVariables["MONO_IOMAP"] = "all";
+            psi.EnvironmentVariables["USER"] = _user;
             psi.EnvironmentVariables["ALLUSERSPROFILE"] = Path.Combine(_dir, "All Users");
             return Process.Start(psi);
         }
@@ -62,18 +75,6 @@ namespace InstallerSetupClient.Tests
         {
             if (!p.WaitForExit(120000)) { p.Kill(); throw new TimeoutException("InstallUtil did not end"); }
             return p.ExitCode;
-        }
-
-        // The setup's copy of the launcher, beside the installer. Until vallarex.startdsnet (023) is built, a
-        // launcher compiled here stands in for it: it writes its command line to <dir>/launcher.args and exits
-        // with pExitCode (the real one exits with -100 when the user cancels its configuration).
-        void Launcher(int pExitCode)
-        {
-            CompilerParameters cp = new CompilerParameters { GenerateExecutable = true, OutputAssembly = Path.Combine(_install, "vallarex.startdsnet.exe") };
-            CompilerResults r = new CSharpCodeProvider().CompileAssemblyFromSource(cp,
-                "class P { static int Main(string[] a) { System.IO.File.WriteAllText(@\"" + Path.Combine(_dir, "launcher.args") + "\", string.Join(\" \", a)); return " + pExitCode + "; } }");
-            Assert.False(r.Errors.HasErrors);
-            File.WriteAllText(Path.Combine(_install, "vallarex.startdsnet.exe.config"), "<configuration/>");
         }
 
         static string Write(string pPath, string pText)
@@ -104,17 +105,6 @@ namespace InstallerSetupClient.Tests
             return l_name;
         }
 
-        static string Run(string exe, string args)
-        {
-            ProcessStartInfo psi = new ProcessStartInfo(exe, args) { UseShellExecute = false, RedirectStandardOutput = true };
-            using (Process p = Process.Start(psi))
-            {
-                System.Threading.Tasks.Task<string> output = p.StandardOutput.ReadToEndAsync();
-                if (!p.WaitForExit(30000)) { p.Kill(); throw new TimeoutException(exe + " " + args); }
-                return output.Result;
-            }
-        }
-
         // Waits for the message box that asks to retry, runs pBefore, then clicks its button pButton (under Mono
         // the buttons are child windows named by their text; the box has no name).
         static void Answer(Process pProcess, string pButton, Action pBefore)
@@ -123,7 +113,7 @@ namespace InstallerSetupClient.Tests
             for (int i = 0; i < 120; i++, System.Threading.Thread.Sleep(500))
             {
                 string l_top = null, l_button = null;
-                foreach (string l_line in Run("xwininfo", "-root -tree").Split('\n'))
+                foreach (string l_line in Dialoghi.Esegui("xwininfo", "-root -tree").Split('\n'))
                 {
                     Match m = Regex.Match(l_line, @"^     (0x[0-9a-f]+) ");
                     if (m.Success) l_top = m.Groups[1].Value;
@@ -136,37 +126,65 @@ namespace InstallerSetupClient.Tests
                     continue;
                 }
                 pBefore();
-                Run("xdotool", "windowraise " + l_top + " mousemove --window " + l_button + " 5 5 click 1");
+                Dialoghi.Esegui("xdotool", "windowraise " + l_top + " mousemove --window " + l_button + " 5 5 click 1");
                 l_clicked = true;
             }
             Assert.True(l_clicked, "no message box with " + pButton);
         }
 
+        // The config that WKICONFIG names, as the launcher reads it: the keys of BPOINT's Client and System's General.
+        void Config(string pClient, string pGeneral)
+        {
+            Write(_config, "<VallarexConfig><Product name=\"BPOINT\"><Section name=\"Client\">" + pClient + "</Section></Product>" +
+                "<Product name=\"System\"><Section name=\"General\">" + pGeneral + "</Section></Product></VallarexConfig>");
+        }
+
         [Fact]
         public void Install_PutsTheNewLauncherOneFolderUpAndRunsIt()
         {
-            Launcher(0);
-            Write(Path.Combine(_start, "vallarex.startdsnet.exe"), "vecchio");
-            Write(Path.Combine(_start, "vallarex.startdsnet.exe.config"), "vecchio");
+            using (Servers servers = new Servers())
+            {
+                // A configured workstation: the broker knows its customer code, the server holds this launcher (no
+                // self-update) and no components, and the Windows setups were run at an earlier start.
+                foreach (string file in new[] { "vallarex.startdsnet.exe", "vallarex.startdsnet.exe.config" })
+                    File.Copy(Path.Combine(_install, file), Write(Path.Combine(servers.ServerDir, "prg", "com", "bpoint", "start", "cpy", "client", file), ""), true);
+                Config("<Key name=\"Settings\"><Attribute name=\"dsbrokerurlConnectionInfoBroker\" value=\"" + servers.BrokerUrl + "ConnectionInfoBroker.asmx\"/></Key>" +
+                    "<Key name=\"remoting\"><Attribute name=\"customercode\" value=\"STUDIO1\"/></Key>" +
+                    "<Key name=\"Path\"><Attribute name=\"default\" value=\"" + _root + "\"/></Key>",
+                    "<Key name=\"VcRedistSp1\"><Attribute name=\"default\" value=\"NO\"/></Key><Key name=\"ReportViewrSp1\"><Attribute name=\"default\" value=\"NO\"/></Key>");
+                Write(Path.Combine(_start, "vallarex.startdsnet.exe"), "vecchio");
+                Write(Path.Combine(_start, "vallarex.startdsnet.exe.config"), "vecchio");
+                Directory.CreateDirectory(Path.Combine(_dir, "All Users", "Start Menu", "Programs"));
+                Directory.CreateDirectory(Path.Combine(_dir, "All Users", "Desktop"));
 
-            Assert.Equal(0, Wait(InstallUtil("")));
+                Assert.Equal(0, Wait(InstallUtil("")));
 
-            Assert.Equal(File.ReadAllBytes(Path.Combine(_install, "vallarex.startdsnet.exe")), File.ReadAllBytes(Path.Combine(_start, "vallarex.startdsnet.exe")));
-            Assert.Equal("<configuration/>", File.ReadAllText(Path.Combine(_start, "vallarex.startdsnet.exe.config")));
-            // Commit drops the backups of the old launcher.
-            Assert.Empty(Directory.GetFiles(_start, "*.bck"));
-            Assert.Equal("LAUNCHAPPAFTERUPDATE=FALSE CREATEMENUSHORTCUT=TRUE CREATEDESKTOPSHORTCUT=TRUE", File.ReadAllText(Path.Combine(_dir, "launcher.args")));
+                Assert.Equal(File.ReadAllBytes(Path.Combine(_install, "vallarex.startdsnet.exe")), File.ReadAllBytes(Path.Combine(_start, "vallarex.startdsnet.exe")));
+                Assert.Equal(File.ReadAllBytes(Path.Combine(_install, "vallarex.startdsnet.exe.config")), File.ReadAllBytes(Path.Combine(_start, "vallarex.startdsnet.exe.config")));
+                // Commit drops the backups of the old launcher.
+                Assert.Empty(Directory.GetFiles(_start, "*.bck"));
+                // The launcher ran with the setup's options: it asked the broker and the server and made the desktop
+                // shortcut; it started no client (<dir>/bin/wkirun.exe is missing: starting it would have stopped it with a message).
+                Assert.Contains("GetConnectionInfo <request customercode='STUDIO1'/>", servers.Calls(servers.BrokerDir));
+                Assert.Contains("ISystemServices.IsServerUpdating", servers.Calls(servers.ServerDir));
+                Assert.True(File.Exists(Path.Combine(_dir, "All Users", "Desktop", "B.Point Direzione Studio Saas.lnk")));
+            }
         }
 
         [Fact]
         public void Install_LauncherCancelled_RollsBack()
         {
-            Launcher(-100);
+            // No customer code: the launcher asks for it, and the user cancels its form.
+            Config("", "");
             Write(Path.Combine(_start, "vallarex.startdsnet.exe"), "vecchio");
             Write(Path.Combine(_start, "altro.txt"), "altro");
             Write(Path.Combine(_install, "setup.tmp"), "tmp");
 
-            Assert.Equal(1, Wait(InstallUtil("")));
+            using (Process p = InstallUtil(""))
+            {
+                Dialoghi.Premi("Configurazione Client", "Cancel");
+                Assert.Equal(1, Wait(p));
+            }
 
             // The launcher's folder is emptied, and the setup's temporary files go; the installer stays.
             Assert.Empty(Directory.GetFiles(_start));
@@ -177,13 +195,7 @@ namespace InstallerSetupClient.Tests
         [Fact]
         public void Uninstall_RemovesTheClientItsPluginsImagesKeysAndShortcuts()
         {
-            string l_config = Path.Combine(_dir, "wkisuite.config.xml");
-            using (RegistryKey key = Registry.LocalMachine.CreateSubKey(@"Software\Solritia Dalnovik Italia\SuiteJaldarel"))
-            {
-                key.SetValue("WKICONFIG", l_config);
-                key.SetValue("WKISCHEMA", Path.Combine(_dir, "wkisuite.schema.xsd"));
-            }
-            Write(l_config, "<VallarexConfig>" +
+            Write(_config, "<VallarexConfig>" +
                 "<Product name=\"BPOINT\"><Section name=\"Client\"><Key name=\"Path\"><Attribute name=\"default\" value=\"" + _root + "\"/></Key>" +
                 "<Key name=\"Remoting\"><Attribute name=\"host\" value=\"server\"/><Attribute name=\"port\" value=\"9999\"/></Key></Section></Product>" +
                 "<Product name=\"sti\"><Section name=\"Server\"><Key name=\"Name\"><Attribute name=\"default\" value=\"studisrv\"/></Key></Section></Product>" +
@@ -222,7 +234,7 @@ namespace InstallerSetupClient.Tests
             foreach (string folder in new[] { "dssrvimage", "cobolsrvimage", "pluginsrvimage" })
                 Assert.False(Directory.Exists(Path.Combine(l_images, folder)), folder);
             var l_doc = new XmlDocument();
-            l_doc.Load(l_config);
+            l_doc.Load(_config);
             Assert.Null(l_doc.SelectSingleNode("//Product[@name='BPOINT']"));
             Assert.NotNull(l_doc.SelectSingleNode("//Product[@name='sti']"));
             Assert.Equal(new[] { Path.Combine(l_menu, "Altro.lnk") }, Directory.GetFileSystemEntries(l_menu));
@@ -230,7 +242,7 @@ namespace InstallerSetupClient.Tests
             Assert.Empty(Directory.GetFiles(_start));
             string[] l_setup = Array.ConvertAll(Directory.GetFiles(_install), Path.GetFileName);
             Array.Sort(l_setup, StringComparer.Ordinal);
-            Assert.Equal(new[] { "InstallerSetupClient.exe", "InstallerSetupClient.exe.config", "libshell32.so" }, l_setup);
+            Assert.Equal(new[] { "InstallerSetupClient.exe", "InstallerSetupClient.exe.config", "libshell32.so", "vallarex.startdsnet.exe", "vallarex.startdsnet.exe.config" }, l_setup);
         }
     }
 }
