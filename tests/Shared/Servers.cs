@@ -13,9 +13,30 @@ namespace Suite.Tests
         public readonly string Dir = Path.Combine(Path.GetTempPath(), "startdsnet-servers-" + Guid.NewGuid().ToString("N"));
         public readonly string ServerDir, BrokerDir, ServerPort, BrokerUrl;
         private readonly Process m_Server, m_Broker;
+        // The launcher keeps its server images in the machine's /WSIOTEMP, which no setting moves: the test projects
+        // that run it take turns, each holding this file (with its process id) while its servers run.
+        private readonly string m_Turn = Path.Combine(Path.GetTempPath(), "vallarex-launcher-tests.lock");
 
         public Servers()
         {
+            while (true)
+            {
+                try
+                {
+                    using (StreamWriter turn = new StreamWriter(new FileStream(m_Turn, FileMode.CreateNew)))
+                        turn.Write(Process.GetCurrentProcess().Id);
+                    break;
+                }
+                catch (IOException)
+                {
+                    int holder;
+                    if (int.TryParse(File.Exists(m_Turn) ? File.ReadAllText(m_Turn) : "", out holder) ? !Directory.Exists("/proc/" + holder)
+                        : File.GetLastWriteTimeUtc(m_Turn) < DateTime.UtcNow.AddSeconds(-10))
+                        File.Delete(m_Turn);
+                    else
+                        System.Threading.Thread.Sleep(500);
+                }
+            }
             ServerDir = Path.Combine(Dir, "server");
             BrokerDir = Path.Combine(Dir, "broker");
             Directory.CreateDirectory(ServerDir);
@@ -66,6 +87,7 @@ namespace Suite.Tests
                     p.Kill();
             }
             Directory.Delete(Dir, true);
+            File.Delete(m_Turn);
         }
     }
 }
