@@ -6,7 +6,6 @@ using VALLAREX.Utils.Trace;
 using VALLAREX.Utils.Configuration;
 using VALLAREX.Configuration;
 using VALLAREX.Configuration.Win32;
-using VALLAREX.Utils.GUIControl;
 
 using VALLAREX.WginpixWrapper.Properties;
 

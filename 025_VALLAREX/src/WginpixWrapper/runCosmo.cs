@@ -8,7 +8,6 @@ using VALLAREX.Configuration.Win32;
 
 using VALLAREX.Cosmo.Interop;
 using VALLAREX.Cosmo.SIORun;
-using VALLAREX.Cosmo.Plugins;
 
 using System.Runtime.Remoting.Messaging;
 

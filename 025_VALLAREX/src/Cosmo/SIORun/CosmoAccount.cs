@@ -12,6 +12,9 @@ using VALLAREX.Utils.Trace;
 
 namespace VALLAREX.Cosmo.SIORun
 {
+    // Utils alone would name the namespace VALLAREX.Cosmo.Utils (vallarex.utils)
+    using Utils = VALLAREX.SIO.Client.Libraries.Utilities.Utils;
+
     public class CosmoAccount
 	{
         #region members
