@@ -15,6 +15,9 @@ using VALLAREX.SIO.Client.Render;
 using VALLAREX.Windows.Forms;
 using Xunit;
 
+// the tests of this project meet on one display: windows, focus and typed keys
+[assembly: CollectionBehavior(DisableTestParallelization = true)]
+
 namespace VALLAREX.SIO.SAP.SoldeBex.Tests
 {
     // The configuration the session start reads: a system file of its own, whose name the per-user copy
