@@ -33,7 +33,8 @@ namespace Soldebex
         static int Main(string[] args)
         {
             AppDomain.CurrentDomain.AssemblyResolve += DallaCartellaDiLavoro;
-            string script = Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "soldebex.sio");
+            // beside the exe, whose path may come with Windows separators: Start names it so, and MONO_IOMAP finds it
+            string script = Path.Combine(Path.GetDirectoryName(typeof(Program).Assembly.Location.Replace('\\', Path.DirectorySeparatorChar)), "soldebex.sio");
             foreach (string a in args)
                 if (a.StartsWith("-script:"))
                     script = Path.GetFullPath(a.Substring(8));
