@@ -2,6 +2,7 @@ using System;
 using System.CodeDom.Compiler;
 using System.Diagnostics;
 using System.IO;
+using System.Linq;
 using System.Xml;
 using Microsoft.CSharp;
 using Xunit;
@@ -78,13 +79,11 @@ namespace Start.Tests
             Assert.False(r.Errors.HasErrors);
         }
 
-        // The graphic client that Start launches; until the suite has a stand-in for it (out/soldebex.exe),
-        // a program that writes down how it was started.
+        // The graphic client that Start launches, its stand-in (out/soldebex.exe): without a script beside it, it
+        // writes down how it was started in soldebex.out and ends.
         string Soldebex()
         {
-            string record = Path.Combine(_dir, "soldebex.txt");
-            Registratore(Path.Combine(_client, "clientgrafico", "bin", "soldebex.exe"), record);
-            return record;
+            return Path.ChangeExtension(Installa("soldebex.exe", Path.Combine(_client, "clientgrafico", "bin")), ".out");
         }
 
         // working folder and arguments of a started program, once it has written them
@@ -93,6 +92,19 @@ namespace Start.Tests
             for (int i = 0; i < 200 && !File.Exists(record); i++) System.Threading.Thread.Sleep(100);
             System.Threading.Thread.Sleep(200);
             return File.ReadAllText(record).Split('\n');
+        }
+
+        // working folder and arguments of the soldebex stand-in (lines "cwd <dir>", "arg <x>"), once it has found
+        // no script and ends
+        static string[] SoldebexAvviato(string record)
+        {
+            string[] righe = new string[0];
+            for (int i = 0; i < 300 && !righe.Any(r => r.StartsWith("no script ")); i++)
+            {
+                System.Threading.Thread.Sleep(100);
+                if (File.Exists(record)) righe = File.ReadAllLines(record);
+            }
+            return righe.Where(r => r.StartsWith("cwd ") || r.StartsWith("arg ")).Select(r => r.Substring(4)).ToArray();
         }
 
         Process Avvia(string args)
@@ -174,7 +186,7 @@ namespace Start.Tests
 
             Assert.Equal(0, Startnew("ambiente soldebex -pf:" + pf + " -rl:2025.1 -s:srv01 -u:utente -pw:segreta -af:2025 \"-wklc:ABC 12\" /am"));
 
-            Assert.Equal(new[] { bin, "-s:srv01", "-u:utente", "-pw:segreta", "-af:2025", "-wklc:ABC 12", "debug" }, Avviato(record));
+            Assert.Equal(new[] { bin, "-s:srv01", "-u:utente", "-pw:segreta", "-af:2025", "-wklc:ABC 12", "debug" }, SoldebexAvviato(record));
             Assert.Equal("sionet 2025", File.ReadAllText(Path.Combine(bin, "vallarex.sio.sap.soldebex.dll")));
             Assert.Equal("loader", File.ReadAllText(Path.Combine(bin, "runtimes", "win-x86", "native", "WebView2Loader.dll")));
             Assert.Equal("wgdecpio 2025", File.ReadAllText(Path.Combine(bin, "wgdecpio.exe")));
@@ -223,7 +235,7 @@ namespace Start.Tests
             Assert.Equal(0, Startnew("\"" + server + "\" sti -dFC -as2025"));
 
             string wklc = "-wklc:STI" + new string(' ', 12) + "aa1" + new string(' ', 4) + "_studitssstartFC" + new string(' ', 30 + 16 + 50 + 60);
-            Assert.Equal(new[] { Path.Combine(_client, "bin"), "-s:srvstudi", "-socket:2100", "-appdata:" + _dati, "-u:studi", "-af:f", wklc }, Avviato(record));
+            Assert.Equal(new[] { Path.Combine(_client, "bin"), "-s:srvstudi", "-socket:2100", "-appdata:" + _dati, "-u:studi", "-af:f", wklc }, SoldebexAvviato(record));
             Assert.False(File.Exists(lockFile));
             Assert.Equal("srvstudi", Config("STI", "Server", "Name"));
             Assert.Equal(server.TrimEnd(Path.DirectorySeparatorChar), Config("STI", "Server", "Path"));
