@@ -117,7 +117,10 @@ namespace VALLAREX.SIO.Client.Libraries.Windows.Forms
 		}
 	}
 
-	/// <summary>Finestra principale del terminale.</summary>
+	/// <summary>
+	/// Finestra principale del terminale. Ha per proprietario una finestra nascosta sulla sua stessa area,
+	/// proprietaria anche dei dialoghi del client (che vi si centrano) e il cui handle l'ospite chiede (60/20).
+	/// </summary>
 	public class SIOForm : ISIOControl
 	{
 		public SIOForm(int pTop, int pLeft, int pHeight, int pWidth)
@@ -127,6 +130,7 @@ namespace VALLAREX.SIO.Client.Libraries.Windows.Forms
 			this.Left = pLeft;
 			this.Height = pHeight;
 			this.Width = pWidth;
+			this.Owner = new Form { StartPosition = FormStartPosition.Manual, Bounds = this.Bounds };
 		}
 	}
 
