@@ -22,11 +22,13 @@ namespace VALLAREX.SIO.SAP.SoldeBex.Tests
     public class Installazione : IDisposable
     {
         public readonly string Dir = Path.Combine(Path.GetTempPath(), "sionet-" + Guid.NewGuid().ToString("N"));
+        // Mono reads MONO_REGISTRY_PATH once a process: the fixtures of every test class share one registry folder
+        static readonly string Registro = Path.Combine(Path.GetTempPath(), "sionet-registry-" + Guid.NewGuid().ToString("N"));
 
         public Installazione()
         {
             Directory.CreateDirectory(Dir);
-            Environment.SetEnvironmentVariable("MONO_REGISTRY_PATH", Path.Combine(Dir, "registry"));
+            Environment.SetEnvironmentVariable("MONO_REGISTRY_PATH", Registro);
             using (RegistryKey key = Registry.LocalMachine.CreateSubKey(@"Software\Solritia Dalnovik Italia\SuiteJaldarel"))
             {
                 key.SetValue("WKICONFIG", Path.Combine(Dir, "sionet" + Guid.NewGuid().ToString("N") + ".xml"));
