@@ -71,9 +71,7 @@ namespace VALLAREX.SIO.Client.Operation
                             _split[i] = FormatNumericValue(_split[i]);
                         }
                     }
-                    // The row added is split again from the raw image, so the numeric formatting
-                    // applied to _split is not what gets added.
-                    _dg.AddRow(_imgRow.Split(char.Parse(_separatore)));
+                    _dg.AddRow(_split);
                     break;
                 case "C":
                     _numRow = Utils.BAToString((Byte[])_parametri.GetValue(pos++));

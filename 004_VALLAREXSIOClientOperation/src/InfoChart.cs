@@ -14,9 +14,6 @@ namespace VALLAREX.SIO.Client.Operation
 	[Serializable]
 	public class InfoChart: Operation
 	{
-		/// <summary>
-		/// Instance lists are appended to and never cleared, so an instance must run only once.
-		/// </summary>
 		protected ArrayList _colTitle = new ArrayList();
 		protected ArrayList _rowTitle = new ArrayList();
 
@@ -37,6 +34,8 @@ namespace VALLAREX.SIO.Client.Operation
 
 		public override IOperationResult ExecuteCommand(IOperationMessage pMessage)
 		{
+			_colTitle.Clear();
+			_rowTitle.Clear();
 			/////////////////////////////////////////////////////////////////////////
 			Array lParameter = (Array)pMessage.GetParameter("pParameter").Value;
 
