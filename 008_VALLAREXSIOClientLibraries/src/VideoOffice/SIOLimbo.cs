@@ -208,7 +208,7 @@ namespace VALLAREX.SIO.Client.Libraries.VideoOffice
 			return result;
 		}
 
-		/// <summary>Apre il menu pItem (da 0) ed evidenzia la voce pSubItem (da 1).</summary>
+		/// <summary>Apre il menu pItem (da 0), evidenzia la voce pSubItem (da 1) e lo tiene aperto finché l'operatore non lo chiude.</summary>
 		public void SelectedItem(int pItem, int pSubItem)
 		{
 			if (pItem < 0 || pItem >= _menu.Items.Count)
@@ -218,6 +218,11 @@ namespace VALLAREX.SIO.Client.Libraries.VideoOffice
 				menu.ShowDropDown();
 			if (pSubItem >= 1 && pSubItem <= menu.DropDownItems.Count)
 				menu.DropDownItems[pSubItem - 1].Select();
+			while (menu.DropDown.Visible)
+			{
+				Application.DoEvents();
+				System.Threading.Thread.Sleep(20);
+			}
 		}
 
 		/// <summary>Chiude i menu aperti.</summary>
