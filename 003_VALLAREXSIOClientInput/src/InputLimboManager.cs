@@ -260,6 +260,7 @@ namespace VALLAREX.SIO.Client.Input {
 
 		public override void StopInput() {
 			_limbo.EnbleUpDown = false;
+			_limbo.Close();
 			base.StopInput();
 		}
 
