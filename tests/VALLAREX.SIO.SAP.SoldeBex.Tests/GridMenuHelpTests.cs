@@ -331,20 +331,22 @@ call 73 ""20"" ""0"" """":4 """":8 ""limbo01"" ""A00 B01*"" ""CK000001"" ""12N  
         public void ListHelp_PagedForwardByTheUser_TheFocusedRecordChosen()
         {
             string title = "Clienti";
-            // first page: page down; the next page from the host: Enter on the row that has the focus, the last
-            Thread user = Utente(title, "call:>K15", "key Next", "call:>K30", "list:" + title, "key Return");
+            // first page: page down; the rest of the list, to its end: Enter on the row that has the focus, the last
+            Thread user = Utente(title, "call:>K15", "key Next", "call:(04)(l:00001)", "list:" + title, "key Return");
             List<Chiamata> calls = Esegui("Elenco", @"
 call 73 ""10"" ""1"" """":4 """ + Copione.Cp1252.GetString(Formats.ListHelp(title, false)) + @""" end
-" + Records(1, 15) + Records(16, 30));
+" + Records(1, 15) + Records(16, 29) + @"
+call 73 ""10"" ""2"" """":4 ""\x00"" """":10 end          # the end of the list
+");
             user.Join();
             Assert.Empty(_errors.Seen);
             Assert.Equal("J00 ", Testo(calls[4], 3));                       // the help opened
             Assert.All(calls.Skip(5).Take(14), c => Assert.Equal("    ", Testo(c, 3)));
-            // the page full, the user's page down: forward, fifteen records
+            // the page full, the user's page down: forward, fifteen records, the list scrolling
             Assert.Equal("A01\x0F", Testo(calls[19], 3));
-            Assert.Equal(string.Join(",", Enumerable.Range(16, 15).Select(i => "C" + i.ToString("00000"))), _seen.Single());
+            Assert.Equal(string.Join(",", Enumerable.Range(15, 15).Select(i => "C" + i.ToString("00000"))), _seen.Single());
             // the record chosen with Enter, its key; the help closed
-            Assert.Equal(new[] { "0271", "K30       " }, new[] { Testo(calls.Last(), 3), Testo(calls.Last(), 5) });
+            Assert.Equal(new[] { "0271", "K29       " }, new[] { Testo(calls.Last(), 3), Testo(calls.Last(), 5) });
             Assert.DoesNotContain(Application.OpenForms.Cast<Form>(), f => f.Visible && f.Text.Trim() == title);
         }
 
