@@ -213,6 +213,9 @@ namespace MakeConvertions.Tests
                 // the copy stops and a.dll comes back from the backup.
                 File.WriteAllText(Path.Combine(l_Cpy, "bin", "cpy", "server", "a.dll"), "a 3");
                 File.WriteAllText(Path.Combine(l_Cpy, "dirstudio", "bin", "cpy", "shared", "c.dll"), "c 3");
+                // The program copies only over a file of another time, and it reads the link's own time: Linux gives the
+                // files made within one clock tick (4 ms here) one time, so the new c.dll gets a time of its own.
+                File.SetLastWriteTime(Path.Combine(l_Cpy, "dirstudio", "bin", "cpy", "shared", "c.dll"), new DateTime(2021, 1, 1));
                 using (Process l_Ln = Process.Start("ln", "-s \"" + Path.Combine(l_Inst.Dir, "missing", "c.dll") + "\" \"" + Path.Combine(l_Bin, "c.dll") + "\""))
                     l_Ln.WaitForExit();
 
