@@ -18,8 +18,10 @@ namespace Suite.Tests
             lock (s_Lock)
             {
                 if (s_Xvfb != null) return;
-                // the display ends with the test host: the shell that starts it waits for this process to end
-                ProcessStartInfo l_Start = new ProcessStartInfo("sh", "-c \"Xvfb -displayfd 1 -ac -nolisten tcp -screen 0 1280x1024x24 & x=$!; " +
+                // the display ends with the test host: the shell that starts it waits for this process to end; it is
+                // not reset when its last client leaves (each program under test is often its only client), since a
+                // program that connects while the server resets can fail to open the display
+                ProcessStartInfo l_Start = new ProcessStartInfo("sh", "-c \"Xvfb -displayfd 1 -ac -noreset -nolisten tcp -screen 0 1280x1024x24 & x=$!; " +
                     "while kill -0 " + Process.GetCurrentProcess().Id + " 2>/dev/null; do sleep 1; done; kill $x\"")
                 { UseShellExecute = false, RedirectStandardOutput = true, RedirectStandardError = true };
                 s_Xvfb = Process.Start(l_Start);
