@@ -53,6 +53,7 @@ namespace VALLAREX.SIO.Client.Libraries.VideoOffice
 		public event KeyPressEventHandler KeyPressed;
 		public event CommandHandler Highlighted;
 
+		private const int WM_KEYDOWN = 0x100;
 		private LimboMenuBar _menu = new LimboMenuBar();
 		private FlowLayoutPanel _buttons = new FlowLayoutPanel();
 		private Point _locationInChar = new Point(1, 1);
@@ -225,11 +226,27 @@ namespace VALLAREX.SIO.Client.Libraries.VideoOffice
 			}
 		}
 
-		/// <summary>Chiude i menu aperti.</summary>
+		/// <summary>
+		/// Chiude i menu aperti. Un menu aperto tiene la tastiera finché l'operatore non lo lascia: Mono gliela
+		/// lascia anche dopo HideDropDown, e le finestre modali che seguono non ricevono più tasti; l'Esc, al
+		/// menu e poi alla barra, gliela toglie (un menu che non tiene la tastiera lo ignora).
+		/// </summary>
 		public new void Close()
 		{
 			foreach (ToolStripItem menu in _menu.Items)
+			{
 				((ToolStripMenuItem)menu).HideDropDown();
+				Esc(((ToolStripMenuItem)menu).DropDown);
+			}
+			Esc(_menu);
+		}
+
+		private static void Esc(ToolStrip pStrip)
+		{
+			if (!pStrip.IsHandleCreated)
+				return;
+			Message escape = Message.Create(pStrip.Handle, WM_KEYDOWN, (IntPtr)Keys.Escape, IntPtr.Zero);
+			pStrip.PreProcessMessage(ref escape);
 		}
 
 		/// <summary>Chiude i menu e annulla l'ultima azione da tastiera.</summary>
