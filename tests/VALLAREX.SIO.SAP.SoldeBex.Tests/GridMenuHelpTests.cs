@@ -303,14 +303,18 @@ call 73 ""70"" ""1"" """":4 ""2"" end                     # closed
             File.WriteAllText(Path.Combine(_locale, "limbo01"), Record("01", null, null, null, "Archivi", "").Remove(45, 16).Insert(45, "01036016CONTAB  ")
                 + Record("01", "01", "01", "S", "Clienti", "01") + Record("01", "02", "02", "S", "Fornitori", "  ")
                 + Record("02", null, null, null, "Stampe", "") + Record("02", "01", "11", "S", "Bilancio", "02") + Record("02", "02", "12", "N", "Registri", "  "));
-            Thread user = Utente("Limbo", "call:>limbo01<", "see:\\[", "type 02", "key Return");
+            Thread user = Utente("Limbo", "call:>limbo01<", "see:\\[", "type 02", "key Return",
+                "search --sync --onlyvisible --name \"^Scegli la ditta$\" windowfocus --sync key Down Return");
             List<Chiamata> calls = Esegui("Limbo", @"
 call 73 ""20"" ""0"" """":4 """":8 ""limbo01"" ""A00 B01*"" ""CK000001"" ""12N     "" end   # boxes' states, checksum, changes
+call 73 ""60"" ""2"" ""02"":4 ""Scegli la ditta"" ""ROSSI#VERDI"" end                       # the program's first dialog
 ");
             user.Join();
             Assert.Empty(_errors.Seen);
             // the program chosen, with Enter
-            Assert.Equal(new[] { "0271", "02" }, new[] { Testo(calls.Last(), 3), Testo(calls.Last(), 4) });
+            Assert.Equal(new[] { "0271", "02" }, new[] { Testo(calls[calls.Count - 2], 3), Testo(calls[calls.Count - 2], 4) });
+            // the limbo's menu has let the keyboard go: the dialog that follows takes the keys
+            Assert.Equal("02  ", Testo(calls.Last(), 3));
             // the menu made from the file, kept with its checksum; its buttons showed the boxes' states
             System.Xml.XmlDocument menu = new System.Xml.XmlDocument();
             menu.Load(Path.Combine(_locale, "limbo01.xml"));

@@ -114,10 +114,11 @@ call 73 ""40"" ""7"" """":4 ""Anagrafica clienti"" end
             f.Invoke((MethodInvoker)(() => Tutti(f).OfType<Button>().First(b => b.Text == button).PerformClick()));
         }
 
-        // keys typed into the window with this title, once it has the focus
+        // keys typed into the window with this title (the main window's may go on with the client's facts), once it
+        // shows and has the focus
         static void Tasti(string title, params string[] keys)
         {
-            Suite.Tests.Dialoghi.Esegui("xdotool", "search --name \"^" + title + "$\" windowfocus --sync");
+            Suite.Tests.Dialoghi.Esegui("xdotool", "search --sync --onlyvisible --name \"^" + title + "( |$)\" windowfocus --sync");
             foreach (string k in keys)
                 Suite.Tests.Dialoghi.Esegui("xdotool", k);
         }
@@ -284,11 +285,16 @@ call 73 ""60"" ""50"" """":4 """ + docs + @""" end                              
                 Form open = Finestra(f => f.Text == "Apri documento");
                 Thread.Sleep(1000);
                 Tasti("Apri documento", "type --delay 100 altro.txt");
+                Attendi(() => Leggi(open, () => Tutti(open).OfType<ComboBox>().Any(c => c.Text == "altro.txt")) ? open : null);
                 Premi(open, "Open");
                 Form browser = Finestra(f => Tutti(f).Any(c => c.Text == "Scegli la cartella"));
                 Premi(browser, "OK");
                 Form viewer = Finestra(f => f is WinExplorer);
-                listed = Leggi(viewer, () => Tutti(viewer).OfType<ListView>().Single().Items.Cast<ListViewItem>().Select(i => i.Text).OrderBy(s => s).ToArray());
+                // the list is filled, its column first, once the tree, taking the focus, has its root selected
+                ListView list = Leggi(viewer, () => Tutti(viewer).OfType<ListView>().Single());
+                TreeView tree = Leggi(viewer, () => Tutti(viewer).OfType<TreeView>().Single());
+                listed = Attendi(() => Leggi(viewer, () => tree.SelectedNode == null || list.Columns.Count == 0 ? null
+                    : list.Items.Cast<ListViewItem>().Select(i => i.Text).OrderBy(s => s).ToArray()));
                 viewer.Invoke((MethodInvoker)viewer.Close);
             });
             Assert.Equal(new[] { "0000", docs.PadRight(80), "altro.txt".PadRight(20) }, new[] { Testo(calls[0], 3), Testo(calls[0], 5), Testo(calls[0], 6) });

@@ -120,10 +120,15 @@ namespace VALLAREX.UpdateGraf.Tests
             m_Program = Process.Start(info);
         }
 
+        // Esci, clicked again while the program runs: a click that comes before the form takes input is lost under load.
         private void Stop()
         {
-            Click(Window("Trasferimento archivi prodotti complementari", "Esci"), "Esci");
-            if (!m_Program.WaitForExit(30000))
+            for (int i = 0; i < 6 && !m_Program.WaitForExit(i == 0 ? 0 : 5000); i++)
+            {
+                try { Click(Window("Trasferimento archivi prodotti complementari", "Esci"), "Esci"); }
+                catch (Exception) when (m_Program.HasExited) { }
+            }
+            if (!m_Program.WaitForExit(5000))
             {
                 m_Program.Kill();
                 throw new TimeoutException("UpdateGraf did not end");
@@ -176,12 +181,17 @@ namespace VALLAREX.UpdateGraf.Tests
             Thread.Sleep(500);
         }
 
-        // Answers a message box of the program with its button, once.
+        // Answers a message box of the program with its button, once; the click is repeated till the box goes.
         private void Answer(string title, string button)
         {
             string window = Window(title, button);
             m_Answered.Add(window);
-            Click(window, button);
+            for (int i = 0; i < 10 && Run("xwininfo", "-id " + window).Contains("IsViewable"); i++)
+            {
+                Click(window, button);
+                for (int j = 0; j < 30 && Run("xwininfo", "-id " + window).Contains("IsViewable"); j++)
+                    Thread.Sleep(100);
+            }
         }
 
         // Types into the text box beside the label (the nearest box on its right in its row, else the one below it).
