@@ -76,6 +76,10 @@ namespace VALLAREX.WginpixWrapper.Tests
             string title = "BPOINT - " + Environment.MachineName;
             Assert.Contains("\"" + message, Dialoghi.Esegui("xwininfo", "-tree -id " + Window(title)));
             Dialoghi.Premi(title, "OK");
+            // seen once: the form stayed open through every click; OK is its accept button, Enter closes it too
+            string window = Dialoghi.Esegui("xdotool", "search --onlyvisible --name \"^" + title + "$\"").Split('\n')[0];
+            if (window.Length > 0)
+                Dialoghi.Esegui("xdotool", "windowraise " + window + " windowfocus --sync " + window + " key Return");
         }
 
         private static void Click(string form, string button)
