@@ -13,6 +13,7 @@ using VALLAREX.SIO.Client.Layout.Tests;
 using VALLAREX.SIO.Client.Libraries.Utilities;
 using VALLAREX.Windows.Forms;
 using Xunit;
+using static VALLAREX.SIO.SAP.SoldeBex.Tests.Installazione;
 
 namespace VALLAREX.SIO.SAP.SoldeBex.Tests
 {
@@ -84,8 +85,7 @@ namespace VALLAREX.SIO.SAP.SoldeBex.Tests
 
         public void Dispose()
         {
-            foreach (Form f in Application.OpenForms.Cast<Form>().ToList())
-                f.Close();
+            ChiudiFinestre();
         }
 
         // Session start, the main form shown, the application's name as its title, the company's folder as the
@@ -101,11 +101,6 @@ call 73 ""40"" ""30"" """":4 """ + _locale + @""" end
             Soldebex.Program.Esegui(calls, TextWriter.Null);
             _done.Set();
             return calls;
-        }
-
-        static string Testo(Chiamata c, int i)
-        {
-            return Copione.Cp1252.GetString((byte[])c.Elementi.GetValue(i));
         }
 
         // The user: for each "call:<text>" waits until the host's call in progress holds that text, then brings the

@@ -14,6 +14,7 @@ using VALLAREX.SIO.Client.Libraries.Utilities;
 using VALLAREX.SIO.Client.Render;
 using VALLAREX.Windows.Forms;
 using Xunit;
+using static VALLAREX.SIO.SAP.SoldeBex.Tests.Installazione;
 
 // the tests of this project meet on one display: windows, focus and typed keys
 [assembly: CollectionBehavior(DisableTestParallelization = true)]
@@ -46,6 +47,19 @@ namespace VALLAREX.SIO.SAP.SoldeBex.Tests
             File.Delete(Path.Combine(VALLAREXConfigStorage.GetTempPath().Replace('\\', Path.DirectorySeparatorChar),
                 Path.GetFileName((string)Registry.LocalMachine.OpenSubKey(@"Software\Solritia Dalnovik Italia\SuiteJaldarel").GetValue("WKICONFIG"))));
         }
+
+        // the text of element i of a call that came back
+        public static string Testo(Chiamata c, int i)
+        {
+            return Copione.Cp1252.GetString((byte[])c.Elementi.GetValue(i));
+        }
+
+        // the windows that a test left open
+        public static void ChiudiFinestre()
+        {
+            foreach (Form f in Application.OpenForms.Cast<Form>().ToList())
+                f.Close();
+        }
     }
 
     // Each job as the graphic client runs it: the soldebex stand-in hands a script of COBOL calls to SIONET in
@@ -68,8 +82,7 @@ call 73 ""60"" ""21"" """":4 ""S"" end
 
         public void Dispose()
         {
-            foreach (Form f in Application.OpenForms.Cast<Form>().ToList())
-                f.Close();
+            ChiudiFinestre();
         }
 
         List<Chiamata> Esegui(string script)
@@ -77,11 +90,6 @@ call 73 ""60"" ""21"" """":4 ""S"" end
             List<Chiamata> calls = Copione.Leggi(new StringReader(script), _dir);
             Soldebex.Program.Esegui(calls, TextWriter.Null);
             return calls;
-        }
-
-        static string Testo(Chiamata c, int i)
-        {
-            return Copione.Cp1252.GetString((byte[])c.Elementi.GetValue(i));
         }
 
         // the characters of the 24 rows of a screen image (character and attribute per position)

@@ -12,6 +12,7 @@ using VALLAREX.SIO.Client.Libraries.Utilities;
 using VALLAREX.SIO.Client.Render;
 using VALLAREX.Windows.Forms;
 using Xunit;
+using static VALLAREX.SIO.SAP.SoldeBex.Tests.Installazione;
 
 namespace VALLAREX.SIO.SAP.SoldeBex.Tests
 {
@@ -38,8 +39,7 @@ call 73 ""40"" ""7"" """":4 ""Anagrafica clienti"" end
 
         public void Dispose()
         {
-            foreach (Form f in Application.OpenForms.Cast<Form>().ToList())
-                f.Close();
+            ChiudiFinestre();
         }
 
         // Runs the script while the user does its part; the calls come back with their elements.
@@ -71,11 +71,6 @@ call 73 ""40"" ""7"" """":4 ""Anagrafica clienti"" end
             Assert.Empty(_errors.Seen);
             Assert.All(calls, c => Assert.Equal(0, c.Esito));
             return calls.Skip(3).ToList();
-        }
-
-        static string Testo(Chiamata c, int i)
-        {
-            return Copione.Cp1252.GetString((byte[])c.Elementi.GetValue(i));
         }
 
         static IEnumerable<Control> Tutti(Control c)
