@@ -67,7 +67,8 @@ namespace StartLoader.Tests
             string[] cmd = File.ReadAllLines(Path.Combine(app, "compupd.cmd"));
             Assert.Equal(dir + "\\startnew.exe\t-anno2026", cmd[0]);
             Assert.Equal(dir + "\\startnew.new\t" + dir + "\\startnew.exe", cmd[1]);
-            for (int i = 0; i < 100 && !File.Exists(ran); i++) System.Threading.Thread.Sleep(100);
+            // the updater runs on after startnew: its file is created before its text is written
+            for (int i = 0; i < 100 && !(File.Exists(ran) && new FileInfo(ran).Length > 0); i++) System.Threading.Thread.Sleep(100);
             Assert.Equal(app + "\\compupd.cmd", File.ReadAllText(ran));
         }
     }
