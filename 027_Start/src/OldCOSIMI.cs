@@ -124,11 +124,15 @@ namespace Start
 
         /// <summary>
         /// Sets key=value in the section of an INI file, names compared without regard to case, as the
-        /// Windows profile functions do. A file without that section is left alone (false).
+        /// Windows profile functions do, which keep the file in the ANSI code page (1252, no byte-order
+        /// mark) and its other lines as they are. A file without that section is left alone (false).
         /// </summary>
         private static bool ScriviValoreIni(string sFile, string sSezione, string sChiave, string sValore)
         {
-            List<string> righe = new List<string>(File.ReadAllLines(sFile, Encoding.Default));
+            Encoding codifica = Encoding.GetEncoding(1252);
+            string sTesto = File.ReadAllText(sFile, codifica);
+            string sFineRiga = sTesto.Contains("\r\n") ? "\r\n" : "\n";
+            List<string> righe = new List<string>(sTesto.Split(new string[] { sFineRiga }, StringSplitOptions.None));
             int iSezione = righe.FindIndex(r => r.Trim().Equals("[" + sSezione + "]", StringComparison.OrdinalIgnoreCase));
             if (iSezione < 0)
             {
@@ -142,7 +146,7 @@ namespace Start
                 if (iUguale > 0 && sRiga.Substring(0, iUguale).Trim().Equals(sChiave, StringComparison.OrdinalIgnoreCase))
                 {
                     righe[iFine] = sChiave + "=" + sValore;
-                    File.WriteAllLines(sFile, righe, Encoding.Default);
+                    File.WriteAllText(sFile, string.Join(sFineRiga, righe), codifica);
                     return true;
                 }
                 iFine++;
@@ -153,7 +157,7 @@ namespace Start
                 iFine--;
             }
             righe.Insert(iFine, sChiave + "=" + sValore);
-            File.WriteAllLines(sFile, righe, Encoding.Default);
+            File.WriteAllText(sFile, string.Join(sFineRiga, righe), codifica);
             return true;
         }
     }

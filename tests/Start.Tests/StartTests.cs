@@ -3,6 +3,7 @@ using System.CodeDom.Compiler;
 using System.Diagnostics;
 using System.IO;
 using System.Linq;
+using System.Text;
 using System.Xml;
 using Microsoft.CSharp;
 using Xunit;
@@ -268,7 +269,9 @@ namespace Start.Tests
         {
             string prodotto = Path.Combine(_client, "wk", "teseo");
             Directory.CreateDirectory(prodotto);
-            File.WriteAllText(Path.Combine(prodotto, "TESEO.INI"), "[TESEO]\nVersione=4.1.7\n\n[AMBIENTE]\nVRINST=4.1.7\n\n[STAMPA]\nPATH=stampe\n");
+            // in the ANSI code page, with CR LF ends, as the product wrote it on Windows
+            Encoding ansi = Encoding.GetEncoding(1252);
+            File.WriteAllText(Path.Combine(prodotto, "TESEO.INI"), "[TESEO]\r\nDESCRIZIONE=Società\r\nVersione=4.1.7\r\n\r\n[AMBIENTE]\r\nVRINST=4.1.7\r\n\r\n[STAMPA]\r\nPATH=stampe\r\n", ansi);
             File.WriteAllText(Path.Combine(prodotto, "vers.ini"), "4.1.7\n");
             string record = Path.Combine(_dir, "teseo.txt");
             Registratore(Path.Combine(prodotto, "teseo.exe"), record);
@@ -277,8 +280,8 @@ namespace Start.Tests
             Assert.Equal(0, Startnew("\"" + ambiente + "\" teseo -anno:2025 \"-op:Mario Rossi\""));
 
             Assert.Equal(new[] { prodotto, "-anno:2025", "-op:Mario Rossi" }, Avviato(record));
-            Assert.Equal("[TESEO]\nVersione=4.1.7\n\n[AMBIENTE]\nVRINST=4.1.7\nPATH=" + ambiente + "\n\n[STAMPA]\nPATH=stampe\n",
-                File.ReadAllText(Path.Combine(prodotto, "TESEO.INI")).Replace(Environment.NewLine, "\n"));
+            Assert.Equal(ansi.GetBytes("[TESEO]\r\nDESCRIZIONE=Società\r\nVersione=4.1.7\r\n\r\n[AMBIENTE]\r\nVRINST=4.1.7\r\nPATH=" + ambiente + "\r\n\r\n[STAMPA]\r\nPATH=stampe\r\n"),
+                File.ReadAllBytes(Path.Combine(prodotto, "TESEO.INI")));
             Assert.Equal("4.1.7\n", File.ReadAllText(Path.Combine(prodotto, "vers.ini")));
         }
 
