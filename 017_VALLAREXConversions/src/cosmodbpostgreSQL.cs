@@ -51,8 +51,8 @@ namespace VALLAREX.Conversions
                 PostgresException lNpgex = exc.InnerException as PostgresException;
                 if (lNpgex != null)
                 {
-                    // 3F000: "cosmonet.version" does not exist
-                    if (lNpgex.SqlState == "3F000")
+                    // 42P01: relation "cosmonet.version" does not exist
+                    if (lNpgex.SqlState == "42P01")
                     {
                         _log.WriteWarning(Locale.COSMODB_MSG_ENTITADBCOSMOKO);
                     }

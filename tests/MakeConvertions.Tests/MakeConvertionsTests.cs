@@ -146,6 +146,9 @@ namespace MakeConvertions.Tests
             {
                 Assert.Equal(0, l_Inst.Run("DBCONV"));
                 Assert.Equal("OK", l_Inst.ExitCode);
+                // The new database has no cosmonet.version yet: a warning, no exception (nor its box).
+                Assert.Contains("WRN] Le entità del database non sono presenti", l_Inst.Log);
+                Assert.DoesNotContain("Exception", l_Inst.Log);
                 // Built at 4.10.0, then one version row per step from 4.20.0 to 11.2.0.
                 Assert.Equal("11.2.0", l_Inst.Scalar("SELECT cosmonet.getversion()"));
                 Assert.Equal(43L, l_Inst.Scalar("SELECT count(*) FROM cosmonet.version"));
