@@ -574,6 +574,11 @@ namespace VALLAREX.Windows.Forms
 		/// <param name="m">Windows Message to be processed.</param>
 		protected override void WndProc(ref Message m)
 		{
+			// Always allow base class to see messages as well: first, so that a frame's paint is
+			// over when the client is invalidated (under Mono an invalidation made while the frame's
+			// paint is pending is never painted, nor is any later one)
+			base.WndProc (ref m);
+
 			switch (m.Msg)
 			{
 				// Repainting the client whenever the frame repaints keeps the grip, which depends
@@ -582,9 +587,6 @@ namespace VALLAREX.Windows.Forms
 					this.Invalidate();
 					break;
 			}
-
-			// Always allow base class to see messages as well
-			base.WndProc (ref m);
 		}
 		#endregion
 	}

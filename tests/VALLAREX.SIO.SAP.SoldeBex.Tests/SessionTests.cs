@@ -137,6 +137,7 @@ call 73 ""40"" ""8"" """":4 ""Rossi srl"" end        # company
 call 73 ""40"" ""9"" """":4 ""T01"" end              # terminal
 call 73 ""40"" ""11"" """":4 ""STUDIO"" end          # trademark
 call 73 ""40"" ""12"" """":4 ""MARIO"" end           # operator
+wait 500
 ");
             Assert.Empty(_errors.Seen);
             Assert.All(calls, c => Assert.Equal(0, c.Esito));
@@ -152,7 +153,15 @@ call 73 ""40"" ""12"" """":4 ""MARIO"" end           # operator
             ToolsBar tools = main.Controls.OfType<ToolsBar>().Single();
             Assert.True(tools.Visible);
             Assert.Contains(tools.ToolItems.Cast<ToolsBarItem>(), t => t.ToolTip == "Conferma impostazione");
-            Assert.Equal("Studio: STUDIO - Operatore: MARIO", main.Controls.OfType<StateBar>().Single().Panels[0].Text);
+            StateBar state = main.Controls.OfType<StateBar>().Single();
+            Assert.Equal("Studio: STUDIO - Operatore: MARIO", state.Panels[0].Text);
+            // and on the screen: the text's dark points inside the first panel's border
+            using (System.Drawing.Bitmap panel = new System.Drawing.Bitmap(state.Panels[0].Width - 4, state.Height - 8))
+            {
+                using (System.Drawing.Graphics g = System.Drawing.Graphics.FromImage(panel))
+                    g.CopyFromScreen(state.PointToScreen(new System.Drawing.Point(4, 4)), System.Drawing.Point.Empty, panel.Size);
+                Assert.Contains(Enumerable.Range(0, panel.Width * panel.Height), i => panel.GetPixel(i % panel.Width, i / panel.Width).GetBrightness() < 0.3);
+            }
         }
 
         [Theory]
