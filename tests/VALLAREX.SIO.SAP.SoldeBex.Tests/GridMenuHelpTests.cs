@@ -147,6 +147,15 @@ call 73 ""40"" ""30"" """":4 """ + _locale + @""" end
             return t;
         }
 
+        // on the screen: visible, with all its height inside the client area of each of its containers
+        static bool AVista(Control c)
+        {
+            System.Drawing.Rectangle r = c.RectangleToScreen(c.ClientRectangle);
+            for (Control p = c.Parent; p != null; p = p.Parent)
+                r.Intersect(p.RectangleToScreen(p.ClientRectangle));
+            return c.Visible && r.Width > 0 && r.Height == c.Height;
+        }
+
         static T Control<T>(string name) where T : Control
         {
             return (T)((SispacXmlLayout)SispacLayoutManager.GetLayout("vendite.xml")).ControlsHashtable[name];
@@ -248,6 +257,8 @@ call 73 ""60"" ""500"" """":4 ""menu001.xml"" ""mn_leftmenu"" end
             Assert.Equal(new[] { "01 - Clienti", "02 - Fornitori" }, bar.GetButton("Archivi").Panel.Controls.Cast<Control>().Select(c => c.Text));
             Assert.Equal(new[] { "11 - Bilancio|True", "12 - Registri|False", "13 - Libro giornale|True" },
                 bar.GetButton("Stampe").Panel.Controls.Cast<Control>().Select(c => c.Text + "|" + c.Enabled));
+            // on the screen: the sections' buttons and the entries of the section that holds the selected one
+            Assert.All(bar.Items.Cast<Control>().Concat(bar.GetButton("Archivi").Panel.Controls.Cast<Control>()), c => Assert.True(AVista(c), c.Text));
             // the submenu's row the user clicked, accepted with Enter
             Chiamata accept = calls[calls.Count - 2];
             Assert.Equal(new[] { "0271", "2 " }, new[] { Testo(accept, 1), Testo(accept, 4) });

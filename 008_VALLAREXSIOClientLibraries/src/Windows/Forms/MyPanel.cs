@@ -82,6 +82,9 @@ namespace VALLAREX.SIO.Client.Libraries.Windows.Forms
 			set
 			{
 				_isSelected = value;
+				// la sezione selezionata mostra le sue voci
+				if (value)
+					Panel.Visible = true;
 				Invalidate();
 				if (value && Selected != null)
 					Selected(this);

@@ -601,6 +601,8 @@ namespace VALLAREX.SIO.Client.Libraries.Windows.Forms
 
             _numItem = _buttons.Count;
             _numVisibleItem = _numItem;
+            // The layout is done in OnPaint: a button added once the bar is shown needs a paint
+            Invalidate();
         }
 
         private void Button_Selected(MyButton sender)
