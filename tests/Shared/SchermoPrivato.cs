@@ -1,5 +1,6 @@
 using System;
 using System.Diagnostics;
+using System.IO;
 using Xunit.Abstractions;
 using Xunit.Sdk;
 
@@ -7,7 +8,9 @@ namespace Suite.Tests
 {
     // Gives each test host a display of its own: the test framework of every test project (tests/Directory.Build.props)
     // starts a private Xvfb before the first test and points DISPLAY at it, so the windows, focus and typed keys of
-    // one project's programs never meet another's, whose tests run at the same time.
+    // one project's programs never meet another's, whose tests run at the same time. It also gives the programs the
+    // library path of the README's start lines (LD_LIBRARY_PATH=out), where every program finds the native stand-ins of
+    // Windows' system libraries from whatever folder it runs, as on Windows.
     public class SchermoPrivato : XunitTestFramework
     {
         static readonly object s_Lock = new object();
@@ -28,6 +31,10 @@ namespace Suite.Tests
                 s_Xvfb.ErrorDataReceived += delegate { };
                 s_Xvfb.BeginErrorReadLine();
                 Environment.SetEnvironmentVariable("DISPLAY", ":" + s_Xvfb.StandardOutput.ReadLine().Trim());
+                string l_Root = AppDomain.CurrentDomain.BaseDirectory;
+                while (!File.Exists(Path.Combine(l_Root, "VALLAREX.sln")))
+                    l_Root = Path.GetDirectoryName(l_Root);
+                Environment.SetEnvironmentVariable("LD_LIBRARY_PATH", Path.Combine(l_Root, "out"));
             }
         }
     }

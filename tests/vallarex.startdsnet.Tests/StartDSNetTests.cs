@@ -35,6 +35,7 @@ namespace VALLAREX.StartDSNet.Tests
             Directory.CreateDirectory(m_Suite);
             Directory.CreateDirectory(Path.GetDirectoryName(m_Recorder));
             Directory.CreateDirectory(Path.Combine(m_Dir, "allusers", "Start Menu", "Programs"));
+            Directory.CreateDirectory(Path.Combine(m_Dir, "allusers", "Desktop"));
             Directory.CreateDirectory(Path.Combine(m_Dir, "bin"));
             File.Copy(Path.Combine(Path.GetDirectoryName(Servers.Out("")), "stubs", "windows-installers", "regsvr32"), Path.Combine(m_Dir, "bin", "regsvr32"));
             Process.Start("chmod", "+x \"" + Path.Combine(m_Dir, "bin", "regsvr32") + "\"").WaitForExit();
@@ -233,13 +234,18 @@ namespace VALLAREX.StartDSNet.Tests
             byte[] newer = File.ReadAllBytes(Servers.Out("vallarex.startdsnet.exe")).Concat(Encoding.ASCII.GetBytes("newer")).ToArray();
             ServerFile(@"prg\com\bpoint\start\cpy\client\vallarex.startdsnet.exe", newer);
 
-            Assert.Equal(0, ExitCode(Launcher("APPTORUN=" + m_Recorder + " \"APPPARAM=VALLAREXRun\"")));
+            Assert.Equal(0, ExitCode(Launcher("APPTORUN=" + m_Recorder + " \"APPPARAM=VALLAREXRun\" CREATEDESKTOPSHORTCUT=TRUE")));
 
             Assert.Equal("VALLAREXRun", Recorded());
             Assert.Equal(newer, File.ReadAllBytes(Path.Combine(WsioTemp(m_User), "VALLAREXStartDSNet", "vallarex.startdsnet.exe")));
             // the copy in the temp folder checks no update: the server was asked for the launcher once
             Assert.Equal(2, m_Servers.Calls(m_Servers.ServerDir).Count(c => c == "IWKIStream1.GetStream"));
             Assert.Contains("ISystemServices.IsServerUpdating", m_Servers.Calls(m_Servers.ServerDir));
+            // the copy finds the shell32 stand-in too
+            string menu = Path.Combine(m_Dir, "allusers", "Start Menu", "Programs", "Jaldarel");
+            Assert.True(File.Exists(Path.Combine(menu, "B.Point Direzione Studio Saas.lnk")));
+            Assert.True(File.Exists(Path.Combine(menu, "Strumenti di Direzione Studio", "Utilità Saas.lnk")));
+            Assert.True(File.Exists(Path.Combine(m_Dir, "allusers", "Desktop", "B.Point Direzione Studio Saas.lnk")));
         }
 
         [Fact]
