@@ -223,7 +223,7 @@ namespace VALLAREX.StartDSNet.Tests
         }
 
         [Fact]
-        public void ANewerLauncherOnTheServerIsStartedFromTheTempFolderWithTheSameOptions()
+        public void ANewerLauncherOnTheServerIsStartedFromTheTempFolderWithTheSameOptionsAndTheNextStartUpdatesAtOnce()
         {
             Configured("STUDIO1");
             // the setups were run at an earlier start
@@ -246,6 +246,12 @@ namespace VALLAREX.StartDSNet.Tests
             Assert.True(File.Exists(Path.Combine(menu, "B.Point Direzione Studio Saas.lnk")));
             Assert.True(File.Exists(Path.Combine(menu, "Strumenti di Direzione Studio", "Utilità Saas.lnk")));
             Assert.True(File.Exists(Path.Combine(m_Dir, "allusers", "Desktop", "B.Point Direzione Studio Saas.lnk")));
+
+            // the next start, with components to update, doesn't wait for the lock that the copy held (5 minutes)
+            ServerFile(@"prg\com\bpoint\start\cpy\client\vallarex.startdsnet.exe", File.ReadAllBytes(Servers.Out("vallarex.startdsnet.exe")));
+            ServerFile(@"dssrvimage\prg\com\bpoint\bin\cpy\client\ds.dll", Encoding.ASCII.GetBytes("ds"));
+            Assert.Equal(0, ExitCode(Launcher("APPTORUN=" + m_Recorder + " LAUNCHAPPAFTERUPDATE=FALSE")));
+            Assert.Equal("ds", File.ReadAllText(Path.Combine(m_Suite, "BPoint", "clientsaas", "bin", "ds.dll")));
         }
 
         [Fact]

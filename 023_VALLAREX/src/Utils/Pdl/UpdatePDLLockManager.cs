@@ -11,12 +11,18 @@ namespace VALLAREX.Utils.Pdl
     /// <summary>
     /// One update of the workstation (PDL) at a time: the lock file WSIOTEMP\wsio\updatepdl.lck. A lock older than five
     /// minutes is taken as left by a launcher that crashed. The launcher that starts its updated copy from the temp
-    /// folder keeps the lock for it.
+    /// folder keeps the lock for it; the copy holds it from its start and releases it when it ends.
     /// </summary>
     internal static class UpdatePDLLockManager
     {
         private static bool ms_Held;
         private static bool ms_ReleaseOnExit = true;
+
+        static UpdatePDLLockManager()
+        {
+            if (IsRunningInTempFolder && File.Exists(LockFile))
+                TryAcquireLock();
+        }
 
         private static string LockFile
         {
