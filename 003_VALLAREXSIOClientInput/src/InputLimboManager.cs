@@ -136,6 +136,9 @@ namespace VALLAREX.SIO.Client.Input {
 		}
 
 		public override SIOKeyDescriptor StartInput(ref string pInputValue, bool pInputAccPoCor, bool pVisibleField) {
+			// A code still in the box was refused as the menu closed (ExitMenu): it is warned of first.
+			// It is read here, as setting ObjFormat below empties the box.
+			string notFoundCode = _textboxObject.Text;
 			_handled = false;
 			_inputObject = _textboxObject;
 			base.InputVisible = true;
@@ -143,7 +146,8 @@ namespace VALLAREX.SIO.Client.Input {
 			_textboxObject.ObjFormat = VALLAREXTextBox.Format.Numeric;
 			_textboxObject.ObjTextFormat = VALLAREXTextBox.TextFormat.FixedLen;
 			LimboSearchTagResult tagResult = null;
-			string notFoundCode = string.Empty;
+			if (!notFoundCode.Equals(string.Empty))
+				tagResult = _limbo.SearchTag(notFoundCode);
 			
 			// Loops until SearchTag finds an item or sub-item above zero. A null result ends the
 			// loop only through a break, and a 0/0 result shows a warning and asks again.
@@ -232,7 +236,10 @@ namespace VALLAREX.SIO.Client.Input {
 									_textboxObject.Text = temp;
 								}
 							}
-							_command = temp;
+							// A code typed in the box is taken only when the menu holds it enabled; else
+							// StartInput refuses it with its warning.
+							if (this.CheckLimboSelection(temp))
+								_command = temp;
 						}
 						_key = SIOMainToolbar.FindKeyDescriptor(13, false, false, false);
 					}

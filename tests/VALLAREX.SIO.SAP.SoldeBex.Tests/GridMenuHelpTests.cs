@@ -298,7 +298,12 @@ call 73 ""70"" ""1"" """":4 ""2"" end                     # closed
             File.WriteAllText(Path.Combine(_locale, "limbo01"), Record("01", null, null, null, "Archivi", "").Remove(45, 16).Insert(45, "01036016CONTAB  ")
                 + Record("01", "01", "01", "S", "Clienti", "01") + Record("01", "02", "02", "S", "Fornitori", "  ")
                 + Record("02", null, null, null, "Stampe", "") + Record("02", "01", "11", "S", "Bilancio", "02") + Record("02", "02", "12", "N", "Registri", "  "));
-            Thread user = Utente("Limbo", "call:>limbo01<", "see:\\[", "type 02", "key Return",
+            // the disabled program's code first: its warning, looked for once, closed with its button (after a Return
+            // there Mono now and then dropped the next Return's character); then, the main window given the focus back
+            // (no window manager here), a program of the menu
+            Thread user = Utente("Limbo", "call:>limbo01<", "see:\\[", "type 12", "key Return", "sleep 3", "see:^Attenzione$",
+                "search --onlyvisible --name \"^OK$\" mousemove --window %1 5 5 click 1",
+                "search --name \"^Limbo( |$)\" windowfocus --sync", "type 02", "key Return",
                 "search --sync --onlyvisible --name \"^Scegli la ditta$\" windowfocus --sync key Down Return");
             List<Chiamata> calls = Esegui("Limbo", @"
 call 73 ""20"" ""0"" """":4 """":8 ""limbo01"" ""A00 B01*"" ""CK000001"" ""12N     "" end   # boxes' states, checksum, changes
@@ -306,7 +311,8 @@ call 73 ""60"" ""2"" ""02"":4 ""Scegli la ditta"" ""ROSSI#VERDI"" end           
 ");
             user.Join();
             Assert.Empty(_errors.Seen);
-            // the program chosen, with Enter
+            // the disabled program refused with the warning, the program chosen, with Enter
+            Assert.Equal("Attenzione", _seen[1].Trim());
             Assert.Equal(new[] { "0271", "02" }, new[] { Testo(calls[calls.Count - 2], 3), Testo(calls[calls.Count - 2], 4) });
             // the limbo's menu has let the keyboard go: the dialog that follows takes the keys
             Assert.Equal("02  ", Testo(calls.Last(), 3));
@@ -316,7 +322,7 @@ call 73 ""60"" ""2"" ""02"":4 ""Scegli la ditta"" ""ROSSI#VERDI"" end           
             Assert.Equal("CK000001", menu.DocumentElement.GetAttribute("checksum"));
             Assert.Equal(new[] { "A&rchivi:01,02", "&Stampe:11,12" }, menu.DocumentElement.ChildNodes.Cast<System.Xml.XmlElement>()
                 .Select(m => m.GetAttribute("text") + ":" + string.Join(",", m.ChildNodes.Cast<System.Xml.XmlElement>().Select(i => i.GetAttribute("result")))));
-            Assert.Equal(new[] { "Bilancio [B01]", "Clienti [A00]" }, _seen.Single().Split('\n').Where(n => n != "").OrderBy(n => n));
+            Assert.Equal(new[] { "Bilancio [B01]", "Clienti [A00]" }, _seen[0].Split('\n').Where(n => n != "").OrderBy(n => n));
         }
 
         // The list help's records (PREN): the codes from..to, the record keys K<n>
