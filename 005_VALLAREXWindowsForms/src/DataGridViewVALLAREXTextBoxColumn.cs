@@ -88,7 +88,8 @@ namespace VALLAREX.Windows.Forms
 
 		public VALLAREXTextBoxCell()
 		{
-			Style.Format = "";
+			// No Style is made here: Mono's Clone gives the cells made from the column's template its one style
+			// object, so one cell's colour would colour the whole column.
 			_ctl = null;
 		}
 

@@ -205,7 +205,8 @@ call 73 ""60"" ""304"" """":4 ""vendite.xml"" ""dgvOrdini"" ""2"" ""2"" ""2"" ""
             Assert.Equal(new[] { "Articolo", "Quantita" }, orders.Columns.Cast<DataGridViewColumn>().Select(c => c.HeaderText));
             Assert.Equal(new[] { "Viti|12", "Bulloni|7" },
                 orders.Rows.Cast<DataGridViewRow>().Select(r => r.Cells[0].Value + "|" + r.Cells[1].Value));
-            Assert.Equal(System.Drawing.Color.Red, orders.Rows[1].Cells[1].Style.ForeColor);
+            // the colour of the one cell the host named, not of its column
+            Assert.Equal(new[] { false, true }, orders.Rows.Cast<DataGridViewRow>().Select(r => r.Cells[1].InheritedStyle.ForeColor == System.Drawing.Color.Red));
         }
 
         [Fact]
