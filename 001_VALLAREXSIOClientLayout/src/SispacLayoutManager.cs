@@ -98,14 +98,15 @@ namespace VALLAREX.SIO.Client.Layout
 					_layout = new SispacLayout(pLayoutId.GetProject(), id, String.Empty, pStream);
 				}
 				// Hashtable.Add throws on a duplicate id. The dispatcher handles it, and Open
-				// still returns true.
+				// returns false.
 				_openedFormats.Add(id, _layout);
 			}
 			catch (Exception ex)
 			{
 				ExceptionDispatcher.Handle(ex);
+				return false;
 			}
-			// Always returns true; failures reach only the exception dispatcher.
+			// Returns true on success; failures go to the exception dispatcher and return false.
 			return true;
 		}
 
