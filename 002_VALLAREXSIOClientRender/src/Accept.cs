@@ -596,21 +596,13 @@ namespace VALLAREX.SIO.Client.Render
 
 						#region /
 
-						if (newPosition == pLayput.Numcampi - 1)
+						if (newPosition == 0)
 						{
-							newPosition = 0;
-							currRow = -1;
+							newPosition = pLayput.Numcampi - 1;
+							currLine = 99;
 						}
 						else
 							newPosition--;
-
-						// Going below zero wraps to the second-to-last field and lifts the line
-						// limit to 99.
-						if (newPosition < 0)
-						{
-							newPosition = pLayput.Numcampi - 2;
-							currLine = 99;
-						}
 
 						if (newPosition != pCurrPosition)
 						{
@@ -724,9 +716,9 @@ namespace VALLAREX.SIO.Client.Render
 				// 79. For n = 0 this is offset 160.
 				_offset = 81 + ((80 * pIndexAccField) + 79);
 
-				// The check uses >= while the read is at _offset, so a group field of exactly
-				// _offset bytes reaches the indexer one past its end.
-				if (pGroupField.Length >= _offset)
+				// The check uses > because the read is at _offset, so the group field must hold
+				// at least _offset + 1 bytes.
+				if (pGroupField.Length > _offset)
 				{
 					_carSel = pGroupField[_offset];
 
