@@ -245,9 +245,10 @@ namespace VALLAREX.SIO.Client.Render
 				// The divisor is 100, not 96, so the scale at 96 dpi is 0.96 and not 1.
 				hdpi = g.DpiX;
 				hdpi = hdpi/100;
-                // This also disposes _formGraphics when that is the source, so that object cannot
-                // be used after this call.
-                g.Dispose();				
+                // Only a Graphics created here is disposed; _formGraphics stays usable after this
+                // call.
+                if (g != _formGraphics)
+                    g.Dispose();				
 			}
 
 
