@@ -930,8 +930,11 @@ namespace VALLAREX.SIO.Client.Render
                 }
             } while (_inputBarcHelpManager.FunSelected == SispacHotKeyDescriptor.KEYPRESS_NULL);
 
-            // Only this handler is detached when the loop ends. The three handlers above are
-            // attached again on every call to Accept.
+            // All four handlers are detached when the loop ends, because they are attached again
+            // on every call to Accept.
+            _inputBarcHelpManager.LvListView.ItemChecked -= new ItemCheckedEventHandler(_inputBarcHelpManager.LvListView_ItemChecked);
+            _inputBarcHelpManager.LvListView.KeyDown -= new KeyEventHandler(_inputBarcHelpManager.BtnKeyDown);
+            _inputBarcHelpManager.LvListView.KeyPress -= new KeyPressEventHandler(_inputBarcHelpManager.LvListView_KeyPress);
             _inputBarcHelpManager.LvListView.SelectedIndexChanged -= new EventHandler(LvListView_SelectedIndexChanged);
 
             pSIOKeyCode     = _inputBarcHelpManager.FunSelected;
