@@ -710,12 +710,12 @@ namespace VALLAREX.SIO.Client.Render
             _stbElenco.Left = 0;
 			_stbElenco.Top = formDepClientHeigth - _stbElenco.Height;
 			_stbElenco.Width = _mainForm.ClientSize.Width;
-            // The status bar grows by 2 pixels when the Go-to panel is present and shrinks by 2
-            // pixels otherwise. It changes on every call, so repeated resizes keep moving it.
+            // The status bar is 2 pixels taller than its initial 22 when the Go-to panel is
+            // present and 2 pixels shorter otherwise, so repeated resizes keep it the same size.
             if (_inputBarcHelpManager.PanGoTo != null)
-                 _stbElenco.Height +=2;
+                 _stbElenco.Height = 24;
             else
-                 _stbElenco.Height -=2;
+                 _stbElenco.Height = 20;
             
             // The command panel sits just above the status bar. The status bar height has to be
             // adjusted first so this position uses the final height.

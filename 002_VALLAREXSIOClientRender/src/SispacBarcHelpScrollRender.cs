@@ -122,9 +122,9 @@ namespace VALLAREX.SIO.Client.Render
 			_stbElenco.Left = 0;
 			_stbElenco.Top = H - _stbElenco.Height;
 			_stbElenco.Width = _mainForm.ClientSize.Width;
-			// Each layout pass shrinks the status bar by 3 pixels, so repeated resizes keep making
-			// it shorter.
-			_stbElenco.Height -=3;
+			// Each layout pass gives the status bar its initial height, so repeated resizes keep it
+			// the same size.
+			_stbElenco.Height = 22;
 			// Runs after the status bar is placed, because the command panel's top depends on its
 			// height, and the stop and refresh buttons copy BtnOk.Top, which is set here.
 			PanCommandDraw (H - _inputBarcHelpManager.PanCommand.Height - _stbElenco.Height);
@@ -469,7 +469,7 @@ namespace VALLAREX.SIO.Client.Render
 						int borderWidth = SystemInformation.FrameBorderSize.Width;
 						// A single column fills the capped width less the navigation panel and
 						// both frame borders.
-						_inputBarcHelpManager.LvListView.Columns[0].Width = wNavigationPanel -  _inputBarcHelpManager.PanNavigate.Width - 2* borderWidth;
+						_inputBarcHelpManager.LvListView.Columns[0].Width = wNavigationPanel -  (_inputBarcHelpManager.PanNavigate != null ? _inputBarcHelpManager.PanNavigate.Width : 0) - 2* borderWidth;
 
 					}
 				}
