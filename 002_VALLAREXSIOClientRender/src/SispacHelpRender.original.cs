@@ -107,10 +107,11 @@ namespace VALLAREX.SIO.Client.Render
         {
             _actualModality = pModality;
             _sispacMainRender = pSispacMainRender;
-            // The whole window is rebuilt only when the layout id differs from the one in use.
-            // Showing the same layout again reuses the existing form, image and coordinate
-            // manager.
-            if (_actualLayoutID != (((Layout.Layout) ((SispacLayout) pLayout)).GetId()))
+            // The whole window is rebuilt when the layout id differs from the one in use or the
+            // form is missing or disposed. Showing the same layout again on a live form reuses
+            // the existing form, image and coordinate manager.
+            if (_actualLayoutID != (((Layout.Layout) ((SispacLayout) pLayout)).GetId())
+                || _mainForm == null || ((Control) _mainForm).IsDisposed)
             {
                 _actualLayoutID = ((SispacLayout) pLayout).GetId();
 
@@ -127,13 +128,13 @@ namespace VALLAREX.SIO.Client.Render
                     ((Form) _mainForm).Close();
                 }
                 Rectangle pbounds;
-                // These are half a character cell in pixels. They shift the pop-up half a cell
-                // right of and above its nominal cell.
-                int initRowPixel = _sispacCoordinateManager.RcHeight(1)/2;
-                int initColPixel = _sispacCoordinateManager.RcWidth(1)/2;
 
                 if (_sispacCoordinateManager != null && _sispacForm != null)
                 {
+                    // These are half a character cell in pixels. They shift the pop-up half a cell
+                    // right of and above its nominal cell.
+                    int initRowPixel = _sispacCoordinateManager.RcHeight(1)/2;
+                    int initColPixel = _sispacCoordinateManager.RcWidth(1)/2;
                     // The pop-up is placed relative to the main form's screen position. It starts
                     // at column _startCol + 1 and row _startRow + 3, and it is sized in whole
                     // cells of the main page.
