@@ -1657,6 +1657,7 @@ namespace VALLAREX.SIO.Client.Render {
 						Application.DoEvents();
 						this._mainForm.Height = (int)(this._mainForm.Width * 0.7f);
 						this._mainForm.Height = (int)(this._mainForm.Width * 0.7f);
+						this._mainForm.Resize += new System.EventHandler(this.Resize);
 					}
 				}
 
