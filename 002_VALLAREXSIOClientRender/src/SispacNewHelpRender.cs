@@ -408,7 +408,7 @@ namespace VALLAREX.SIO.Client.Render
 
         /// <summary>
         /// Adds up the Location of every control from _sispacForm up its parent chain, then adds
-        /// that to the form position and the cell of the start row and column.
+        /// that to the cell of the start row and column.
         /// </summary>
         private void ManageRelativeHelpPosition(ref int pX, ref int pY)
         {
@@ -426,8 +426,8 @@ namespace VALLAREX.SIO.Client.Render
                 actualControl = actualControl.Parent;
             }
 
-            pX = _sispacForm.Left + (_sispacCoordinateManager.RcLeft(_startCol + 1)) + totX;
-            pY = _sispacForm.Top + (_sispacCoordinateManager.RcTop(_startRow + 1)) + totY;
+            pX = (_sispacCoordinateManager.RcLeft(_startCol + 1)) + totX;
+            pY = (_sispacCoordinateManager.RcTop(_startRow + 1)) + totY;
            
         }
 
