@@ -1599,10 +1599,13 @@ namespace VALLAREX.SIO.Client.Render
             for (int j = 0; j < fontSizeRange.Length; j++)
             {
                 // On an exact match the next larger size is tried and kept only if checkFontSize
-                // accepts it; reading j+1 goes past the table when the match is the last entry,
-                // 24.
+                // accepts it; when the match is the last entry, 24, that size is kept.
                 if ((fontSizeRange[j] - retFontSize) == 0)
                 {
+                    if (j + 1 >= fontSizeRange.Length)
+                    {
+                        break;
+                    }
                     Font auxFont = new Font(pSourceFont.Name, fontSizeRange[j + 1]);                                        
                     if (!checkFontSize(auxFont))
                     {
@@ -1618,6 +1621,11 @@ namespace VALLAREX.SIO.Client.Render
                     // raw start size is used.
                     if ((fontSizeRange[j] - retFontSize) > 0 && (fontSizeRange[j] - retFontSize) < 1)
                     {
+                        if (j + 1 >= fontSizeRange.Length)
+                        {
+                            retFontSize = fontSizeRange[j];
+                            break;
+                        }
                         Font auxFont = new Font(pSourceFont.Name, fontSizeRange[j + 1]);
                         if (checkFontSize(auxFont))
                         {

@@ -74,6 +74,29 @@ namespace VALLAREX.SIO.Client.Render.Tests
         }
 
         [Fact]
+        public void MainWindowStartsWideWithAFontTooLargeForItsCells()
+        {
+            // the window's stored size, 2200 pixels wide (cells of 27 pixels), and a font too large for them: the
+            // start corrects the font to the largest size of its table
+            System.Drawing.Size size = SIOParameter.MainFormSize;
+            System.Drawing.Font font = SIOParameter.ActualRenderingFont;
+            SIOParameter.MainFormSize = new System.Drawing.Size(2200, 800);
+            SIOParameter.ActualRenderingFont = new System.Drawing.Font(font.FontFamily, 40);
+            try
+            {
+                SispacMainRender render = StartMain();
+                Assert.Empty(_errors.Seen);
+                Assert.True(((Form)render.MainForm).Visible);
+                Assert.Equal(24f, SIOParameter.ActualRenderingFont.Size);
+            }
+            finally
+            {
+                SIOParameter.MainFormSize = size;
+                SIOParameter.ActualRenderingFont = font;
+            }
+        }
+
+        [Fact]
         public void XmlFormShowsInTheMainWindow()
         {
             SispacMainRender main = StartMain();
