@@ -1113,7 +1113,7 @@ namespace VALLAREX.SIO.Client.Render {
 				string headerImgCmd = "#@#";
 
 				if (val.StartsWith(headerImgCmd)) {
-					val = val.Substring(2);
+					val = val.Substring(headerImgCmd.Length);
 					string[] fields = val.Split(new char[]{'#'});
 					try {
 						((TabPage) control).ImageIndex = Int32.Parse(fields[0]);
@@ -2110,7 +2110,9 @@ namespace VALLAREX.SIO.Client.Render {
 
 			
 			XmlNodeList rows = xmlDoc.GetElementsByTagName(_rowsTable);
-			grid.Rows.Add(rows.Count);
+			if(rows.Count > 0) {
+				grid.Rows.Add(rows.Count);
+			}
 			int rowIndex = 0;
 
 			foreach(XmlNode row in rows) {
@@ -2993,7 +2995,7 @@ namespace VALLAREX.SIO.Client.Render {
 					foreach (ILayout layout in this._layoutsList) {
 						if (Utils.IsXmlLayout(((ILayoutIdentifier) layout).GetId()) 
 						&& !((ILayoutIdentifier) pLayout).GetId().Equals(((ILayoutIdentifier) layout).GetId())) {
-							this._layoutState.Add(new LayoutState(layout, ((SispacXmlLayout) pLayout).MainContainer.Enabled)); 
+							this._layoutState.Add(new LayoutState(layout, ((SispacXmlLayout) layout).MainContainer.Enabled)); 
 						    ((SispacXmlLayout) layout).MainContainer.Enabled = pEnable;
 						}
 					}

@@ -219,6 +219,24 @@ call 73 ""60"" ""304"" """":4 ""vendite.xml"" ""dgvOrdini"" ""2"" ""2"" ""2"" ""
         }
 
         [Fact]
+        public void GridView_FileWithColumnsAndNoRowsShowsAnEmptyGrid()
+        {
+            Directory.CreateDirectory(_locale);
+            File.WriteAllText(Path.Combine(_locale, "dgvOrdini.xml"),
+@"<DataSet1>
+  <ColumnsInfo><name>Art</name><tipo>01</tipo><titolo>Articolo</titolo><dimensione>120</dimensione><frozen>false</frozen><readonly>true</readonly></ColumnsInfo>
+</DataSet1>");
+            List<Chiamata> calls = Esegui("Vendite", Vendite + @"
+call 73 ""60"" ""305"" """":4 ""vendite.xml"" ""dgvOrdini"" end
+");
+            Assert.Empty(_errors.Seen);
+            Assert.All(calls, c => Assert.Equal(0, c.Esito));
+            VALLAREXDataGridView orders = Control<VALLAREXDataGridView>("dgvOrdini");
+            Assert.Equal(new[] { "Articolo" }, orders.Columns.Cast<DataGridViewColumn>().Select(c => c.HeaderText));
+            Assert.DoesNotContain(orders.Rows.Cast<DataGridViewRow>(), r => !r.IsNewRow);
+        }
+
+        [Fact]
         public void Chart_DrawsTheGridsDataAsOftenAsTheHostAsks()
         {
             List<Chiamata> calls = Esegui("Vendite", Vendite + Mesi + @"
