@@ -380,6 +380,10 @@ namespace VALLAREX.SIO.Client.Input
 				StopInput();
 				return;
 			}
+			if ( e.KeyCode == Keys.Space )
+			{
+				return;
+			}
 			BtnKeyDown( sender , e );
 		}
 
@@ -674,6 +678,7 @@ namespace VALLAREX.SIO.Client.Input
 							actualRow ++;
 						}
 					}
+					_funSelected = (int)( InputBarcHelpManager.KEY_REFRESH_FILTER_BUTTONS );
 				}
 				else
 				{
