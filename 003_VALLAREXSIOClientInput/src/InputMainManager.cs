@@ -429,7 +429,7 @@ namespace VALLAREX.SIO.Client.Input
 
 			// A negative index means the key has no host action. The index is used below as
 			// TabF[_sioIndex - 1], so it must be at least 1.
-			if(pKeyDescriptor._sioIndex < 0)
+			if(pKeyDescriptor._sioIndex < 1)
 				return false;
 
 			if(_inputField.TabF[pKeyDescriptor._sioIndex - 1] != SIOMainToolbar.GetSIOKeyActionCode(0))
