@@ -54,8 +54,8 @@ namespace VALLAREX.SIO.Client.Operation
 		{
 			// Inizializza layout e campo
 			_layout = new SispacLayout("SISPAC.Formati", "tmpLayout.fo", "2.00");
-			((SispacLayout)_layout).Numcol = 24;
-			((SispacLayout)_layout).Numlin = 80;
+			((SispacLayout)_layout).Numcol = 80;
+			((SispacLayout)_layout).Numlin = 24;
 			((SispacLayout)_layout).Startcol = 0;
 			((SispacLayout)_layout).Startlin = 0;
 			// One field object is reused on every call; the layout keeps the first field it was
