@@ -76,6 +76,10 @@ namespace VALLAREX.SIO.Client.Operation {
 				return this._result;
 			}
 
+			if (_progressBarForm == null) {
+				return this._result;
+			}
+
 			_layout = new SispacLayout(_project, "SispacRender", "", null);
 			_render = RenderFactory.GetRender(_layout);
 			if (_render != null)
