@@ -87,7 +87,7 @@ namespace VALLAREX.SIO.Client.Operation {
 			for (int j = 0; j < combolen; j++)//ciclo su numero di item
 			{
 				//estraggo le prime ComboPrefix+ComboCollSize lettere.
-				if(rv.Length>=comboColSize-comboPrefix)
+				if(rv.Length>=comboColSize)
 				{
 					item=rv.Substring(0,comboPrefix);
 					displayText=rv.Substring(0,comboColSize);

@@ -171,6 +171,15 @@ call 85 """":4 ""anagr01.xml"" end                                          # cl
         }
 
         [Fact]
+        public void ComboList_ItsLastItemEndingEarly_Taken()
+        {
+            // two items of 10 columns, 2 of them the code; the second ends at a zero byte, one column short
+            Esegui(@"
+call 73 ""60"" ""4"" """":4 ""4"" ""10"" ""2"" ""**"" ""01Rossi   02Verdini\x00"" end
+", () => { });
+        }
+
+        [Fact]
         public void Dialogs_MessageBoxListBoxFourButtonBoxAndButtonsPanelGiveTheChoice()
         {
             List<string[]> seen = new List<string[]>();
