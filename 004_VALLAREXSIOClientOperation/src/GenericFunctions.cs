@@ -1011,12 +1011,10 @@ namespace VALLAREX.SIO.Client.Operation
                             _parametri.SetValue(Utils.StringToBA("0000"), 3);
                         }
                         pMessage.AddParameter("pParameter", _parametri);
-                        // The flag is cleared only after the reply array has been attached to the
-                        // message.
+                        // The flag is cleared after the reply is set, so this reply still shows it.
                         if (test.ToUpper().Equals("S"))
                         {
                             SIOParameter.TestVariazione = false;
-                            _parametri.SetValue(Utils.StringToBA("0000"), 3);
                         }
                         return (null);
                     }
@@ -1036,7 +1034,6 @@ namespace VALLAREX.SIO.Client.Operation
                         if (test.ToUpper().Equals("S"))
                         {
                             SIOParameter.TestColonne = false;
-                            _parametri.SetValue(Utils.StringToBA("0000"), 3);
                         }
                         return (null);
                     }
