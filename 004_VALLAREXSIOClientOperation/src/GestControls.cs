@@ -35,6 +35,18 @@ namespace VALLAREX.SIO.Client.Operation
 
         }
 
+        private SispacField GetFieldOrNull(string name)
+        {
+            try
+            {
+                return (SispacField)_lyt.GetField(name);
+            }
+            catch
+            {
+                return null;
+            }
+        }
+
 		#region IOperation Members
 
         public override IOperationResult ExecuteCommand(IOperationMessage pMessage)
@@ -129,6 +141,7 @@ namespace VALLAREX.SIO.Client.Operation
                     else
                     {
                         _control = (Control)_container[_controls[i]];
+                        _sf = GetFieldOrNull(_controls[i]);
                     }
                     if (_control != null)
                     {
@@ -145,10 +158,10 @@ namespace VALLAREX.SIO.Client.Operation
                             else if (!_control.Enabled && _enable)
                             {
                                 ((TextBox)_control).Enabled = true;
-                                SispacField sf = (SispacField)_lyt.GetField(_controlId);
+                                SispacField sf = GetFieldOrNull(_controlId);
                                 // Re-enabled fields are read against the first named field; the
                                 // fields being looped over are not checked.
-                                if (sf.TestKeyListAllN(sf.TabF))
+                                if (sf != null && sf.TestKeyListAllN(sf.TabF))
                                 {
                                     ((TextBox)_control).ReadOnly = true;
                                 }
@@ -156,7 +169,7 @@ namespace VALLAREX.SIO.Client.Operation
                                 {
                                     ((TextBox)_control).ReadOnly = false;
                                     ((TextBox)_control).BackColor = SIOParameter.DEFAULT_ACTIVEACCEPT_BACKCOLOR;
-                                    if (_sf.Attributo == 0)
+                                    if (_sf == null || _sf.Attributo == 0)
                                     {
                                         ((TextBox)_control).ForeColor = SIOParameter.SIOLabelNormalForeColor;
                                     }
@@ -174,7 +187,7 @@ namespace VALLAREX.SIO.Client.Operation
                             {
                                 ((TextBox)_control).ReadOnly = false;
                                 ((TextBox)_control).BackColor = SIOParameter.DEFAULT_ACTIVEACCEPT_BACKCOLOR;
-                                if (_sf.Attributo == 0)
+                                if (_sf == null || _sf.Attributo == 0)
                                 {
                                     ((TextBox)_control).ForeColor = SIOParameter.SIOLabelNormalForeColor;
                                 }
