@@ -59,6 +59,7 @@ namespace VALLAREX.SIO.Client.Operation
 
             string separator = Utils.BAToString((byte[])(this._parametri.GetValue(4 + startIndex++)));
             string operations = Utils.BAToString((byte[])(this._parametri.GetValue(4 + startIndex++)));
+            string operationsSeparator = Utils.BAToString((byte[])(this._parametri.GetValue(4 + startIndex++)));
 
             // A trailing separator would create an empty last ID; only one character is removed,
             // so the separator is assumed to be one character.
@@ -68,7 +69,7 @@ namespace VALLAREX.SIO.Client.Operation
             }
             // char.Parse throws unless the separator is exactly one character.
             string[] arrayCtrl = _controlId.Split(char.Parse(separator));
-            string[] arrayOper = operations.Split(char.Parse(separator));
+            string[] arrayOper = operations.Split(char.Parse(operationsSeparator));
 
             _lyt = (SispacXmlLayout)SispacLayoutManager.GetLayout(_layoutId);
             _container = _lyt.ControlsHashtable;
