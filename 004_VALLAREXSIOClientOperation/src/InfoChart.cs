@@ -142,13 +142,25 @@ namespace VALLAREX.SIO.Client.Operation
 			DataSet lDataSet = new DataSet();
 			System.IO.Stream lStreamReader = null;
 
-			// Retries until the file opens, spinning forever if it never can.
+			// Retries until the file opens; a missing or inaccessible file is reported to the caller.
 			while( lStreamReader == null )
 			{
 				try 
 				{
 					lStreamReader = new System.IO.FileStream( pPathName, System.IO.FileMode.Open);				
 				} 
+				catch (System.IO.FileNotFoundException)
+				{
+					throw;
+				}
+				catch (System.IO.DirectoryNotFoundException)
+				{
+					throw;
+				}
+				catch (UnauthorizedAccessException)
+				{
+					throw;
+				}
 				catch  
 				{ 
 					lStreamReader = null; 
