@@ -43,13 +43,25 @@ namespace VALLAREX.SIO.Client.Operation
 			varSet = new DataSet();
 			Stream varStream=null;
 
-			// Retries immediately, with no limit or delay, swallowing every exception until the
-			// file opens.
+			// Retries immediately, with no limit or delay, until the file opens; a missing or
+			// inaccessible file is reported to the caller.
 			while(varStream==null)
 			{
 				try
 				{
 					varStream = new FileStream(pPathName,FileMode.Open);
+				}
+				catch (FileNotFoundException)
+				{
+					throw;
+				}
+				catch (DirectoryNotFoundException)
+				{
+					throw;
+				}
+				catch (UnauthorizedAccessException)
+				{
+					throw;
 				}
 				catch
 				{
