@@ -265,7 +265,12 @@ namespace VALLAREX.SIO.Client.Operation
 					}
 				} 
 				catch 
-				{ } 
+				{
+					Cursor.Current = Cursors.Default;
+					_currCol = 1;
+					_currRow = 1;
+					throw;
+				} 
 				finally 
 				{
 					lTextWriter.Flush();
