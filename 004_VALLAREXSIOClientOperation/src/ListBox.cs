@@ -131,7 +131,7 @@ namespace VALLAREX.SIO.Client.Operation
 			}
 						
 			// Once the last selected item is returned, the cursor goes back to the first.
-			if(_selIndex == lListBox.SelectedIndices.Count)
+			if(_selIndex >= lListBox.SelectedIndices.Count)
 			{
 				_selIndex = 0;
 			}

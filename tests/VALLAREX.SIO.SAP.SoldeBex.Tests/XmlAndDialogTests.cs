@@ -171,6 +171,42 @@ call 85 """":4 ""anagr01.xml"" end                                          # cl
         }
 
         [Fact]
+        public void XmlListBox_SelectedRowsReadOneACall_AlsoAfterTheListIsFilledAgain()
+        {
+            string path = Path.Combine(_dir, "elenco.xml");
+            File.WriteAllText(path,
+@"<Layout>
+  <id>elenco.xml</id>
+  <version>2.00</version>
+  <project>SISPAC.Formati</project>
+  <SispacLayoutExtension><RCTop>3</RCTop><RCLeft>2</RCLeft><RCWidth>60</RCWidth><RCHeight>12</RCHeight></SispacLayoutExtension>
+  <GenericElement>
+    <id>pnlMain</id>
+    <Panel><x>0</x><y>0</y><width>480</width><height>200</height></Panel>
+    <id>lstClienti</id>
+    <containerName>pnlMain</containerName>
+    <ListBox><x>8</x><y>10</y><width>200</width><height>150</height><selectionMode>MultiSimple</selectionMode></ListBox>
+  </GenericElement>
+</Layout>");
+            List<Chiamata> calls = Esegui(@"
+call 75 """":4 ""elenco.xml"" """ + path + @""" end
+call 83 """":4 ""S"" ""elenco.xml"" ""elenco.xml"" end
+call 73 ""60"" ""101"" ""1"" ""elenco.xml"" ""lstClienti"" ""ROSSI"" end      # added and selected
+call 73 ""60"" ""101"" ""1"" ""elenco.xml"" ""lstClienti"" ""VERDI"" end
+call 73 ""60"" ""101"" ""1"" ""elenco.xml"" ""lstClienti"" ""BIANCHI"" end
+call 73 ""60"" ""103"" """":4 ""elenco.xml"" ""lstClienti"" end                # the next selected row
+call 73 ""60"" ""103"" """":4 ""elenco.xml"" ""lstClienti"" end
+call 73 ""60"" ""100"" """":4 ""elenco.xml"" ""lstClienti"" end                # emptied and filled again
+call 73 ""60"" ""101"" ""1"" ""elenco.xml"" ""lstClienti"" ""NERI"" end
+call 73 ""60"" ""103"" """":4 ""elenco.xml"" ""lstClienti"" end
+call 73 ""60"" ""103"" """":4 ""elenco.xml"" ""lstClienti"" end
+call 85 """":4 ""elenco.xml"" end
+", () => { });
+            // rows 1 and 2; then, NERI the only row: none more, then it
+            Assert.Equal(new[] { "0001", "0002", "0000", "0001" }, new[] { 5, 6, 9, 10 }.Select(i => Testo(calls[i], 3)));
+        }
+
+        [Fact]
         public void ComboList_ItsLastItemEndingEarly_Taken()
         {
             // two items of 10 columns, 2 of them the code; the second ends at a zero byte, one column short
