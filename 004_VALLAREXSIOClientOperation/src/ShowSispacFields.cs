@@ -412,7 +412,7 @@ namespace VALLAREX.SIO.Client.Operation
 
 			if ( pComando == 1 )
 			{
-				for (int i=pAlt-pLinee; i>=0; i--)
+				for (int i=pAlt-pLinee-1; i>=0; i--)
 				{
 					byte[] one = winImage.GetSubWinImage((2 * winImage.WinImageSize.Width * (pLin + i)) + pCol*2, pLarg*2);
 					byte[] two = new byte[one.Length];

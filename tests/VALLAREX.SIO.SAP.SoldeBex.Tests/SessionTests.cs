@@ -224,6 +224,33 @@ call 86 """":4 """":1 end
         }
 
         [Fact]
+        public void ScrollFormat_BackwardScrollPushesTheRowsDownInsideItsBlock()
+        {
+            // a one-line format repeated three times, rows 5 to 7; the screen has a text on each row from 5 to 8
+            byte[] fo = Formats.Binary(1).ToArray();
+            fo[5] = 3;
+            File.WriteAllBytes(Path.Combine(_dir, "righe.fo"), fo);
+            byte[] image = new byte[3840];
+            for (int i = 0; i < image.Length; i += 2)
+                image[i] = (byte)' ';
+            foreach (int row in new[] { 5, 6, 7, 8 })
+                Copione.Cp1252.GetBytes("RIGA " + row).Select((b, i) => image[(row * 80 + 10 + i) * 2] = b).ToList();
+            File.WriteAllBytes(Path.Combine(_dir, "righe.img"), image);
+
+            List<Chiamata> calls = Esegui(Avvio + @"
+call 75 """":4 ""righe.fo"" @righe.fo end
+call 87 """":4 """" @righe.img end
+call 83 """":4 ""I"" ""righe.fo"" ""righe.fo"" end              # scroll backward
+call 83 """":4 ""N"" ""righe.fo"" ""CODICE"" ""ROSSI1"" end     # a field: the rows go one down
+call 86 """":4 """":1 end
+");
+            Assert.Empty(_errors.Seen);
+            Assert.All(calls, c => Assert.Equal(0, c.Esito));
+            string[] screen = Righe((byte[])calls.Last().Elementi.GetValue(2));
+            Assert.Equal(new[] { "", "RIGA 5", "RIGA 6", "RIGA 8" }, new[] { 5, 6, 7, 8 }.Select(r => screen[r].Substring(10, 6).Trim()));
+        }
+
+        [Fact]
         public void End_ClosesTheSessionAndTidiesItsTemporaryFiles()
         {
             string temp = Path.Combine(_dir, "sessione");
