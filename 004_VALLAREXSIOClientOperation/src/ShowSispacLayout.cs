@@ -132,7 +132,7 @@ namespace VALLAREX.SIO.Client.Operation
 					lBlankVideoImage[i] = 0;
 
 			win.WinUpdate( lBlankVideoImage, 
-				lSispLayout.Startlin, lSispLayout.Startcol, 
+				lSispLayout.Startlin - ((SispacRender)this._render).StartRow, lSispLayout.Startcol - ((SispacRender)this._render).StartCol, 
 				lSispLayout.Numlin  , lSispLayout.Numcol, 
 				lSispLayout.Ripetizioni );
 
