@@ -163,6 +163,7 @@ namespace VALLAREX.SIO.Client.Operation
 					i++;
 					byteField = (byte[])pParametri.GetValue(i);
 					byteOutput = null;
+					cobDataPos = 0;
 					for (int j = 0; j < skipFields; j++)
 					{
 						try
@@ -200,8 +201,8 @@ namespace VALLAREX.SIO.Client.Operation
 
 							((SispacXmlRender)this._render).PrintField(this._layout, (IField)sf, byteOutput);
 
-							// The offset is not reset between groups, so two 252 groups in one
-							// message continue from the same running offset.
+							// The offset starts again at zero for each 252 group, so every group
+							// reads its own data array from the beginning.
 							cobDataPos += cobDataSz;
 						}
 
