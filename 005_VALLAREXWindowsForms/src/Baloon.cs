@@ -370,7 +370,7 @@ namespace VALLAREX.Windows.Forms
 
 			// Closing happens only when the release is inside the button; Hide keeps the form
 			// reusable.
-			if (_buttonRect.Contains(pArgs.X, pArgs.Y))
+			if (_closeVisible && _buttonRect.Contains(pArgs.X, pArgs.Y))
 			{
 				Hide();
 			}
@@ -394,6 +394,7 @@ namespace VALLAREX.Windows.Forms
 			// drag.
 			if (_mousePressed && !_buttonRect.Contains(pArgs.X, pArgs.Y))										//user drags the baloon around? 
 			{
+				_location.Offset(pArgs.X - _oldLocation.X, pArgs.Y - _oldLocation.Y);
 				base.Location			= new Point(Left + (pArgs.X - _oldLocation.X), Top + (pArgs.Y - _oldLocation.Y));
 			}
 			base.OnMouseMove(pArgs);
