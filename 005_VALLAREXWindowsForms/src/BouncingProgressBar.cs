@@ -163,7 +163,7 @@ namespace VALLAREX.Windows.Forms
 
 			Graphics gr = e.Graphics;
 			// Gradient Background rectangle
-			Rectangle rGBrush = new Rectangle( new Point(0,0), new Size(_blockWidth, this.Height / 2));
+			Rectangle rGBrush = new Rectangle( new Point(0,0), new Size(Math.Max(1, _blockWidth), Math.Max(1, this.Height / 2)));
 
             Color bar;
 			Rectangle r;
