@@ -384,6 +384,8 @@ namespace VALLAREX.Windows.Forms
         /// </summary>
         protected override void DisposePensBrushes()
         {
+            if (_brush00 != null)
+                _brush00.Dispose();
             if (_brush01 != null)
                 _brush01.Dispose();
             if (_bluesilverBrush02 != null)
@@ -499,8 +501,8 @@ namespace VALLAREX.Windows.Forms
             if (_pen24 != null)
                 _pen24.Dispose();
 
-            if (_brush01 != null)
-                _brush01.Dispose();
+            if (_sbrush01 != null)
+                _sbrush01.Dispose();
             if (_sbrush02 != null)
                 _sbrush02.Dispose();
             if (_pen01 != null)
