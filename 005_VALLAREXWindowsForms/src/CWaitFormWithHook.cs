@@ -35,11 +35,11 @@ namespace VALLAREX.Windows.Forms
         }
         public static bool GetUserPressLike()
         {
-            return _waitForm.GetLike();
+            return _waitForm != null && _waitForm.GetLike();
         }
         public static bool GetUserPressOpen()
         {
-            return _waitForm.GetApri();
+            return _waitForm != null && _waitForm.GetApri();
         }
 
         /// <summary>
@@ -48,6 +48,10 @@ namespace VALLAREX.Windows.Forms
         /// </summary>
         private static void CreateWaitFormAndInitSTAIfRequired()
         {
+            if (_waitForm != null)
+            {
+                m_FormInNewSTA.Invoke(new FWaitWithHookForm.StopDelegate(_waitForm.Stop));
+            }
             _waitForm = new FWaitWithHookForm();
             _waitForm.SetOwner(_owner);
             pfInitSTAIfRequired();
@@ -93,7 +97,7 @@ namespace VALLAREX.Windows.Forms
         /// </summary>
         private static void pfInitSTAIfRequired()
         {
-            if (m_FormInNewSTA == null)
+            if (!m_STAReady)
             {
                 lock (m_CreateFormInNewSTALock)
                 {
@@ -107,6 +111,7 @@ namespace VALLAREX.Windows.Forms
                         // Waits here inside the lock, so a second caller cannot see m_FormInNewSTA
                         // set before its handle is ready.
                         m_mainformev.WaitOne();
+                        m_STAReady = true;
                     }
                 }
             }
@@ -358,6 +363,7 @@ namespace VALLAREX.Windows.Forms
         private static Form m_FormInNewSTA = null;
         private static AutoResetEvent m_mainformev = new AutoResetEvent(false);
         private static object m_CreateFormInNewSTALock = new object();
+        private static volatile bool m_STAReady = false;
 
         #endregion
     }
