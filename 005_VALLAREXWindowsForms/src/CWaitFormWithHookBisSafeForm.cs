@@ -165,10 +165,10 @@ namespace VALLAREX.Windows.Forms
 
             System.Uri uri = new System.Uri(_url);
 
-            // Audio is muted while the page loads and turned back on in Shown_Form, once the form
-            // is visible.
-            _wbWebView2.CoreWebView2.IsMuted = true;
-            _wbWebView2.CoreWebView2.Navigate(uri.AbsoluteUri);
+            // Audio is muted while the page loads, if the core is already ready, and turned back
+            // on in Shown_Form, once the form is visible.
+            if (_wbWebView2.CoreWebView2 != null) _wbWebView2.CoreWebView2.IsMuted = true;
+            _wbWebView2.Source = uri;
 
             _boucingProgressBar.BlockNr = 12;
             _boucingProgressBar.BlockWidth = 16;
@@ -179,6 +179,7 @@ namespace VALLAREX.Windows.Forms
             this.Show();
             // Stop only acts once this reference is set.
             _ThisForm = this;
+            _formReady.Set();
             System.Windows.Forms.Application.DoEvents();
         }
         /// <summary>
@@ -526,15 +527,19 @@ namespace VALLAREX.Windows.Forms
                 _lthread = new System.Threading.Thread(CreaForm);
                 _lthread.SetApartmentState(System.Threading.ApartmentState.STA);
                 _lthread.IsBackground = true;
+                _formReady.Reset();
                 _lthread.Start();
                 System.Windows.Forms.Application.DoEvents();
             }
-            else
+            else if (_formReady.WaitOne(3000))
             {
                 // Saves the current label text before replacing it, so RemoveStaticMessage can
                 // restore it later.
-                _messages.Add(_staticMessage.Text);
-                SetStaticMessage(_message);
+                _ThisForm.Invoke(new Action(() =>
+                {
+                    _messages.Add(_staticMessage.Text);
+                    SetStaticMessage(Message);
+                }));
             }
             return;
 
@@ -547,6 +552,7 @@ namespace VALLAREX.Windows.Forms
         private static System.Windows.Forms.WebBrowser _wb;
         private static WebView2 _wbWebView2;
         private static CWaitFormWithHookBisSafeForm _ThisForm;
+        private static System.Threading.ManualResetEvent _formReady = new System.Threading.ManualResetEvent(false);
 
  
         private static System.Collections.ArrayList _messages = new System.Collections.ArrayList();
@@ -568,6 +574,8 @@ namespace VALLAREX.Windows.Forms
         {
             try
             {
+                // Waits for Load_Form to set _ThisForm (massimo 3 secondi).
+                if (_lthread != null) _formReady.WaitOne(3000);
                 if (_ThisForm != null && _ThisForm.IsHandleCreated)
                 {
                     _ThisForm.Invoke(new Action(() =>
@@ -594,6 +602,7 @@ namespace VALLAREX.Windows.Forms
                 // Clearing the reference lets the next RunApp start a new thread. This happens
                 // even if Join timed out after 3000 ms.
                 _lthread = null;
+                _ThisForm = null;
             }
             catch (Exception ex)
             {
@@ -602,6 +611,7 @@ namespace VALLAREX.Windows.Forms
                 // Any error is swallowed and the thread reference is cleared, so a later RunApp
                 // can still start over.
                 _lthread = null;
+                _ThisForm = null;
             }
         }
         #endregion
