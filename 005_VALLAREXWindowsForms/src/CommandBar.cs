@@ -177,6 +177,20 @@ namespace VALLAREX.Windows.Forms
 			// So they can never cause focus changes or tabbing between controls
 			this.TabStop = false;
 		}	
+
+		/// <summary>
+		/// Release resources used by the control.
+		/// </summary>
+		/// <param name="disposing">True when called from Dispose.</param>
+		protected override void Dispose(bool disposing)
+		{
+			if (disposing)
+			{
+				Microsoft.Win32.SystemEvents.UserPreferenceChanged -= 
+					new UserPreferenceChangedEventHandler(OnPreferenceChanged);
+			}
+			base.Dispose(disposing);
+		}
 		#endregion
 
 		#region Public Properties
@@ -412,6 +426,7 @@ namespace VALLAREX.Windows.Forms
 					// The flag is set before DefineHighlightBackColors because that method reads
 					// it outside the XP style.
 					_defaultHighlightBackColor = (value == SystemColors.Highlight);
+					_highlightBackColor = value;
 					DefineHighlightBackColors(value);
 
 					Recalculate();
@@ -467,7 +482,9 @@ namespace VALLAREX.Windows.Forms
 			{
 				if (value != _selectedBackColor)
 				{
+					_defaultSelectedBackColor = false;
 					_selectedBackColor = value;
+					DefineSelectedBackColors(value);
 					Recalculate();
 					this.Invalidate();
 				}
