@@ -19,8 +19,17 @@ namespace VALLAREX.Windows.Forms
 		{
 			get
 			{
-				// This reads _ctl on the template cell, which is set only when
-				// InitializeEditingControl runs on that same instance.
+				// The current cell of this column holds the editing control set by
+				// InitializeEditingControl; otherwise the template cell is read.
+				DataGridView grid = DataGridView;
+				if (grid != null && grid.CurrentCell != null && grid.CurrentCell.OwningColumn == this)
+				{
+					VALLAREXTextBoxCell cell = grid.CurrentCell as VALLAREXTextBoxCell;
+					if (cell != null)
+					{
+						return cell.EditControl;
+					}
+				}
 				return ((VALLAREXTextBoxCell)CellTemplate).EditControl;
 			}
 			set{}
@@ -160,7 +169,6 @@ namespace VALLAREX.Windows.Forms
 
 		public override void InitializeEditingControl(int rowIndex, object initialFormattedValue, DataGridViewCellStyle dataGridViewCellStyle)
 		{
-			initialFormattedValue = null;
 			base.InitializeEditingControl (rowIndex, initialFormattedValue , dataGridViewCellStyle);
 			// _ctl is null when the grid's editing control is another type.
 			_ctl = DataGridView.EditingControl as DataGridViewVallarexTextBoxEditingControl;

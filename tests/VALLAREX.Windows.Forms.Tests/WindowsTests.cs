@@ -91,6 +91,32 @@ namespace VALLAREX.Windows.Forms.Tests
         }
 
         [Fact]
+        public void GridCellEditStartsFromTheCellValueAndKeepsIt()
+        {
+            // As SispacXmlRender fills a grid of an XML layout and InputMainManager accepts one of
+            // its cells: current cell, BeginEdit(true), the editing box's text back to the host.
+            using (Form form = new Form())
+            {
+                VALLAREXDataGridView grid = new VALLAREXDataGridView();
+                form.Controls.Add(grid);
+                grid.AddColumn(VALLAREXDataGridView.WKITEXTBOX, "100", "Articolo", "Articolo", "false", "false", false);
+                grid.AddColumn(VALLAREXDataGridView.WKITEXTBOX, "60", "Quantita", "Quantita", "false", "false", true);
+                grid.Rows.Add(1);
+                grid.Rows[0].Cells["Articolo"].Value = "VITI";
+                grid.Rows[0].Cells["Quantita"].Value = "12";
+                form.Show();
+                grid.CurrentCell = grid.Rows[0].Cells[0];
+                grid.BeginEdit(true);
+                Assert.Equal("VITI", grid.EditingControl.Text);
+                // the next accept moves on: the cell left keeps its value
+                grid.CurrentCell = grid.Rows[0].Cells[1];
+                grid.BeginEdit(true);
+                Assert.Equal("12", grid.EditingControl.Text);
+                Assert.Equal("VITI", grid.Rows[0].Cells[0].Value);
+            }
+        }
+
+        [Fact]
         public void ChartDrawsTheSeriesItIsGiven()
         {
             // As SispacXmlRender.InitializeChart fills a chart field of an XML layout.
