@@ -155,11 +155,14 @@ namespace VALLAREX.Windows.Forms
             this.StartPosition = System.Windows.Forms.FormStartPosition.Manual;
             // Centres horizontally on the owner. With owner Left 100 and Width 1000, x = 100 +
             // (1000-732)/2 = 234. The y value uses the owner's height only and does not add the
-            // owner's Top.
-            int locx = _owner.Left + (_owner.Width - this.Width) / 2;
-            int locy = (_owner.Height - this.Height) / 2;
-            System.Drawing.Point onPoint = new System.Drawing.Point(locx, locy);
-            this.DesktopLocation = onPoint;
+            // owner's Top. Without an owner (SetOwner not called) the form keeps its location.
+            if (_owner != null)
+            {
+                int locx = _owner.Left + (_owner.Width - this.Width) / 2;
+                int locy = (_owner.Height - this.Height) / 2;
+                System.Drawing.Point onPoint = new System.Drawing.Point(locx, locy);
+                this.DesktopLocation = onPoint;
+            }
             _messages.Add(_message);
             _staticMessage.Text = _message;
 

@@ -520,14 +520,16 @@ namespace VALLAREX.Windows.Forms
 
                 }
             }
-            // Whatever start position was chosen above, the form is then always switched to Manual
-            // and centred horizontally on the owner. If SetOwner was never called, _owner is null,
-            // the exception lands in the empty catch, and ShowDialog is never reached.
+            // When an owner was set, the form is then switched to Manual and centred horizontally
+            // on the owner. If SetOwner was never called, the start position chosen above is kept.
             try
             {
-                this.StartPosition = FormStartPosition.Manual;
-                int x = _owner.Left + (_owner.Width - this.Width) / 2; ;
-                this.Left = x;
+                if (_owner != null)
+                {
+                    this.StartPosition = FormStartPosition.Manual;
+                    int x = _owner.Left + (_owner.Width - this.Width) / 2; ;
+                    this.Left = x;
+                }
                 // ShowDialog blocks until the form closes, so Start does not return while the
                 // dialog is up.
                 ShowDialog();
