@@ -248,14 +248,13 @@ namespace VALLAREX.Windows.Forms
 			}
 
 			/// <summary>
-			/// The setter calls AddItem, which inserts. Assigning items[2] = x adds x as a new
-			/// entry at position 2 and moves the old entry to 3, so Count grows by one instead of
-			/// staying the same.
+			/// The setter removes the entry at the index and inserts the new one there, so
+			/// assigning items[2] = x replaces the old entry and Count stays the same.
 			/// </summary>
 			public ImageListBoxItem this [int pIndex]
 			{
 				get{	return _parent.GetItem ( pIndex );	}
-				set{	_parent.AddItem ( pIndex, value );	}
+				set{	_parent.RemoveItemAt ( pIndex ); _parent.AddItem ( pIndex, value );	}
 			}
 
 			/// <summary>
@@ -370,8 +369,8 @@ namespace VALLAREX.Windows.Forms
 			object IList.this[int pIndex] 
 			{
 				get { return this[pIndex]; }
-				// This takes the same insert path as the typed indexer, so it adds an item rather
-				// than replacing one. A value of another type throws InvalidCastException.
+				// This takes the same path as the typed indexer, so it replaces the item at the
+				// index. A value of another type throws InvalidCastException.
 				set { this[pIndex] = (ImageListBoxItem)value; }
 			}
 
