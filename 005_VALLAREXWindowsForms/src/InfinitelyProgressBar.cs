@@ -142,9 +142,9 @@ namespace VALLAREX.Windows.Forms
 
 		public void Reset()
 		{
-			// Only the value goes back to 0. The interval and divisor keep any slowdown from the
+			// Only the value goes back to the minimum. The interval and divisor keep any slowdown from the
 			// last run.
-			progressBar.Value = 0;
+			progressBar.Value = progressBar.Minimum;
 		}
 	}//InfiniteProgressBar
 }
