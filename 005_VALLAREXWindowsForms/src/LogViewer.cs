@@ -202,6 +202,8 @@ namespace VALLAREX.Windows.Forms
 		{
 			// Clicking in the log moves the next search start to the caret.
 			_logTextSearchStart = editLog.SelectionStart;
+			if (_logTextSearchEnd >= 0 && _logTextSearchStart > _logTextSearchEnd)
+				_logTextSearchStart = _logTextSearchEnd;
 		}
 
 		private void cmdExit_Click(object sender, EventArgs e)
