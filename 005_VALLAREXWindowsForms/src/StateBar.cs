@@ -142,10 +142,10 @@ namespace VALLAREX.Windows.Forms
 			int panelLength;
 		
 			// Where do we draw the next item, defaults to top left border
-			ptY = pArgs.ClipRectangle.Y + PANEL_GAP_VERT;
-			// Panels sit side by side from a 2-pixel left margin. A panel crossing the clip width
+			ptY = this.ClientRectangle.Y + PANEL_GAP_VERT;
+			// Panels sit side by side from a 2-pixel left margin. A panel crossing the client width
 			// is cut short, and later ones are skipped without ending the loop; ptX still advances
-			// by the full Width. Example: clip width 300, ptX 250 and Width 100 draw 50 pixels.
+			// by the full Width. Example: client width 300, ptX 250 and Width 100 draw 50 pixels.
 			ptX = PANEL_GAP_VERT;
 			
 			foreach(StateBarPanel panel in _panels)
@@ -154,19 +154,19 @@ namespace VALLAREX.Windows.Forms
 				panelLength = panel.Width;
 
 				// Continue drawing until no more room
-				if (ptX < pArgs.ClipRectangle.Width)
+				if (ptX < this.ClientRectangle.Width)
 				{
 					// Do we draw the whole panel or a little section of the end
-					if ((ptX + panelLength) > pArgs.ClipRectangle.Width)
+					if ((ptX + panelLength) > this.ClientRectangle.Width)
 					{
-						panelLength = pArgs.ClipRectangle.Width - ptX;
+						panelLength = this.ClientRectangle.Width - ptX;
 					}
 
 					// Work out the panel size based on layout direction
 					Rectangle panelRect = new Rectangle(ptX, 
 						ptY, 
 						panelLength, 
-						(pArgs.ClipRectangle.Height - (PANEL_GAP_VERT * 2)));
+						(this.ClientRectangle.Height - (PANEL_GAP_VERT * 2)));
 
 					// Draw the current menu item
 					DrawPanel(panel, 
@@ -187,7 +187,7 @@ namespace VALLAREX.Windows.Forms
 			}
 
 			// Make sure we are not a maximized window
-			if (this.FindForm().WindowState == FormWindowState.Maximized) return;
+			if ((this.FindForm() != null) && (this.FindForm().WindowState == FormWindowState.Maximized)) return;
 
 			// We need to draw in the chevron for the form resize control
 			switch(_style)
