@@ -129,6 +129,7 @@ namespace VALLAREX.Windows.Forms
 
 		public AspectRatioForm() : base()
 		{
+			CalculateAspectRatio();
 		}
 		#endregion
 		[PermissionSet(SecurityAction.Demand, Name = "FullTrust")]
