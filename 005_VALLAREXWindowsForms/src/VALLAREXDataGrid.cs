@@ -70,6 +70,9 @@ namespace VALLAREX.Windows.Forms
 											 int height,
 											 int load);
 
+		[DllImport("user32.dll")]
+		private static extern bool DestroyIcon(IntPtr hIcon);
+
 		public event CommandHandler ColumnWidthChanged
 		{
 			[MethodImpl(MethodImplOptions.Synchronized)]
@@ -212,7 +215,7 @@ namespace VALLAREX.Windows.Forms
 		public DataSet XmlFileConnect(string pPathName)
 		{
 			DataSet objTempDataSet = new DataSet();
-			Stream objStream = new FileStream(pPathName, FileMode.Open);
+			Stream objStream = new FileStream(pPathName, FileMode.Open, FileAccess.Read);
 			XmlReaderSettings objSettings = new XmlReaderSettings();
 			objSettings.DtdProcessing = DtdProcessing.Prohibit;
 			objSettings.XmlResolver = null;
@@ -733,7 +736,7 @@ namespace VALLAREX.Windows.Forms
 				StringFormat _sF = new StringFormat();
 				_sF.Alignment = StringAlignment.Near;
 				HorizontalAlignment _colAlignment;
-				VALLAREXBitmap _vallarexBitmap;
+				VALLAREXBitmap _vallarexBitmap = null;
 				Bitmap _buttonImage = null;
 				int _imgMovement=0;
 				Rectangle _rectH;
@@ -801,6 +804,7 @@ namespace VALLAREX.Windows.Forms
 								{
 									IntPtr objIconHandler = LoadImage(0, _vallarexBitmap.Bitmap.Tag.ToString(), 1, 0, 0, 0x0010 );
 									_buttonImage = Bitmap.FromHicon(objIconHandler); 
+									DestroyIcon(objIconHandler);
 								}
 								_imgMovement = _rect.Width / 2 - _buttonImage.Width / 2;
 							}
@@ -844,9 +848,9 @@ namespace VALLAREX.Windows.Forms
                     pe.Graphics.DrawLine(_border, new Point(1, this.Height - 2), new Point(this.Width - 2, this.Height - 2));
                     pe.Graphics.DrawLine(_border, new Point(this.Width - 2, 1), new Point(this.Width - 2, this.Height - 2));
                 }
-				// Only the image from the last button column drawn is disposed at the end of the
-				// paint.
-				if(_buttonImage != null)
+				// Only an image reloaded for the last button column drawn is disposed at the end of
+				// the paint; the column's own bitmap is kept.
+				if(_buttonImage != null && _vallarexBitmap != null && _buttonImage != _vallarexBitmap.Bitmap)
 					_buttonImage.Dispose();
 				
 				_vallarexBitmap =null;
@@ -1039,9 +1043,9 @@ namespace VALLAREX.Windows.Forms
 				{
 					for (int j=0; j < _dT.Columns.Count; j++)
 					{
-						// Each cell is cast to string, so a non-string or DBNull cell throws. The
-						// catch ends the export quietly with only part of the file written.
-						_field = ((string)_dT.Rows[i][j]).Trim();
+						// Each cell is written as its text form, so a DBNull cell gives an empty
+						// field.
+						_field = _dT.Rows[i][j].ToString().Trim();
 						_sw.Write(_field + ";");
 					}
 					_sw.WriteLine("");

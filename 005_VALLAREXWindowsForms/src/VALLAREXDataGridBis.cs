@@ -709,7 +709,7 @@ namespace VALLAREX.Windows.Forms
         public DataSet XmlFileConnect(string pPathName)
         {
             DataSet ds = new DataSet();
-            Stream xmlstream = new FileStream(pPathName, FileMode.Open);
+            Stream xmlstream = new FileStream(pPathName, FileMode.Open, FileAccess.Read);
             ds.ReadXml(xmlstream, XmlReadMode.InferSchema);
             xmlstream.Close();
             return ds;
@@ -1108,9 +1108,9 @@ namespace VALLAREX.Windows.Forms
                 { /* salvo riga */
                     for (int j = 0; j < dTable.Columns.Count; j++)
                     {
-                        // Every field is read as a string, so the DataTable is expected to hold
-                        // string columns.
-                        cRecord = ((string)dTable.Rows[i][j]).Trim();
+                        // Every field is written as its text form, so a DBNull cell gives an
+                        // empty field.
+                        cRecord = dTable.Rows[i][j].ToString().Trim();
                         // Right-aligned (numeric) columns carry their sign at the end. "12,50-"
                         // becomes "-12,50" and "12,50+" becomes "12,50", so a spreadsheet reads
                         // them as numbers.

@@ -143,5 +143,40 @@ namespace VALLAREX.Windows.Forms.Tests
                 }
             }
         }
+
+        [Fact]
+        public void GridExportWritesEveryRowOfTheHostFile()
+        {
+            // As InfoDataGridView (60/305) fills a grid from the file the host leaves in the
+            // temporary folder, and the grid's "Esporta" menu writes it to a CSV for the office
+            // program; the host's second row has no amount.
+            string dir = Path.Combine(Path.GetTempPath(), "grid005-" + Guid.NewGuid().ToString("N"));
+            Directory.CreateDirectory(dir);
+            string file = Path.Combine(dir, "dgMesi.xml");
+            File.WriteAllText(file,
+@"<DataSet1>
+  <ColumnsInfo><tipo>01</tipo><titolo>Mese</titolo><dimensione>100</dimensione><info></info></ColumnsInfo>
+  <ColumnsInfo><tipo>05</tipo><titolo>Importo</titolo><dimensione>80</dimensione><info></info></ColumnsInfo>
+  <Rows><Col0>Gennaio</Col0><Col1>120</Col1></Rows>
+  <Rows><Col0>Febbraio</Col0></Rows>
+  <Rows><Col0>Marzo</Col0><Col1>200</Col1></Rows>
+</DataSet1>");
+            using (Form form = new Form())
+            {
+                VALLAREXDataGrid grid = new VALLAREXDataGrid();
+                grid.Bounds = new Rectangle(5, 5, 340, 150);
+                form.Controls.Add(grid);
+                form.Show();
+                grid.Reset();
+                System.Data.DataSet data = grid.XmlFileConnect(file);
+                grid.AutoResizeColumns = false;
+                grid.SetColumns(data, "Rows", "ColumnsInfo", 1);
+                grid.DataSource = data.Tables["Rows"];
+                string csv = Path.Combine(dir, "excel1.csv");
+                grid.ExportToCsv(csv);
+                Assert.Equal(new[] { "Mese;Importo;", "Gennaio;120;", "Febbraio;;", "Marzo;200;" }, File.ReadAllLines(csv));
+            }
+            Directory.Delete(dir, true);
+        }
     }
 }
