@@ -186,12 +186,16 @@ namespace VALLAREX.Windows.Forms
                     // the first or last row. _rowPressed is kept in step so OnGotFocus can restore
                     // the same row.
                     case Keys.Home:
+                        if (this.RowCount == 0)
+                            break;
                         this.Rows[0].Selected = true;
                         this.CurrentCell = this.Rows[0].Cells[0];
                         this._rowPressed = 0;
                         _bTastoFineHome = true;
                         break;
                     case Keys.End:
+                        if (this.RowCount == 0)
+                            break;
                         this.Rows[this.RowCount - 1].Selected = true;
                         this.CurrentCell = this.Rows[this.RowCount - 1].Cells[0];
                         this._rowPressed = this.RowCount - 1;
@@ -481,7 +485,7 @@ namespace VALLAREX.Windows.Forms
                 // Rows beyond the DataTable's row count have no _cellInfo entry and are skipped.
                 if (e.RowIndex < ((DataTable)this.DataSource).Rows.Count)
                 {
-                    if (this._cellInfo[e.RowIndex, i] != null)
+                    if (i < ((DataTable)this.DataSource).Columns.Count && this._cellInfo[e.RowIndex, i] != null)
                     {
                         // Transparent back colour and Black fore colour are treated as "not set"
                         // and leave the selection colour unchanged.
@@ -494,8 +498,8 @@ namespace VALLAREX.Windows.Forms
                             cell.Style.SelectionForeColor = this._cellInfo[e.RowIndex, i].ForeColor;
                         }
                     }
-                    // The index advances only while inside the DataTable's column count, so it
-                    // cannot move past the width of _cellInfo.
+                    // The index stops at the DataTable's column count; cells from there on have
+                    // no _cellInfo entry and are not read.
                     if (i < ((DataTable)this.DataSource).Columns.Count)
                         i++;
                 }
@@ -578,7 +582,7 @@ namespace VALLAREX.Windows.Forms
         {
             if (e.RowIndex >= 0 && e.ColumnIndex >= 0)
             {
-                if (this._cellInfo[e.RowIndex, e.ColumnIndex] != null)
+                if (e.ColumnIndex < this._cellInfo.GetLength(1) && this._cellInfo[e.RowIndex, e.ColumnIndex] != null)
                 {
                     if (!this._cellInfo[e.RowIndex, e.ColumnIndex].CellBorderStyleRight)
                         e.AdvancedBorderStyle.Right = DataGridViewAdvancedCellBorderStyle.None;
@@ -594,7 +598,8 @@ namespace VALLAREX.Windows.Forms
             {
                 // Column header cells (row -1) take their border flags from row 0 of the same
                 // column, so a column border cleared in the data also disappears in the header.
-                if (e.RowIndex == -1)
+                if (e.RowIndex == -1 && e.ColumnIndex >= 0 && this._cellInfo != null
+                    && this._cellInfo.GetLength(0) > 0 && e.ColumnIndex < this._cellInfo.GetLength(1))
                 {
                     if (this._cellInfo[(e.RowIndex + 1), e.ColumnIndex] != null)
                     {
@@ -912,7 +917,7 @@ namespace VALLAREX.Windows.Forms
         {
             base.OnGotFocus(e);
             Debug.WriteLine("OnGotFocus");
-            if (this._rowPressed != -1)
+            if (this._rowPressed != -1 && this._rowPressed < this.Rows.Count)
             {
                 Rows[this._rowPressed].Selected = true;
             }
@@ -937,10 +942,14 @@ namespace VALLAREX.Windows.Forms
         {
             try
             {
+                this._bSkipDataBindingComplete = true;
                 ((DataTable)this.DataSource).Rows[pRow][pCol] = pValue;
+                this._bSkipDataBindingComplete = false;
             }
             catch
-            { }
+            {
+                this._bSkipDataBindingComplete = false;
+            }
         }
 
         /// <summary>
@@ -1000,6 +1009,9 @@ namespace VALLAREX.Windows.Forms
                 this._bSkipDataBindingComplete = true;
                 dTable.Rows.RemoveAt(pRow);
                 this._bSkipDataBindingComplete = false;
+                for (int i = pRow; i < this._cellInfo.GetLength(0) - 1; i++)
+                    for (int j = 0; j < this._cellInfo.GetLength(1); j++)
+                        this._cellInfo[i, j] = this._cellInfo[i + 1, j];
             }
             catch
             {
