@@ -159,7 +159,7 @@ namespace VALLAREX.Windows.Forms
         {
             if (e.StateChanged == DataGridViewElementStates.Frozen)
             {
-                numberoffrozenColumn++;
+                numberoffrozenColumn += e.Column.Frozen ? 1 : -1;
             }
         }
         /// <summary>
