@@ -119,7 +119,7 @@ namespace VALLAREX.Windows.Forms
 			DataSet	ds = new DataSet();
 			// The file is opened exclusively for reading and closed after the read. If ReadXml
 			// throws, the stream is not closed.
-			Stream	Quitdoc = new FileStream(pPathName,  FileMode.Open	);
+			Stream	Quitdoc = new FileStream(pPathName,  FileMode.Open, FileAccess.Read	);
 			ds.ReadXml(Quitdoc, XmlReadMode.InferSchema);
 			Quitdoc.Close();
 			return ds;
@@ -332,7 +332,7 @@ namespace VALLAREX.Windows.Forms
 							    }
 							    else 
 							    {
-		                      SetCellBackGround(i, j, this.BackgroundColor);
+		                      SetCellBackGround(i, j, this.DefaultCellStyle.BackColor);
 							    }
 						    } 
 						    // Advances once per cell in the range, whether or not any array had an
