@@ -212,7 +212,7 @@ namespace VALLAREX.Windows.Forms
         private void DataGridControlSum_ColumnStateChanged(Object sender, DataGridViewColumnStateChangedEventArgs e)
         {
             if (e.StateChanged == DataGridViewElementStates.Frozen)
-                this.numberoffrozenColumn += 1;
+                this.numberoffrozenColumn += e.Column.Frozen ? 1 : -1;
         }
 
         private void calculateColumnsWidth()
@@ -427,6 +427,7 @@ namespace VALLAREX.Windows.Forms
 				// Same sequence as on resize, since a column width change alters both the scroll
 				// range and the bar.
 				this.calculateColumnsWidth();
+				this.hScrollBar.Maximum = Convert.ToInt32(this.columnsWidth);
 				this.resizeHScrollBar();
 				this.adjustSumControlToGrid();
 				this.adjustScrollbarToSummaryControl();
