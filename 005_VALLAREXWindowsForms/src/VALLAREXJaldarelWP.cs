@@ -1364,7 +1364,7 @@ namespace VALLAREX.Windows.Forms
 					}
 					else if (_isAlfaNumericoEditato) 
 					{
-						sRegex = @"^[A-Z0-9\s]*$";
+						sRegex = @"^[A-Z0-9\s,./-]*$";
 					}
 					else if (FormatSelected == VALLAREXJaldarelWP.Format.Date) 
 					{
@@ -1372,7 +1372,7 @@ namespace VALLAREX.Windows.Forms
 					}
 					else if (FormatSelected == VALLAREXJaldarelWP.Format.Number) 
 					{
-						sRegex = @"^[0-9+-,.]*$";
+						sRegex = @"^[0-9+,.-]*$";
 					}
 
 					if (!sRegex.Equals(string.Empty))
@@ -1534,6 +1534,7 @@ namespace VALLAREX.Windows.Forms
 			if (intTextSize > 0) {
 				StringBuilder sBuilder = new StringBuilder(intTextSize+1);
 				SendMessage(handle, WM_GETTEXT, (int)sBuilder.Capacity, sBuilder); 
+				SendMessage(handle, EM_FMTLINES, 0, IntPtr.Zero);
 				string[] st = sBuilder.ToString().Split(new string[] {"\r\n"}, StringSplitOptions.None);
 				for (int z = 0; z < st.Length; z ++) {
 					string _sEol = string.Empty;
@@ -1554,6 +1555,7 @@ namespace VALLAREX.Windows.Forms
 				return st;
 			}
 			else {
+				SendMessage(handle, EM_FMTLINES, 0, IntPtr.Zero);
 				return new string[0];
 			}
 		}
