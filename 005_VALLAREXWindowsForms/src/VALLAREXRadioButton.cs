@@ -35,7 +35,7 @@ namespace VALLAREX.Windows.Forms
                 
 				if(msg.WParam.ToInt32() == 17) 
 					_ctrl = true;
-				else if((msg.WParam.ToInt32() == 9)	&& !_ctrl)  
+				else if((msg.WParam.ToInt32() == 9)	&& (ModifierKeys & Keys.Control) == 0)  
 					msg.WParam = new System.IntPtr(13);
 			}
 			return base.PreProcessMessage(ref msg);
