@@ -1306,6 +1306,7 @@ namespace VALLAREX.Windows.Forms
 						g.DrawLine(_borderLight,new Point(this.Left-1, this.Top - 1), new Point(this.Left - 1, this.Bottom ));
 						g.DrawLine(_borderLight,new Point(this.Left-1, this.Bottom), new Point(this.Right , this.Bottom));
 						g.DrawLine(_borderLight,new Point(this.Right , this.Top - 1), new Point(this.Right , this.Bottom));
+						g.Dispose();
 
 					}
 					else if ( !this.Focused && this.Width > 0 && this.Parent != null)
@@ -1317,6 +1318,7 @@ namespace VALLAREX.Windows.Forms
 						g.DrawLine(_borderParent,new Point(this.Left-1, this.Top - 1), new Point(this.Left - 1, this.Bottom ));
 						g.DrawLine(_borderParent,new Point(this.Left-1, this.Bottom), new Point(this.Right , this.Bottom));
 						g.DrawLine(_borderParent,new Point(this.Right , this.Top - 1), new Point(this.Right , this.Bottom));
+						g.Dispose();
 					}
 				}
 

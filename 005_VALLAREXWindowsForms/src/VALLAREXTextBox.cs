@@ -389,7 +389,7 @@ namespace VALLAREX.Windows.Forms
 					{
 						if (this.SelectionStart > 0)
 						{
-							if (this.SelectionStart > this.Text.Length)
+							if (this.SelectionStart < this.Text.Length)
 							{
 								this._pswText = this._pswText.Substring(0, this.SelectionStart - 1) + 
 									this._pswText.Substring(this.SelectionStart);
@@ -889,7 +889,7 @@ namespace VALLAREX.Windows.Forms
 						ret = this.val(3, 2);
 						break;
 					case VALLAREX.Windows.Forms.VALLAREXTextBox.DateFormat.mm_yyyy:
-						ret = this.val(2, 4);
+						ret = this.val(3, 4);
 						break;
 					case VALLAREX.Windows.Forms.VALLAREXTextBox.DateFormat.dd_mm_yy:
 						ret = this.val(6, 2);
@@ -1745,9 +1745,10 @@ namespace VALLAREX.Windows.Forms
 					}
 					else
 					{
-						// Signs are passed to fmtNumNew without setting Handled, so the base
-						// TextBox may insert the character after the formatted text has been
-						// written.
+						// Signs are applied through fmtNumNew and marked handled, so the base
+						// TextBox does not insert the character again after the formatted text
+						// has been written.
+						e.Handled = true;
 						fmtNumNew(e.KeyChar, false, base.Text);
 						return;
 					}
@@ -1761,6 +1762,7 @@ namespace VALLAREX.Windows.Forms
 					}
 					else
 					{
+						e.Handled = true;
 						fmtNumNew(e.KeyChar, false, base.Text);
 						return;
 					}
@@ -2327,6 +2329,7 @@ namespace VALLAREX.Windows.Forms
 						g.DrawLine(_borderLight, new Point(this.Left - 1, this.Top - 1), new Point(this.Left - 1, this.Bottom));
 						g.DrawLine(_borderLight, new Point(this.Left - 1, this.Bottom), new Point(this.Right, this.Bottom));
 						g.DrawLine(_borderLight, new Point(this.Right, this.Top - 1), new Point(this.Right, this.Bottom));
+						g.Dispose();
 					}
 						// Visualizza il bordo se control è senza focus e nessun altro controllo ce l'ha
 					else if (!this.Focused && this.Width > 0 && this.Parent != null)
@@ -2337,6 +2340,7 @@ namespace VALLAREX.Windows.Forms
 						g.DrawLine(_borderParent, new Point(this.Left - 1, this.Top - 1), new Point(this.Left - 1, this.Bottom));
 						g.DrawLine(_borderParent, new Point(this.Left - 1, this.Bottom), new Point(this.Right, this.Bottom));
 						g.DrawLine(_borderParent, new Point(this.Right, this.Top - 1), new Point(this.Right, this.Bottom));
+						g.Dispose();
 					}
 				}
 			}

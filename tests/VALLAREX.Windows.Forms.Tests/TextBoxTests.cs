@@ -108,5 +108,29 @@ namespace VALLAREX.Windows.Forms.Tests
             Assert.Equal("", box.Text);
             box.FindForm().Close();
         }
+
+        [Fact]
+        public void PasswordFieldBackspaceInsideTheValueTakesOutOneCharacter()
+        {
+            // The user puts the caret after "seg" and presses Backspace.
+            VALLAREXTextBox box = Field();
+            box.FindForm().Text = "Password005";
+            box.FindForm().Show();
+            box.ObjFormat = VALLAREXTextBox.Format.FormatTextBox;
+            box.ObjTextFormat = VALLAREXTextBox.TextFormat.FormatTextPassword;
+            box.Text = "segreto";
+            box.Focus();
+            box.Select(3, 0);
+            Application.DoEvents();
+            System.Diagnostics.Process.Start("xdotool", "search --name ^Password005$ windowfocus --sync").WaitForExit(30000);
+            System.Diagnostics.Process.Start("xdotool", "key BackSpace").WaitForExit(30000);
+            for (int i = 0; i < 40 && box.TextLength == 7; i++)
+            {
+                Application.DoEvents();
+                System.Threading.Thread.Sleep(50);
+            }
+            Assert.Equal("sereto", box.Text);
+            box.FindForm().Close();
+        }
     }
 }
