@@ -50,7 +50,7 @@ namespace VALLAREX.Windows.Forms
                 {
 
                     // your bound area (here, the size of the PictureBox)
-                    Rectangle bounds = this.Parent.RectangleToScreen(this.ClientRectangle);
+                    Rectangle bounds = this.RectangleToScreen(this.ClientRectangle);
 
                     // mouse position
                     Point mousePosition = Cursor.Position;
