@@ -831,7 +831,7 @@ namespace VALLAREX.Windows.Forms {
                     _dblAcc = _dblAcc * _dblSec / 100;
                     break;
                 case "/":
-                    _dblAcc = _dblAcc * _dblSec / 100;
+                    _dblAcc = _dblAcc / _dblSec * 100;
                     break;
             }
             _strOper = "=";
@@ -890,7 +890,7 @@ namespace VALLAREX.Windows.Forms {
         }
 
         private void bt_ms_Click(object sender, EventArgs e) {
-            _memory = Double.Parse(textBox1.Text);
+            _memory = textBox1.Text.Length == 0 ? 0 : Double.Parse(textBox1.Text);
             _dblSec = 0;
             lb_memory.Text = "M";
             textBox1.Focus();
@@ -898,7 +898,7 @@ namespace VALLAREX.Windows.Forms {
         }
 
         private void bt_mPlus_Click(object sender, EventArgs e) {
-            _memory += Double.Parse(textBox1.Text);
+            _memory += textBox1.Text.Length == 0 ? 0 : Double.Parse(textBox1.Text);
             _blnClear = true;
             lb_memory.Text = "M";
             textBox1.Focus();
@@ -910,7 +910,7 @@ namespace VALLAREX.Windows.Forms {
         }
 
         private void bt_invSign_Click(object sender, EventArgs e) {
-            double nValue = Double.Parse(textBox1.Text);
+            double nValue = textBox1.Text.Length == 0 ? 0 : Double.Parse(textBox1.Text);
             nValue = 0 - nValue;
             _dblSec = nValue;
             textBox1.Text = nValue.ToString();
@@ -931,7 +931,7 @@ namespace VALLAREX.Windows.Forms {
         }
 
         private void bt_sqrt_Click(object sender, EventArgs e) {
-            double nValue = Double.Parse(textBox1.Text);
+            double nValue = textBox1.Text.Length == 0 ? 0 : Double.Parse(textBox1.Text);
             if (nValue > 0) {
                 nValue = Math.Sqrt(nValue);
                 _dblSec = nValue;
