@@ -126,6 +126,7 @@ namespace VALLAREX.Configuration
         public bool LoadDocument(string documentPathname)
         {
 			bool     returnCode = true;
+			string   previousDocumentName = _documentName;
  
             pf_Write("Enter load document");
 
@@ -178,6 +179,7 @@ namespace VALLAREX.Configuration
             }
             catch(XmlException xmlE)
             {   
+                _documentName = previousDocumentName;
                 // Line and position are filled only for parse errors. For other failures the
                 // earlier values in errorRT remain.
                 this._errorRT.errorMessage = xmlE.ToString();
@@ -188,6 +190,7 @@ namespace VALLAREX.Configuration
             }
             catch(Exception e)
             {
+                _documentName = previousDocumentName;
                 this._errorRT.errorMessage     = e.ToString();
                 this._errorRT.errorSource      = e.Source;
                 returnCode = false;
@@ -198,9 +201,9 @@ namespace VALLAREX.Configuration
         }
 
 		/// <summary>
-		/// Writes the DOM back to the path of the last LoadDocument call. The write happens under
-		/// the shared static lock of VALLAREXConfigStorage, so saves from different instances do
-		/// not overlap.
+		/// Writes the DOM back to the path of the last successful LoadDocument call. The write
+		/// happens under the shared static lock of VALLAREXConfigStorage, so saves from different
+		/// instances do not overlap.
 		/// </summary>
 		public bool SaveDocument()
 		{
