@@ -154,16 +154,23 @@ namespace VALLAREX.Configuration
 
 		public object GetKey(string pSectionName, string pKeyName)
 		{
-			RegistryKey currentSection;
-			if ((pSectionName != null) && (pSectionName != string.Empty))
+			try
 			{
-				currentSection = this._currentKey.OpenSubKey(pSectionName, true);
+				RegistryKey currentSection;
+				if ((pSectionName != null) && (pSectionName != string.Empty))
+				{
+					currentSection = this._currentKey.OpenSubKey(pSectionName, true);
+				}
+				else
+				{
+					currentSection = this._currentKey;
+				}
+				return currentSection.GetValue(pKeyName);
 			}
-			else
+			catch (Exception ex)
 			{
-				currentSection = this._currentKey;
+				throw new ConfigurationException("Inner error", ex);
 			}
-			return currentSection.GetValue(pKeyName);
 		}
 
 		/// <summary>
