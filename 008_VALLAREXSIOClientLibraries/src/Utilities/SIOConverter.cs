@@ -61,6 +61,8 @@ namespace VALLAREX.SIO.Client.Libraries.Utilities
 				}
 				#region ciclo di definizione dei menu'
 				FileStream sFile = File.OpenRead(sPathFile);
+				try
+				{
 				byte[] buffer = new byte[LIMBO_RECORD_SIZE];
 
 				// The first record defines window geometry, the program code and the first
@@ -256,6 +258,11 @@ namespace VALLAREX.SIO.Client.Libraries.Utilities
 							}
 						}
 					}
+				}
+				}
+				finally
+				{
+					sFile.Close();
 				}
 				#endregion
 				Directory.CreateDirectory(Path.GetDirectoryName(pPathFileXML));
