@@ -37,7 +37,7 @@ namespace VALLAREX.SIO.Client.Libraries.Utilities
             public uint th32ParentProcessID;
             public int pcPriClassBase;
             public uint dwFlags;
-            [MarshalAs(UnmanagedType.ByValTStr, SizeConst = 256)]
+            [MarshalAs(UnmanagedType.ByValTStr, SizeConst = 260)]
             public string szExeFile;
         }
 
@@ -564,6 +564,8 @@ namespace VALLAREX.SIO.Client.Libraries.Utilities
                 lineaAttuale++;
             }
 			//sono arrivato alla linea  dove ho errore: leggo la linea
+			try
+			{
 			str = pStreamReader.ReadLine();
 			//individuo gli indici di  '<' e '>'
 			int indiceApertura_delimtag = str.IndexOf('<');
@@ -590,6 +592,14 @@ namespace VALLAREX.SIO.Client.Libraries.Utilities
 			}
 			str = str1 + finaleStr2 + str3;
 			sWriter.WriteLine(str);
+			}
+			catch
+			{
+				pStreamReader.Close();
+				sWriter.Close();
+				System.IO.File.Copy(pCopyQ, pFilePath, true);
+				throw;
+			}
 			str = pStreamReader.ReadToEnd();
 			sWriter.WriteLine(str);
 			pStreamReader.Close();
