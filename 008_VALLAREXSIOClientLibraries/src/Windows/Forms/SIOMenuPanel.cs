@@ -448,8 +448,12 @@ namespace VALLAREX.SIO.Client.Libraries.Windows.Forms
                     if (this._timer != null)
                     {
                         this._lb_numScelta.Enabled = true;
-                        // Handlers are added each time SetRow runs, so setting the same row again
-                        // adds them again and one click raises more than one event.
+                        // Handlers from an earlier SetRow on the same row are removed first, so
+                        // each is attached once and one click raises one event.
+                        this._lb_numScelta.MouseEnter -= new EventHandler(backGround_MouseEnter);
+                        this._lb_numScelta.MouseLeave -= new EventHandler(backGround_MouseLeave);
+                        this._lb_numScelta.MouseMove -= new MouseEventHandler(backGround_MouseMove);
+                        this._lb_numScelta.Click -= new EventHandler(RowClick);
                         this._lb_numScelta.MouseEnter += new EventHandler(backGround_MouseEnter);
                         this._lb_numScelta.MouseLeave += new EventHandler(backGround_MouseLeave);
                         this._lb_numScelta.MouseMove += new MouseEventHandler(backGround_MouseMove);
@@ -462,6 +466,7 @@ namespace VALLAREX.SIO.Client.Libraries.Windows.Forms
                 {
                     if (this._timer != null)
                     {
+                        this._lb_numScelta.MouseEnter -= new EventHandler(EnableSubMenu);
                         this._lb_numScelta.MouseEnter += new EventHandler(EnableSubMenu);
                     }
                 }
@@ -493,6 +498,10 @@ namespace VALLAREX.SIO.Client.Libraries.Windows.Forms
                     this._lb_voce.Enabled = true;
                     if (this._timer != null)
                     {
+                        this._lb_voce.MouseEnter -= new EventHandler(backGround_MouseEnter);
+                        this._lb_voce.MouseLeave -= new EventHandler(backGround_MouseLeave);
+                        this._lb_voce.MouseMove -= new MouseEventHandler(backGround_MouseMove);
+                        this._lb_voce.Click -= new EventHandler(RowClick);
                         this._lb_voce.MouseEnter += new EventHandler(backGround_MouseEnter);
                         this._lb_voce.MouseLeave += new EventHandler(backGround_MouseLeave);
                         this._lb_voce.MouseMove += new MouseEventHandler(backGround_MouseMove);
@@ -504,6 +513,7 @@ namespace VALLAREX.SIO.Client.Libraries.Windows.Forms
                 {
                     if (this._timer != null)
                     {
+                        this._lb_voce.MouseEnter -= new EventHandler(EnableSubMenu);
                         this._lb_voce.MouseEnter += new EventHandler(EnableSubMenu);
                     }
                 }
@@ -522,6 +532,10 @@ namespace VALLAREX.SIO.Client.Libraries.Windows.Forms
                     if (this._timer != null)
                     {
                         this._pb.Enabled = true;
+                        this._pb.MouseEnter -= new EventHandler(backGround_MouseEnter);
+                        this._pb.MouseLeave -= new EventHandler(backGround_MouseLeave);
+                        this._pb.MouseMove -= new MouseEventHandler(backGround_MouseMove);
+                        this._pb.Click -= new EventHandler(RowClick);
                         this._pb.MouseEnter += new EventHandler(backGround_MouseEnter);
                         this._pb.MouseLeave += new EventHandler(backGround_MouseLeave);
                         this._pb.MouseMove += new MouseEventHandler(backGround_MouseMove);
@@ -533,6 +547,7 @@ namespace VALLAREX.SIO.Client.Libraries.Windows.Forms
                 {
                     if (this._timer != null)
                     {
+                        this._pb.MouseEnter -= new EventHandler(EnableSubMenu);
                         this._pb.MouseEnter += new EventHandler(EnableSubMenu);
                     }
                 }
@@ -784,8 +799,8 @@ namespace VALLAREX.SIO.Client.Libraries.Windows.Forms
         }
 
         /// <summary>
-        /// Moves the highlight to the next non-separator entry, wrapping between 1 and 14. With
-        /// pFirstTime set, Down keeps the current entry unless it is a separator.
+        /// Moves the highlight to the next non-separator entry, wrapping between 1 and the last
+        /// entry. With pFirstTime set, Down keeps the current entry unless it is a separator.
         /// </summary>
         public void SelNextPos(Direction pDirection, bool pFirstTime)
         {
@@ -815,7 +830,8 @@ namespace VALLAREX.SIO.Client.Libraries.Windows.Forms
                         trovato = true;
                     }
 
-                    if(next >= SIOMenuPanel.NUM_ROW)
+                    if(next >= SIOMenuPanel.NUM_ROW ||
+                        (next > this._current.Count && startPos <= this._current.Count))
                     {
                         next = 1;
                         trovato = true;
@@ -833,14 +849,19 @@ namespace VALLAREX.SIO.Client.Libraries.Windows.Forms
                     --next;
                     if (next <= 0)
                     {
-                        // Up wraps to 14 even with fewer entries; the range check below then stops
-                        // on that row.
+                        // Up wraps to the last entry when the start lies in the list, else to 14,
+                        // where the range check below then stops.
                         next = 14;
+                        if (startPos <= this._current.Count)
+                        {
+                            next = this._current.Count;
+                        }
                     }
                 }
 			
 
-                // A row past the end of the list stops the scan, so it can land on an empty row.
+                // A row past the end of the list stops the scan; after the wraps above this happens
+                // only when the start itself lies past the list.
                 if(next > 0 && (next - 1) < this._current.Count)
 		        {
                     try
