@@ -224,8 +224,8 @@ namespace VALLAREX.SIO.Client.Libraries.Windows.Forms
 		{
 			System.Collections.ArrayList voci = _main.GetSubMenu(pRow);
 			
-			// The first call creates and places the right panel. Only later calls refresh Current
-			// and move it back beside _main when _main has shifted vertically.
+			// The first call creates and places the right panel. Every call sets Current; later
+			// calls also move it back beside _main when _main has shifted vertically.
 			if(_right == null)
 			{
 				_right = new SIOMenuPanel();
@@ -236,6 +236,7 @@ namespace VALLAREX.SIO.Client.Libraries.Windows.Forms
 				_right.Visible = false;
 				Control pContainer = _main.Parent;
 				pContainer.Controls.Add(_right);
+				_right.Current = voci.GetRange(1, voci.Count -1);
 			}
 			else
 			{
