@@ -222,9 +222,10 @@ namespace VALLAREX.SIO.Client.Libraries.Windows.Forms
 		{
 			if(_owner != null) _form.Owner = _owner;
 			_form.StartPosition = System.Windows.Forms.FormStartPosition.Manual;
-			// Centres on Owner. Without SetOwner and with no owner set earlier, Owner is null and
-			// this throws.
-			_form.Location = new Point(_form.Owner.Location.X + (_form.Owner.Width - _form.Width) / 2, _form.Owner.Location.Y + (_form.Owner.Height - _form.Height) / 2);
+			// Centres on Owner. Without SetOwner and with no owner set earlier, the form is centred
+			// on the screen.
+			if(_form.Owner != null) _form.Location = new Point(_form.Owner.Location.X + (_form.Owner.Width - _form.Width) / 2, _form.Owner.Location.Y + (_form.Owner.Height - _form.Height) / 2);
+			else _form.StartPosition = System.Windows.Forms.FormStartPosition.CenterScreen;
 			_form.Show();
 			System.Windows.Forms.Application.DoEvents();
 		}
