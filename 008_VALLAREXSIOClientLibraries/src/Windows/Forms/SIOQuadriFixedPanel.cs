@@ -180,6 +180,8 @@ namespace VALLAREX.SIO.Client.Libraries.Windows.Forms
 			parentGraphics.DrawLine(pen,new Point(this.Left-PAD,this.Bottom),new Point(this.Left,this.Bottom+PAD));
 			parentGraphics.DrawLine(pen,new Point(this.Right,this.Bottom+PAD),new Point(this.Right+PAD,this.Bottom));
 			parentGraphics.DrawLine(pen,new Point(this.Right,this.Top-PAD),new Point(this.Right+PAD, this.Top));
+			pen.Dispose();
+			parentGraphics.Dispose();
 		}
 	}
 }
