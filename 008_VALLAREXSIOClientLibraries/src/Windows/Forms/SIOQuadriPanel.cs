@@ -114,6 +114,7 @@ namespace VALLAREX.SIO.Client.Libraries.Windows.Forms
         }
         protected override void OnVisibleChanged(EventArgs e)
         {
+            base.OnVisibleChanged(e);
         }
         #endregion
         #region <Various drawing functions>
@@ -148,6 +149,8 @@ namespace VALLAREX.SIO.Client.Libraries.Windows.Forms
             g1.DrawLine(p1, new Point(Left - pad, Bottom), new Point(Left, Bottom + pad));
             g1.DrawLine(p1, new Point(Right, Bottom + pad), new Point(Right + pad, Bottom));
             g1.DrawLine(p1, new Point(Right, Top - pad), new Point(Right + pad, Top));
+            p1.Dispose();
+            g1.Dispose();
           
         }
         #endregion
