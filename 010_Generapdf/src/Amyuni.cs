@@ -32,6 +32,9 @@ namespace Generapdf
         // Variabile del documento PDF da creare
         private IacDocument _DocumentoPdf;
 
+        // Stream file su cui viene salvato il documento PDF.
+        private FileStream _StreamPdf;
+
         // Variabile publica che conterra la matrice con i campi da stampare.
         public string[,] _CampiValori;
 
@@ -60,10 +63,10 @@ namespace Generapdf
                 _DocumentoPdf.InitBlank();
 
                 // Creazione stream file per il salvataggio documento pdf.
-                FileStream fsdoc = new FileStream(psFileOutput, FileMode.Create, FileAccess.Write, FileShare.Read);
+                _StreamPdf = new FileStream(psFileOutput, FileMode.Create, FileAccess.Write, FileShare.Read);
 
                 // Configurazione richiesta al Driver PDF Creator
-                _DocumentoPdf.StartSave(fsdoc, IacFileSaveOption.acFileSaveView);
+                _DocumentoPdf.StartSave(_StreamPdf, IacFileSaveOption.acFileSaveView);
 
                 // On failure the error is shown to the user and false is returned, so callers must
                 // check the result rather than expect an exception.
@@ -78,6 +81,13 @@ namespace Generapdf
             {
                 //personalizzo l'errore
                 MessageBox.Show(Err.Message);
+            }
+
+            // Chiusura dello stream file se l'inizializzazione non e' riuscita.
+            if (_StreamPdf != null)
+            {
+                _StreamPdf.Dispose();
+                _StreamPdf = null;
             }
 
             return false;
@@ -97,6 +107,13 @@ namespace Generapdf
 
                 //Distruzione del documento
                 _DocumentoPdf.Dispose();
+
+                // Chiusura stream file del documento pdf.
+                if (_StreamPdf != null)
+                {
+                    _StreamPdf.Dispose();
+                    _StreamPdf = null;
+                }
                
                 //Stoppa la libreria
                 acPDFCreatorLib.Terminate();
