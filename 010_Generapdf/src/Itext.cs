@@ -781,7 +781,9 @@ namespace Generapdf
                     _Picture.ScaleAbsolute(_nDXPosX - _nSXPosX, _nSXPosY - _nDXPosY);
 
                     _Picture.SetAbsolutePosition(_nSXPosX, _nDXPosY);             
+                    _PdfContentByte.EndText();
                     _PdfContentByte.AddImage(_Picture);
+                    _PdfContentByte.BeginText();
 
                     //Rilascio l'immagine
                     _Picture = null;

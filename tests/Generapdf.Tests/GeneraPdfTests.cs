@@ -66,6 +66,12 @@ namespace Generapdf.Tests
             Assert.Contains("(Verticale)", page1);
             Assert.Contains("(DEMO   DEMO)", page1);
             Assert.Contains(" Do", page1); // the template and the image are drawn as XObjects
+            bool inText = false;
+            foreach (string op in page1.Split(new[] { ' ', '\n', '\r' }, StringSplitOptions.RemoveEmptyEntries))
+            {
+                if (op == "BT" || op == "ET") inText = op == "BT";
+                Assert.False(inText && op == "Do", "an XObject drawn inside a text object"); // invalid page content
+            }
             Assert.Contains("(Seconda pagina)", page2);
             Assert.DoesNotContain("Prima", page2);
             PdfDictionary xobjects = reader.GetPageN(1).GetAsDict(PdfName.Resources).GetAsDict(PdfName.Xobject);
