@@ -571,12 +571,19 @@ namespace Generapdf
 
 
                     // The layout is reloaded after the fields are read, just before the page is
-                    // written. The result of LeggiFileTabulazioni is ignored here.
+                    // written. If LeggiFileTabulazioni fails, the job stops here.
                     if (CambiataTabulazione)
                     {
                         // File Tabulazioni cambiato leggo il nuovo
 
-                        LeggiFileTabulazioni();
+                        if (LeggiFileTabulazioni() == false)
+                        {
+                            _NomeFileTabulazioni = "";
+
+                            _srFileJobStampa.Close();
+
+                            return false;
+                        }
 
                     }
 
