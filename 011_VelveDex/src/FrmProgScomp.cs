@@ -319,6 +319,10 @@ namespace VelveDex
 					do
 					{
 						bytesRec = sender.Receive(bytes);
+						if (bytesRec == 0)
+						{
+							throw new SocketException((int)SocketError.ConnectionReset);
+						}
 						strMessaggio = Encoding.ASCII.GetString(bytes, 0, bytesRec);
 						strMessaggio = strData + strMessaggio;
 						int indice = strMessaggio.LastIndexOf("<EOF>");
@@ -708,16 +712,30 @@ namespace VelveDex
 					do
 					{
 						numReceived = handler.Receive(bytes);
+						if (numReceived == 0)
+						{
+							throw new SocketException((int)SocketError.ConnectionReset);
+						}
 						numRead += numReceived;
 						if (bPrimo)
 						{
 							bPrimo = false;
 
+							while (numReceived < DIM_STR_BYTE_FILE)
+							{
+								int numAltri = handler.Receive(bytes, numReceived, bytes.Length - numReceived, SocketFlags.None);
+								if (numAltri == 0)
+								{
+									throw new SocketException((int)SocketError.ConnectionReset);
+								}
+								numReceived += numAltri;
+							}
+							numRead = numReceived;
 							strMessaggio = Encoding.ASCII.GetString(bytes, 0, numReceived);
 							dimFile = Convert.ToInt64(strMessaggio.Substring(0, DIM_STR_BYTE_FILE));
-							if (numRead > 10)
+							numRead -= DIM_STR_BYTE_FILE;
+							if (numRead > 0)
 							{
-								numRead -= DIM_STR_BYTE_FILE;
 								strMessaggio = strMessaggio.Substring(DIM_STR_BYTE_FILE, (int)numRead);
 								localFile.Write(bytes, DIM_STR_BYTE_FILE, (int)numRead);
 							}

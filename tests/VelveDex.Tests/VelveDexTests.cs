@@ -102,6 +102,21 @@ namespace VelveDex.Tests
         }
 
         [Fact]
+        public void ServiceGoneDuringTheUpdate_EndsWith101()
+        {
+            Eula();
+            Assert.Equal(-101, VelveDex(() =>
+            {
+                // the service stops while the licence agreement is shown; the answer finds the connection closed
+                Esegui("xdotool", "search --sync --onlyvisible --name \"^Contratto di licenza$\"");
+                _servizio.Kill();
+                _servizio.WaitForExit();
+                Premi("Contratto di licenza", "&Accetto");
+            }));
+            Assert.Equal("vecchio", Leggi("bin/a.dll"));
+        }
+
+        [Fact]
         public void FilesInUse_AreListedAndTheUserGoesOn()
         {
             string aDll = Path.Combine(_prodotto, "bin", "a.dll");
