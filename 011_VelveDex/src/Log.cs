@@ -43,6 +43,8 @@ namespace VelveDex
         }
         public void Close()
         {
+            if (_fileLog == null)
+                return;
             _fileLog.Close();
             _fileLog.Dispose();
         }
