@@ -123,6 +123,26 @@ namespace VALLAREX.Conversions
 		}
 
         /// <summary>
+        /// Opens the resolve log for appending, shared with other threads; if it cannot be
+        /// opened, a null stream is returned so resolving goes on without the log.
+        /// </summary>
+        private static Stream OpenResolveLog(string fileName)
+        {
+            try
+            {
+                return new FileStream(fileName, FileMode.Append, FileAccess.Write, FileShare.ReadWrite);
+            }
+            catch (IOException)
+            {
+                return Stream.Null;
+            }
+            catch (UnauthorizedAccessException)
+            {
+                return Stream.Null;
+            }
+        }
+
+        /// <summary>
         /// Resolves an assembly that was not found beside the executable.
         /// The 3rd party folders are looked in first, then the local kit folders
         /// and last the dirstudio folders, each in shared and server flavors.
@@ -168,10 +188,18 @@ namespace VALLAREX.Conversions
             if (File.Exists(fileName) && 
                 DateTime.Now - File.GetLastWriteTime(fileName) > new TimeSpan(30, 0, 0, 0))
             {
-                File.Delete(fileName);
+                try
+                {
+                    File.Delete(fileName);
+                }
+                catch (IOException)
+                {
+                }
+                catch (UnauthorizedAccessException)
+                {
+                }
             }
-            using (FileStream fileAppend = new FileStream(fileName,
-                                             FileMode.Append, FileAccess.Write))
+            using (Stream fileAppend = OpenResolveLog(fileName))
             {
                 using (StreamWriter sw = new StreamWriter(fileAppend))
                 {
