@@ -130,8 +130,8 @@ namespace VALLAREX.UpdateGraf
 				FileInfo = Array.ConvertAll(System.IO.Directory.GetFiles(Sorgente), f => f.Replace('/', '\\'));
 				for (int fi = 0; fi <= FileInfo.GetUpperBound(0); fi++) {
 					// Raised before the copy, so a listener sees the bare file name even if the
-					// copy then fails; with no handler attached this throws.
-					FileCopied.Invoke( FileInfo[fi].Substring(FileInfo[fi].LastIndexOf('\\') + 1));
+					// copy then fails; with no handler attached it is skipped.
+					if (FileCopied != null) FileCopied.Invoke( FileInfo[fi].Substring(FileInfo[fi].LastIndexOf('\\') + 1));
 					if (File.Exists(Destinazione + FileInfo[fi].Substring(FileInfo[fi].LastIndexOf('\\')))) {
 						// Resetting attributes to Archive clears read-only, which would otherwise
 						// make the overwriting copy below fail.
