@@ -68,9 +68,16 @@ namespace VALLAREX.UpdateGraf
 					}
 				}
 
-        // GetPathDest runs before _logfile is created here, so any failure there lands in the
-        // catch with the log writer still unset.
-        GetPathDest();
+        // GetPathDest runs before _logfile is created here, so a failure there is shown and
+        // setup of the writers still continues.
+        try
+        {
+          GetPathDest();
+        }
+        catch (Exception exPath)
+        {
+          MessageBox.Show(exPath.Message);
+        }
 
         txtDstPath.Text = pathDst;
 
@@ -320,9 +327,15 @@ namespace VALLAREX.UpdateGraf
 					}
 					else
 					{
-						// A failed record extraction is logged only; the folder copy still runs
-						// and the run is reported as successful.
+						// A failed record extraction is logged and reported; the folder copy is
+						// skipped and the failure state is written.
 						_logfile.WriteMessage("Elaborazioni anagrafiche (ExecGetAnag) completata con errore" ,"INF");
+						MessageBox.Show("Elaborazioni anagrafiche completata con errore", Application.ProductName, MessageBoxButtons.OK, MessageBoxIcon.Hand);
+						btnavanti.Enabled = true;
+						btnesci.Enabled = true;
+						pnlA.Enabled = true;
+						_statusfile.WriteMessage(returnState, "");
+						return;
 					}
 
                                         #endregion

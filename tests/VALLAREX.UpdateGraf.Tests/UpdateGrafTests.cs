@@ -289,7 +289,7 @@ namespace VALLAREX.UpdateGraf.Tests
         }
 
         [Fact]
-        public void JobB_RunsTMBPAndReadsTheProductsUpToTheJetRead_ThenCopiesTheArchives()
+        public void JobB_RunsTMBPAndReadsTheProductsUpToTheJetRead_ThenStopsBeforeCopyingTheArchives()
         {
             LayOut("b");
             Write(m_Src, "migrainf.ini", "[Versioning]\r\n");
@@ -300,7 +300,7 @@ namespace VALLAREX.UpdateGraf.Tests
 
             Start();
             Execute(true);
-            // Mono has no OleDb: the Jet read fails, the import and export report it, the archives are copied all the same
+            // Mono has no OleDb: the Jet read fails, the import and export report it, and the run stops with the failure
             Answer("Attenzione", "OK");
             Answer("Migrazione Grafici", "OK");
             Answer("Migrazione Grafici", "OK");
@@ -313,8 +313,8 @@ namespace VALLAREX.UpdateGraf.Tests
             Assert.Contains("Errore nel rilevamento anagrafiche (Avvia Import)OleDb is not implemented.", log);
             Assert.Contains("Elaborazioni anagrafiche (ExecGetAnag) completata con errore", log);
             Assert.DoesNotContain("Avvio importazione anagrafiche", log);
-            Assert.Equal("tm", Read(m_Dst, "WK/TM/T/ditte.dat"));
-            Assert.Equal("1", File.ReadAllText(m_Status).Trim());
+            Assert.False(File.Exists(Path.Combine(m_Dst, "WK", "TM", "T", "ditte.dat")));
+            Assert.Equal("0", File.ReadAllText(m_Status).Trim());
         }
 
         [Fact]
