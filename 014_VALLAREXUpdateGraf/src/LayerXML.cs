@@ -24,9 +24,9 @@ namespace VALLAREX.UpdateGraf
         #region fields
 
         /// <summary>
-        /// Only pf_UpdateFile takes this lock. Navigate, DeleteNode and the save methods run
-        /// without it, so a reload from the watcher thread can swap _XMLDom while one of them is
-        /// walking the old document.
+        /// pf_UpdateFile takes the writer lock, and VALLAREXConfigStorage holds this lock around
+        /// each Navigate and DeleteNode, so a reload from the watcher thread cannot swap _XMLDom
+        /// while one of them is walking the document.
         /// </summary>
         internal ReaderWriterLock ReaderWriterLock = new ReaderWriterLock();
         private XmlDocument     _XMLDom;                      //reference to XMLDOM document used
@@ -117,7 +117,7 @@ namespace VALLAREX.UpdateGraf
                 pf_Write("xmldoc loaded ");
 
                 // Set the FileSystemWatcher properties.
-                m_FileSystemWatcher.Path = Path.GetDirectoryName(_documentName);
+                m_FileSystemWatcher.Path = Path.GetDirectoryName(Path.GetFullPath(_documentName));
                 m_FileSystemWatcher.Filter = Path.GetFileName(_documentName);
                 m_FileSystemWatcher.NotifyFilter = NotifyFilters.LastWrite;
 
@@ -276,9 +276,9 @@ namespace VALLAREX.UpdateGraf
         /// <summary>
         /// An empty section name deletes the whole product, an empty key deletes the section, and
         /// an empty attribute deletes the key. Otherwise it deletes the first matching Attribute
-        /// element. Each delete saves at once. Returns false when nothing matched, and also on any
-        /// exception, including a null argument or a child without a name attribute, with errorRT
-        /// left untouched.
+        /// element. Each delete saves at once, and a failed save returns false. Returns false when
+        /// nothing matched, and also on any exception, including a null argument or a child without
+        /// a name attribute, with errorRT left untouched.
         /// </summary>
         public bool DeleteNode(string lpProductName, string lpSectionName, string lpKeyName, string lpAttributeName)
         {
@@ -308,16 +308,10 @@ namespace VALLAREX.UpdateGraf
                                 #region deleteProduct
                                 if (lpSectionName.ToString().Trim() == "")
                                 {
-                                    // This lookup matches the name exactly, while the loop above
-                                    // ignores case. For "App" against a stored "app", the XPath
-                                    // finds nothing, RemoveChild runs on null, and the call
-                                    // returns false. A name containing an apostrophe breaks the
-                                    // expression the same way.
-                                    string xpathExpression = "/VallarexConfig/Product[@name='" + lpProductName + "']";
-                                    nodeProduct = _XMLDom.SelectSingleNode(xpathExpression);
+                                    // The product matched by the loop above, ignoring case, is
+                                    // the one removed.
                                     nodeProduct.ParentNode.RemoveChild(nodeProduct);
-                                    SaveDocument();
-                                    return true;
+                                    return SaveDocument();
                                 }
                                 #endregion deleteProduct
                                 for (int sectionIndex = 0; sectionIndex < nodeProduct.ChildNodes.Count; sectionIndex++)
@@ -329,14 +323,10 @@ namespace VALLAREX.UpdateGraf
                                         #region deleteSection
                                         if (lpKeyName.Trim() == "")
                                         {
-                                            // Same case-sensitive lookup as for the product, so it
-                                            // can miss the section the loop matched and fall into
-                                            // the catch.
-                                            string xpathExpression = "Section[@name='" + lpSectionName + "']";
-                                            nodeSection = nodeProduct.SelectSingleNode(xpathExpression);
+                                            // The section matched by the loop above, ignoring case,
+                                            // is the one removed.
                                             nodeSection.ParentNode.RemoveChild(nodeSection);
-                                            SaveDocument();
-                                            return true;
+                                            return SaveDocument();
                                         }
                                         #endregion deleteSection
                                         for (int keyIndex = 0; keyIndex < nodeSection.ChildNodes.Count; keyIndex++)
@@ -347,11 +337,8 @@ namespace VALLAREX.UpdateGraf
                                             {
                                                 if (lpAttributeName.Trim() == "")
                                                 {
-                                                    string xpathExpression = "Key[@name='" + lpKeyName + "']";
-                                                    nodeKey = nodeSection.SelectSingleNode(xpathExpression);
                                                     nodeKey.ParentNode.RemoveChild(nodeKey);
-                                                    SaveDocument();
-                                                    return true;
+                                                    return SaveDocument();
                                                 }
                                                 #region deleteAttribute
                                                 for (int j = 0; j <= nodeKey.ChildNodes.Count - 1; j++)
@@ -368,8 +355,7 @@ namespace VALLAREX.UpdateGraf
                                                                 // The method returns straight after the removal, so
                                                                 // the shifted child indexes are never read again.
                                                                 nodeKey.ChildNodes[j].ParentNode.RemoveChild(nodeKey.ChildNodes[j]);
-                                                                SaveDocument();
-                                                                return true;
+                                                                return SaveDocument();
                                                             }
                                                         }
                                                     }
@@ -502,7 +488,10 @@ namespace VALLAREX.UpdateGraf
                                                                     if (modality == (int)NavigationModality.nmWrite)
                                                                     {
                                                                         nodeKey.ChildNodes.Item(r).Attributes.GetNamedItem(LC_VALUE).Value = attributeValue;
-                                                                        SaveDocument();
+                                                                        if (!SaveDocument())
+                                                                        {
+                                                                            return false;
+                                                                        }
                                                                     }
                                                                     returnCode = true;
 
@@ -542,8 +531,7 @@ namespace VALLAREX.UpdateGraf
                                                         {
                                                             nodeKey.AppendChild(localNodeAttribute);
                                                         }
-                                                        SaveDocument();
-                                                        returnCode = true;
+                                                        returnCode = SaveDocument();
 
                                                         pf_Write("exit ok 2");
                                                         return returnCode;
@@ -575,8 +563,7 @@ namespace VALLAREX.UpdateGraf
                                                 nodeNewAttribute.Attributes.SetNamedItem(mgfwLocalAttribute);
                                                 nodeKey.AppendChild(nodeNewAttribute);
 
-                                                SaveDocument();
-                                                returnCode = true;
+                                                returnCode = SaveDocument();
 
                                                 pf_Write("exit ok 3");
                                                 return returnCode;
@@ -611,8 +598,7 @@ namespace VALLAREX.UpdateGraf
                                     nodeNewAttribute.Attributes.SetNamedItem(mgfwLocalAttribute);
                                     nodeKey.AppendChild(nodeNewAttribute);
 
-                                    SaveDocument();
-                                    returnCode = true;
+                                    returnCode = SaveDocument();
 
                                     pf_Write("exit ok 4");
                                     return returnCode;
@@ -653,8 +639,7 @@ namespace VALLAREX.UpdateGraf
                             nodeNewAttribute.Attributes.SetNamedItem(mgfwLocalAttribute);
                             nodeKey.AppendChild(nodeNewAttribute);
 
-                            SaveDocument();
-                            returnCode = true;
+                            returnCode = SaveDocument();
 
                             pf_Write("exit ok 5");
                             return returnCode;
