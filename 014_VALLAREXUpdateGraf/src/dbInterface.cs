@@ -649,9 +649,7 @@ namespace VALLAREX.UpdateGraf
 					if (_dtTM["tipo_sogg"].ToString() != "3")
 					{
 						StringTM = StringTM + "1";
-						// Unlike the other exports, the fiscal code is not padded to 16, so a
-						// shorter code shifts every later field.
-						StringTM = StringTM + _dtTM["cod_fisc_p"].ToString();
+						StringTM = StringTM + _dtTM["cod_fisc_p"].ToString().PadRight(16, ' ');
 						StringTM = StringTM + " ".PadRight(11, ' ');
 						StringTM = StringTM + NormalizeString(_dtTM["Denom"].ToString().PadRight(50, ' ')).Substring(0,50);
 					}
@@ -663,7 +661,7 @@ namespace VALLAREX.UpdateGraf
 							StringTM = string.Empty;
 						else
 						{
-							StringTM = StringTM + _dtTM["cod_fisc_p"].ToString();
+							StringTM = StringTM + _dtTM["cod_fisc_p"].ToString().PadRight(16, ' ');
 							StringTM = StringTM + " ".PadRight(11, ' ');
 							StringTM = StringTM + NormalizeString(_dtTM["Cognome"].ToString().PadRight(30, ' ') + " " + _dtTM["nome"].ToString().PadRight(19, ' '));
 							StringTM = StringTM + _dtTM["NATO_A"].ToString().PadRight(35, ' ').Substring(0,35);
@@ -3121,9 +3119,7 @@ namespace VALLAREX.UpdateGraf
 			}
 			catch
 			{
-				// As in ExportIndSocioTM, a failure returns the record built so far and not an
-				// empty string.
-				sTmp = string.Empty;
+				StringTM = string.Empty;
 			}	
 			return StringTM;
 		}
@@ -3304,9 +3300,7 @@ namespace VALLAREX.UpdateGraf
 			}
 			catch
 			{
-				// An exception leaves whatever part of the record was already built, since only
-				// sTmp is reset.
-				sTmp = string.Empty;
+				StringTM = string.Empty;
 			}	
 			return StringTM;
 		}
@@ -3405,7 +3399,7 @@ namespace VALLAREX.UpdateGraf
 			}
 			catch
 			{
-				sTmp = string.Empty;
+				StringTM = string.Empty;
 			}	
 			return StringTM;
 		}
