@@ -132,11 +132,12 @@ namespace StartLoader
 			setup.CachePath = cachePath;
 			setup.AppDomainInitializerArguments = parametri;
 
+			AppDomain adSetup = null;
 			try
 			{
 				// Crea e esegui il nuovo AppDomain
-				AppDomain adSetup = AppDomain.CreateDomain("Start", AppDomain.CurrentDomain.Evidence, setup);
-				nRetVal = adSetup.ExecuteAssembly(app);
+				adSetup = AppDomain.CreateDomain("Start", AppDomain.CurrentDomain.Evidence, setup);
+				nRetVal = adSetup.ExecuteAssembly(app, parametri);
 				// The domain is unloaded before the cache is deleted, so the shadow-copied
 				// assemblies are no longer loaded when deletion starts.
 				AppDomain.Unload(adSetup);
@@ -153,6 +154,10 @@ namespace StartLoader
 					MessageBoxIcon.Information);
 				
 				// Tenta il cleanup anche in caso di errore
+				if (adSetup != null)
+				{
+					try { AppDomain.Unload(adSetup); } catch { }
+				}
 				DeleteDirectory(cachePath);
 				return 1;
 			}
@@ -254,9 +259,14 @@ namespace StartLoader
 		        // loop repeats until the root itself is gone.
 		        while (Directory.Exists(target_dir))
 		        {
+			        int before = Directory.GetDirectories(target_dir, "*", SearchOption.AllDirectories).Length;
 			        lock (_thisLock)
 			        {
 				        DeleteDirectoryDirs(target_dir);
+			        }
+			        if (Directory.Exists(target_dir) && Directory.GetDirectories(target_dir, "*", SearchOption.AllDirectories).Length == before)
+			        {
+				        break;
 			        }
 		        }
 	        }
