@@ -25,7 +25,15 @@ namespace TestStudiServer
 			// equality with it means the setting is missing and exit code -2 follows.
 			if (pippo != "__default_value__")
 			{
-				IPHostEntry IPHost = Dns.Resolve(pippo);
+				IPHostEntry IPHost;
+				try
+				{
+					IPHost = Dns.Resolve(pippo);
+				}
+				catch (SocketException)
+				{
+					return ERRORE_CONNESSIONE;
+				}
 				// Only the first resolved address is tried; the socket is IPv4, so an IPv6 first
 				// entry fails to connect.
 				IPAddress ipAddress = IPHost.AddressList[0];
@@ -46,7 +54,8 @@ namespace TestStudiServer
 				}
 				catch (Exception)
 				{
-					socket.Shutdown(SocketShutdown.Both);
+					if (socket.Connected)
+						socket.Shutdown(SocketShutdown.Both);
 					socket.Close();
 					return ERRORE_CONNESSIONE;
 				}

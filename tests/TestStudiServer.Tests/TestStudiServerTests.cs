@@ -51,5 +51,11 @@ namespace TestStudiServer.Tests
             Assert.Equal(-1, (int)(sbyte)Run("localhost"));
             Assert.Equal(-2, (int)(sbyte)Run(null));
         }
+
+        [Fact]
+        public void UnknownServerNameGivesMinus1()
+        {
+            Assert.Equal(-1, (int)(sbyte)Run("nessunserver.invalid"));
+        }
     }
 }
