@@ -285,10 +285,9 @@ namespace VALLAREX.Conversions
             {
                 _QryText = new StringBuilder();
                 _QryText.Append(@"ALTER TABLE cosmonet.relazioneoperatore ADD CONSTRAINT fk_relazioneoperatore_operatoreriferimento ");
-                // ON DELETE SET NULL applies to idstudiorel/usernamerel, which are NOT NULL
-                // primary key columns. Deleting a referenced operatore will therefore fail this
-                // action, not clear the row.
-                _QryText.Append(@"FOREIGN KEY (idstudiorel, usernamerel) REFERENCES cosmonet.operatore (idstudio, username) ON UPDATE CASCADE ON DELETE SET NULL;");
+                // idstudiorel/usernamerel are NOT NULL primary key columns, so deleting a
+                // referenced operatore removes the relation row.
+                _QryText.Append(@"FOREIGN KEY (idstudiorel, usernamerel) REFERENCES cosmonet.operatore (idstudio, username) ON UPDATE CASCADE ON DELETE CASCADE;");
                 _Command.CommandText = _QryText.ToString();
                 _Command.ExecuteNonQuery();
             }
