@@ -171,7 +171,10 @@ namespace VALLAREX.Conversions
 
 				// The same chain of replacements is applied to descrizione and to denominazione.
 				// Matching is case-sensitive, so "novit" in lower case is left as it is.
-				val = regex_utilita_q.Replace(dr["descrizione"] as string,"Novità");
+				val = dr["descrizione"] as string;
+				if(val != null)
+				{
+				val = regex_utilita_q.Replace(val,"Novità");
 				val = regex_utilita.Replace(val,"Novità");
 				val = regex_responsabilita_q.Replace(val,"responsabilità");
 				val = regex_responsabilita.Replace(val,"responsabilità");
@@ -179,9 +182,13 @@ namespace VALLAREX.Conversions
 				val = regex_attivita.Replace(val,"Attività");
 				val = regex_notorieta_q.Replace(val,"notorietà");
 				val = regex_notorieta.Replace(val,"notorietà");
+				}
 				al_descrizione.Add(val);
 					
-				val = regex_utilita_q.Replace(dr["denominazione"] as string,"Novità");
+				val = dr["denominazione"] as string;
+				if(val != null)
+				{
+				val = regex_utilita_q.Replace(val,"Novità");
 				val = regex_utilita.Replace(val,"Novità");
 				val = regex_responsabilita_q.Replace(val,"responsabilità");
 				val = regex_responsabilita.Replace(val,"responsabilità");
@@ -189,6 +196,7 @@ namespace VALLAREX.Conversions
 				val = regex_attivita.Replace(val,"Attività");
 				val = regex_notorieta_q.Replace(val,"notorietà");
 				val = regex_notorieta.Replace(val,"notorietà");
+				}
 				al_denominazione.Add(val);
 			}
 
