@@ -262,8 +262,8 @@ namespace VALLAREX.Conversions
 								)
 								WITHOUT OIDS;
 								ALTER TABLE cosmonet.languagesinfo OWNER TO wkiadmin;
-								GRANT ALL ON TABLE cosmonet.istanzaprocesso TO wkiadmin;
-								GRANT SELECT ON TABLE cosmonet.istanzaprocesso TO GROUP wkigroup;
+								GRANT ALL ON TABLE cosmonet.languagesinfo TO wkiadmin;
+								GRANT SELECT ON TABLE cosmonet.languagesinfo TO GROUP wkigroup;
 								";
 				cmd.ExecuteNonQuery();
 
