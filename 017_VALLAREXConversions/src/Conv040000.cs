@@ -98,6 +98,7 @@ namespace VALLAREX.Conversions
 				// Runs only after the commit succeeds, so a rolled-back run never records the new
 				// version.
 				base.Update();
+				result_ok = true;
 			}
 			catch (Exception e)
 			{
@@ -959,8 +960,11 @@ INSERT INTO storm.tiposottomodello (id, idtipomodello, descrizione) VALUES
 							// Recreates the group foreign key so that deleting a group sets
 							// idgruppo to null and changing a group id is restricted. Drop and
 							// create share one try, so a failed drop skips the create.
-							cmd.CommandText = "ALTER TABLE storm.tipomodello DROP CONSTRAINT fk_tipomodello_gruppo";
-							cmd.ExecuteNonQuery();
+							if (_dbh.FKExists("fk_tipomodello_gruppo", "storm", "tipomodello", "storm", "gruppo"))
+							{
+								cmd.CommandText = "ALTER TABLE storm.tipomodello DROP CONSTRAINT fk_tipomodello_gruppo";
+								cmd.ExecuteNonQuery();
+							}
 							
 							_dbh.CreateFK("storm", "tipomodello", "idgruppo", "storm", "gruppo", "id", 
 								"fk_tipomodello_gruppo"
@@ -1097,13 +1101,16 @@ INSERT INTO storm.tiposottomodello (id, idtipomodello, descrizione) VALUES
 						}
 						catch (Exception ex)
 						{ _log.WriteMessage("Exception Received. Log but continue"); _log.WriteException(ex, false); }
-						// Each constraint is dropped and recreated in separate try blocks. If the
-						// drop fails, the create is still attempted under the same name.
+						// Each constraint is dropped, when present, and recreated in separate try blocks.
+						// If the drop fails, the create is still attempted under the same name.
 						try
 						{
-							cmd.CommandText = @"ALTER TABLE studio.scadenzalavoro DROP CONSTRAINT 
+							if (_dbh.FKExists("fk_scadenzalavoro_scadenzalavorogerarchia", "studio", "scadenzalavoro", "studio", "scadenzalavoro"))
+							{
+								cmd.CommandText = @"ALTER TABLE studio.scadenzalavoro DROP CONSTRAINT 
 							fk_scadenzalavoro_scadenzalavorogerarchia";
-							cmd.ExecuteNonQuery();
+								cmd.ExecuteNonQuery();
+							}
 						}
 						catch (Exception ex)
 						{ _log.WriteMessage("Exception Received. Log but continue"); _log.WriteException(ex, false); }
@@ -1117,9 +1124,12 @@ INSERT INTO storm.tiposottomodello (id, idtipomodello, descrizione) VALUES
 						{ _log.WriteMessage("Exception Received. Log but continue"); _log.WriteException(ex, false); }
 						try
 						{
-							cmd.CommandText = @"ALTER TABLE studio.scadenzalavoromodello DROP CONSTRAINT 
+							if (_dbh.FKExists("fk_scadenzalavoromodello_scadenzalavoromodellogerarchia", "studio", "scadenzalavoromodello", "studio", "scadenzalavoromodello"))
+							{
+								cmd.CommandText = @"ALTER TABLE studio.scadenzalavoromodello DROP CONSTRAINT 
 							fk_scadenzalavoromodello_scadenzalavoromodellogerarchia";
-							cmd.ExecuteNonQuery();
+								cmd.ExecuteNonQuery();
+							}
 						}
 						catch (Exception ex)
 						{ _log.WriteMessage("Exception Received. Log but continue"); _log.WriteException(ex, false); }
