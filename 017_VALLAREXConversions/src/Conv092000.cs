@@ -30,7 +30,7 @@ namespace VALLAREX.Conversions
 					string mVersion = _cosmo.GetVersion();
 					// Step 8 runs when the database is on another release or below internal 8 on
 					// this one, then records internal 8 before the remaining deltas run.
-					if (mVersion != "09.20.00" && mInt < 8)
+					if (mVersion != "09.20.00" || mInt < 8)
 					{
 						Upd0008();
 						INTERN = 8;
@@ -67,12 +67,18 @@ namespace VALLAREX.Conversions
 			{
 				if (this._dbh.Connection.ConnectionStringInfo.DbEngineType == DataAccess.Core.DbEngineType.SQLServer)
 				{
-					SmartCommand mSC = _dbh.GetCommand("");
+					// ALTER DATABASE is refused inside a transaction, and the upgrade's is open: the
+					// statement runs on a connection of its own.
+					using (SmartConnection mConn = new SmartConnection(_dbh.Connection.ConnectionStringInfo))
+					{
+						mConn.Open();
+						SmartCommand mSC = mConn.CreateCommand();
 
-					// Closing brackets are doubled so a database name containing "]" stays inside
-					// the bracketed identifier.
-					mSC.CommandText = "ALTER DATABASE [" + _dbh.Connection.Database.Replace("]", "]]") + "] SET RECOVERY " + "SIMPLE";
-					mSC.ExecuteNonQuery();
+						// Closing brackets are doubled so a database name containing "]" stays inside
+						// the bracketed identifier.
+						mSC.CommandText = "ALTER DATABASE [" + _dbh.Connection.Database.Replace("]", "]]") + "] SET RECOVERY " + "SIMPLE";
+						mSC.ExecuteNonQuery();
+					}
 				}
 			}
 		}

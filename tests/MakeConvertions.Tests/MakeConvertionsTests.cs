@@ -155,6 +155,8 @@ namespace MakeConvertions.Tests
                 Assert.Contains("Executing Script bpoint.sql", l_Inst.Log);
                 Assert.Contains("Method Update on class VALLAREX.Conversions.Conv042000 called", l_Inst.Log);
                 Assert.Contains("Method Update on class VALLAREX.Conversions.Conv110200 called", l_Inst.Log);
+                // Release 09.20.00 records its in-code step 8 (on SQL Server the recovery model) as done.
+                Assert.Equal(8, l_Inst.Scalar("SELECT internal FROM cosmonet.version WHERE major = 9 AND minor = 20 AND build = 0"));
                 // Step 05.70.00 gives the studio its archive folder under the product folder.
                 Assert.Equal(Path.Combine(l_Inst.Cosmo, "arc", "sis"), l_Inst.Scalar("SELECT pathsis FROM cosmonet.studio"));
 
