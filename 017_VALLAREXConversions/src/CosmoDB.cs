@@ -613,7 +613,7 @@ namespace VALLAREX.Conversions
 		public bool TableExists(string pSchemaName, string pTableName)
 		{
 			bool ldec = false;
-			string strSQL = "SELECT count(*) FROM pg_tables WHERE schemaname = :schema AND tablename = :table";
+			string strSQL = "SELECT cast(count(*) as int) FROM pg_tables WHERE schemaname = :schema AND tablename = :table";
 			SmartCommand cmd = _dh.GetCommand(strSQL);
 
 			cmd.Parameters.Add(cmd.CreateParameter("schema", SmartDbType.String));
