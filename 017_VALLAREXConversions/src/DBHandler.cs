@@ -125,7 +125,7 @@ namespace VALLAREX.Conversions
 						l_WorkingConnectionStringInfo = new ConnectionStringInfo(ConnectionStringInfo.ReplaceDatabaseInCnString(l_WorkingConnectionStringInfo.ProvidedCnString,p_DataBaseTooVerrideInConnectionStringInfo));
 					}
 
-					_log.WriteMessage("Opening db with connection string=" + l_WorkingConnectionStringInfo.ProvidedCnString);
+					_log.WriteMessage("Opening db with engine=" + l_WorkingConnectionStringInfo.DbEngineType.ToString());
 					_conn = new SmartConnection(l_WorkingConnectionStringInfo);
 					
 
