@@ -49,7 +49,12 @@ namespace VALLAREX.Conversions
 		//
 		~LogWriter() {
 			if(_logWriter != null) {
-				Close();
+				try {
+					Close();
+				}
+				catch (Exception) {
+					// the underlying stream may already have been finalized
+				}
 			}
 		}
 		//
