@@ -81,8 +81,11 @@ namespace VALLAREX.Conversions
                     if (CosmoDB.MakeConvDriver.IsFakeCall == true)
                     {
                         Stopwatch mySW = new Stopwatch();
+                        Exception lThreadExc = null;
                         ThreadStart lts = () =>
                              {
+                               try
+                               {
                                  // None and Asterisk map to StatusUpdateType.Information. Every other
                                  // icon maps to Warning.
                                  if (pMessageBoxIcon == MessageBoxIcon.None || pMessageBoxIcon == MessageBoxIcon.Asterisk)
@@ -93,6 +96,14 @@ namespace VALLAREX.Conversions
                                  {
                                      m_IMakeConvCallBack.ProgressUpdate(ptext, StatusUpdateType.Warning);
                                  }
+                               }
+                               catch (Exception texc)
+                               {
+                                   if (!(texc is ThreadAbortException))
+                                   {
+                                       lThreadExc = texc;
+                                   }
+                               }
                              };
                         Thread lth = new Thread(lts);
                         mySW.Start();
@@ -109,6 +120,10 @@ namespace VALLAREX.Conversions
                         }
                         mySW = null;
                         lth = null;
+                        if (lThreadExc != null)
+                        {
+                            throw lThreadExc;
+                        }
                         lTraceContextProcInvocation.TraceMessage("FakeCall End", System.Diagnostics.TraceEventType.Warning);
                     }
                     else
