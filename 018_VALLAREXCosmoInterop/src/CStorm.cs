@@ -107,8 +107,7 @@ namespace VALLAREX.Cosmo.Interop
 		private string _chiaveRicerca10 = string.Empty;
 
         /// <summary>
-        /// Trademark has a flag, but Reset does not clear it and Clone does not copy the value or
-        /// the flag.
+        /// Trademark has a flag, but Reset does not clear it.
         /// </summary>
         private string _Trademark = "";
 		
@@ -1036,6 +1035,10 @@ namespace VALLAREX.Cosmo.Interop
 			obj._versDicChanged = this._versDicChanged;
 			obj._studioID = this._studioID;
 			obj._studioIDChanged = this._studioIDChanged;
+			obj._sedeID = this._sedeID;
+			obj._sedeIDChanged = this._sedeIDChanged;
+			obj._Trademark = this._Trademark;
+			obj._TrademarkChanged = this._TrademarkChanged;
 			obj._anno = this._anno;
 			obj._annoChanged = this._annoChanged;
 			obj._modelloID = this._modelloID;
