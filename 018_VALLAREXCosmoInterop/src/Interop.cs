@@ -35,7 +35,7 @@ namespace VALLAREX .Cosmo.Interop
             // Every value is written between single quotes as an XML attribute, with a leading and
             // trailing space so the result can be appended straight into an open element. UseSSH
             // is always "True" at this point because false returns earlier.
-            return " usessh='" + pSSHInfo.UseSSH.ToString() + "' sshport='" + pSSHInfo.SSHPort + "' sshtelnetport='" + pSSHInfo.SSHTelnetPort + "'  sshusername='" + pSSHInfo.SSHUsername + "'  sshpwd='" + pSSHInfo.SSHPWd + "' ";
+            return " usessh='" + pSSHInfo.UseSSH.ToString() + "' sshport='" + pSSHInfo.SSHPort + "' sshtelnetport='" + pSSHInfo.SSHTelnetPort + "'  sshusername='" + System.Security.SecurityElement.Escape(pSSHInfo.SSHUsername) + "'  sshpwd='" + System.Security.SecurityElement.Escape(pSSHInfo.SSHPWd) + "' ";
         }
     }
     public static class ConfigurationItemsBuilder
@@ -84,7 +84,7 @@ namespace VALLAREX .Cosmo.Interop
                 // The attributes are emitted without a closing "/>" so that the SSH attributes can
                 // be appended to the same cobolserver element; the close is added only after that.
                 lConfItem.ConfigurationSectionAsXML = lConfItem.ConfigurationSectionAsXML + "<configuration><cobolserver name='" + lServerName  
-                    + "' port='" + pport + "' username='" + puser + "' pwd='" + ppwd + "' ";
+                    + "' port='" + pport + "' username='" + System.Security.SecurityElement.Escape(puser) + "' pwd='" + System.Security.SecurityElement.Escape(ppwd) + "' ";
 
                 // Adds nothing when pSSHInfo is null or UseSSH is false, which leaves a plain
                 // cobolserver element with only name, port, username and pwd.
@@ -189,10 +189,11 @@ namespace VALLAREX .Cosmo.Interop
             ConfigurationItem lConfItem = new ConfigurationItem();
 
             lConfItem.XPathSelector = @"/PluginManifest/Specific/Entry[@name='LEGACY_CosmoOperationConfigInfoProvider']";
-            // Values are concatenated into single-quoted XML attributes without escaping, so an
-            // apostrophe or "<" in a name, user or password changes the markup that is produced.
+            // Values are concatenated into single-quoted XML attributes; only the user and
+            // password are escaped, so an apostrophe or "<" in the server name changes the
+            // markup that is produced.
             lConfItem.ConfigurationSectionAsXML = "<configuration>";
-            lConfItem.ConfigurationSectionAsXML = lConfItem.ConfigurationSectionAsXML + "<cobolserver name='" + pServerName + "' port='" + pport + "' username='" + pusername + "' pwd='" + ppwd + "' ";
+            lConfItem.ConfigurationSectionAsXML = lConfItem.ConfigurationSectionAsXML + "<cobolserver name='" + pServerName + "' port='" + pport + "' username='" + System.Security.SecurityElement.Escape(pusername) + "' pwd='" + System.Security.SecurityElement.Escape(ppwd) + "' ";
 
             lConfItem.ConfigurationSectionAsXML += SSHInfo.EmitShhInfo(pSSHInfo);
 
