@@ -642,6 +642,9 @@ namespace VALLAREX.Cosmo.Interop
 			clone._disabled = this._disabled;
 			clone._disabledChanged = this._disabledChanged;
 
+			clone._esterno = this._esterno;
+			clone._esternoChanged = this._esternoChanged;
+
 			clone._inactivePeriod = this._inactivePeriod;
 			clone._inactivePeriodChanged = this._inactivePeriodChanged;
 
