@@ -211,6 +211,8 @@ namespace VALLAREX.Cosmo.Interop
 		{
 			Password lClone = new Password();
 			lClone._pwd = _pwd;
+			lClone._pwdclear = _pwdclear;
+			lClone._isencripted = _isencripted;
 			lClone._pwdChanged = _pwdChanged;
 			lClone._question = _question; 
 			lClone._questionChanged = _questionChanged; 
