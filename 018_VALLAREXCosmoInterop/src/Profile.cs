@@ -286,12 +286,17 @@ namespace VALLAREX.Cosmo.Interop
 		/// <returns>il clone dell'oggetto.</returns>
 		public Object Clone()
 		{
-			// Mode, Partition, OriginalID, EntityState and ExtendedInfo are not copied, so the
-			// clone always has the default Mode, Open.
+			// Mode, Partition, OriginalID, EntityState and ExtendedInfo are copied; ExtendedInfo
+			// is a shallow copy of the source table.
 			Profile clone = new Profile(this._id, this._idstudio);
 			clone.Name = this._name;
 			clone.Description = this._descriprion;
 			clone.NotInDB = this.NotInDB;
+			clone.Mode = this._type;
+			clone.m_Partition = this.m_Partition;
+			clone.m_OriginalID = this.m_OriginalID;
+			clone.entityState = this.entityState;
+			clone.extendedInfo = (Hashtable)this.extendedInfo.Clone();
 			// Clears the flags raised by the setters above, so every clone starts clean regardless
 			// of the source's change state.
 			clone.Reset();
