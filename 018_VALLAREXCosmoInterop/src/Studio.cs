@@ -28,8 +28,7 @@ namespace VALLAREX.Cosmo.Interop
 		string _id = String.Empty;
         
         /// <summary>
-        /// Trademark has no Changed flag: setting it never marks the studio as changed, and Clone
-        /// does not copy it, so a clone holds the default char.
+        /// Trademark has no Changed flag: setting it never marks the studio as changed.
         /// </summary>
         char _trademark;
 
@@ -553,8 +552,7 @@ namespace VALLAREX.Cosmo.Interop
 		}
 
 		/// <summary>
-		/// This and the path properties below are plain values with no change tracking and are not
-		/// copied by Clone.
+		/// This and the path properties below are plain values with no change tracking.
 		/// </summary>
 		bool _gestioneStudio;
 		public bool GestioneStudio
@@ -806,9 +804,28 @@ namespace VALLAREX.Cosmo.Interop
 			// source's ID flag.
 			Studio s = new Studio(this.ID);
 			
-			// Studio type, Localita, trademark, advertising, password periods, lock period, paths
-			// and the invoice option are not copied and keep their defaults.
 			s._idChanged = _idChanged;
+			s._trademark = _trademark;
+			s._idStudioType = _idStudioType;
+			s._idStudioTypeChanged = _idStudioTypeChanged;
+			s._Localita = _Localita;
+			s._LocalitaChanged = _LocalitaChanged;
+			s._advEnabled = _advEnabled;
+			s._advEnabledChanged = _advEnabledChanged;
+			s._pwdExpirePeriod = _pwdExpirePeriod;
+			s._pwdExpiringWarningPeriod = _pwdExpiringWarningPeriod;
+			s._lockByInactivityPeriod = _lockByInactivityPeriod;
+			s._gestioneStudio = _gestioneStudio;
+			s._pathAnag = _pathAnag;
+			s._pathComuni = _pathComuni;
+			s._pathTabelle = _pathTabelle;
+			s._pathTemp = _pathTemp;
+			s._pathJobSpool = _pathJobSpool;
+			s._pathCondivisi = _pathCondivisi;
+			s._pathDicTelem = _pathDicTelem;
+			s._pathSis = _pathSis;
+			s._ConfigurationDescription = _ConfigurationDescription;
+			s.m_AutomaticInvoiceIssuerAtStudioCreation = m_AutomaticInvoiceIssuerAtStudioCreation;
 			s._name = _name;
 			s._nameChanged = _nameChanged;
 			s._piva = _piva;
