@@ -199,8 +199,8 @@ namespace VALLAREX.Cosmo.Interop
             bool r = false;
             if (b1.PracticeTemplateId != null && b2.PracticeTemplateId != null)
             {
-                // Nodes in different templates count as contained, because this branch returns
-                // true when the template ids differ.
+                // Nodes in different templates are not contained, so this branch returns
+                // false when the template ids differ.
                 if (b1.PracticeTemplateId.Value == b2.PracticeTemplateId.Value)
                 {
                     // Узлы первого уровня - совпадают !
@@ -228,7 +228,7 @@ namespace VALLAREX.Cosmo.Interop
                         return true;
                 }
                 else
-                    return true;
+                    return false;
             }
             return r;
         }
