@@ -135,12 +135,12 @@ namespace VALLAREX.Cosmo.Interop
 						orario.MattinoInizio	= itemCalendarioGiornaliero.MattinoInizio ;
 						orario.MattinoFine	= itemCalendarioGiornaliero.MattinoFine ;
 						break ;
-					// Afternoon-only entries are moved into the morning fields of the new item;
-					// its Duration for type "P" still reads the afternoon fields.
+					// Afternoon-only entries keep their times in the afternoon fields of the new item,
+					// which its Duration for type "P" reads.
 					case Orario.Pomeriggio :
 						orario = new ItemCalendarioGiornaliero() ;
-						orario.MattinoInizio	= itemCalendarioGiornaliero.PomeriggioInizio ;
-						orario.MattinoFine	= itemCalendarioGiornaliero.PomeriggioFine ;
+						orario.PomeriggioInizio	= itemCalendarioGiornaliero.PomeriggioInizio ;
+						orario.PomeriggioFine	= itemCalendarioGiornaliero.PomeriggioFine ;
 						break ;
 					// Empty and closed days yield an item with no times, so its Duration is 0.
 					case Orario.Vuoto :

@@ -205,5 +205,23 @@ namespace VALLAREX.Cosmo.Interop.Tests
             Assert.Equal(l_codeXml.InnerXml, l_read.Description);
             Assert.Throws<NotSupportedException>(() => new ExeOperation().FromXml(l_exeXml));
         }
+
+        [Fact]
+        public void WorkingDaysCountAfternoonOnlyDays()
+        {
+            var l_cal = new Calendario { Anno = 2024 };
+            var l_pomeriggio = new Calendario.ItemCalendarioGiornaliero { Giorno = new DateTime(2024, 3, 4), Tipo = Calendario.Orario.Pomeriggio };
+            l_pomeriggio.PomeriggioInizio = new DateTime(2024, 3, 4, 14, 0, 0);
+            l_pomeriggio.PomeriggioFine = new DateTime(2024, 3, 4, 18, 0, 0);
+            var l_mattino = new Calendario.ItemCalendarioGiornaliero { Giorno = new DateTime(2024, 3, 5), Tipo = Calendario.Orario.Mattino };
+            l_mattino.MattinoInizio = new DateTime(2024, 3, 5, 9, 0, 0);
+            l_mattino.MattinoFine = new DateTime(2024, 3, 5, 12, 0, 0);
+            l_cal.CalendarioGiornaliero.Add(l_pomeriggio);
+            l_cal.CalendarioGiornaliero.Add(l_mattino);
+
+            Calendario.WorkingTimeDays l_days = l_cal.GetWorkingDayCount(new DateTime(2024, 3, 4).Ticks, new DateTime(2024, 3, 5).Ticks);
+            Assert.Equal(2, l_days.DayCount);
+            Assert.Equal(240 + 180, l_days.MinuteCount);
+        }
     }
 }
