@@ -1588,9 +1588,9 @@ namespace VALLAREX.Cosmo.Interop
 					}
 					break;
 				case XML_VERSION_TYPE_TREEARGO:
-					// Tree argument nodes are rebuilt as CheckTreeImportTema instances. IsEqual
-					// takes the tema branch for them, and GetXml writes them with the tema layout.
-					CheckTreeImportTema  t6 = new CheckTreeImportTema();
+					// Tree argument nodes are rebuilt as CheckTreeImportArgomento instances, so
+					// IsEqual takes the argomento branch for them.
+					CheckTreeImportArgomento  t6 = new CheckTreeImportArgomento();
 					i = new CheckImportVersion(ca0.Value,VersionTypeEnum.treeArgom);
 					i.Item =  t6;
 					if (ca1 != null)
