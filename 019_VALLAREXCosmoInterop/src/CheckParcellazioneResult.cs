@@ -100,10 +100,11 @@ namespace VALLAREX.Cosmo.Interop
 			XmlNode ndfer = d.CreateElement(XML_FILEERRORS);
 			result.AppendChild(ndfer);
 
-			// A string value is treated as a key into Data whose entry is the error message, e.g.
+			// A string value is the error message for the file named by its key, e.g.
 			// Data["a.txt"] holding a message. Other value types are skipped.
-			foreach (object o in Data.Values)
+			foreach (object k in Data.Keys)
 			{
+				object o = Data[k];
 				if (o is CheckRigo)
 				{
 					CheckRigo rigo = (CheckRigo)o;
@@ -114,8 +115,8 @@ namespace VALLAREX.Cosmo.Interop
 				{
 					XmlNode ndfericer = d.CreateElement(XML_FILEERROR);
 					ndfer.AppendChild(ndfericer);
-					XMLHelper.AttributeAppend(d, ndfericer, XML_ATT_fileerrName, (string)o);
-					XMLHelper.AttributeAppend(d, ndfericer, XML_ATT_fileerrMessage, (string)Data[o]);
+					XMLHelper.AttributeAppend(d, ndfericer, XML_ATT_fileerrName, k.ToString());
+					XMLHelper.AttributeAppend(d, ndfericer, XML_ATT_fileerrMessage, (string)o);
 				}
 			}
 			return result;
