@@ -404,8 +404,8 @@ namespace VALLAREX.Cosmo.Interop
 		public abstract class Result : ExtendedProp, IResultXml
 		{
 			/// <summary>
-			/// The numeric order matters: Combine keeps the larger value, so yes (1) outranks no
-			/// (0), but resolvedbycode (2) outranks yes.
+			/// Combine lets yes outrank every other value; otherwise it keeps the larger value, so
+			/// resolvedbycode (2) outranks no (0).
 			/// </summary>
 			public enum ConflictEnum
 			{
@@ -514,8 +514,10 @@ namespace VALLAREX.Cosmo.Interop
 			/// <returns></returns>
 			public static ConflictEnum Combine(ConflictEnum pGlobal, ConflictEnum pItem)
 			{
-				// Works on the numeric values, e.g. Combine(yes, resolvedbycode) gives
-				// resolvedbycode because 2 > 1.
+				// A real conflict always wins; otherwise the numeric values decide, e.g.
+				// Combine(no, resolvedbycode) gives resolvedbycode because 2 > 0.
+				if(pGlobal == ConflictEnum.yes || pItem == ConflictEnum.yes)
+					return ConflictEnum.yes;
 				if(pGlobal >= pItem)
 					return pGlobal;
 				else
