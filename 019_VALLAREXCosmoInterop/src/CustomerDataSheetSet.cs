@@ -33,6 +33,7 @@ namespace VALLAREX.Cosmo.Interop
             this._studioid = studioid;
             this._date = date;
             this._updateAction = updateAction;
+            this._sezione = sectionName;
             this._dbtablename = dbtablename;
         }
 
