@@ -38,12 +38,12 @@ namespace VALLAREX.Cosmo.Interop
             this.Key = GetKey();
         }
         /// <summary>
-        /// This constructor seeds no keys. Reading Group before setting it casts a missing entry to
-        /// NullableInt and dereferences it.
+        /// This constructor seeds only Id and Group, so their getters find a NullableInt.
         /// </summary>
         public DocumentSingleActionResult(int pIdDocumento)
         {
             this.Id = pIdDocumento;
+            this.Group = null;
             this.Key = this.GetKey();
         }
 
