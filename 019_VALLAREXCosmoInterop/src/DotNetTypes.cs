@@ -1096,14 +1096,15 @@ namespace VALLAREX.Cosmo.Interop
                     }
                 }
 
-                // Fields are copied with no null check on the destination field and no type
-                // filter, so every public source field must exist on the destination type, and
-                // reference fields end up shared between the two objects.
+                // Fields are copied with no type filter; public source fields that the
+                // destination type does not declare are skipped, and reference fields end up
+                // shared between the two objects.
                 mi = t.GetFields();
                 foreach (MemberInfo m in mi)
                 {
                     FieldInfo fDst = pDestination.GetType().GetField(m.Name.ToString());
-                    fDst.SetValue(pDestination, fDst.GetValue(pSource));
+                    if (fDst != null)
+                        fDst.SetValue(pDestination, fDst.GetValue(pSource));
                 }
 
             }
