@@ -57,7 +57,7 @@ namespace VALLAREX.Cosmo.Interop
 
             foreach (object key in ext.ExtendedProperties.Keys)
             {
-                // A null value would throw on GetType below.
+                // A null value gets no object child, as it has no type.
                 object obj = ext.ExtendedProperties[key];
                 XmlNode prop = d.CreateElement("prop");
                 System.Xml.XmlAttribute xmlAttr1 = d.CreateAttribute("key");
@@ -69,7 +69,7 @@ namespace VALLAREX.Cosmo.Interop
                 {
                     prop.AppendChild(((IResultXml)obj).GetXml(d));
                 }
-                else
+                else if (obj != null)
                 {
                     XmlNode o = d.CreateElement("object");
                     System.Xml.XmlAttribute xmlAttr2 = d.CreateAttribute("type");
