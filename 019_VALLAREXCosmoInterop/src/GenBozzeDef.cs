@@ -538,7 +538,7 @@ namespace VALLAREX.Cosmo.Interop
 
             if (this.Exception != null)
             {
-                StudioClassesUtils.XMLHelper.AttributeAppend(d, n, XML_ATT_EXCEPTION, this.Message);
+                StudioClassesUtils.XMLHelper.AttributeAppend(d, n, XML_ATT_EXCEPTION, this.Exception.ToString());
             }
 
             XmlNode rowsNode = d.CreateElement(XML_ROWS);
@@ -606,9 +606,9 @@ namespace VALLAREX.Cosmo.Interop
             {
                 foreach (GenBozzeDefResultBozza r in this.FinalizeResult.BozzaResultList)
                 {
-                    // This expects an int boxed under "bozzaid". Any other type stored there makes
-                    // the cast throw.
-                    list.Add((int)r.Id["bozzaid"]);
+                    // This expects an int or a numeric string under "bozzaid". Any other value
+                    // stored there makes the conversion throw.
+                    list.Add(Convert.ToInt32(r.Id["bozzaid"]));
                 }
             }
 

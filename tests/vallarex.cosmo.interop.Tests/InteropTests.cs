@@ -223,5 +223,21 @@ namespace VALLAREX.Cosmo.Interop.Tests
             Assert.Equal(2, l_days.DayCount);
             Assert.Equal(240 + 180, l_days.MinuteCount);
         }
+
+        [Fact]
+        public void FinalizedDraftsReadFromXmlGiveTheirIds()
+        {
+            var l_bozza = new GenBozzeDefResultBozza { ResultRighi = new GenBozzeDefResultRighiBozza() };
+            l_bozza.Id.Add(GenBozzeDefResultBozza.KEY_ID_BOZZAID, 12);
+            var l_finalize = new FinalizeDraftResult();
+            l_finalize.BozzaResultList.Add(l_bozza);
+            var l_doc = new XmlDocument();
+            XmlNode l_xml = l_finalize.ToXml(l_doc);
+
+            var l_read = new FinalizeDraftResult();
+            l_read.FillFromXml(l_xml);
+            var l_result = new DraftGenerateAndFinalizeResult { FinalizeResult = l_read };
+            Assert.Equal(new[] { 12 }, l_result.GetDraftIndexes().ToArray());
+        }
     }
 }
