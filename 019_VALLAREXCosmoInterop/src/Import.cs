@@ -586,10 +586,9 @@ namespace VALLAREX.Cosmo.Interop
                             // id is missing, tr is empty and tr[0] throws.
                             System.Data.DataRow[] tr = dtMapThis.Select(TableModello.COL_ID + "=" + t_id);
                             string t_name = (string)tr[0][TableModello.COL_NOME];
-                            // The name is put into the filter without doubling quotes, so a name
-                            // containing an apostrophe breaks the Select expression. When several
+                            // The name is put into the filter with its quotes doubled. When several
                             // templates share the name, the first one returned is used.
-                            System.Data.DataRow[] trD = dtMapT.Select(TableModello.COL_NOME + "='" + t_name + "'");
+                            System.Data.DataRow[] trD = dtMapT.Select(TableModello.COL_NOME + "='" + DataTableEx.SafeString(t_name) + "'");
                             if (trD.Length > 0)
                             {
                                 Int32 newT_id = (Int32)trD[0][TableModello.COL_ID];
@@ -623,9 +622,8 @@ namespace VALLAREX.Cosmo.Interop
                 }
                 /// <summary>
                 /// Forward direction: finds the row's id in the _curr column and substitutes the
-                /// _new id. It returns null when the template has no mapping, and the caller passes
-                /// that to Select, which does not accept it. Every template in this table should
-                /// therefore have a counterpart by name before this is used.
+                /// _new id. It returns null when the template has no mapping, and the caller then
+                /// records the row as only in this table.
                 /// </summary>
                 public string SqlKeyCond(System.Data.DataRow r)
                 {
@@ -673,10 +671,10 @@ namespace VALLAREX.Cosmo.Interop
                 System.Collections.Hashtable h;
                 foreach (System.Data.DataRow dr in this.Rows)
                 {
-                    // An empty or malformed condition string makes Select throw. sqlCond must
-                    // return a valid filter for every row of this table, because no null check is
-                    // done here.
-                    fr = t.Select(sqlCond(dr));
+                    // An empty or malformed condition string makes Select throw. A null condition
+                    // means the row has no counterpart, so it counts as only in this table.
+                    string row_cond = sqlCond(dr);
+                    fr = row_cond != null ? t.Select(row_cond) : new System.Data.DataRow[0];
                     if (fr.Length == 0)
                         r.OnlyIn1.Add(dr);
                     else
@@ -902,13 +900,13 @@ namespace VALLAREX.Cosmo.Interop
 
             public override DataTableEx Copy()
             {
-                TableLang t = new TableLang(_table.Copy());
+                TableExportInfo t = new TableExportInfo(_table.Copy());
                 return t;
             }
 
             public override DataTableEx Clone()
             {
-                TableLang t = new TableLang(_table.Clone());
+                TableExportInfo t = new TableExportInfo(_table.Clone());
                 return t;
             }
             #region DataTableWrapper<TableLang> Members
@@ -1008,13 +1006,13 @@ namespace VALLAREX.Cosmo.Interop
 
             public override DataTableEx Copy()
             {
-                TableLang t = new TableLang(_table.Copy());
+                TableExportDocumentInfo t = new TableExportDocumentInfo(_table.Copy());
                 return t;
             }
 
             public override DataTableEx Clone()
             {
-                TableLang t = new TableLang(_table.Clone());
+                TableExportDocumentInfo t = new TableExportDocumentInfo(_table.Clone());
                 return t;
             }
             #region DataTableWrapper<TableLang> Members
@@ -1108,13 +1106,13 @@ namespace VALLAREX.Cosmo.Interop
 
             public override DataTableEx Copy()
             {
-                TableLang t = new TableLang(_table.Copy());
+                TableDocument t = new TableDocument(_table.Copy());
                 return t;
             }
 
             public override DataTableEx Clone()
             {
-                TableLang t = new TableLang(_table.Clone());
+                TableDocument t = new TableDocument(_table.Clone());
                 return t;
             }
             #region DataTableWrapper<TableLang> Members
@@ -1298,9 +1296,8 @@ namespace VALLAREX.Cosmo.Interop
             protected override RowCompareResult CompareTableInt(DataTableEx t, bool chkColsNotPresent)
             {
                 CTKey comp = new CTKey(COL_ID);
-                // Here too the reverse lookup uses the "_new" tag against a table that has no such
-                // columns.
-                return CompareTableRowSelectedByKey(t, comp.SqlKeyCond, comp.SqlKeyCondMapReverse, comp.KeyCreate, CompareRow, chkColsNotPresent);
+                // The reverse lookup uses the same key condition as the forward one.
+                return CompareTableRowSelectedByKey(t, comp.SqlKeyCond, comp.SqlKeyCond, comp.KeyCreate, CompareRow, chkColsNotPresent);
 
             }
 
@@ -1348,12 +1345,12 @@ namespace VALLAREX.Cosmo.Interop
 
             public override DataTableEx Copy()
             {
-                return new TableInfo(_table.Copy());
+                return new TableErrors(_table.Copy());
             }
 
             public override DataTableEx Clone()
             {
-                return new TableInfo(_table.Clone());
+                return new TableErrors(_table.Clone());
             }
 
             #region DataTableWrapper<TableInfo> Members
@@ -1447,12 +1444,12 @@ namespace VALLAREX.Cosmo.Interop
 
             public override DataTableEx Copy()
             {
-                return new TableInfo(_table.Copy());
+                return new TableDeletedEntities(_table.Copy());
             }
 
             public override DataTableEx Clone()
             {
-                return new TableInfo(_table.Clone());
+                return new TableDeletedEntities(_table.Clone());
             }
             #region DataTableWrapper<TableInfo> Members
 
@@ -2118,13 +2115,12 @@ namespace VALLAREX.Cosmo.Interop
             #region DataTableWrapper<TableModello> Members
 
             /// <summary>
-            /// The reverse lookup uses the tag "_new", so it filters on columns such as id_new that
-            /// this table lacks. It works as expected only when comparing against a map table.
+            /// The reverse lookup uses the same id and language key as the forward one.
             /// </summary>
             protected override RowCompareResult CompareTableInt(DataTableEx t, bool chkColsNotPresent)
             {
                 CTKey comp = new CTKey(COL_ID, COL_LANGUAGE);
-                return CompareTableRowSelectedByKey(t, comp.SqlKeyCond, comp.SqlKeyCondMapReverse, comp.KeyCreate, CompareRow, chkColsNotPresent);
+                return CompareTableRowSelectedByKey(t, comp.SqlKeyCond, comp.SqlKeyCond, comp.KeyCreate, CompareRow, chkColsNotPresent);
             }
 
             protected override string[] CompareColsGet()
@@ -2137,7 +2133,7 @@ namespace VALLAREX.Cosmo.Interop
             /// <summary>
             /// Compares descriptions whose template ids differ between the two sets, translating
             /// ids through the template names found in dtMapThis and dtMapT. Rows of this table
-            /// whose template has no same-named counterpart make the forward lookup fail.
+            /// whose template has no same-named counterpart are counted as only in this table.
             /// </summary>
             public RowCompareResult CompareTableWithMapTable(DataTableEx t, TableModello dtMapThis, TableModello dtMapT, bool chkColsNotPresent)
             {
@@ -2248,7 +2244,7 @@ namespace VALLAREX.Cosmo.Interop
             protected override RowCompareResult CompareTableInt(DataTableEx t, bool chkColsNotPresent)
             {
                 CTKey comp = new CTKey(COL_ID, COL_LANGUAGE);
-                return CompareTableRowSelectedByKey(t, comp.SqlKeyCond, comp.SqlKeyCondMapReverse, comp.KeyCreate, CompareRow, chkColsNotPresent);
+                return CompareTableRowSelectedByKey(t, comp.SqlKeyCond, comp.SqlKeyCond, comp.KeyCreate, CompareRow, chkColsNotPresent);
             }
 
             protected override string[] CompareColsGet()
@@ -2362,7 +2358,7 @@ namespace VALLAREX.Cosmo.Interop
 
             protected override RowCompareResult CompareTableInt(DataTableEx t, bool chkColsNotPresent)
             {
-                CTKey comp = new CTKey(COL_ID);
+                CTKey comp = new CTKey(COL_ID, COL_LANGUAGE);
                 return CompareTableRowSelectedByKey(t, comp.SqlKeyCond, comp.SqlKeyCond, comp.KeyCreate, CompareRow, chkColsNotPresent);
             }
 
@@ -3361,7 +3357,7 @@ namespace VALLAREX.Cosmo.Interop
 
             protected override RowCompareResult CompareTableInt(DataTableEx t, bool chkColsNotPresent)
             {
-                CTKey comp = new CTKey(COL_IDMODELLO, COL_IDATTIVITA, COL_IDLAVORO);
+                CTKey comp = new CTKey(COL_IDMODELLO, COL_IDATTIVITA, COL_IDLAVORO, COL_GRUPPO, COL_LANGUAGE);
                 return CompareTableRowSelectedByKey(t, comp.SqlKeyCond, comp.SqlKeyCond, comp.KeyCreate, CompareRow, chkColsNotPresent);
             }
 
