@@ -127,14 +127,15 @@ namespace VALLAREX.Cosmo.Interop
             {
                 ResultCodeEnum retval = ResultCodeEnum.success;
 
-                foreach (Fase fase in Fasi)
+                foreach (object o in Fasi)
                 {
-                    if (fase.Result == ResultCodeEnum.error)
+                    ResultCodeEnum faseResult = (o is ImportReport) ? ((ImportReport)o).GlobalResult : ((Fase)o).Result;
+                    if (faseResult == ResultCodeEnum.error)
                     {
                         retval = ResultCodeEnum.error;
                         break;
                     }
-                    else if (fase.Result == ResultCodeEnum.warning && retval == ResultCodeEnum.success)
+                    else if (faseResult == ResultCodeEnum.warning && retval == ResultCodeEnum.success)
                     {
                         retval = ResultCodeEnum.warning;
                     }
@@ -582,8 +583,8 @@ namespace VALLAREX.Cosmo.Interop
                 }
 
                 // A "fasi" child holds the sub-phases, and each one is read as a plain Fase. Any
-                // other child element is taken as the ResultItem; if there are several, the last
-                // one read wins.
+                // other child element, except a "modelli" list, is taken as the ResultItem; if
+                // there are several, the last one read wins.
                 foreach (XmlNode node in pNode.ChildNodes)
                 {
                     if (node.Name == KEY_FASI)
@@ -593,7 +594,7 @@ namespace VALLAREX.Cosmo.Interop
                             result.Fasi.Add(BuildFromXml(fase));
                         }
                     }
-                    else
+                    else if (node.Name != FaseImportModelli.KEY_MODELLI)
                     {
                         result.ResultItem = ResultItem.BuildFromXml(node);
                     }
@@ -764,7 +765,7 @@ namespace VALLAREX.Cosmo.Interop
 
                 foreach (ReportModello m in this.ReportModelli)
                 {
-                    m.Check(pReportmodelloQry);
+                    retval = retval && m.Check(pReportmodelloQry);
                 }
                 return retval;
             }
