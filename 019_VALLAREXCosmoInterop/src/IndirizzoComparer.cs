@@ -67,6 +67,7 @@ namespace VALLAREX.Cosmo.Interop {
 			CompareStr(vResult, FieldKeyEnum.NrFaxPrefissoNaz, pFirst.NrFaxPrefissoNaz, pSecond.NrFaxPrefissoNaz);
 			// Compared by calendar day only, through CompareNDate.
 			CompareNDate(vResult, FieldKeyEnum.Datainizio, pFirst.DataInizioValidita, pSecond.DataInizioValidita);
+			CompareNDate(vResult, FieldKeyEnum.Datafine, pFirst.DataFineValidita, pSecond.DataFineValidita);
 			return vResult;
 		}
 	}
