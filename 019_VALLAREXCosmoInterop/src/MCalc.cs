@@ -144,6 +144,9 @@ namespace VALLAREX.Cosmo.Interop {
 				}
 
 				_gBoxCassaBanca = pCassaBanca;
+
+				_labelCalcModeError = pLabelCalcModeError;
+				_labelMessage = pLabelMessage;
 			}
 
 			public IDecimalAmountMapper TxtImporto {
@@ -898,6 +901,9 @@ namespace VALLAREX.Cosmo.Interop {
 			/// </summary>
 			public CheckClass CheckData(MovementCalc.CheckDataPrestazioneDelegate checkDataPrestazione) {
 				var rs = new CheckClass("CheckData");
+				if (_serviceCodeForGroup == null) {
+					return rs;
+				}
 				var result1 = _____ExecuteMainSwitchOnTheClassPassed(_serviceCodeForGroup, null, DataTriggerEnum.totalamount, _checkOnConfirm);
 				if (result1.Result == ExecuteMainSwitchClassResult.ResultEnum.error) {
 					rs.SetResult(ResultItemBase.ResultCodeEnum.error);
@@ -2117,7 +2123,7 @@ namespace VALLAREX.Cosmo.Interop {
 			private int? _movementId;
 
 			public ResultItemBase.ResultCodeEnum Result{
-				get {return _result;}
+				get {return _commonData._result;}
 			}
 
 			public int? MovementId{
@@ -2416,7 +2422,7 @@ namespace VALLAREX.Cosmo.Interop {
 								ret.Add(errore);
 							}
 						}
-					} else {
+					} else if (_commonData._entityType != MovementCalc.EntityTypeEnum.nothingToDo) {
 						throw new Exception(string.Format(EXC_INVALIDCUSTOMTYPE, _commonData._entityType.ToString()));
 					}
 				} else {
@@ -2569,7 +2575,7 @@ namespace VALLAREX.Cosmo.Interop {
 						if (_commonData._lastPracticeUsed != null) {
 							Struttura.Pratica practice = _commonData._practiceBag.GetPractice(_commonData._lastPracticeUsed.Id);
 
-							if (_commonData._prestazione != null && practice != null && !string.IsNullOrEmpty(_commonData._idOperatore)) {
+							if (_commonData._prestazione != null && practice != null && !string.IsNullOrEmpty(_commonData._idOperatore) && _commonData._datamovimento.HasValue) {
 								_commonData._prestazione = _commonData._serviceCodeBag.GetPrestazioneByII(PrestazioneComplete.GePrestazioneDataLevelEnum.customeOperatorCustom, _commonData._prestazione.CodicePrestazione, (string)practice.DynamicFields[StrutturaQry.DynamicFieldEnum.pIdSoggettoFatturante], practice.ClienteId, _commonData._idOperatore, null, _commonData._datamovimento.Value);
 								if (_commonData._prestazione != null) {
 									ret = true;
@@ -2839,7 +2845,7 @@ namespace VALLAREX.Cosmo.Interop {
 			/// <summary>
 			/// Writes the fields back to the entry. Duration-based flat fee is saved as a
 			/// price-list entry: amount is rate × hours, rounded (80 × 1.5 = 120), with quantity 1.
-			/// The calculation type is then overwritten by the current mode at the end.
+			/// Other modes store the current calculation type.
 			/// </summary>
 			public void CopyOut(MovimentoEx _mx) {
 				_mx.Durata = (int)_txtDurata.ValueInMin;
@@ -2880,8 +2886,8 @@ namespace VALLAREX.Cosmo.Interop {
 					}
 
 					_mx.TotalAmount = _txtImportoTotale.GetDecimalValue();
+					_mx.TipoCalcolo = CalcoloPrestazioniUnitarie;
 				}
-				_mx.TipoCalcolo = CalcoloPrestazioniUnitarie;
 			}
 
 			public MovementCalc.CalcTotModeEnum GetCalcTotMode() {
@@ -3262,6 +3268,22 @@ namespace VALLAREX.Cosmo.Interop {
 				IControlMapper
 			{
 				protected decimal _value;
+
+				public CalcValueSourceEnum ValueSource {
+					get {
+						return CalcValueSourceEnum.undefined;
+					}
+					set {
+					}
+				}
+
+				public EventHandler ValueSourceChanged {
+					get {
+						return null;
+					}
+					set {
+					}
+				}
 			}
 
 			private abstract class BaseNumberNullable :
