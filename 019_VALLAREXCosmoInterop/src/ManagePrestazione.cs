@@ -675,6 +675,7 @@ namespace VALLAREX.Cosmo.Interop
                                     if (customerResult.toBeCompleted && (customerResult.data2Query & PrestazioneCompleteQry.DataToQueryEnum.completeCustomer) == PrestazioneCompleteQry.DataToQueryEnum.completeCustomer)
                                     {
                                         customersToQuery.Add(customer);
+                                        data2Query |= PrestazioneCompleteQry.DataToQueryEnum.completeCustomer;
                                     }
                                 }
                             }
