@@ -533,8 +533,7 @@ namespace VALLAREX.Cosmo.Interop
 		private string	_databank		= null;
 				
 		/// <summary>
-		/// Desc is cloned so the copy can be edited on its own. VersionDesc is not assigned, so the
-		/// copy starts with a new, empty list.
+		/// Desc and VersionDesc are cloned so the copy can be edited on its own.
 		/// </summary>
 		public CheckImportModello Clone()
 		{
@@ -545,6 +544,7 @@ namespace VALLAREX.Cosmo.Interop
 				  IdArgomento = this.IdArgomento,
 				  IdTema = this.IdTema,
 				  Desc = this.Desc.Clone(),
+				  VersionDesc = this.VersionDesc.Clone(),
 				  Bookmark = this.Bookmark,
 				  Databank = this.Databank };
 		}
