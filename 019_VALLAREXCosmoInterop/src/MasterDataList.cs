@@ -223,6 +223,7 @@ namespace VALLAREX.Cosmo.Interop
             DataTable dt1 = new DataTable("dt1");
 
             dt1.Columns.Add(TIPO, typeof(System.String));
+            dt1.Columns.Add(DETTAGLIOTIPO, typeof(System.String));
             dt1.Columns.Add(CODICE, typeof(System.String));
             dt1.Columns.Add(DENOMINAZIONE, typeof(System.String));
             dt1.Columns.Add(DENOMINAZIONE2, typeof(System.String));
@@ -230,6 +231,8 @@ namespace VALLAREX.Cosmo.Interop
             dt1.Columns.Add(PIVA, typeof(System.String));
             dt1.Columns.Add(COGNOME, typeof(System.String));
             dt1.Columns.Add(NOME, typeof(System.String));
+            dt1.Columns.Add(DATAINIZIO, typeof(System.DateTime));
+            dt1.Columns.Add(DATAFINE, typeof(System.DateTime));
             return dt1;
         }
 
@@ -240,12 +243,16 @@ namespace VALLAREX.Cosmo.Interop
         {
             DataRow r = pTable.NewRow();
             r[TIPO] = pMasterData.SubjectType;
+            r[DETTAGLIOTIPO] = pMasterData.SubjectTypeDetail;
             r[CODICE] = pMasterData.MnemonicCode;
             r[DENOMINAZIONE] = pMasterData.Denominazione;
+            r[DENOMINAZIONE2] = pMasterData.Denominazione2;
             r[CODFIS] = pMasterData.FiscalCode;
             r[PIVA] = pMasterData.Vat;
             r[COGNOME] = pMasterData.Surname;
             r[NOME] = pMasterData.Name;
+            r[DATAINIZIO] = (object)pMasterData.DataInizioValidita ?? DBNull.Value;
+            r[DATAFINE] = (object)pMasterData.DataFineValidita ?? DBNull.Value;
             pTable.Rows.Add(r);
         }
 
@@ -258,6 +265,7 @@ namespace VALLAREX.Cosmo.Interop
             DataSet ds = new DataSet();
             DataTable physicalPerson = MasterDataList.GetTable();
             DataTable otherPerson = MasterDataList.GetTable();
+            physicalPerson.TableName = "dt2";
             ds.Tables.Add(otherPerson);
             ds.Tables.Add(physicalPerson);
 

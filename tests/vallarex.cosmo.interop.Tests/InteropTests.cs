@@ -239,5 +239,29 @@ namespace VALLAREX.Cosmo.Interop.Tests
             var l_result = new DraftGenerateAndFinalizeResult { FinalizeResult = l_read };
             Assert.Equal(new[] { 12 }, l_result.GetDraftIndexes().ToArray());
         }
+
+        [Fact]
+        public void MasterDataListExportsAndReadsBack()
+        {
+            var l_list = new MasterDataList();
+            var l_societa = new MasterData { SubjectType = MasterData.LEGALSUBJECT, SubjectTypeDetail = "S", MnemonicCode = "C001",
+                Denominazione = "Rossi", Denominazione2 = "e Figli srl", FiscalCode = "01234567890",
+                DataInizioValidita = new DateTime(2020, 1, 1), DataFineValidita = new DateTime(2030, 12, 31) };
+            var l_persona = new MasterData { SubjectType = MasterData.PHYSICALSUBJECT, SubjectTypeDetail = "P", MnemonicCode = "C002",
+                Surname = "Bianchi", Name = "Anna", FiscalCode = "BNCNNA80A41H501U" };
+            l_list.Add(l_societa);
+            l_list.Add(l_persona);
+
+            DataSet l_ds = l_list.GetDataSet();
+            Assert.Equal(2, l_ds.Tables.Count);
+            MasterData l_altri = (MasterData)new ArrayList(MasterDataList.CreateNewFromTable(l_ds.Tables[0]))[0];
+            Assert.Equal("C001", l_altri.MnemonicCode);
+            Assert.Equal("e Figli srl", l_altri.Denominazione2);
+            Assert.Equal(new DateTime(2030, 12, 31), l_altri.DataFineValidita);
+            MasterData l_fisica = (MasterData)new ArrayList(MasterDataList.CreateNewFromTable(l_ds.Tables[1]))[0];
+            Assert.Equal("P", l_fisica.SubjectTypeDetail);
+            Assert.Equal("Bianchi", l_fisica.Surname);
+            Assert.Null(l_fisica.DataInizioValidita);
+        }
     }
 }
