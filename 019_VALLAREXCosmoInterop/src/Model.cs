@@ -160,7 +160,7 @@ namespace VALLAREX.Cosmo.Interop
 					item.SearchKey = pSearchKey;
 					foreach (ModelItem item2 in item.Models)
 					{
-						list.AddRange(GetSortedList(pSearchKey));
+						list.AddRange(item.GetSortedList(pSearchKey));
 					}
 				}
 			}
