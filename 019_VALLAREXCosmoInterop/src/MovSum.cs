@@ -21,23 +21,25 @@ namespace VALLAREX.Cosmo.Interop
 			decimal avgQuant;
 
 
+			decimal runQty = pResult.Quantita.Den == 0 ? pResult.Quantita.Num : pResult.Quantita.Num / pResult.Quantita.Den;
 			foreach (IQuantXAmount movqty in pValueList)
 			{
 				avgQuant = movqty.Quantita.Num / movqty.Quantita.Den;
 
-				// Divides by zero when the running quantity plus this quantity is zero.
-				pResult.Importo = (pResult.Importo * pResult.Quantita.Num + movqty.Importo * avgQuant) / (pResult.Quantita.Num + avgQuant);
-				pResult.Quantita.Num = pResult.Quantita.Num + avgQuant;
+				// The amount is kept as it is when the running quantity plus this quantity is zero.
+				if (runQty + avgQuant != 0)
+					pResult.Importo = (pResult.Importo * runQty + movqty.Importo * avgQuant) / (runQty + avgQuant);
+				runQty = runQty + avgQuant;
 			}
 
 			Num = 0;
 			Den = 0;
 			// The fraction tolerance gets tighter as the amount grows: an amount of 1234 gives
-			// 10^-5, and smaller amounts keep at least 10^-4. Log10 of a zero amount is negative
-			// infinity, and the cast to decimal then throws.
-			accuracy = Math.Max(4, 2 + (decimal)Math.Truncate(Math.Log10((double)pResult.Importo.Value)));
+			// 10^-5, and smaller amounts keep at least 10^-4. A zero amount keeps 10^-4, and a
+			// negative amount is measured by its size.
+			accuracy = pResult.Importo.Value == 0 ? 4 : Math.Max(4, 2 + (decimal)Math.Truncate(Math.Log10((double)Math.Abs(pResult.Importo.Value))));
 			accuracy = (decimal)Math.Pow(10,(double)-accuracy);
-			DecimalToFraction(pResult.Quantita.Num , ref Num, ref Den, accuracy);
+			DecimalToFraction(runQty , ref Num, ref Den, accuracy);
 			pResult.Quantita.Num = Num;
 			pResult.Quantita.Den = Den;
 		}
@@ -45,7 +47,7 @@ namespace VALLAREX.Cosmo.Interop
 		public static void Finalize (IQuantXAmount pValue)
 		{
 			decimal Num = 0, Den = 0;
-			decimal accuracy = Math.Max(4, 2 + (decimal)Math.Truncate(Math.Log10((double)pValue.Importo.Value)));
+			decimal accuracy = pValue.Importo.Value == 0 ? 4 : Math.Max(4, 2 + (decimal)Math.Truncate(Math.Log10((double)Math.Abs(pValue.Importo.Value))));
 			accuracy = (decimal)Math.Pow(10,(double)-accuracy);
 			DecimalToFraction(pValue.Quantita.Num , ref Num, ref Den, accuracy);
 			pValue.Quantita.Num = Num;
