@@ -119,8 +119,7 @@ namespace VALLAREX.Cosmo.Interop
 		public MovementExcludeFieldsComplete(){}
 		
 		/// <summary>
-		/// This calls only the base Initialize, which fills the base-class fields. The hiding
-		/// properties declared here keep their defaults, and the extended fields stay unset.
+		/// The extended fields stay unset.
 		/// </summary>
 		public MovementExcludeFieldsComplete(IMovementExcludeFields mov)
 		{
@@ -128,10 +127,26 @@ namespace VALLAREX.Cosmo.Interop
 		}
 		
 		/// <summary>
-		/// Initialize fills only the base-class fields, while the properties declared here read
-		/// their own fields. ExcludeUsernameDesc and the three AnnoNr values are copied, and each
-		/// AnnoNr is cloned only when it is not null. A null source AnnoNr leaves the existing
-		/// value in place instead of clearing it.
+		/// Calls the base Initialize, which fills the base-class fields, and copies the same
+		/// values into the hiding fields declared here.
+		/// </summary>
+		public new void Initialize(
+			IMovementExcludeFields mov)
+		{
+			base.Initialize(mov);
+			_id = mov.Id;
+			_excludeChanged = mov.ExcludeChanged;
+			_excluded = mov.Excluded;
+			_excludefrom = mov.ExcludeFrom;
+			_excludeUsername = mov.ExcludeUsername;
+			_excludeDateExcl.Set( mov.ExcludeDate );
+			_excludeDraftId.Set( mov.ExcludeDraftId );
+		}
+		
+		/// <summary>
+		/// Initialize fills the base-class fields and the fields declared here. ExcludeUsernameDesc
+		/// and the three AnnoNr values are copied, and each AnnoNr is cloned only when it is not
+		/// null. A null source AnnoNr leaves the existing value in place instead of clearing it.
 		/// </summary>
 		public void InitializeEx(
 			IMovementExcludeFieldsComplete mov)
@@ -256,8 +271,8 @@ namespace VALLAREX.Cosmo.Interop
 	#region MovimentoContratto
 	
 	/// <summary>
-	/// Contract movement. It hides Id and ItemClass again, so which value is seen depends on the
-	/// static type used to reach it: MovimentoContratto, a base class, or IMovementExcludeFields.
+	/// Contract movement. It hides Id and ItemClass again; setting Id here sets the hidden base
+	/// copies too, while ItemClass still depends on the static type used to reach it.
 	/// </summary>
 	[Serializable]
 	public class MovimentoContratto : MovementExcludeFieldsComplete, IMovementExcludeFields
@@ -276,7 +291,12 @@ namespace VALLAREX.Cosmo.Interop
 		public int Id
 		{
 			get{ return _id; }
-			set{ _id = value; }
+			set
+			{
+				_id = value;
+				base.Id = value;
+				((MovementExcludeFields)this).Id = value;
+			}
 		}
 		
 		private int _rigocontrattoid;
