@@ -31,9 +31,9 @@ namespace VALLAREX.Cosmo.Interop
             m.PlaceHolder = true;
             m.Id = Id;
 
-            // Enumerating a Hashtable yields DictionaryEntry items, not keys, so as written the
-            // enum test never matches and ClienteId is never copied.
-            foreach (object o in _extProps)
+            // Enumerating a Hashtable yields DictionaryEntry items, not keys, so the keys are
+            // enumerated here for the enum test to match.
+            foreach (object o in _extProps.Keys)
             {
                 if (o is MovimentoQryBase.GroupByFieldEnum)
                 {
