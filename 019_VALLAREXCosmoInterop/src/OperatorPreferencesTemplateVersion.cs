@@ -24,8 +24,7 @@ namespace VALLAREX.Cosmo.Interop
 		}
 
 		/// <summary>
-		/// Removes the first match on root id and wk, but always returns false even when something
-		/// was removed.
+		/// Removes the first match on root id and wk, returning true when something was removed.
 		/// </summary>
 		public override bool Remove(object valueToRemove)
 		{
@@ -37,6 +36,7 @@ namespace VALLAREX.Cosmo.Interop
 				if (f != null)
 				{
 					this.Items.Remove(f);
+					ret = true;
 				}
 			}
 			return ret;
