@@ -474,8 +474,8 @@ namespace VALLAREX.Cosmo.Interop {
 		public enum LivelloEnum { pratica, attivita, lavoro}
         
         /// <summary>
-        /// The default level is lavoro, but _structItems stays null until Livello is set. Reading
-        /// StructItems before any set returns null.
+        /// The default level is lavoro, and _structItems starts as an empty lavoro-level list
+        /// until Livello is set.
         /// </summary>
         private LivelloEnum _livello = LivelloEnum.lavoro;
 		public LivelloEnum Livello
@@ -504,7 +504,7 @@ namespace VALLAREX.Cosmo.Interop {
 
 
         #region StructItems
-        private StructItemList _structItems;
+        private StructItemList _structItems = new StructItemList(StructItemList.LevelEnum.lavoro);
         public StructItemList StructItems
         {
             // There is no setter; the list is only replaced through Livello.
