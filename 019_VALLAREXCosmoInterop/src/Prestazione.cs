@@ -916,9 +916,9 @@ namespace VALLAREX.Cosmo.Interop
         if (pAmountGroup.BoundValueFrom != null)
           totalDifference = (decimal)pAmountGroup.BoundValueFrom.Value - pValue;
 
-        // Math.Min takes the signed values, so the smaller (usually negative) side is chosen; a
-        // missing bound contributes 0 to the comparison.
-        return Math.Min(difference, totalDifference);
+        // Math.Max takes the signed values, so the side the value lies beyond (the positive
+        // distance) is chosen; a missing bound contributes 0 to the comparison.
+        return Math.Max(difference, totalDifference);
       }
       private decimal CalcGroupDifferenceUsingUpperBound(AmountGroup pAmountGroup, decimal pValue)
       {

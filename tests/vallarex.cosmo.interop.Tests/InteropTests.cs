@@ -263,5 +263,26 @@ namespace VALLAREX.Cosmo.Interop.Tests
             Assert.Equal("Bianchi", l_fisica.Surname);
             Assert.Null(l_fisica.DataInizioValidita);
         }
+
+        [Fact]
+        public void PriceTierOutsideEveryRangeIsTheNearest()
+        {
+            var l_groups = new Prestazione.GroupClass();
+            l_groups.Table.GroupTableApplication = Prestazione.GroupTableClass.ApplicationEnum.minmax;
+            l_groups.Table.GroupTableType = Prestazione.TipoTariffaEnum.forfait;
+            foreach (int l_tier in new[] { 1, 2, 3 })
+            {
+                var l_group = new Prestazione.AmountGroup(l_groups, Prestazione.AmountGroup.SpecializationEnum.standard);
+                l_group.GroupId = l_tier;
+                l_group.BoundValueFrom = l_tier * 100;
+                l_group.BoundValueTo = l_tier * 100 + 50;
+                l_group.ValueMin = l_tier * 10;
+                l_group.ValueMax = l_tier * 20;
+                l_groups.Add(l_group);
+            }
+            // 380 lies beyond the third tier (300-350), 20 below the first (100-150).
+            Assert.Equal(30m, l_groups.CalcIntermediateValues(0, 380, 1).AmountMin);
+            Assert.Equal(10m, l_groups.CalcIntermediateValues(0, 20, 1).AmountMin);
+        }
     }
 }
