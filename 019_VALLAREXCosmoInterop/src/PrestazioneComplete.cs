@@ -183,9 +183,11 @@ namespace VALLAREX.Cosmo.Interop
                 {
                     // Cloned so the returned Prestazione cannot alter the customer's stored list.
                     pr.PriceLevelCustomerInvoiceIssuer = (PriceLevelCustomerInvoiceIssuerList)priceLevelCustomerInvoiceIssuerList.Clone();
-                    // date must have a value whenever this customer has a list for the issuer,
-                    // otherwise reading date.Value throws InvalidOperationException.
-                    priceLevelItem = priceLevelCustomerInvoiceIssuerList.GetItem(date.Value);
+                    // Without a date no item can be selected, so the level stays unset.
+                    if (date.HasValue)
+                    {
+                        priceLevelItem = priceLevelCustomerInvoiceIssuerList.GetItem(date.Value);
+                    }
                 }
                 if (priceLevelCustomerInvoiceIssuerList!=null && priceLevelItem !=null && priceLevelItem.Level.HasValue)
                 {
