@@ -25,8 +25,8 @@ namespace VALLAREX.Cosmo.Interop
 		public void Init (NullableQuantityObject pQuantity)
 		{
 			_den = pQuantity.Den;
-			// Reading Num.Value throws when the source has no numerator.
-			_num.Set (pQuantity.Num.Value);
+			// A source without a numerator is copied as no value.
+			_num.Set (pQuantity.Num);
 		}
 			
 		public decimal? Value {
