@@ -209,9 +209,9 @@ namespace VALLAREX.Cosmo.Interop
                     {
                         foreach (XmlNode node2 in node.ChildNodes)
                         {
-                            // This takes node2.Value, which is null for an element child, so only
-                            // text children of the Warning node yield a string.
-                            result.Warnings.Add(node2.Value);
+                            // This takes node2.InnerText, so both element children and text
+                            // children of the Warning node yield a string.
+                            result.Warnings.Add(node2.InnerText);
                         }
                     }
                     else
@@ -442,15 +442,16 @@ namespace VALLAREX.Cosmo.Interop
                                 int i = 1;
                                 foreach (object o in collection)
                                 {
-                                    // The counter i is never incremented, so every entry is an
-                                    // element named "1", and i.ToString() is a name starting with
-                                    // a digit.
-                                    XmlNode node3 = pDoc.CreateElement(i.ToString());
+                                    // Entries are numbered from 1 as value1, value2, and so on,
+                                    // as in ResultItem, because element names cannot start with a
+                                    // digit.
+                                    XmlNode node3 = pDoc.CreateElement("value" + i.ToString());
                                     XmlAttribute att = pDoc.CreateAttribute("value");
                                     att.Value = o.ToString();
                                     node3.Attributes.Append(att);
 
                                     node2.AppendChild(node3);
+                                    i++;
                                 }
                             }
                             else
