@@ -250,10 +250,9 @@ namespace VALLAREX.Cosmo.Interop
 					{
 						foreach (XmlNode wNodeWarning in wNode.ChildNodes)
 						{
-							// Only each warning child's Value is added; an element's Value is null
-							// in System.Xml, so warnings written by ToXmlWarnings as elements come
-							// back as null entries.
-							result.Warnings.Add (wNodeWarning.Value);
+							// Each warning child's inner text is added, matching the text nodes
+							// written by ToXmlWarnings.
+							result.Warnings.Add (wNodeWarning.InnerText);
 						}
 					}
 					else if (wNode.Name == ResultItem.KEY_ID)
@@ -613,13 +612,13 @@ namespace VALLAREX.Cosmo.Interop
 							ICollection wColl  = (ICollection)v;
 							if (wColl.Count > 0)
 							{
-								// The counter is never incremented, so every element of the
-								// collection gets the same name "1"; a null element throws on
-								// ToString.
+								// Elements are named value1, value2, ... in collection order; a
+								// null element throws on ToString.
 								int i = 1;
 								foreach (Object o in wColl)
 								{
-									XmlNode wColEl = pDoc.CreateElement (i.ToString());
+									XmlNode wColEl = pDoc.CreateElement ("value" + i.ToString());
+									i++;
 									XmlAttribute wSpecialAttr = pDoc.CreateAttribute ("value");
 									wSpecialAttr.Value = o.ToString();
 									wColEl.Attributes.Append (wSpecialAttr);

@@ -284,5 +284,25 @@ namespace VALLAREX.Cosmo.Interop.Tests
             Assert.Equal(30m, l_groups.CalcIntermediateValues(0, 380, 1).AmountMin);
             Assert.Equal(10m, l_groups.CalcIntermediateValues(0, 20, 1).AmountMin);
         }
+
+        [Fact]
+        public void ResultItemToXmlAndBack()
+        {
+            var l_item = new ResultItem();
+            l_item.Key = "Controllo";
+            l_item.Warnings.Add("Codice non trovato");
+            l_item.Data["codici"] = new ArrayList { "A", "B" };
+            // Written out as text and read back, as a stored report is.
+            var l_doc = new XmlDocument();
+            l_doc.LoadXml(l_item.GetXml(new XmlDocument()).OuterXml);
+            XmlNode l_xml = l_doc.DocumentElement;
+            XmlNodeList l_codes = l_xml.SelectNodes("Data/codici/*");
+            Assert.Equal(2, l_codes.Count);
+            Assert.Equal("B", l_codes[1].Attributes["value"].Value);
+
+            ResultItem l_read = ResultItem.BuildFromXml(l_xml);
+            Assert.Equal("Controllo", l_read.Key);
+            Assert.Equal("Codice non trovato", Assert.Single(l_read.Warnings));
+        }
     }
 }
