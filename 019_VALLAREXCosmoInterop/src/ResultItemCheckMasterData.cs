@@ -541,6 +541,7 @@ namespace VALLAREX.Cosmo.Interop
 			this._fldId = new Field("Id", 10);
 			this._fldCode = new Field(ResultItemCheckMasterData.DESCKEY_RESULTCODE, 40);
 			this._fldInvoiceIssuerId = new Field("I.I. id", 10);
+			this._fldCustomerId = new Field("Customer id", 10);
 			Titles.Add(ResultItemCheckMasterData.KEYDATA_CustomerWithoutAnagSA, "Clienti STUDIO senza definizione in SA");
 			Titles.Add(ResultItemCheckMasterData.KEYDATA_IIWithoutAnagSA, "Sogg. fatt. STUDIO senza definizione in SA");
 			Titles.Add(ResultItemCheckMasterData.KEYDATA_CustSAWithoutCustomer, "Clienti SA senza definizione in STUDIO");
