@@ -136,6 +136,7 @@ namespace VALLAREX.Cosmo.Interop
             // have equal dates.
             this.Date = DateTime.Now;
             this.MovimentoRifId = new ArrayList();
+            this.OriginatedFromMovement = false;
         }
 
         #endregion
