@@ -604,6 +604,7 @@ namespace VALLAREX.Cosmo.Interop
         }        
 
         public RigoParcellazione(int pBozzaId, int pBozzaNr, DateTime pBozzaData, int pRigoBozzaId)
+            : this()
         {
             _bozzaid = pBozzaId;
             this.BozzaNr = pBozzaNr;

@@ -304,5 +304,15 @@ namespace VALLAREX.Cosmo.Interop.Tests
             Assert.Equal("Controllo", l_read.Key);
             Assert.Equal("Codice non trovato", Assert.Single(l_read.Warnings));
         }
+
+        [Fact]
+        public void ParcellazioneDraftLineCarriesTheDraft()
+        {
+            var l_row = new RigoParcellazione(7, 15, new DateTime(2024, 3, 5), 10);
+            var l_read = new RigoParcellazione(l_row.Export(null, null));
+            Assert.Equal(15, l_read.BozzaNr);
+            Assert.Equal(new DateTime(2024, 3, 5), l_read.BozzaData);
+            Assert.Equal(10, l_read.IdRigoBozza);
+        }
     }
 }
