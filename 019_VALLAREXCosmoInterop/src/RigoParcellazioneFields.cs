@@ -803,15 +803,23 @@ namespace VALLAREX.Cosmo.Interop
 
       public override void Import(string pRec)
       {
-        // This reads the whole string passed in, not a slice at StartIndex. Only a seven-character
-        // input is considered, and on a failed parse the previous value is kept.
-        if (pRec != null && pRec.Length == 7)
+        // This reads the slice at StartIndex. Only a seven-character slice is considered, and on a
+        // failed parse the previous value is kept. Seven zeros, as Export writes a missing value,
+        // read back as no value.
+        string fieldValue = this.ExtractField(pRec);
+        if (fieldValue == new string('0', 7))
+        {
+          this._value = null;
+        }
+        else if (fieldValue != null && fieldValue.Length == 7)
         {
           int yr = 0;
           int nr = 0;
-          if (int.TryParse(pRec.Substring(0, 4), out yr) && int.TryParse(pRec.Substring(4, 3), out nr))
+          if (int.TryParse(fieldValue.Substring(0, 2), out yr) && int.TryParse(fieldValue.Substring(2, 5), out nr))
           {
-            this._value = new AnnoNr(yr, nr);
+            // The two-digit year Export wrote is widened by the invariant calendar's window
+            // (1930-2029), so "9800042" gives 1998/42 again.
+            this._value = new AnnoNr(System.Globalization.CultureInfo.InvariantCulture.Calendar.ToFourDigitYear(yr), nr);
           }
         }
       }

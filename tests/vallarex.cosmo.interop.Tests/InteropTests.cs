@@ -314,5 +314,20 @@ namespace VALLAREX.Cosmo.Interop.Tests
             Assert.Equal(new DateTime(2024, 3, 5), l_read.BozzaData);
             Assert.Equal(10, l_read.IdRigoBozza);
         }
+
+        [Fact]
+        public void ParcellazioneRecordReadsBackThePracticeYearAndNumber()
+        {
+            var l_row = new RigoParcellazione();
+            l_row.IdRigoBozza = 10;
+            l_row.PracticeYrNr = new AnnoNr(1998, 42);
+            var l_read = new RigoParcellazione(l_row.Export(null, null));
+            Assert.Equal(10, l_read.IdRigoBozza);
+            Assert.Equal(1998, l_read.PracticeYrNr.Anno);
+            Assert.Equal(42, l_read.PracticeYrNr.Nr);
+
+            // A line without a practice is written as zeros and read back without one.
+            Assert.Null(new RigoParcellazione(new RigoParcellazione().Export(null, null)).PracticeYrNr);
+        }
     }
 }
