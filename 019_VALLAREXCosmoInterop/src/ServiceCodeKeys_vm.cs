@@ -275,7 +275,8 @@ namespace VALLAREX.Cosmo.Interop
       // scorro la lista delle prestazioni
       foreach (ServiceCodeKey ew in this)
       {
-        if (ew.Code == pCode)
+        if ((ew.Code == pCode)
+          && (ew.PriceListCode == pPriceListCode))
         {
           if ((!pServiceCodeStartDate.HasValue && !ew.StartDate.HasValue)
             || (pServiceCodeStartDate.HasValue && 
