@@ -170,10 +170,9 @@ namespace VALLAREX.Cosmo.Interop
                 {
                     XmlDocument lXDoc = new XmlDocument();
                     XmlNode lField = lXDoc.CreateElement("Root");
-                    // Splitting on the characters of "##" breaks on each single "#", so a value
-                    // containing "#" is cut; the empty pieces between the two "#" are skipped
+                    // Splitting on the whole "##" separator; empty pieces are skipped
                     // below.
-                    string[] lsta = pString.Split(SEPARATOR.ToCharArray());
+                    string[] lsta = pString.Split(new string[] { SEPARATOR }, StringSplitOptions.None);
                     foreach (string item in lsta)
                     {
                         if(!String.IsNullOrEmpty(item))
@@ -185,11 +184,11 @@ namespace VALLAREX.Cosmo.Interop
                                 if(lnv.Length>1)
                                 {
                                     lA.Value = lnv[1];
-                                    // Pieces after a further "=" are joined back without the "=",
-                                    // so "a=b" inside a value comes back as "ab".
+                                    // Pieces after a further "=" are joined back with the "=",
+                                    // so "a=b" inside a value comes back as "a=b".
                                     for (int i = 2; i < lnv.Length; i++)
                                     {
-                                        lA.Value = lA.Value + lnv[i];
+                                        lA.Value = lA.Value + "=" + lnv[i];
                                     }
                                 }
                                 lField.Attributes.Append(lA);
