@@ -265,10 +265,11 @@ namespace VALLAREX.Cosmo.Interop {
     }
     public ListString II4Year(int year)
     {
-      // Casts the stored value to ListString, but Add stores YearClass objects under the year key,
-      // so for a year added through Add this cast throws InvalidCastException. A missing year
-      // returns null.
-      return (ListString)base[year];
+      // Add stores YearClass objects under the year key, so the code list is taken from the
+      // YearClass; any other stored value is cast to ListString. A missing year returns null.
+      object v = base[year];
+      YearClass yc = v as YearClass;
+      return yc != null ? yc.IISubjectTypeAndCodeList : (ListString)v;
     }
     /// <summary>
     /// Concatenates entries in Hashtable order, which is not the insertion or year order, with no
