@@ -856,18 +856,17 @@ namespace VALLAREX.Cosmo.Interop
             /// <summary>
             /// Compares this practice with another, level by level. Activities are paired by Id,
             /// and tasks by Id within the paired activity. Items that exist on only one side are
-            /// skipped, not reported. An entry is added for every matched pair, even when its list
-            /// of differing fields is empty.
+            /// skipped, not reported. An entry is added for every matched pair with economic data on
+            /// both sides, even when its list of differing fields is empty.
             /// </summary>
             public ArrayList CompareEconomicsDataAsList(Struttura.Pratica praticeToCompare)
             {
                 ArrayList cmpItems = new ArrayList();
 
                 EconomicDataCompareItem cmpItem;
-                // With no economic data on this practice, no practice-level entry is produced, but
-                // its activities and tasks are still compared. A null EconomicData on the other
-                // practice is passed on to Compare, which reads from it.
-                if (this._datiEconomici != null)
+                // When either practice has no economic data, no practice-level entry is produced,
+                // but the activities and tasks are still compared.
+                if (this._datiEconomici != null && praticeToCompare.EconomicData != null)
                 {
                     cmpItem = this._datiEconomici.Compare(praticeToCompare.EconomicData);
                     cmpItem.Level = EconomicDataCompareItem.LevelEnum.practice;
@@ -887,11 +886,14 @@ namespace VALLAREX.Cosmo.Interop
 
                         // This entry's Level is never set, so it reads back as undefined rather
                         // than activity. The same holds for the task entries below.
-                        cmpItem = act0.EconomicData.Compare(act1.EconomicData);
-                        cmpItem.PracticeId1 = this.Id;
-                        cmpItem.PracticeId2 = praticeToCompare.Id;
-                        cmpItem.ActivityId = act0.Id;
-                        cmpItems.Add(cmpItem);
+                        if (act0.EconomicData != null && act1.EconomicData != null)
+                        {
+                            cmpItem = act0.EconomicData.Compare(act1.EconomicData);
+                            cmpItem.PracticeId1 = this.Id;
+                            cmpItem.PracticeId2 = praticeToCompare.Id;
+                            cmpItem.ActivityId = act0.Id;
+                            cmpItems.Add(cmpItem);
+                        }
 
                         foreach (Struttura.Lavoro tsk0 in act0.Lavori)
                         {
@@ -900,12 +902,15 @@ namespace VALLAREX.Cosmo.Interop
                             {
                                 Struttura.Lavoro tsk1 = (Struttura.Lavoro)act1.Lavori[pos2];
 
-                                EconomicDataCompareItem cmpTskItem = tsk0.EconomicData.Compare(tsk1.EconomicData);
-                                cmpTskItem.PracticeId1 = this.Id;
-                                cmpTskItem.PracticeId2 = praticeToCompare.Id;
-                                cmpTskItem.ActivityId = act0.Id;
-                                cmpTskItem.TaskId = tsk0.Id;
-                                cmpItems.Add(cmpTskItem);
+                                if (tsk0.EconomicData != null && tsk1.EconomicData != null)
+                                {
+                                    EconomicDataCompareItem cmpTskItem = tsk0.EconomicData.Compare(tsk1.EconomicData);
+                                    cmpTskItem.PracticeId1 = this.Id;
+                                    cmpTskItem.PracticeId2 = praticeToCompare.Id;
+                                    cmpTskItem.ActivityId = act0.Id;
+                                    cmpTskItem.TaskId = tsk0.Id;
+                                    cmpItems.Add(cmpTskItem);
+                                }
                             }
                         }
                     }
