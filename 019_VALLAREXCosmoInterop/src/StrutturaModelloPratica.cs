@@ -607,7 +607,7 @@ namespace VALLAREX.Cosmo.Interop {
                      // FindByRootId keeps list order, so index 0 of related is the first chain
                      // member in the list. Because related is never empty here, placeIndex is
                      // always set before the cast below.
-                     if (placeIndex == null) placeIndex = related.IndexOf(m); //memorizza la prima posizione per 
+                     if (placeIndex == null) placeIndex = list.IndexOf(m); //memorizza la prima posizione per 
                      if (tvSelected != null) {
                         //Seleziona il modello in base alle preferenze dell'utente
                         //prima nella lista dei modelli mentre confronta le preferenze
