@@ -362,7 +362,7 @@ namespace VALLAREX.Cosmo.Interop
             /// Tasks are stored under this key's value, so Lavori and ChildCount read the same list
             /// that AddChild writes.
             /// </summary>
-            public const string KEY_TASKLIST = "ActivityList";
+            public const string KEY_TASKLIST = "TaskList";
 
             AvailableFieldsEnum _availableFields = AvailableFieldsEnum.none;
 
