@@ -504,12 +504,8 @@ namespace VALLAREX.Cosmo.Interop {
 			/// <param name="sort">Campo date cui ordina</param>
 			/// <param name="dir">Direzione dell'ordine.</param>
 			public void Sort(StrutturaQry.SortActivityTaskEnum sort, OrderByDirectionEnum dir) {
-				// Enumerates this object itself and casts every element to AttivitaPH; each
-				// element met must be an activity or the cast throws InvalidCastException.
-				foreach (AttivitaPH a in this) {
-					a.Lavori.Sort(new LavoroPH.Comparer(sort, dir));
-					
-				}
+				// Sorts the tasks of this activity with the given criterion and direction.
+				Lavori.Sort(new LavoroPH.Comparer(sort, dir));
 			}
 			#endregion proprietà e metodi pubblici
 
