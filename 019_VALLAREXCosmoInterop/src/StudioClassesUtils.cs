@@ -275,9 +275,8 @@ namespace VALLAREX.Cosmo.Interop
                 {
                     lRes = true;
                     before = pList.Substring(0, pos);
-                    // Skips just one character after the match, so a separator longer than one
-                    // character leaves its tail at the start of "after".
-                    after = (pos < pList.Length ? pList.Substring(pos+1) : String.Empty);
+                    // Skips the whole separator after the match, so "after" starts right after it.
+                    after = (pos < pList.Length ? pList.Substring(pos+sep.Length) : String.Empty);
                 }
                 else
                 {
