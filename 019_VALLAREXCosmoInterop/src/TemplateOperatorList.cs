@@ -153,8 +153,8 @@ namespace VALLAREX.Cosmo.Interop
 
             TemplateOperatorForStruct ret = null;
 
-            // def stays at "different" and is never updated, so after the first selection every
-            // later candidate on the same level that fits is also judged better and replaces it.
+            // def holds the definition quality of the current selection, so a later candidate on
+            // the same level replaces it only when its definition is better.
             TemplateOperatorForStruct.CompareDefinitionEnum def = TemplateOperatorForStruct.CompareDefinitionEnum.different;
 
             foreach (TemplateOperatorForStruct t in toDo)
@@ -185,6 +185,7 @@ namespace VALLAREX.Cosmo.Interop
                         // Details.
                         ret = t.CloneNoDetails();
                         ret.CompareTree = t.CompareTree;
+                        def = details.CompareDefinition;
 
                         ret.Details.Add(details.Clone());
                     }
