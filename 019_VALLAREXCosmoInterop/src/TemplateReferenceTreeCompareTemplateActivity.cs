@@ -52,7 +52,7 @@ namespace VALLAREX.Cosmo.Interop
 							AddComparer(CompareActivity.INDEX_sequenza, new CompareItemInt(CompareActivity.INDEX_sequenza), ffe);
 						    break;
 					    case TemplateReferenceTree.FieldFilterEnum.descrizione_1 :
-							AddComparer(CompareActivity.INDEX_descrizione_1, new CompareItemStringMulti(CompareActivity.INDEX_descrizione_2, 1, productLanguagesInfo), ffe);
+							AddComparer(CompareActivity.INDEX_descrizione_1, new CompareItemStringMulti(CompareActivity.INDEX_descrizione_1, 0, productLanguagesInfo), ffe);
 						    break;
 					    case TemplateReferenceTree.FieldFilterEnum.descrizione_2 :
 							AddComparer(CompareActivity.INDEX_descrizione_2, new CompareItemStringMulti(CompareActivity.INDEX_descrizione_2, 1, productLanguagesInfo), ffe);
