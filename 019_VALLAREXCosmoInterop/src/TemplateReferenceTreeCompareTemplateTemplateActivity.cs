@@ -57,7 +57,7 @@ namespace VALLAREX.Cosmo.Interop
 							AddComparer(INDEX_tipoattivita, new CompareItemEnum(INDEX_tipoattivita), ffe);
 						    break;
 					    case TemplateReferenceTree.FieldFilterEnum.descrizione_1 :
-							AddComparer(INDEX_descrizione_1, new CompareItemStringMulti(INDEX_descrizione_2, 1, productLanguagesInfo), ffe);
+							AddComparer(INDEX_descrizione_1, new CompareItemStringMulti(INDEX_descrizione_1, 0, productLanguagesInfo), ffe);
 						    break;
 					    case TemplateReferenceTree.FieldFilterEnum.descrizione_2 :
 							AddComparer(INDEX_descrizione_2, new CompareItemStringMulti(INDEX_descrizione_2, 1, productLanguagesInfo), ffe);
