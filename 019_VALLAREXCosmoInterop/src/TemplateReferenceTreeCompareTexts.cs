@@ -63,7 +63,7 @@ namespace VALLAREX.Cosmo.Interop
 							AddComparer(CompareTask.INDEX_descrizione_1, new CompareItemStringMulti(CompareTask.INDEX_descrizione_5, 4, productLanguagesInfo), ffe);
 							break;
 						case TemplateReferenceTree.FieldFilterEnum.descrizione_1 :
-							AddComparer(CompareTask.INDEX_descrizione_1, new CompareItemStringMulti(CompareTask.INDEX_descrizione_1, 1, productLanguagesInfo), ffe);
+							AddComparer(CompareTask.INDEX_descrizione_1, new CompareItemStringMulti(CompareTask.INDEX_descrizione_1, 0, productLanguagesInfo), ffe);
 						    break;
 						case TemplateReferenceTree.FieldFilterEnum.descrizione_2 :
 							AddComparer(CompareTask.INDEX_descrizione_2, new CompareItemStringMulti(CompareTask.INDEX_descrizione_2, 1, productLanguagesInfo), ffe);
