@@ -110,9 +110,9 @@ namespace VALLAREX.Cosmo.Interop
 					{
 						foreach (XmlNode child in n.ChildNodes)
 						{
-							if (child.Value == FieldFilterEnum.bookmark.ToString())
+							if (child.Value != null && Enum.IsDefined(typeof(FieldFilterEnum), child.Value))
 							{
-								this.Fields.Add(FieldFilterEnum.bookmark);
+								this.Fields.Add((FieldFilterEnum)Enum.Parse(typeof(FieldFilterEnum), child.Value));
 							}
 						}
 					}
