@@ -230,9 +230,9 @@ namespace VALLAREX.Cosmo.Interop
                                     = this.FilterPractices(trtToCompare.Template, trtToCompare.PracticeTree, filter);
                             }
 
-                            // Children alone do not keep a template: unless it has matching
-                            // activities or practices it is dropped even when descendants matched.
-                            if ((attivitaFiltered != null && attivitaFiltered.Count > 0) || practicesFiltered.Count > 0)
+                            // A template is kept when it has matching activities, practices or
+                            // descendants; otherwise it is dropped.
+                            if ((attivitaFiltered != null && attivitaFiltered.Count > 0) || practicesFiltered.Count > 0 || childsList.Count > 0)
                             {
                                 result = new TemplateReferenceTree(trtToCompare.Template.CloneNoTree());
                                 result.TemplateReferenceTreeList.AddRange(childsList);
