@@ -37,7 +37,10 @@ namespace VALLAREX.Cosmo.Interop
         public List<TemplateReferenceTreeUpdateResult> GetAsTree()
         {
             List<TemplateReferenceTreeUpdateResult> r = new List<TemplateReferenceTreeUpdateResult>();
+            List<TemplateReferenceTreeUpdateResult> all = new List<TemplateReferenceTreeUpdateResult>();
             foreach (TemplateReferenceTreeUpdateResult x in _list)
+                all.Add((TemplateReferenceTreeUpdateResult)x.Clone());
+            foreach (TemplateReferenceTreeUpdateResult x in all)
             {
                 bool added = false;
                 // A node with no parent key always becomes a root.
@@ -46,9 +49,9 @@ namespace VALLAREX.Cosmo.Interop
                 else
                 {
                     added = true;
-                    // Only roots already in r are searched, so a child listed before its parent,
-                    // or one whose parent is itself a child, is added as a root.
-                    foreach (TemplateReferenceTreeUpdateResult y in r)
+                    // All nodes are searched, so a child listed before its parent, or one whose
+                    // parent is itself a child, is nested under that parent.
+                    foreach (TemplateReferenceTreeUpdateResult y in all)
                     {
                         // Keys are compared with ==; if they are strings this compares text.
                         if (x.ParentKey == y.Key)
@@ -63,7 +66,7 @@ namespace VALLAREX.Cosmo.Interop
                             }
                             // Clones are stored, so changing the tree does not change the nodes
                             // kept in this list.
-                            alx.Add((TemplateReferenceTreeUpdateResult)x.Clone());
+                            alx.Add(x);
                             added = false;
                             break;
                         }
@@ -71,7 +74,7 @@ namespace VALLAREX.Cosmo.Interop
                 }
 
                 if (added)
-                    r.Add((TemplateReferenceTreeUpdateResult)x.Clone());
+                    r.Add(x);
             }
             return r;
         }
