@@ -917,8 +917,8 @@ namespace VALLAREX.Cosmo.Interop
             foreach (Prestazione p in Prestazioni)
             {
 
-                // A null PriceListCode on a service makes ContainsKey throw ArgumentNullException.
-                if (dicPriceList.ContainsKey(p.PriceListCode))
+                // A service with a null PriceListCode gets a single entry without an invoice issuer.
+                if (p.PriceListCode != null && dicPriceList.ContainsKey(p.PriceListCode))
                 {
                     foreach (string iisbj in dicPriceList[p.PriceListCode])
                     {
