@@ -93,7 +93,7 @@ namespace VALLAREX.Cosmo.Interop
 
 		/// <summary>
 		/// Returns whichever of the list begin or end tokens comes first. A token at index 0 counts
-		/// as absent because the tests use &gt; 0.
+		/// as found.
 		/// </summary>
 		private LevelMarker GetNextLMK(string textToFormat) // Ritorna il primo segnaposto di livello significativo (nel caso di più livelli)
 		{
@@ -102,7 +102,7 @@ namespace VALLAREX.Cosmo.Interop
 			int median = textToFormat.IndexOf(LIST_BEGIN);
 			int maxima = textToFormat.IndexOf(LIST_END);
 
-			if(median > 0 && maxima > 0)
+			if(median >= 0 && maxima >= 0)
 			{
 				if(median < maxima)
 				{
@@ -113,11 +113,11 @@ namespace VALLAREX.Cosmo.Interop
 					markerFound = LevelMarker.CreateEnd(maxima);
 				}
 			}
-			else if(median > 0)
+			else if(median >= 0)
 			{
 				markerFound = LevelMarker.CreateBegin(median);
 			}
-			else if(maxima > 0)
+			else if(maxima >= 0)
 			{
 				markerFound = LevelMarker.CreateEnd(maxima);
 			}
@@ -136,7 +136,7 @@ namespace VALLAREX.Cosmo.Interop
 			int min = textToFormat.IndexOf(CLASS_BEGIN);
 			int max = textToFormat.IndexOf(CLASS_END);
 
-			if(min > 0 && max > 0)
+			if(min >= 0 && max >= 0)
 			{
 				if(min < max)
 				{
@@ -147,11 +147,11 @@ namespace VALLAREX.Cosmo.Interop
 					markerFound = LevelMarker.CreateEnd(max);
 				}
 			}
-			else if(min > 0)
+			else if(min >= 0)
 			{
 				markerFound = LevelMarker.CreateBegin(min);
 			}
-			else if(max > 0)
+			else if(max >= 0)
 			{
 				markerFound = LevelMarker.CreateEnd(max);
 			}
