@@ -477,7 +477,8 @@ namespace VALLAREX.Cosmo.Interop
 
     /// <summary>
     /// Resolves an operator's hourly cost and revenue. A rate set on the practice wins; otherwise
-    /// the operator's dated rate is used. Both sources are cached per username.
+    /// the operator's dated rate is used. Practice rates are cached per username and practice,
+    /// operator rates per username and date.
     /// </summary>
     public class ManageEcoData
     {
@@ -557,20 +558,21 @@ namespace VALLAREX.Cosmo.Interop
             if (datiEconomici == null)
             {
                 DatiEconomiciOperatoreList datiOperatoreList = null;
-                if (_datiOperatoreList.ContainsKey(username))
+                string operatorKey = username + "$" + date.Ticks;
+                if (_datiOperatoreList.ContainsKey(operatorKey))
                 {
-                    datiOperatoreList = _datiOperatoreList[username];
+                    datiOperatoreList = _datiOperatoreList[operatorKey];
                 }
                 else
                 {
-                    // The operator list is fetched once per username, for the date of the first
-                    // request only. Later calls for other dates search that same cached list.
+                    // The operator list is fetched once per username and date, and cached under
+                    // that pair so each date searches a list fetched for it.
                     DatiEconomiciOperatoreQuery qryDatiEconomici = new DatiEconomiciOperatoreQuery();
                     qryDatiEconomici.Username = username;
                     qryDatiEconomici.DataDa = date;
                     qryDatiEconomici.DataA = date;
                     datiOperatoreList = _getDatiEconomiciOperatore(_studioId, qryDatiEconomici);
-                    _datiOperatoreList.Add(username, datiOperatoreList);
+                    _datiOperatoreList.Add(operatorKey, datiOperatoreList);
                 }
                 DatiEconomiciOperatoreItem rate = datiOperatoreList.Find(date);
                 // Returns null when neither source gives a rate.
