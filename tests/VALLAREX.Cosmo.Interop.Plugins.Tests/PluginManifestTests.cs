@@ -195,6 +195,24 @@ namespace VALLAREX.Cosmo.Interop.Plugins.Tests
             Assert.Empty(l_provider.GetMenuExtenders(MenuExtenderType.Client));
         }
 
+        [Fact]
+        public void AManifestReadWhileHalfWrittenIsReadAgainWhenComplete()
+        {
+            string l_manifest = Write(@"plugin/actual_manifest.xml", "<PluginManifest integrationname='TESTINT'/>");
+            IPluginInstancesProvider l_provider = PluginInstancesProvider.ConfiguredProvider(m_Conf);
+            new ManifestInstallAndUpdate(m_Conf).RegisterPluginsOnRegistry(l_manifest);
+            Assert.Equal("TESTINT", l_provider.ManifestIntegrationName);
+
+            // The manifest is read while it is being rewritten; the writer ends within the same tick of the file time.
+            DateTime l_time = DateTime.Now.AddMinutes(1);
+            File.WriteAllText(l_manifest, "<PluginManifest integrationname='CHAN");
+            File.SetLastWriteTime(l_manifest, l_time);
+            Assert.ThrowsAny<XmlException>(() => l_provider.ManifestIntegrationName);
+            File.WriteAllText(l_manifest, "<PluginManifest integrationname='CHANGED'/>");
+            File.SetLastWriteTime(l_manifest, l_time);
+            Assert.Equal("CHANGED", l_provider.ManifestIntegrationName);
+        }
+
         static string Tag(IPluginInstancesProvider pProvider, WKOperationType pType, string pSubType, string pName)
         {
             return ((TaggedExecutor)pProvider.GetOperationExecutor(new WKOperation(pType, pSubType, pName, null))).Tag;

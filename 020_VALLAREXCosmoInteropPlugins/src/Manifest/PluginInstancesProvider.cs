@@ -59,9 +59,11 @@ namespace VALLAREX.Cosmo.Interop.Plugins.Manifest
                     // The write time is taken before the document is loaded, so a write that lands
                     // during the load leaves a newer file time and triggers another reload on the
                     // next access instead of being missed.
-                    m_CurrentDocDate = System.IO.File.GetLastWriteTime(m_XMLPath);
-                    m_XmlDocument = new XmlDocument();
-                    m_XmlDocument.Load(m_XMLPath);
+                    DateTime l_DocDate = System.IO.File.GetLastWriteTime(m_XMLPath);
+                    XmlDocument l_XmlDocument = new XmlDocument();
+                    l_XmlDocument.Load(m_XMLPath);
+                    m_CurrentDocDate = l_DocDate;
+                    m_XmlDocument = l_XmlDocument;
                     tc.TraceMessage("m_XmlDocument.OuterXml" + m_XmlDocument.OuterXml, TraceEventType.Information);
                     // Placeholders are replaced in the loaded document itself, so every later
                     // XPath query and every Configure call sees real directory paths rather than
@@ -283,19 +285,19 @@ namespace VALLAREX.Cosmo.Interop.Plugins.Manifest
                                 // assembly resolution then finds no match.
                                 if (File.Exists(l_path))
                                 {
-                                    // A separate document is loaded here, so placeholders are not
-                                    // resolved: paths written with %PluginInstallDir% keep it in
-                                    // the table, and File.Exists fails for them.
+                                    // A separate document is loaded here, so placeholders are
+                                    // resolved against the manifest directory for each path.
                                     XmlDocument l_doc = new XmlDocument();
                                     l_doc.Load(l_path);
                                     foreach (XmlNode lnode in
                                         l_doc.SelectNodes("//@assemblypath"))
                                     {
                                         tc.TraceMessage("lnode=" + lnode.InnerText);
+                                        string l_assemblyPath = VALLAREX.Utils.Text.CaseInsensitiveReplace(lnode.InnerText, "%PluginInstallDir%", Path.GetDirectoryName(l_path));
                                         // When two entries share a file name, the last one in
                                         // document order wins.
-                                        ms_HTableOfPaths[Path.GetFileName(lnode.InnerText).ToLower()] =
-                                            lnode.InnerText.ToLower();
+                                        ms_HTableOfPaths[Path.GetFileName(l_assemblyPath).ToLower()] =
+                                            l_assemblyPath.ToLower();
                                     }
                                 }
                                 else
