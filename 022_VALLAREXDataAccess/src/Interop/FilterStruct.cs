@@ -8,7 +8,7 @@ namespace VALLAREX.DataAccess.Interop
       {
         this.FieldName = p_FieldName;
         this.SQLOperator = p_SQLOperator;
-        this.m_value = p_value;
+        this.m_value = p_value is string ? ((string)p_value).Replace("'", "''") : p_value;
       }
       public string FieldName;
       public SQLOperatorEnum SQLOperator;
