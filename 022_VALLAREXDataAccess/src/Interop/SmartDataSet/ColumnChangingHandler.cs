@@ -95,7 +95,8 @@ namespace VALLAREX.DataAccess.Interop.SmartDataSet
 
 				EvaluateRequiredAttribute(p_SmartSession, p_e);
 
-				if( p_e.ProposedValue.ToString().Length < int.Parse(p_e.Column.ExtendedProperties["minlength"].ToString()) )
+				if( p_e.ProposedValue != null && p_e.ProposedValue != DBNull.Value
+					&& p_e.ProposedValue.ToString().Length < int.Parse(p_e.Column.ExtendedProperties["minlength"].ToString()) )
 					throw new SmartDSValidationException(
 						SmartDSErrorCodes.ValColExceededMinLength,
 						string.Format(
