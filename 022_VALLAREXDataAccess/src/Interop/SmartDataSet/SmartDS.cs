@@ -147,6 +147,16 @@ namespace VALLAREX.DataAccess.Interop.SmartDataSet {
                 }
                 else {
                     children = p_SourceRow.GetChildRows(drel);                    
+                    // Deleted children are only reachable through the Original version.
+                    if(p_SourceRow.HasVersion(DataRowVersion.Original)) {
+                        ArrayList v_AllChildren = new ArrayList(children);
+                        foreach(DataRow origChild in p_SourceRow.GetChildRows(drel,DataRowVersion.Original)) {
+                            if(origChild.RowState == DataRowState.Deleted) {
+                                v_AllChildren.Add(origChild);
+                            }
+                        }
+                        children = (DataRow[]) v_AllChildren.ToArray(typeof(DataRow));
+                    }
                 }
                 foreach(DataRow childRow in children){
                     pf_ImportRowAndChildren(p_TargetSmartDS,childRow);
