@@ -1,6 +1,7 @@
 using System;
 using System.Collections;
 using System.Data;
+using System.Text.RegularExpressions;
 using VALLAREX.DataAccess.Core;
 
 namespace VALLAREX.DataAccess.Interop
@@ -91,12 +92,11 @@ namespace VALLAREX.DataAccess.Interop
 				return m_parameterizdwhere;
 
 			string where = m_parameterizdwhere;
-			// Plain text replacement: a parameter name that is a prefix of another one is also
-			// changed inside the longer name, and the text is changed again when that longer name
-			// comes up. For example, @p and @p1 with suffix "_2" turn "@p1" into "@p_21_2".
+			// Only whole parameter names are replaced: a name is not matched when a word character
+			// follows it, so @p and @p1 with suffix "_2" turn "@p1" into "@p1_2".
 			foreach (SmartWhereClauseParam param in FilterClauseParams)
 			{
-				where = where.Replace(param.Name, param.Name + p_suffix);
+				where = Regex.Replace(where, Regex.Escape(param.Name) + @"(?!\w)", (param.Name + p_suffix).Replace("$", "$$"));
 			}
 			return where;
 		}
