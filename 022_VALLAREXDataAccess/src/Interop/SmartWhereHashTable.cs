@@ -11,6 +11,10 @@ namespace VALLAREX.DataAccess.Interop
     {
       this.Add(p_tablename,p_filterExpression);
     }
+    protected SmartWhereHashTable(System.Runtime.Serialization.SerializationInfo info, System.Runtime.Serialization.StreamingContext context)
+      : base(info, context)
+    {
+    }
     public SmartWhereHashTable(): base(StringComparer.InvariantCultureIgnoreCase) 
     {
     }
@@ -24,6 +28,10 @@ namespace VALLAREX.DataAccess.Interop
       : base(StringComparer.InvariantCultureIgnoreCase)
     {
       this.Add(p_tablename, p_OrderExpression);
+    }
+    protected SmartOrderByHashTable(System.Runtime.Serialization.SerializationInfo info, System.Runtime.Serialization.StreamingContext context)
+      : base(info, context)
+    {
     }
     public SmartOrderByHashTable()
       : base(StringComparer.InvariantCultureIgnoreCase)
