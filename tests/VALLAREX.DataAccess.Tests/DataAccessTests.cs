@@ -196,6 +196,21 @@ namespace VALLAREX.DataAccess.Tests
         }
 
         [Fact]
+        public void ConnectionStringInfoReadsTrailingEngineKeysPasswordsWithEqualsAndSspi()
+        {
+            ConnectionStringInfo pg = new ConnectionStringInfo("Server=h;User ID=wkiadmin;Password=a=b;Database=cosmo;dbengine=PostgreSQL");
+            Assert.Equal("a=b", pg.Pwd);
+            Assert.Equal("Server=h;User ID=wkiadmin;Password=a=b;Database=cosmo", pg.ActualCnstring);
+
+            string sspi = "Data Source=srv;Initial Catalog=cosmo;Integrated Security=SSPI;dbstack=SQLClient";
+            Assert.True(new ConnectionStringInfo(sspi).IntegratedSecurity);
+            Assert.Equal("", new ConnectionStringInfo(sspi).User);
+            ConnectionStringInfo sa = new ConnectionStringInfo(ConnectionStringInfo.ReplaceUserNameAndPwdInCnString(sspi, "sa", "s"));
+            Assert.False(sa.IntegratedSecurity);
+            Assert.Equal("sa", sa.User);
+        }
+
+        [Fact]
         public void LocalizedValueFollowsTheContextCulture()
         {
             ProductLanguagesInfo languages = new ProductLanguagesInfo();

@@ -38,10 +38,10 @@ namespace VALLAREX.DataAccess.Utils
         private static Regex l_searchpwd1end = new Regex("password=[^;]*", RegexOptions.IgnoreCase);
         private static Regex l_searchpwd2end = new Regex("pwd=[^;]*", RegexOptions.IgnoreCase);
         /// <summary>
-        /// Only the exact text "Integrated Security=true" matches; "SSPI" or "yes" are left as they
-        /// are.
+        /// Matches the values that decomposition takes as integrated security: "true", "SSPI" or
+        /// "yes", under Integrated Security or Trusted_Connection.
         /// </summary>
-        private static Regex l_searchIntSectrue = new Regex("Integrated Security=true", RegexOptions.IgnoreCase);
+        private static Regex l_searchIntSectrue = new Regex("(Integrated Security|Trusted_Connection)=(true|sspi|yes)", RegexOptions.IgnoreCase);
         private static Regex l_searchIntSecfalse = new Regex("Integrated Security=false", RegexOptions.IgnoreCase);
         /// <summary>
         /// Zero means no forced timeout is set; only stored here, never read inside this class.
@@ -82,9 +82,9 @@ namespace VALLAREX.DataAccess.Utils
                 else
                 {
                     m_DbEngineType = (DbEngineType)Enum.Parse(typeof(DbEngineType), m_ActualCnstring.Substring(start).Split('=')[1], true);
-                    // As the last element it has no trailing ';', so a preceding ';' stays behind
-                    // and produces an empty component during decomposition.
-                    m_ActualCnstring = m_ActualCnstring.Remove(start, m_ActualCnstring.Length-start);
+                    // As the last element it has no trailing ';', so the preceding ';' is trimmed
+                    // as well.
+                    m_ActualCnstring = m_ActualCnstring.Remove(start, m_ActualCnstring.Length-start).TrimEnd(';');
                 }
             }
             // Without a dbstack key the stack stays PostgreSQLNpgsql, whatever dbengine says.
@@ -100,7 +100,7 @@ namespace VALLAREX.DataAccess.Utils
                 else
                 {
                     m_DbStackType = (DbStackType)Enum.Parse(typeof(DbStackType), m_ActualCnstring.Substring(start).Split('=')[1], true);
-                    m_ActualCnstring = m_ActualCnstring.Remove(start, m_ActualCnstring.Length - start);
+                    m_ActualCnstring = m_ActualCnstring.Remove(start, m_ActualCnstring.Length - start).TrimEnd(';');
                 }
             }
         }
@@ -129,9 +129,9 @@ namespace VALLAREX.DataAccess.Utils
             string[] rawcomponents = m_ActualCnstring.Split(';');
             Dictionary<string, string> components= new Dictionary<string,string>(StringComparer.CurrentCultureIgnoreCase);
             foreach(string component in rawcomponents){
-                // Any value containing '=' (for example a password) or an empty component gives a
-                // pair count other than 2 and throws. Duplicate keys throw from Dictionary.Add.
-                string[] pair = component.Split('=');
+                // Only the first '=' separates key and value; an empty component gives a pair
+                // count other than 2 and throws. Duplicate keys throw from Dictionary.Add.
+                string[] pair = component.Split(new char[] { '=' }, 2);
                 if (pair.Length !=2){
                     throw new Exception("no = char found in " + component+" while parsing "+m_ActualCnstring);
                 }
@@ -223,10 +223,10 @@ namespace VALLAREX.DataAccess.Utils
                     {
                         m_ActualCnstring = Text.CaseInsensitiveReplace(m_ActualCnstring, "Database=", "Database=");
                     }
-                    // m_User briefly holds the Integrated Security value. A value other than
-                    // "true" (e.g. "SSPI") is not blank, so the User ID branch runs and needs a
-                    // user.
-                    if (components.TryGetValue("Integrated Security", out m_User) && String.Compare(m_User, "true", true)==0)
+                    // m_User briefly holds the Integrated Security or Trusted_Connection value. A
+                    // value other than "true", "SSPI" or "yes" is not blank, so the User ID branch
+                    // runs and needs a user.
+                    if ((components.TryGetValue("Integrated Security", out m_User) || components.TryGetValue("Trusted_Connection", out m_User)) && (String.Compare(m_User, "true", true)==0 || String.Compare(m_User, "sspi", true)==0 || String.Compare(m_User, "yes", true)==0))
                     {
                         m_ActualCnstring = Text.CaseInsensitiveReplace(m_ActualCnstring, "Integrated Security=true", "Integrated Security=true");
                         m_User = "";
