@@ -123,7 +123,8 @@ namespace VALLAREX.Cosmo.Components
 			using (TraceContext tTraceContext = new TraceContext())
 			{
 				ISystemServices lSystemServices = (ISystemServices)DynaCaller.Invoke(typeof (ISystemServices));
-				string lServerintegrationName = lSystemServices.GetManifestIntegrationName().ToUpper();
+				string lServerintegrationName = lSystemServices.GetManifestIntegrationName();
+				if (lServerintegrationName != null) lServerintegrationName = lServerintegrationName.ToUpper();
 				tTraceContext.TraceMessage("lServerintegrationName=" + lServerintegrationName);
                 if (!String.IsNullOrEmpty(lServerintegrationName))
 				{

@@ -264,7 +264,7 @@ namespace VALLAREX.Cosmo.VALLAREXRun.SpeedTest
                     try
                     {
                         objTrace.TraceMessage("Trying remote call with values server=" + _server + " port=" + _port);
-                        system.GetManifestIntegrationName().ToUpper();
+                        system.GetManifestIntegrationName();
                         CheckRequirementsList[CheckType.Connect]._checkResult = true;
                     }
                     catch (Exception ex)
