@@ -245,12 +245,15 @@ namespace VALLAREX.Cosmo.Components.support
                     lDownloadAsSpecifiedFileRequest.RaiseEXceptionIfResourceNotFound = true;
                     lDownloadAsSpecifiedFileRequest.StreamRequest1.CheckIfUpToDate = false;
                     // The server path and the option suffix travel together in the Name string.
-                    // When the server call failed, l_ServerZipFile is null and the Name holds only
-                    // the suffix.
+                    // When the server call failed, l_ServerZipFile is null and nothing is
+                    // downloaded.
                     lDownloadAsSpecifiedFileRequest.StreamRequest1.Name = l_ServerZipFile + "|DELETEWHENDONE=TRUE";
 
                     //download in assistenza
-                    VALLAREXStreamDownloadProxy.GetDataAsFile(lDownloadAsSpecifiedFileRequest);
+                    if (!string.IsNullOrEmpty(l_ServerZipFile))
+                        VALLAREXStreamDownloadProxy.GetDataAsFile(lDownloadAsSpecifiedFileRequest);
+                    else
+                        l_RemoteDataString = null;
 
                     //cancella i files che non sono zip
                     String[] filesSupLight = Directory.GetFiles(l_SavedirLight);
@@ -477,7 +480,10 @@ namespace VALLAREX.Cosmo.Components.support
                     lDownloadAsSpecifiedFileRequest.StreamRequest1.Name = l_ServerZipFile + "|DELETEWHENDONE=TRUE";
 
                     //download in assistenza
-                    VALLAREXStreamDownloadProxy.GetDataAsFile(lDownloadAsSpecifiedFileRequest);
+                    if (!string.IsNullOrEmpty(l_ServerZipFile))
+                        VALLAREXStreamDownloadProxy.GetDataAsFile(lDownloadAsSpecifiedFileRequest);
+                    else
+                        l_RemoteDataString = null;
 
 
                     CWaitForm.removeWaitForm();
