@@ -533,9 +533,9 @@ namespace VALLAREX.Cosmo.Runtime
 
           lchannelFactory.Endpoint.Behaviors.Add(new VALLAREX.Utils.WCF.ClientSmartContextBehavior());
 
-          // Unlike GetCustomBinding, this check calls ToUpper directly, so a null Secured or
-          // RequiresClientCertificate throws here.
-          if (pSecurityParameters.Secured.ToUpper() == "TRUE")
+          // As in GetCustomBinding, a null or empty Secured counts as false. A null
+          // RequiresClientCertificate with Secured "TRUE" throws here.
+          if (!String.IsNullOrEmpty(pSecurityParameters.Secured) && pSecurityParameters.Secured.ToUpper() == "TRUE")
           {
             lTracer.TraceMessage("ms_wcfsecured=true. ms_wcfrequiresclientcert=" + pSecurityParameters.RequiresClientCertificate);
 

@@ -19,6 +19,7 @@ namespace VALLAREX.Cosmo.Runtime.Tests
     {
         public readonly string Dir = Path.Combine(Path.GetTempPath(), "cosmoruntime-" + Guid.NewGuid().ToString("N"));
         public readonly string ServerDir;
+        public readonly string Port;
         private readonly Process server;
 
         public Installation()
@@ -39,7 +40,7 @@ namespace VALLAREX.Cosmo.Runtime.Tests
             server = Process.Start(info);
             string listening = server.StandardOutput.ReadLine();
             Assert.StartsWith("listening net.tcp://localhost:", listening);
-            string port = listening.Split(':')[2].Split('/')[0];
+            string port = Port = listening.Split(':')[2].Split('/')[0];
 
             Environment.SetEnvironmentVariable("MONO_REGISTRY_PATH", F("registry"));
             using (RegistryKey key = Registry.LocalMachine.CreateSubKey(@"Software\Solritia Dalnovik Italia\SuiteJaldarel"))
@@ -106,6 +107,17 @@ namespace VALLAREX.Cosmo.Runtime.Tests
             Assert.Equal("it-IT", system.GetServerParameter("setup", "Language"));
             Assert.Equal("", system.GetServerParameter("Setup", "country"));
             Assert.Same(system, DynaCaller.Invoke(typeof(ISystemServices)));
+        }
+
+        [Fact]
+        public void AProxyWhoseSecuredIsUnsetCallsTheServerUnsecured()
+        {
+            // A host spelling of its own, so ChannelCache builds a new factory for these parameters.
+            SecurityParameters security = new SecurityParameters();
+            security.Secured = null;
+            ISystemServices system = new ISystemServices_wcfproxy("127.0.0.1", m_Installation.Port, "bpointds", security, null);
+
+            Assert.Equal("it-IT", system.GetServerParameter("setup", "Language"));
         }
 
         [Fact]

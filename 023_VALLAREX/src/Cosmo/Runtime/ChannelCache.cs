@@ -570,7 +570,7 @@ namespace VALLAREX.Cosmo.Runtime
                     // Behaviours and credentials have to be set before the first CreateChannel on
                     // the factory.
                     lChannelFactory.Endpoint.Behaviors.Add(new ClientSmartContextBehavior());
-                    if (pSecurityParameters.Secured.ToUpper() == "TRUE")
+                    if (!string.IsNullOrEmpty(pSecurityParameters.Secured) && pSecurityParameters.Secured.ToUpper() == "TRUE")
                     {
                         lTraceContext.TraceMessage("ms_wcfsecured=true. ms_wcfrequiresclientcert=" + pSecurityParameters.RequiresClientCertificate);
                         if (pSecurityParameters.RequiresClientCertificate.ToUpper() == "TRUE")
