@@ -165,7 +165,6 @@ namespace VALLAREX.Cosmo.VALLAREXRun.SpeedTest
                         objTrace.TraceMessage("GestioneRequisitiDS-creato file su system32=" + file);
                         File.Delete(file);
                         objTrace.TraceMessage("GestioneRequisitiDS-cancellazione=" + file);
-                        CheckRequirementsList[CheckType.AccessPath]._checkResult = true;
                     }
                     catch (Exception ex)
                     {
@@ -486,16 +485,12 @@ namespace VALLAREX.Cosmo.VALLAREXRun.SpeedTest
                     sWatcher.Start();
                     thr.Start();
 
-                    while (thr.ThreadState == System.Threading.ThreadState.Running)
+                    if (!thr.Join(5000))
                     {
-                        if (sWatcher.ElapsedMilliseconds > 5000)
-                        {
-                            objTrace.TraceMessage("GestioneRequisitiDS-threadremotemk time passed");
-                            break;
-                        }
+                        objTrace.TraceMessage("GestioneRequisitiDS-threadremotemk time passed");
                     }
                     objTrace.TraceMessage("GestioneRequisitiDS-ThreadState=" + thr.ThreadState);
-                    if (thr.ThreadState == System.Threading.ThreadState.Running)
+                    if (thr.IsAlive)
                     {
                         ret = 0;
                     }
@@ -515,7 +510,7 @@ namespace VALLAREX.Cosmo.VALLAREXRun.SpeedTest
                         objTrace.TraceMessage("GestioneRequisitiDS-threadremotemk mkout=" + mkout);
                         ret = 2;
                     }
-                    if (ret != 1 && thr.ThreadState == System.Threading.ThreadState.Running)
+                    if (ret != 1 && thr.IsAlive)
                     {
                         thr.Abort();
                     }
