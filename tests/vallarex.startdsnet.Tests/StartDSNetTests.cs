@@ -178,6 +178,20 @@ namespace VALLAREX.StartDSNet.Tests
         }
 
         [Fact]
+        public void BrowsingWhereTheBrokerListsNoCustomerLetsTheCodeBeTypedAndSavesIt()
+        {
+            ConfigFile("");
+            Process launcher = Launcher("DOCONFIGONLY=TRUE ALLOWCONFIGBROWSING=TRUE BROWSERFILTER=NESSUNO");
+
+            TypeCustomerCode("STUDIO1");
+            Dialoghi.Premi("Configurazione Client", "Ok");
+
+            Assert.Equal(0, ExitCode(launcher));
+            Assert.Equal("STUDIO1", Remoting("customercode"));
+            Assert.Equal("GetConfigsList <filters><filter>NESSUNO</filter></filters>", m_Servers.Calls(m_Servers.BrokerDir)[0]);
+        }
+
+        [Fact]
         public void CancellingTheClientConfigurationEndsWithMinus100ForTheInstaller()
         {
             ConfigFile("");

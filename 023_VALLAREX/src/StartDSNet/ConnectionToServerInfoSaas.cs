@@ -30,8 +30,8 @@ public class ConnectionToServerInfoSaas : Form
     private System.Windows.Forms.ComboBox comboBox_configList;
 
     /// <summary>
-    /// In browse mode this reads the combo selection; if nothing is selected, the cast result is
-    /// null and .Code throws.
+    /// In browse mode this reads the combo selection; the form leaves browse mode when the broker
+    /// gives no list, so the combo then always has a selection.
     /// </summary>
     internal string CustomerCode
     {
@@ -139,7 +139,10 @@ public class ConnectionToServerInfoSaas : Form
                         }
                     }
                     else
+                    {
+                        m_BrowseConfig = false;
                         pfAactivateTextbox(lcustomercode);
+                    }
                 }
 
 
