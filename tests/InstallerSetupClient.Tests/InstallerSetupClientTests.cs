@@ -151,7 +151,8 @@ namespace InstallerSetupClient.Tests
                 Config("<Key name=\"Settings\"><Attribute name=\"dsbrokerurlConnectionInfoBroker\" value=\"" + servers.BrokerUrl + "ConnectionInfoBroker.asmx\"/></Key>" +
                     "<Key name=\"remoting\"><Attribute name=\"customercode\" value=\"STUDIO1\"/></Key>" +
                     "<Key name=\"Path\"><Attribute name=\"default\" value=\"" + _root + "\"/></Key>",
-                    "<Key name=\"VcRedistSp1\"><Attribute name=\"default\" value=\"NO\"/></Key><Key name=\"ReportViewrSp1\"><Attribute name=\"default\" value=\"NO\"/></Key>");
+                    "<Key name=\"VcRedistSp1\"><Attribute name=\"default\" value=\"NO\"/></Key><Key name=\"ReportViewrSp1\"><Attribute name=\"default\" value=\"NO\"/></Key>" +
+                    "<Key name=\"ReportViewrSp1_10\"><Attribute name=\"default\" value=\"NO\"/></Key>");
                 Write(Path.Combine(_start, "vallarex.startdsnet.exe"), "vecchio");
                 Write(Path.Combine(_start, "vallarex.startdsnet.exe.config"), "vecchio");
                 Directory.CreateDirectory(Path.Combine(_dir, "All Users", "Start Menu", "Programs"));

@@ -243,7 +243,7 @@ namespace VALLAREX.StartDSNet.Tests
             // the setups were run at an earlier start
             string config = File.ReadAllText(m_Config).Replace("</VallarexConfig>", "<Product name='System'><Section name='General'>" +
                 "<Key name='VcRedistSp1'><Attribute name='default' value='NO'/></Key><Key name='ReportViewrSp1'><Attribute name='default' value='NO'/></Key>" +
-                "</Section></Product></VallarexConfig>");
+                "<Key name='ReportViewrSp1_10'><Attribute name='default' value='NO'/></Key></Section></Product></VallarexConfig>");
             File.WriteAllText(m_Config, config);
             byte[] newer = File.ReadAllBytes(Servers.Out("vallarex.startdsnet.exe")).Concat(Encoding.ASCII.GetBytes("newer")).ToArray();
             ServerFile(@"prg\com\bpoint\start\cpy\client\vallarex.startdsnet.exe", newer);
@@ -277,6 +277,7 @@ namespace VALLAREX.StartDSNet.Tests
                 "<legacyinfo productname='B.Point Direzione Studio' productbehaviour='BPOINT'/></PluginManifest>"));
             ServerFile(@"dssrvimage\prg\com\bpoint\bin\cpy\client\ds.dll", Encoding.ASCII.GetBytes("ds"));
             ServerFile(@"dssrvimage\prg\com\bpoint\bin\cpy\client\ReportViewer2005_SP1.exe", installer);
+            ServerFile(@"dssrvimage\prg\com\bpoint\bin\cpy\client\ReportViewer2010_SP1.exe", installer);
             ServerFile(@"dssrvimage\prg\com\bpoint\start\cpy\client\vallarex.startdsnet.exe", File.ReadAllBytes(Servers.Out("vallarex.startdsnet.exe")));
             ServerFile(@"cobolsrvimage\prg\com\bin\cpy\client\sp.dll", Encoding.ASCII.GetBytes("sp"));
             ServerFile(@"cobolsrvimage\prg\com\bin\reg\client\grafico.ocx", Encoding.ASCII.GetBytes("ocx"));
@@ -297,7 +298,7 @@ namespace VALLAREX.StartDSNet.Tests
             Assert.Equal(new[] { "manifest.xml" }, Directory.GetFileSystemEntries(WsioTemp("dssrvimage_saas")).Select(Path.GetFileName).ToArray());
             Assert.Equal(new[] { "manifest.xml" }, Directory.GetFileSystemEntries(WsioTemp("cobolsrvimage_saas")).Select(Path.GetFileName).ToArray());
             Assert.Empty(Directory.GetFiles(WsioTemp("wsio"), "*.lck"));
-            Assert.Equal(new[] { "NO", "NO" }, new[] { "VcRedistSp1", "ReportViewrSp1" }.Select(k => Value(m_Config, "System", "General", k, "default")).ToArray());
+            Assert.Equal(new[] { "NO", "NO", "NO" }, new[] { "VcRedistSp1", "ReportViewrSp1", "ReportViewrSp1_10" }.Select(k => Value(m_Config, "System", "General", k, "default")).ToArray());
             string link = Path.Combine(m_Dir, "allusers", "Start Menu", "Programs", "Jaldarel", "B.Point Direzione Studio Saas.lnk");
             Assert.Contains(Path.Combine(bpoint, "startsaas", "vallarex.startdsnet.exe"), Encoding.Default.GetString(File.ReadAllBytes(link)));
             string utilities = Path.Combine(Path.GetDirectoryName(link), "Strumenti di Direzione Studio", "Utilità Saas.lnk");

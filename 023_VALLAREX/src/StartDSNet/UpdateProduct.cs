@@ -1009,6 +1009,10 @@ namespace VALLAREX.StartDSNet
             {
                 InstallReportViewerSp1("2005");
             }
+            if (req3)
+            {
+                InstallReportViewerSp1("2010");
+            }
         }
 
 
