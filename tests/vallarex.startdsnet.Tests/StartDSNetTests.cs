@@ -31,7 +31,8 @@ namespace VALLAREX.StartDSNet.Tests
             m_Work = Path.Combine(m_Dir, "work");
             m_Suite = Path.Combine(m_Work, "VALLAREXCosimi");
             m_Config = Path.Combine(m_Suite, "wkisuite.config.xml");
-            m_Recorder = Path.Combine(m_Dir, "client", "client.exe");
+            // the client program lies in a folder with a space, as under Program Files
+            m_Recorder = Path.Combine(m_Dir, "client app", "client.exe");
             Directory.CreateDirectory(m_Suite);
             Directory.CreateDirectory(Path.GetDirectoryName(m_Recorder));
             Directory.CreateDirectory(Path.Combine(m_Dir, "allusers", "Start Menu", "Programs"));
@@ -226,7 +227,7 @@ namespace VALLAREX.StartDSNet.Tests
         public void ABlockingNoticeOfTheBrokerStopsTheStartAfterWritingTheConnection()
         {
             Configured("BLOCCATO");
-            Process launcher = Launcher("APPTORUN=" + m_Recorder);
+            Process launcher = Launcher("\"APPTORUN=" + m_Recorder + "\"");
 
             Dialoghi.Premi("Direzione Studio", "OK");
 
@@ -248,7 +249,7 @@ namespace VALLAREX.StartDSNet.Tests
             byte[] newer = File.ReadAllBytes(Servers.Out("vallarex.startdsnet.exe")).Concat(Encoding.ASCII.GetBytes("newer")).ToArray();
             ServerFile(@"prg\com\bpoint\start\cpy\client\vallarex.startdsnet.exe", newer);
 
-            Assert.Equal(0, ExitCode(Launcher("APPTORUN=" + m_Recorder + " \"APPPARAM=VALLAREXRun\" CREATEDESKTOPSHORTCUT=TRUE")));
+            Assert.Equal(0, ExitCode(Launcher("\"APPTORUN=" + m_Recorder + "\" \"APPPARAM=VALLAREXRun\" CREATEDESKTOPSHORTCUT=TRUE")));
 
             Assert.Equal("VALLAREXRun", Recorded());
             Assert.Equal(newer, File.ReadAllBytes(Path.Combine(WsioTemp(m_User), "VALLAREXStartDSNet", "vallarex.startdsnet.exe")));
@@ -264,7 +265,7 @@ namespace VALLAREX.StartDSNet.Tests
             // the next start, with components to update, doesn't wait for the lock that the copy held (5 minutes)
             ServerFile(@"prg\com\bpoint\start\cpy\client\vallarex.startdsnet.exe", File.ReadAllBytes(Servers.Out("vallarex.startdsnet.exe")));
             ServerFile(@"dssrvimage\prg\com\bpoint\bin\cpy\client\ds.dll", Encoding.ASCII.GetBytes("ds"));
-            Assert.Equal(0, ExitCode(Launcher("APPTORUN=" + m_Recorder + " LAUNCHAPPAFTERUPDATE=FALSE")));
+            Assert.Equal(0, ExitCode(Launcher("\"APPTORUN=" + m_Recorder + "\" LAUNCHAPPAFTERUPDATE=FALSE")));
             Assert.Equal("ds", File.ReadAllText(Path.Combine(m_Suite, "BPoint", "clientsaas", "bin", "ds.dll")));
         }
 
@@ -284,7 +285,7 @@ namespace VALLAREX.StartDSNet.Tests
             ServerFile(@"prg\com\bpoint\setup\vcred2005\vcredist_x86.exe", installer);
             ServerFile(@"prg\com\bin\wgdecpio.exe", Encoding.ASCII.GetBytes("wgdecpio"));
 
-            Assert.Equal(0, ExitCode(Launcher("APPTORUN=" + m_Recorder + " \"APPPARAM=VALLAREXRun\"")));
+            Assert.Equal(0, ExitCode(Launcher("\"APPTORUN=" + m_Recorder + "\" \"APPPARAM=VALLAREXRun\"")));
 
             Assert.Equal("VALLAREXRun", Recorded());
             string bpoint = Path.Combine(m_Suite, "BPoint");
@@ -307,7 +308,7 @@ namespace VALLAREX.StartDSNet.Tests
 
             // at the next start all is up to date: nothing is downloaded again, and LAUNCHAPPAFTERUPDATE=FALSE starts no client
             File.Delete(m_Recorder + ".txt");
-            Assert.Equal(0, ExitCode(Launcher("APPTORUN=" + m_Recorder + " LAUNCHAPPAFTERUPDATE=FALSE")));
+            Assert.Equal(0, ExitCode(Launcher("\"APPTORUN=" + m_Recorder + "\" LAUNCHAPPAFTERUPDATE=FALSE")));
             Assert.Equal(3, m_Servers.Calls(m_Servers.ServerDir).Count(c => c == "IJaldarelIntegrationRelatedServices.DownloadDSComponentsToClient2"));
             Assert.False(File.Exists(m_Recorder + ".txt"));
         }

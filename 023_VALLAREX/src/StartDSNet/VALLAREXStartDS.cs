@@ -296,7 +296,7 @@ namespace VALLAREX.StartDSNet
                 strCommandLine += " LAUNCHAFTERCHECKONSTART=" + (LaunchAfterCheckOnStart ? "TRUE" : "FALSE");
                 // A null AppToRun writes "APPTORUN=", which GetExecOptions skips, so it parses
                 // back as null. CUSTOMERCODE behaves the same way.
-                strCommandLine += " APPTORUN=" + AppToRun;
+                strCommandLine += " \"APPTORUN=" + AppToRun + "\"";
                 // The quotes keep the whole "APPPARAM=..." token as one argument even when the
                 // parameters contain spaces.
                 strCommandLine += " \"APPPARAM=" + AppParams + "\"";
