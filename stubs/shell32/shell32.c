@@ -4,6 +4,7 @@
    and $ALLUSERSPROFILE/Desktop. Without ALLUSERSPROFILE the profile is "/Documents and Settings/All Users"
    (the system drive taken as /, as the suite does for WSIOTEMP). Built by shell32.targets. */
 #include <errno.h>
+#include <iconv.h>
 #include <stdio.h>
 #include <stdlib.h>
 #include <string.h>
@@ -58,5 +59,25 @@ int SHGetFolderPath(void *hwndOwner, int nFolder, void *hToken, unsigned int dwF
     if (stat(path, &st) != 0 || !S_ISDIR(st.st_mode))
         return S_FALSE;
     strcpy(pszPath, path);
+    return S_OK;
+}
+
+/* The wide form, which a DllImport with CharSet.Unicode finds first (SHGetFolderPathW, as on Windows): the same
+   folder, written as UTF-16 into pszPath (at least MAX_PATH characters). */
+int SHGetFolderPathW(void *hwndOwner, int nFolder, void *hToken, unsigned int dwFlags, unsigned short *pszPath)
+{
+    char path[MAX_PATH * 4];
+    int hr = SHGetFolderPath(hwndOwner, nFolder, hToken, dwFlags, path);
+    if (hr != S_OK)
+        return hr;
+    iconv_t cd = iconv_open("UTF-16LE", "UTF-8");
+    char *in = path, *out = (char *)pszPath;
+    size_t inleft = strlen(path), outleft = (MAX_PATH - 1) * sizeof *pszPath;
+    size_t done = cd == (iconv_t)-1 ? (size_t)-1 : iconv(cd, &in, &inleft, &out, &outleft);
+    if (cd != (iconv_t)-1)
+        iconv_close(cd);
+    if (done == (size_t)-1)
+        return E_FAIL;
+    *(unsigned short *)out = 0;
     return S_OK;
 }

@@ -95,7 +95,7 @@ namespace VALLAREX.StartDSNet {
 
 
 
-        [DllImport("shell32.dll")]
+        [DllImport("shell32.dll", CharSet = CharSet.Unicode)]
         private static extern int SHGetFolderPath(IntPtr hwndOwner,
                                                  int nFolder,
                                                  IntPtr hToken,

@@ -107,7 +107,7 @@ namespace VALLAREX.StartDSNet
         public const int kKF_FLAG_CREATE = 0x00008000;  // Force folder creation
         public const int kKF_FLAG_MASK = 0x0000FF00;    // Mask of all of the valid flags above
 
-        [DllImport("shell32.dll", EntryPoint = "SHGetFolderPath")]
+        [DllImport("shell32.dll", EntryPoint = "SHGetFolderPath", CharSet = CharSet.Unicode)]
         private static extern int SHGetFolderPath(
             IntPtr hwndOwner,
             int nFolder,
