@@ -137,14 +137,14 @@ namespace VALLAREX.Configuration
 		}
 
 		/// <summary>
-		/// Returns the default only when a ConfigurationException is thrown. A missing value is
-		/// returned as null by GetValue rather than as the default.
+		/// Returns the default when a ConfigurationException is thrown or when the value is
+		/// missing (null from GetValue).
 		/// </summary>
 		public object GetKey(string pSectionName, string pKeyName, object pDefaultValue)
 		{
 			try
 			{
-				return this.GetKey(pSectionName, pKeyName);
+				return this.GetKey(pSectionName, pKeyName) ?? pDefaultValue;
 			}
 			catch(ConfigurationException)
 			{

@@ -126,13 +126,18 @@ namespace VALLAREX.Configuration
         {
             try
             {
-                // Any ConfigurationException from the inner call yields the default; a missing
-                // value returns null from GetValue rather than the default.
-                return GetKey(pSectionName, pKeyName);
+                // Any ConfigurationException or missing section from the inner call yields the
+                // default; a missing value (null from GetValue) also yields the default.
+                return GetKey(pSectionName, pKeyName) ?? pDefaultValue;
             }
             catch (ConfigurationException)
             {
                 // return the default value
+                return pDefaultValue;
+            }
+            catch (NullReferenceException)
+            {
+                // section does not exist: return the default value
                 return pDefaultValue;
             }
         }
