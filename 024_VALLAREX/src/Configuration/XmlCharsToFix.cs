@@ -43,8 +43,8 @@ namespace VALLAREX.Configuration
             {
                 XmlCharsToFix.charsToFix toDestroy = (XmlCharsToFix.charsToFix)obj;
                 if (toDestroy.priorita > this.priorita) return -1;
-                if (toDestroy.priorita < this.priorita) return 0;
-                return 1;
+                if (toDestroy.priorita < this.priorita) return 1;
+                return 0;
             }
         }
 
