@@ -379,7 +379,7 @@ namespace VALLAREX.Configuration
 					keyNodeList = sectionNode.GetElementsByTagName(KEY_TAG);
 
 					for (int i=0; i<keyNodeList.Count; i++)
-						if (keyNodeList.Item(i).Attributes[KEY_ATTRIBUTE].Value == pKeyName) 
+						if (keyNodeList.Item(i).ParentNode == sectionNode && keyNodeList.Item(i).Attributes[KEY_ATTRIBUTE].Value == pKeyName) 
 						{
 							sectionNode.RemoveChild(keyNodeList.Item(i));
 							break;

@@ -1412,11 +1412,10 @@ namespace VALLAREX.Configuration {
 
                     for (Int32 i = 0; i < curKeys.Count; i++)
                     {
-                        if (curKeys.Item(i).Attributes[KEY_ATTRIBUTE].Value == pKeyName)
+                        if (curKeys.Item(i).ParentNode == curSection && curKeys.Item(i).Attributes[KEY_ATTRIBUTE].Value == pKeyName)
                         {
-                            // RemoveChild removes only direct children of the section. A matching
-                            // item found in a nested section makes it throw, and that failure is
-                            // reported wrapped.
+                            // Only items directly under this section are matched, so RemoveChild
+                            // never meets an item of a nested section.
                             curSection.RemoveChild(curKeys.Item(i));
                             break;
                         }
