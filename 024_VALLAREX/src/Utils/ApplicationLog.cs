@@ -1,5 +1,6 @@
 using System;
 using System.Collections;
+using System.Globalization;
 using System.IO;
 
 namespace VALLAREX.Utils
@@ -52,7 +53,7 @@ namespace VALLAREX.Utils
                     GetLastFile(pSection, dCurrent);
 
                     //Get Lastfile
-                    string[] last_log_files = Directory.GetFiles(logRootServer, pSection + "*.last");
+                    string[] last_log_files = Array.FindAll(Directory.GetFiles(logRootServer, pSection + "_*.last"), f => IsSectionMarker(f, pSection));
                     if (last_log_files.Length > 0)
                     {
                         string last_log_file = Path.GetFileNameWithoutExtension(last_log_files[0]);
@@ -150,6 +151,15 @@ namespace VALLAREX.Utils
             // The index is formatted with two digits: "app" with index 1 gives "app_01.last".
             // Indexes of 100 or more get three digits.
             return Env.PreparePath(pSection + "_" + pLastIndex.ToString("00") + ".last");
+        }
+
+        private static bool IsSectionMarker(string pFile, string pSection)
+        {
+            string name = Path.GetFileNameWithoutExtension(pFile);
+            int index;
+            return name.Length > pSection.Length + 1
+                && name.StartsWith(pSection + "_", StringComparison.OrdinalIgnoreCase)
+                && int.TryParse(name.Substring(pSection.Length + 1), NumberStyles.None, CultureInfo.InvariantCulture, out index);
         }
 
         private static string GetCurrentFile(string pSection, int pCurrentIndex)
