@@ -188,14 +188,15 @@ namespace VALLAREX.Utils.Tests
             Directory.CreateDirectory(reference);
             Directory.CreateDirectory(target);
             DateTime when = new DateTime(2024, 1, 15, 10, 30, 0);
-            foreach (string name in new[] { "same.dll", "older.dll", "missing.dll", "hourshift.dll" })
+            foreach (string name in new[] { "same.dll", "older.dll", "missing.dll", "hourshift.dll", "dell'anno.dll" })
             {
                 File.WriteAllText(Path.Combine(reference, name), name);
                 File.SetLastWriteTime(Path.Combine(reference, name), when);
             }
-            foreach (string name in new[] { "same.dll", "older.dll", "hourshift.dll" })
+            foreach (string name in new[] { "same.dll", "older.dll", "hourshift.dll", "dell'anno.dll" })
                 File.WriteAllText(Path.Combine(target, name), name);
             File.SetLastWriteTime(Path.Combine(target, "same.dll"), when);
+            File.SetLastWriteTime(Path.Combine(target, "dell'anno.dll"), when);
             File.SetLastWriteTime(Path.Combine(target, "older.dll"), when.AddMinutes(-10));
             File.SetLastWriteTime(Path.Combine(target, "hourshift.dll"), when.AddHours(-1));
 
@@ -209,7 +210,7 @@ namespace VALLAREX.Utils.Tests
 
             CompareManifestsResponse response = DirectoryManifest.CompareManifests(request);
 
-            Assert.Equal(4, response.AllResponseItems.Count);
+            Assert.Equal(5, response.AllResponseItems.Count);
             var failed = response.FailedResponseItems.Cast<CompareManifestsResponseItem>().ToDictionary(i => i.FileName, i => i.CompareOutcome);
             Assert.Equal(2, failed.Count);
             Assert.Equal(CompareOutcome.DateMismatch, failed["older.dll"]);

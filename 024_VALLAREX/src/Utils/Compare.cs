@@ -454,11 +454,29 @@ namespace VALLAREX.Utils
                 foreach (XmlNode lrefentry in lreference.SelectNodes("/VallarexConfig/Product/Section/Key"))
                 {
                     //Similar item in the tocheck document
-                    XmlNodeList ltocheckEntries = ltocheck.SelectNodes("/VallarexConfig/Product/Section/Key[@name='" + XMLUtils.GetNodeSafe(lrefentry, "@name").Value + "']");
+                    XmlNodeList ltocheckEntries = ltocheck.SelectNodes("/VallarexConfig/Product/Section/Key[@name=" + pfXPathLiteral(XMLUtils.GetNodeSafe(lrefentry, "@name").Value) + "]");
                     pfCheckEntry(lCompareManifestsResponse, lrefentry, ltocheckEntries);
                 }
                 return lCompareManifestsResponse;
             }
+        }
+
+        /// <summary>
+        /// Builds an XPath string literal for the given value.
+        /// </summary>
+        /// <param name="pValue"></param>
+        /// <returns></returns>
+        private static string pfXPathLiteral(string pValue)
+        {
+            if (pValue.IndexOf('\'') < 0)
+            {
+                return "'" + pValue + "'";
+            }
+            if (pValue.IndexOf('"') < 0)
+            {
+                return "\"" + pValue + "\"";
+            }
+            return "concat('" + pValue.Replace("'", "',\"'\",'") + "')";
         }
 
         /// <summary>
@@ -755,7 +773,11 @@ namespace VALLAREX.Utils
             string lFileVersion = FileVersionInfo.GetVersionInfo(l_File).FileVersion;
             if (!string.IsNullOrEmpty(lFileVersion))
             {
-                lFileVersion = lFileVersion.Replace(",", ".").Replace(" ", "");
+                lFileVersion = lFileVersion.Replace(",", ".").Replace(". ", ".").Trim();
+                if (lFileVersion.IndexOf(' ') > 0)
+                {
+                    lFileVersion = lFileVersion.Substring(0, lFileVersion.IndexOf(' '));
+                }
                 if (CountStringOccurrences(lFileVersion, ".") < 2)
                 {
                     lFileVersion = lFileVersion + ".0.0";
