@@ -147,7 +147,7 @@ namespace VALLAREX.Utils.Computer
                         oSys.osName = "Windows 8.1";
                         oSys.osIsSupported = OSSupport.Supported;
                     }
-                    else if (oSys.osVersionFull.StartsWith("Windows 6.4.1"))
+                    else if (oSys.osVersionFull.StartsWith("Windows 6.4.1") || oSys.osVersionFull.StartsWith("Windows 10.0.1"))
                     {
                         oSys.osName = "Windows 10";
                         oSys.osIsSupported = OSSupport.Supported;
