@@ -184,9 +184,8 @@ namespace VALLAREX.Utils.Configuration
             {
                 lxdoc.ReaderWriterLock.AcquireReaderLock(-1);
 
-                // The path is always under /root/ and does not use pf_Root, so for "#CONFIG#" it
-                // looks in a different place than Entry does.
-                XmlNode ln = lxdoc.Document.SelectSingleNode("/root/" + key);
+                // The path is built with pf_Root, so it looks in the same place as Entry does.
+                XmlNode ln = lxdoc.Document.SelectSingleNode(pf_Root(appName) + key);
                 if (ln == null)
                 {
                     return false;
