@@ -113,6 +113,9 @@ namespace VALLAREX.Utils.Configuration
 
                 DocumentsReaderWriter.UpgradeToWriterLock(-1);
 
+                if (DocumentItems.ContainsKey(p_identity.Name + "-" + p_appname))
+                    return (XmlDoc)DocumentItems[p_identity.Name + "-" + p_appname];
+
                 //devido a maneiras de chamar, as vezes a chave ta absoluta
                 //por outras, o nome do app eh liquido e certo
                 string pathtodoc = Config.ConfigBaseLocation(p_appname);
