@@ -80,9 +80,11 @@ namespace VALLAREX.Utils
                     try
                     {
                         // Select with "1=1" takes every row. The result is rebuilt through
-                        // DataRowToDataTable, so the column types become the default and dt now
-                        // points to a new table.
-                        dt = DataRowToDataTable(dt.Select("1=1", "my_" + field + (sDesc ? " desc" : "")));
+                        // DataRowToDataTable, so the column types become the default and, when
+                        // there are rows, dt now points to a new table.
+                        DataRow[] arrSorted = dt.Select("1=1", "my_" + field + (sDesc ? " desc" : ""));
+                        if (arrSorted.Length > 0)
+                            dt = DataRowToDataTable(arrSorted);
                     }
                     catch (Exception)
                     {
@@ -103,7 +105,9 @@ namespace VALLAREX.Utils
                 {
                     try
                     {
-                        dt = DataRowToDataTable(dt.Select("1=1", field + (sDesc ? " desc" : "")));
+                        DataRow[] arrSorted = dt.Select("1=1", field + (sDesc ? " desc" : ""));
+                        if (arrSorted.Length > 0)
+                            dt = DataRowToDataTable(arrSorted);
                     }
                     catch (Exception)
                     {
