@@ -74,11 +74,11 @@ namespace VALLAREX.Utils
             // The stream wraps the array itself, and the Write below copies the same bytes over
             // themselves and leaves the position at the end. Image.FromStream reads from the start
             // anyway.
-            using (MemoryStream lc = new MemoryStream(pImgByteArray, 0, pImgByteArray.Length))
+            MemoryStream lc = new MemoryStream(pImgByteArray, 0, pImgByteArray.Length);
             {
                 lc.Write(pImgByteArray, 0, pImgByteArray.Length);
-                // GDI+ expects the stream to stay open for the whole life of the image, but the
-                // stream is disposed when it returns here.
+                // GDI+ expects the stream to stay open for the whole life of the image, so the
+                // stream is left open here.
                 lreturnImage = Image.FromStream(lc, false);
             }
 
