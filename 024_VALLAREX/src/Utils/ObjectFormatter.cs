@@ -23,6 +23,31 @@ namespace VALLAREX.Utils
 		/// </summary>
 		private const string S_FORMATSPECIFIER = "{0:" + S_FORMATSTRING_PLACEHOLDER + "}";
 
+		/// <summary>
+		/// objects whose fields are being expanded by Members2 on this thread
+		/// </summary>
+		[ThreadStatic]
+		private static ArrayList membersInProgress;
+
+		/// <summary>
+		/// tells whether the object is already being expanded by Members2 on this thread.
+		/// </summary>
+		private static bool IsInProgress(object value)
+		{
+			if (membersInProgress == null)
+			{
+				membersInProgress = new ArrayList();
+			}
+			foreach (object item in membersInProgress)
+			{
+				if (object.ReferenceEquals(item, value))
+				{
+					return true;
+				}
+			}
+			return false;
+		}
+
 		#region Constructors
 
 		/// <summary>
@@ -540,6 +565,10 @@ namespace VALLAREX.Utils
 							{
 								result = value.ToString();
 							}
+							else if (IsInProgress(value))
+							{
+								result = string.Format(provider, "{0:Value}", value);
+							}
 							else if ( (value is IDictionary) || (value is ICollection /* aka IList */) )
 							{
 								// get custom view
@@ -561,8 +590,8 @@ namespace VALLAREX.Utils
 									{
 										object current = enumerator.Current;
 										// Elements recurse with Members2, so nested collections
-										// and objects are expanded in depth; cyclic graphs would
-										// recurse without end.
+										// and objects are expanded in depth; a collection that
+										// contains itself would recurse without end.
 										string memberValue = string.Format(provider, "{0:" + formatString + "}", current);
 										sb.Append("{'").Append(memberValue + "'}, ");
 									}
@@ -607,7 +636,7 @@ namespace VALLAREX.Utils
 									}
 								}
 
-								FieldInfo[] fields = valueType.GetFields();
+								FieldInfo[] fields = valueType.GetFields(BindingFlags.Public | BindingFlags.Instance);
 								if(fields.Length > 0)
 								{
 									sb.Append("{Fields: ");
@@ -624,7 +653,9 @@ namespace VALLAREX.Utils
 										}
 										// Fields recurse with Members2 while properties above use
 										// Value, so only fields are expanded in depth.
+										membersInProgress.Add(value);
 										string strMemberValue = string.Format(provider, "{0:" + formatString + "}", memberValue);
+										membersInProgress.RemoveAt(membersInProgress.Count - 1);
 										sb.Append("{").Append(field.Name).Append("='").Append(strMemberValue + "'}, ");
 									}
 									if (sb.Length > 0)
@@ -703,7 +734,7 @@ namespace VALLAREX.Utils
 					}
 					else
 					{
-						result = string.Format(provider, fs, value);
+						result = string.Format(CultureInfo.InvariantCulture, fs, value);
 					}
 				}
 			}
