@@ -108,6 +108,7 @@ namespace VALLAREX.Utils
             /// </summary>
             public DateTime Timestart;
             private PerformanceMeter _parent;
+            private Item _item;
 
             /// <summary>
             /// Construction starts a timer and Dispose stops it, so "using (new Auto(meter, key))"
@@ -118,12 +119,12 @@ namespace VALLAREX.Utils
                 _parent = parent;
                 Key = key;
                 _parent.AddNew(key);
+                _item = _parent.List[_parent.List.Count - 1];
             }
             public void Dispose()
             {
-                // Stop(Key) stops the first timer with this key, which is a different one if an
-                // earlier timer reused the key.
-                _parent.Stop(Key);
+                // The timer started by this instance is stopped, even if other timers share the key.
+                _item.Stop(DateTime.Now);
                 _parent = null;
             }
         }
