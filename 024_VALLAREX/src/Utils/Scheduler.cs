@@ -81,9 +81,9 @@ namespace VALLAREX.Utils
 
           //istanzio la nuova classe che conterrà il delegare verso la routine da eseguire
           ScheduledTaskWrapper pScheduledTaskWrapper = new ScheduledTaskWrapper(pScheduledTask);
-          // The callback is built from the raw delegate, not from the wrapper's ScheduledTask
-          // method.
-          TimerCallback callback = Cast<TimerCallback>(pScheduledTaskWrapper.mScheduledTaskDelegate);
+          // The callback is built from the wrapper's ScheduledTask method, not from the raw
+          // delegate.
+          TimerCallback callback = new TimerCallback(pScheduledTaskWrapper.ScheduledTask);
 
           int lperiod = (1000 * 3600 * 24);  //24h * giorno
 
@@ -166,7 +166,7 @@ namespace VALLAREX.Utils
 
           //istanzio la nuova classe che conterrà il delegare verso la routine da eseguire
           ScheduledTaskWrapper pScheduledTaskWrapper = new ScheduledTaskWrapper(pScheduledTask);
-          TimerCallback callback = Cast<TimerCallback>(pScheduledTaskWrapper.mScheduledTaskDelegate);
+          TimerCallback callback = new TimerCallback(pScheduledTaskWrapper.ScheduledTask);
 
           int lperiod = (60 * 60 * 24 * 7 * 1000);  // 1 settimana 
 
