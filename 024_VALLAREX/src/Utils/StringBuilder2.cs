@@ -200,9 +200,9 @@ namespace VALLAREX.Utils
 				}
 				else if(sValueReference.StartsWith("!"))
 				{
-					// The lookup key keeps its leading "!"; an argument that is not an IDictionary
+					// The lookup key drops its leading "!"; an argument that is not an IDictionary
 					// throws NullReferenceException.
-					return "{" + _oArgs.Add((_oMember as IDictionary)[sValueReference]) + (sFormatString.Length == 0 ? string.Empty : ":" + sFormatString) + "}";
+					return "{" + _oArgs.Add((_oMember as IDictionary)[sValueReference.Substring(1)]) + (sFormatString.Length == 0 ? string.Empty : ":" + sFormatString) + "}";
 				}
 				else if(sValueReference.Length == 0)
 				{
