@@ -393,7 +393,7 @@ namespace VALLAREX.Utils.Trace
         #region overrides
         override protected void Dispose(bool disposing)
 		{
-			if (disposing)
+			if (disposing && fileStream != null)
                 fileStream.Close();
 
 			base.Dispose(disposing);
@@ -565,7 +565,8 @@ namespace VALLAREX.Utils.Trace
 
         override public void Close()
         {
-            fileStream.Close();
+            if (fileStream != null)
+                fileStream.Close();
         }
 
         override public bool IsThreadSafe
