@@ -244,7 +244,7 @@ namespace VALLAREX.Utils.Trace
 		}
 
 		/// <summary>
-		/// Sources are cached by name and created at most once; the lookup runs outside the lock,
+		/// Sources are cached by name and created at most once; the first lookup also takes the lock,
 		/// and a second lookup inside the lock catches a source added in the meantime.
 		/// </summary>
 		private static TraceSource pf_GetTraceSource(string l_sourcetoUse)
@@ -252,7 +252,11 @@ namespace VALLAREX.Utils.Trace
 			TraceSource oResult = null;
 
 			// search in cache before creating another TraceSource object
-			bool bFound = _dicSources.TryGetValue(l_sourcetoUse, out oResult);
+			bool bFound;
+			lock (_lockSources)
+			{
+				bFound = _dicSources.TryGetValue(l_sourcetoUse, out oResult);
+			}
 			if (!bFound)
 			{
 				lock (_lockSources)

@@ -112,9 +112,12 @@ namespace VALLAREX.Utils.Trace
 			TraceSource traceSource = null;
 			bool l_bFound = false;
 
-			// The first lookup runs without the lock; the second, inside it, stops two threads
+			// The first lookup also takes the lock; the second, inside it, stops two threads
 			// adding the same key and Add throwing on the duplicate.
-			l_bFound = _dicSources.TryGetValue(l_sourcetoUse, out traceSource);
+			lock (_lockSources)
+			{
+				l_bFound = _dicSources.TryGetValue(l_sourcetoUse, out traceSource);
+			}
 			if (!l_bFound)
 			{
 				// hmmm, try to create a new one, in thread-safe way.
