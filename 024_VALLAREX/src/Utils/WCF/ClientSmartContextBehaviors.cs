@@ -66,7 +66,7 @@ namespace VALLAREX.Utils.WCF
                     
                     AppDomain apse = Thread.GetDomain();
                     apse.SetPrincipalPolicy(PrincipalPolicy.WindowsPrincipal);
-                    WindowsPrincipal apUser = (WindowsPrincipal)Thread.CurrentPrincipal;
+                    WindowsPrincipal apUser = Thread.CurrentPrincipal as WindowsPrincipal ?? new WindowsPrincipal(WindowsIdentity.GetCurrent());
                     string us = apUser.Identity.Name;
                     l_SmartContext.ExtendedInfo["WinUserName"] = us;
                 }
@@ -206,6 +206,19 @@ namespace VALLAREX.Utils.WCF
         }
 
 
+        private sealed class FaultDetailBinder : SerializationBinder
+        {
+            public override Type BindToType(string assemblyName, string typeName)
+            {
+                // NetDataContractSerializer names mscorlib "0".
+                Type t = assemblyName == "0" ? typeof(object).Assembly.GetType(typeName, false) : Type.GetType(String.IsNullOrEmpty(assemblyName) ? typeName : typeName + ", " + assemblyName, false);
+                if (t != null && (typeof(Exception).IsAssignableFrom(t) || t.IsPrimitive || t.IsEnum || t == typeof(string) || t == typeof(DateTime) || t == typeof(decimal)
+                    || (t.IsArray && t.GetElementType().IsPrimitive) || t.FullName == "System.Collections.ListDictionaryInternal"))
+                    return t;
+                throw new SerializationException("Type not allowed in fault detail: " + typeName);
+            }
+        }
+
         private static object ReadFaultDetail(Message reply)
         {
             using (var xr = reply.GetReaderAtBodyContents())
@@ -227,6 +240,7 @@ namespace VALLAREX.Utils.WCF
                 }
 
                 var s = new NetDataContractSerializer();
+                s.Binder = new FaultDetailBinder();
 
                 try
                 {
