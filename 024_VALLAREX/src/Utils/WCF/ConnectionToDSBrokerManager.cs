@@ -74,6 +74,8 @@ namespace VALLAREX.Utils.WCF
                     return;
                 }
 
+                try
+                {
                 XmlDocument xmld = new XmlDocument();
                 // DTDs and external entities in the response are not resolved.
                 xmld.XmlResolver = null;
@@ -112,6 +114,13 @@ namespace VALLAREX.Utils.WCF
                 {
                     
                     pErrDescr = XMLUtils.GetNodeSafe(xmld, "/response/responsedescr").InnerText;
+                }
+                }
+                catch (Exception ex)
+                {
+                    tc1.TraceError(ex, System.Diagnostics.TraceEventType.Error);
+                    pretcode = "-1";
+                    pErrDescr = ex.Message + " url=" + lurl;
                 }
             }
         }
