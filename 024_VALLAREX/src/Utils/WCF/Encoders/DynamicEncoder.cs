@@ -248,7 +248,7 @@ namespace VALLAREX.Utils.WCF.Encoders
 
                 #region Retro-compatibility
 
-                bool retroCompatibility = buffer.Array.Take(3).SequenceEqual(SampleEncoderConstants.MAGICTRIPLE);
+                bool retroCompatibility = buffer.Array.Skip(buffer.Offset).Take(Math.Min(3, buffer.Count)).SequenceEqual(SampleEncoderConstants.MAGICTRIPLE);
                 if (!retroCompatibility)
                 {
                     return DefaultEncoder.ReadMessage(buffer, bufferManager);
@@ -269,7 +269,7 @@ namespace VALLAREX.Utils.WCF.Encoders
 
                 #region Attributes
 
-                System.Collections.Generic.IEnumerable<byte> firstRow = buffer.Array.TakeWhile(b => b != '\n');
+                System.Collections.Generic.IEnumerable<byte> firstRow = buffer.Array.Skip(buffer.Offset).Take(buffer.Count).TakeWhile(b => b != '\n');
                 int firstRowNumBytes = firstRow.Count();
 
                 IList<byte[]> headers = Split(firstRow.Skip(3), (byte)';');
