@@ -23,7 +23,7 @@ namespace VALLAREX.Utils.WCF.Encoders
 		public void ResetBuffers()
 		{
 			Message = null;
-			Buffer = new ArraySegment<byte>();
+			_buffer = new ArraySegment<byte>();
 			MessageHeader = null;
 		}
 
