@@ -17,8 +17,8 @@ namespace VALLAREX.Utils.WCF
     public class SmartContextServerInjector : IDispatchMessageInspector
     {
         /// <summary>
-        /// These fields carry state from AfterReceiveRequest to BeforeSendReply. The correlation
-        /// state returned to WCF is always null.
+        /// These fields carry state from AfterReceiveRequest to BeforeSendReply. The original
+        /// cultures travel to BeforeSendReply in the correlation state returned to WCF.
         /// </summary>
         private CultureInfo m_OriginalUiCulture;
         private CultureInfo m_OriginalCulture;
@@ -40,8 +40,8 @@ namespace VALLAREX.Utils.WCF
 
                     // The cultures are saved before any change so BeforeSendReply can restore
                     // them. The same thread may serve later calls.
-                    m_OriginalUiCulture = System.Threading.Thread.CurrentThread.CurrentUICulture;
-                    m_OriginalCulture = System.Threading.Thread.CurrentThread.CurrentCulture;
+                    CultureInfo l_OriginalUiCulture = System.Threading.Thread.CurrentThread.CurrentUICulture;
+                    CultureInfo l_OriginalCulture = System.Threading.Thread.CurrentThread.CurrentCulture;
 
                     SmartContext l_sc = null;
 
@@ -112,7 +112,7 @@ namespace VALLAREX.Utils.WCF
                     l_sc.ExtendedInfo["CallSide"] = "Server";
                     SmartContext.SetSmartContext(l_sc);
 
-                    return null;
+                    return new CultureInfo[] { l_OriginalUiCulture, l_OriginalCulture };
 
                 }
                 catch (Exception l_ex)
@@ -149,15 +149,18 @@ namespace VALLAREX.Utils.WCF
                 
                 // Cultures are restored only after the context has been added to the reply, so the
                 // thread goes back to its own cultures for the next call.
-                if (m_OriginalUiCulture != null)
+                CultureInfo[] l_originals = correlationState as CultureInfo[];
+                CultureInfo l_OriginalUiCulture = l_originals != null ? l_originals[0] : null;
+                CultureInfo l_OriginalCulture = l_originals != null ? l_originals[1] : null;
+                if (l_OriginalUiCulture != null)
                 {
-                    ctx.TraceMessage("Resetting Thread CurrentUICulture to its orignal value:" + m_OriginalUiCulture);
-                    System.Threading.Thread.CurrentThread.CurrentUICulture = m_OriginalUiCulture;
+                    ctx.TraceMessage("Resetting Thread CurrentUICulture to its orignal value:" + l_OriginalUiCulture);
+                    System.Threading.Thread.CurrentThread.CurrentUICulture = l_OriginalUiCulture;
                 }
-                if (m_OriginalCulture != null)
+                if (l_OriginalCulture != null)
                 {
-                    ctx.TraceMessage("Resetting Thread CurrentCulture to its orignal value:" + m_OriginalCulture);
-                    System.Threading.Thread.CurrentThread.CurrentCulture = m_OriginalCulture;
+                    ctx.TraceMessage("Resetting Thread CurrentCulture to its orignal value:" + l_OriginalCulture);
+                    System.Threading.Thread.CurrentThread.CurrentCulture = l_OriginalCulture;
                 }
             }
         }
