@@ -76,6 +76,12 @@ namespace VALLAREX.Windows.Forms {
 		
 		protected override void WndProc(ref Message m){// Lets the form be dragged by its client area
 
+			// A double-click on the simulated caption (WM_NCLBUTTONDBLCLK on HTCAPTION) is raised
+			// as DoubleClick instead of letting the system maximise the form.
+			if (m.Msg == 0xA3 && m.WParam.ToInt32() == 2) {
+				OnDoubleClick(EventArgs.Empty);
+				return;
+			}
 			base.WndProc(ref m);
 
 			// 0x84 is WM_NCHITTEST; turning a client-area result (1) into a caption result (2)

@@ -189,6 +189,13 @@ namespace VALLAREX.Utils.Windows.Forms
 
         protected override void WndProc(ref Message m)
         {
+            // A double-click on the simulated caption (WM_NCLBUTTONDBLCLK on HTCAPTION) is raised
+            // as DoubleClick instead of letting the system maximise the form.
+            if (m.Msg == 0xA3 && m.WParam.ToInt32() == 2)
+            {
+                OnDoubleClick(EventArgs.Empty);
+                return;
+            }
             // base runs first so m.Result already holds the default hit-test code that the switch
             // inspects.
             base.WndProc(ref m);
