@@ -29,8 +29,7 @@ namespace VALLAREX.Windows.Forms
 			this.SetStyle(ControlStyles.UserPaint | ControlStyles.AllPaintingInWmPaint | ControlStyles.DoubleBuffer, true);
 			progressBar.Minimum = _minimum;
 			progressBar.Maximum = _maximum;
-			// The slowdown point comes from the maximum set at this time. The maximum setter does
-			// not change it.
+			// The slowdown point comes from the maximum; the maximum setter sets it again.
 			_divisor = _maximum / 2;
 		} //New
 
@@ -102,6 +101,7 @@ namespace VALLAREX.Windows.Forms
 			{
 				_maximum = value;
 				progressBar.Maximum = _maximum;
+				_divisor = Math.Max(1, _maximum / 2);
 			}
 		}
 

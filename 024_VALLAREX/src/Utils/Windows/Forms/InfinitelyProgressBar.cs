@@ -94,6 +94,7 @@ namespace VALLAREX.Utils.Windows.Forms
         {
             _maximum = value;
             progressBar.Maximum = _maximum;
+            _divisor = Math.Max(1, _maximum / 2);
         }
     }
 
@@ -139,7 +140,7 @@ namespace VALLAREX.Utils.Windows.Forms
     /// </summary>
     public void Reset()
     {
-      progressBar.Value = 0;
+      progressBar.Value = progressBar.Minimum;
     }
  }
 }
