@@ -124,6 +124,7 @@ namespace VALLAREX.Utils.Windows.Forms
 
 		private void cmdFind_Click(object sender, EventArgs e)
 		{
+			_logTextSearchEnd = editLog.TextLength;
 			int l_indexOf = editLog.Find(editFind.Text,_logTextSearchStart,_logTextSearchEnd,RichTextBoxFinds.None);
 			if (l_indexOf == -1)
 			{
