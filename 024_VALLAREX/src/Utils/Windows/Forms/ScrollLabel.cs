@@ -46,6 +46,7 @@ namespace VALLAREX.Utils.Windows.Forms
             this.tmrScroll = new System.Timers.Timer();
             this.tmrScroll.Enabled = false;
             this.tmrScroll.Interval = DEF_SCROLL_INTERVAL;
+            this.tmrScroll.SynchronizingObject = this;
             tmrScroll.Elapsed += new System.Timers.ElapsedEventHandler(this.tmrScroll_Elapsed);
 
             this._strFormat = new System.Drawing.StringFormat();
