@@ -44,16 +44,15 @@ namespace VALLAREX.Utils
         }
 
 		/// <summary>
-		/// Reads the attribute first. Only if there is no attribute does it look for a child
-		/// element of the same name, which is how dictionaries are stored. If neither exists,
-		/// defaultValue is returned for every type. With an attribute present, a dictionary type
-		/// reaches the default case and throws.
+		/// Reads the attribute first. Only if there is no attribute, or for a dictionary, does it
+		/// look for a child element of the same name, which is how dictionaries are stored. If
+		/// neither exists, defaultValue is returned for every type.
 		/// </summary>
 		public static object AttributeFullRead(XmlNode n, string attbName, RWType fullRWType, object defaultValue)
 		{
 			object v = defaultValue;
 			XmlAttribute a = n.Attributes[attbName];
-			if (a != null)
+			if (a != null && fullRWType.DataType != RWType.TypeEnum._dictStringString)
 				switch (fullRWType.DataType)
 				{
 					case RWType.TypeEnum._string: v = a.Value; break;
