@@ -61,8 +61,10 @@ namespace VALLAREX.Configuration
                         break;
                 }
                 // The key is opened writable; if the path does not exist, OpenSubKey returns null
-                // and later calls fail.
+                // and the constructor fails with a ConfigurationException.
                 _currentKey = _currentBaseKey.OpenSubKey(pKeyPathName, true);
+                if (_currentKey == null)
+                    throw new ArgumentException("Registry key not found: " + pKeyPathName, "pKeyPathName");
             }
             catch (Exception exc)
             {

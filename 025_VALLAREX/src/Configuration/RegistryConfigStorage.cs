@@ -102,6 +102,8 @@ namespace VALLAREX.Configuration
 
 				// apri la chiave di registro
 				_currentKey = _currentBaseKey.OpenSubKey(pKeyPathName, true);
+				if (_currentKey == null)
+					throw new ArgumentException("Registry key not found: " + pKeyPathName, "pKeyPathName");
 			}
 			catch (Exception e)
 			{
@@ -173,20 +175,24 @@ namespace VALLAREX.Configuration
 		#region Key methods
 
 		/// <summary>
-		/// Only a ConfigurationException falls back to the default. The two-argument overload never
-		/// wraps its errors, so a missing section or value surfaces as a different exception or
-		/// null instead.
+		/// A ConfigurationException, a missing section or a missing value falls back to the
+		/// default.
 		/// </summary>
 		public object GetKey(string pSectionName, string pKeyName, object pDefaultValue)
 		{
 			try 
 			{
-				return GetKey(pSectionName, pKeyName);
+				object value = GetKey(pSectionName, pKeyName);
+				return (value != null) ? value : pDefaultValue;
 			}
 			catch (ConfigurationException) 
 			{
 				return pDefaultValue;
 			}		
+			catch (NullReferenceException) 
+			{
+				return pDefaultValue;
+			}
 		}
 
 		public object GetKey(string pSectionName, string pKeyName)
