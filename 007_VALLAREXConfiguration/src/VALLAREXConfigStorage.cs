@@ -483,7 +483,16 @@ namespace VALLAREX.Configuration
 				newAttributeName,
 							 attributeType,
 							 attributeValue) == false)
+			{
+				//--- Rimetto il vecchio attributo
+				SetParameter(oldProductName,
+					oldSectionName,
+					oldKeyName,
+					oldAttributeName,
+					attributeType,
+					attributeValue);
 				return false;
+			}
 
 			return true;
 		}

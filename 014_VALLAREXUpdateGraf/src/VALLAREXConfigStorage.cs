@@ -425,7 +425,11 @@ namespace VALLAREX.UpdateGraf
 				return false;
 
 			if(SetParameter(newProductName, newSectionName, newKeyName, newAttributeName, attributeType, attributeValue)==false)
+			{
+				// the value goes back to the old place
+				SetParameter(oldProductName, oldSectionName, oldKeyName, oldAttributeName, attributeType, attributeValue);
 				return false;
+			}
 
 			return true;
 		}

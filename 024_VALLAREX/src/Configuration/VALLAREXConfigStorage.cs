@@ -507,12 +507,15 @@ namespace VALLAREX.Configuration
 				return false;
 
 			// The old value is deleted before the new one is written; if SetParameter then fails
-			// the value is lost, because nothing restores it.
+			// the value is written back to the old place.
 			if (!(DelParameter(oldProductName, oldSectionName, oldKeyName, oldAttributeName,attributeType)))
 				return false;
 
 			if (!(SetParameter(newProductName,newSectionName,newKeyName,newAttributeName,attributeType,s)))
+			{
+				SetParameter(oldProductName, oldSectionName, oldKeyName, oldAttributeName, attributeType, s);
 				return false;
+			}
 
 			return true;
 		}

@@ -529,7 +529,7 @@ namespace VALLAREX.Configuration
                 return false;
 
             // The source is deleted before the target is written. If SetParameter then fails, the
-            // value is lost from both places.
+            // value is written back to the source.
             if (!DelParameter(
                 oldProductName,
                 oldSectionName,
@@ -545,7 +545,17 @@ namespace VALLAREX.Configuration
                 newAttributeName,
                 attributeType,
                 attributeValue))
+            {
+                // rimetto il valore nell'origine
+                SetParameter(
+                    oldProductName,
+                    oldSectionName,
+                    oldKeyName,
+                    oldAttributeName,
+                    attributeType,
+                    attributeValue);
                 return false;
+            }
 
             return true;
         }
