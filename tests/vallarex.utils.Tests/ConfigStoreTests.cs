@@ -37,5 +37,16 @@ namespace VALLAREX.Utils.Tests
             Assert.Null(Value(file, "/sections/section[@name='parent']/item[@key='k']"));
             Assert.Equal("c", Value(file, "//section[@name='child']/item[@key='k']"));
         }
+
+        [Fact]
+        public void SetKeyGivesTheSectionItsOwnItemAndLeavesTheNestedOne()
+        {
+            string file = StoredFile("");
+
+            new XmlConfigStorage(file).SetKey("parent", "k", "p");
+
+            Assert.Equal("p", Value(file, "/sections/section[@name='parent']/item[@key='k']"));
+            Assert.Equal("c", Value(file, "//section[@name='child']/item[@key='k']"));
+        }
     }
 }

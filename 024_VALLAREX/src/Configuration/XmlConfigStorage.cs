@@ -316,7 +316,7 @@ namespace VALLAREX.Configuration
 					
 					//e finchè non trova la key desiderata cicla in questa lista
 					for (int i=0; i<keyNodeList.Count; i++)
-						if (keyNodeList.Item(i).Attributes[KEY_ATTRIBUTE].Value == pKeyName) 
+						if (keyNodeList.Item(i).ParentNode == sectionNode && keyNodeList.Item(i).Attributes[KEY_ATTRIBUTE].Value == pKeyName) 
 						{
 							keyNode  = (XmlElement) keyNodeList.Item(i);
 							break;

@@ -1328,13 +1328,13 @@ namespace VALLAREX.Configuration {
                         throw new ConfigurationException();
                     }
 
-                    // This includes items in nested sections. A matching item there is updated in
-                    // place instead of a new item being added to this section.
+                    // This list includes items in nested sections, but only items directly under
+                    // this section are matched and updated in place.
                     curKeys = curSection.GetElementsByTagName(KEY_TAG);
 
                     for (Int32 i = 0; i < curKeys.Count; i++)
                     {
-                        if (curKeys.Item(i).Attributes[KEY_ATTRIBUTE].Value == pKeyName)
+                        if (curKeys.Item(i).ParentNode == curSection && curKeys.Item(i).Attributes[KEY_ATTRIBUTE].Value == pKeyName)
                         {
                             curKey = (System.Xml.XmlElement)curKeys.Item(i);
                             break;
