@@ -137,9 +137,8 @@ namespace VALLAREX.Utils.Configuration
 				try
 				{
 					doc.ReaderWriterLock.AcquireReaderLock(-1);
-					// Always searches under /root/ regardless of appName, unlike the other
-					// lookups.
-					XmlNode node = doc.Document.SelectSingleNode("/root/" + key);
+					// Searches under the same root as the other lookups for this appName.
+					XmlNode node = doc.Document.SelectSingleNode(pf_Root(appName) + key);
 					if (node != null)
 						return true;
 					else
