@@ -44,13 +44,15 @@ namespace VALLAREX.Utils.Configuration
                 }
 
                 DocumentsReaderWriter.UpgradeToWriterLock(-1);
+                if (DocumentItems.ContainsKey(itemKey))
+                    return (XmlDoc)DocumentItems[itemKey];
                 string location = Config.ConfigBaseLocation(p_appname);
+                if (location == null)
+                    throw new Exception("couldn't find " + p_appname + " key");
                 // When the base location differs from the app name, it is treated as a directory
                 // prefix and the file becomes "<app>.config".
                 if (location != p_appname)
                     location = location + p_appname + ".config";
-                if (location == null)
-                    throw new Exception("couldn't find " + p_appname + " key");
 
                 string baseDirectory = Path.GetDirectoryName(location);
                 // Backslashes in the identity become "_", so "DOMAIN\bob" maps to folder
