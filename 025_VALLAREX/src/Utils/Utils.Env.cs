@@ -42,8 +42,8 @@ namespace VALLAREX.Utils
 		/// <summary>
 		/// Strips the bracketed build date from a version string. If the string starts with
 		/// "version", it also drops that word. For "2.0.50727.42 (RTM.050727-4200)" the result is
-		/// "2.0.50727.42 (RTM.050727-4200)", because the text does not start with "version" and is
-		/// returned whole. Null returns null.
+		/// "2.0.50727.42 ", because the text does not contain "version" and only the date is
+		/// removed. Null returns null.
 		/// </summary>
 		public static string GetFormattedDotNetVer(string pDotNetVer)
 		{
@@ -69,9 +69,9 @@ namespace VALLAREX.Utils
 			//che di solito è inclusa nelle versioni di Mono
 			//
 			int l_intPos2 = l_strFrmtdDotNetVer.IndexOf("version");
-			// This branch only runs when "version" is at position 0. A -1 (not found) falls
-			// through to the Substring below, which then begins at index 7.
-			if (l_intPos2 == 0)
+			// This branch only runs when "version" is not found. Otherwise the Substring below
+			// begins just after the word "version".
+			if (l_intPos2 == -1)
 			{
 				l_strFrmtdDotNetVer = l_strFrmtdDotNetVer.Substring(0, l_intPos1);
 				return l_strFrmtdDotNetVer;
@@ -548,8 +548,12 @@ namespace VALLAREX.Utils
 
 
 			//wait till process has finished
+			string l_strError = null;
+			System.Threading.Thread l_thrError = new System.Threading.Thread(delegate() { l_strError = l_objProcess.StandardError.ReadToEnd(); });
+			l_thrError.Start();
 			pProcessOutput = l_objProcess.StandardOutput.ReadToEnd();
-			pProcessError = l_objProcess.StandardError.ReadToEnd();
+			l_thrError.Join();
+			pProcessError = l_strError;
 			l_objProcess.WaitForExit();
 			
 			//get exit code
