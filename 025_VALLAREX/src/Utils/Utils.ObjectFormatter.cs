@@ -18,6 +18,31 @@ namespace VALLAREX.Utils
 		private const string S_FORMATSPECIFIER = "{0:" + S_FORMATSTRING_PLACEHOLDER + "}";
 
 		#endregion
+
+		/// <summary>
+		/// objects whose fields are being expanded by Members2 on this thread
+		/// </summary>
+		[ThreadStatic]
+		private static ArrayList ms_MembersInProgress;
+
+		/// <summary>
+		/// tells whether the object is already being expanded by Members2 on this thread.
+		/// </summary>
+		private static bool IsInProgress(object value)
+		{
+			if (ms_MembersInProgress == null)
+			{
+				ms_MembersInProgress = new ArrayList();
+			}
+			foreach (object l_objItem in ms_MembersInProgress)
+			{
+				if (object.ReferenceEquals(l_objItem, value))
+				{
+					return true;
+				}
+			}
+			return false;
+		}
 	
 		/// <summary>
 		/// Default constructor.
@@ -488,6 +513,11 @@ namespace VALLAREX.Utils
 							outputString = value.ToString();
 							break;
 						}
+						if (IsInProgress(value))
+						{
+							outputString = string.Format(provider, "{0:Value}", value);
+							break;
+						}
 						if (value is IDictionary || value is ICollection)
 						{
 							StringBuilder l_strbldEnumerableLine = new StringBuilder();
@@ -506,9 +536,8 @@ namespace VALLAREX.Utils
 								while( l_objEnumerator != null && l_objEnumerator.MoveNext())
 								{
 									object l_objCurrentItem = l_objEnumerator.Current;
-									// Items are formatted recursively with Members2. An object
-									// graph that refers back to itself recurses until the stack
-									// overflows.
+									// Items are formatted recursively with Members2. A collection
+									// that contains itself recurses until the stack overflows.
 									string l_strCurrentItemFormatted = string.Format(provider, "{0:Members2}", l_objCurrentItem);
 									l_strbldEnumerableLine.Append(@"{'" + l_strCurrentItemFormatted + @"'}, ");
 								}
@@ -549,7 +578,7 @@ namespace VALLAREX.Utils
 								l_strbldObject2Line.Remove(l_strbldObject2Line.Length - 2, 2);
 						}
 
-						FieldInfo[] l_arrobjFld2Info = type.GetFields();
+						FieldInfo[] l_arrobjFld2Info = type.GetFields(BindingFlags.Public | BindingFlags.Instance);
 						if (l_arrobjFld2Info.Length > 0)
 						{
 							l_strbldObject2Line.Append("{Fields: ");
@@ -567,7 +596,9 @@ namespace VALLAREX.Utils
 
 								// Fields recurse with Members2, whereas properties (formatted
 								// above) are formatted only one level deep with Value.
+								ms_MembersInProgress.Add(value);
 								string l_strValue = string.Format(provider, "{0:Members2}", l_objValue);
+								ms_MembersInProgress.RemoveAt(ms_MembersInProgress.Count - 1);
 								l_strbldObject2Line.Append("{" + l_objFldInfo.Name + @"='" + l_strValue + @"'}, ");
 							}
 							if (l_strbldObject2Line.Length > 0)
@@ -621,8 +652,8 @@ namespace VALLAREX.Utils
 				{
 					returnString = String.Empty;
 				}
-				// Non-IFormattable values ignore formatString. A null value is formatted through
-				// "{0:}" or "{0:fmt}", which calls back into this formatter.
+				// Non-IFormattable values ignore formatString. A null value is formatted as an
+				// empty string.
 				if (value != null && ! (value is IFormattable))
 				{
 					outputString = value.ToString();
@@ -636,7 +667,7 @@ namespace VALLAREX.Utils
 					}
 					else 
 					{
-						outputString = String.Format(provider, returnString, value); //value == null
+						outputString = String.Empty; //value == null
 					}
 				}
 			}
