@@ -148,6 +148,23 @@ namespace VALLAREX.WginpixWrapper.Tests
         }
 
         [Fact]
+        public void FrmCosmoWarnsOfAYearThatIsNoNumberAndRunsNothing()
+        {
+            string trace = Run("", () =>
+            {
+                string form = Window("Esecuzione programma");
+                Fill(form, "Anno", "duemila");
+                Click(form, "Esegui");
+                Dialoghi.Premi("Esecuzione", "Yes");
+                // the warning, not the ExceptionHandler form
+                Dialoghi.Premi("Esecuzione", "OK");
+                Click(form, "Esci");
+            }, 0);
+            Assert.DoesNotContain("CosmoManager", trace);
+            Assert.DoesNotContain("ExceptionHandler", trace);
+        }
+
+        [Fact]
         public void TwelveArgumentsRunTheProgramWithTheSameAccount()
         {
             string trace = Run(Arguments, () => ExceptionHandlerShows("wkiginpx.dll"), 0);

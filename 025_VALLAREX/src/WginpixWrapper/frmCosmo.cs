@@ -396,8 +396,8 @@ namespace VALLAREX.WginpixWrapper
         }
 
         /// <summary>
-        /// After confirmation the fields are handed over as typed, with no checks here; a
-        /// non-numeric year throws from short.Parse, and a non-numeric port throws inside StartMe.
+        /// After confirmation the fields are handed over as typed, with only the year checked here; a
+        /// non-numeric year shows a warning instead of running, and a non-numeric port throws inside StartMe.
         /// </summary>
         private void btnEsegui_Click(object sender, System.EventArgs e)
         {
@@ -409,9 +409,15 @@ namespace VALLAREX.WginpixWrapper
                 ) == DialogResult.Yes)
             {
                 runCosmo Cosmo = new runCosmo();
+                short anno;
+                if (!short.TryParse(this.txtAnno.Text, out anno))
+                {
+                    MessageBox.Show("Anno non valido", "Esecuzione", MessageBoxButtons.OK, MessageBoxIcon.Warning);
+                }
+                else
                 // Argument order must match the StartMe signature: key, year, operator, password,
                 // trademark, path, server, port, login, pwd, module, program, optional.
-                Cosmo.StartMe(new System.Text.StringBuilder(textBox_chiaveprodottobpoint.Text), short.Parse(this.txtAnno.Text), new System.Text.StringBuilder(this.txtOperatore.Text), new System.Text.StringBuilder(this.txtPassword.Text), new System.Text.StringBuilder(this.txtTrademark.Text), new System.Text.StringBuilder(this.txtPathSis.Text), new System.Text.StringBuilder(textBox_server.Text), new System.Text.StringBuilder(textBox_port.Text), new System.Text.StringBuilder(textBox_Login.Text), new System.Text.StringBuilder(textBox_pwd.Text), new System.Text.StringBuilder(this.txtModulo.Text), new System.Text.StringBuilder(this.txtProgramma.Text), new System.Text.StringBuilder(this.txtOpzionali.Text));
+                Cosmo.StartMe(new System.Text.StringBuilder(textBox_chiaveprodottobpoint.Text), anno, new System.Text.StringBuilder(this.txtOperatore.Text), new System.Text.StringBuilder(this.txtPassword.Text), new System.Text.StringBuilder(this.txtTrademark.Text), new System.Text.StringBuilder(this.txtPathSis.Text), new System.Text.StringBuilder(textBox_server.Text), new System.Text.StringBuilder(textBox_port.Text), new System.Text.StringBuilder(textBox_Login.Text), new System.Text.StringBuilder(textBox_pwd.Text), new System.Text.StringBuilder(this.txtModulo.Text), new System.Text.StringBuilder(this.txtProgramma.Text), new System.Text.StringBuilder(this.txtOpzionali.Text));
             }
             // Focus goes back to the operator field whether or not the run was confirmed, so
             // another program can be started from the same form.
