@@ -170,6 +170,8 @@ namespace VALLAREX.WginpixWrapper.Tests
             string trace = Run(Arguments, () => ExceptionHandlerShows("wkiginpx.dll"), 0);
             AssertAccount(trace);
             Assert.Contains("pport=2001", trace);
+            // the operator's password is masked wherever the arguments are traced
+            Assert.DoesNotContain("segreta", trace);
         }
 
         [Fact]

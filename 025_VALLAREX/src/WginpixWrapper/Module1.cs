@@ -122,9 +122,12 @@ namespace VALLAREX.WginpixWrapper
 					// argument was given.
 					string[] cmdLine = Environment.GetCommandLineArgs();
 
+                    int i = 0;
                     foreach (string arg in cmdLine)
                     {
-                        tc.TraceMessage("arg=" + arg);
+                        // the passwords (positions 4 and 10, as runCosmo reads them) are masked
+                        tc.TraceMessage("arg=" + ((i == 4 || i == 10) ? "***" : arg));
+                        i++;
                     }
 
 					// sAppType is fixed to APPLICATION and never read from the command line, so

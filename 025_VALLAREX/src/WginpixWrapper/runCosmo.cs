@@ -106,12 +106,12 @@ namespace VALLAREX.WginpixWrapper
         {
             using (TraceContext tc = new TraceContext())
             {
-                // Every argument is traced, password included, before any parsing.
+                // Every argument is traced before any parsing, with the password positions masked.
                 tc.TraceMessage("Length=" + _arguments.Length);
                 int i = 0;
                 foreach (string var in _arguments)
                 {
-                    tc.TraceMessage(i + "=" + var);
+                    tc.TraceMessage(i + "=" + ((i == 4 || i == 10) ? "***" : var));
                     i++;
                 }
 
