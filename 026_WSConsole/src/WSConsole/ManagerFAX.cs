@@ -203,9 +203,10 @@ namespace WSConsole
             catch (SoapException exp)
             {
                 // Expects the SOAP fault detail to hold one element whose first child is the error
-                // code and whose last child is the message. A detail of a different shape causes a
-                // NullReferenceException here instead of the fault.
-                System.Xml.XmlNode node = exp.Detail.FirstChild;
+                // code and whose last child is the message. A detail without one is rethrown as is.
+                System.Xml.XmlNode node = exp.Detail == null ? null : exp.Detail.FirstChild;
+                if (node == null || node.FirstChild == null)
+                    throw;
                 string code = node.FirstChild.InnerText;
                 string errorMsg = node.LastChild.InnerText;
 

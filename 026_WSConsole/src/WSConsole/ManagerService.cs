@@ -63,7 +63,9 @@ namespace WSConsole
             }
             catch (SoapException ex)
             {
-                XmlNode detail = ex.Detail.FirstChild;
+                XmlNode detail = ex.Detail == null ? null : ex.Detail.FirstChild;
+                if (detail == null || detail.FirstChild == null)
+                    throw;
                 String MessageCode = detail.FirstChild.InnerText;
                 String ExceptionMessage = detail.LastChild.InnerText;
                 String ExceptionSource = detail.LocalName.ToString();
