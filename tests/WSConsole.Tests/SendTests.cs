@@ -122,6 +122,25 @@ namespace WSConsole.Tests
         }
 
         [Fact]
+        public void PostHeaderWithoutAnOptionalElementKeepsTheOtherFieldsAndTheDocument()
+        {
+            string file = Params("LOL", 1000, "C1");
+            string xml = File.ReadAllText(file);
+            File.WriteAllText(file, xml.Remove(xml.IndexOf("<title></title>"), "<title></title>".Length));
+            int exitCode;
+            string log = Run(file, out exitCode);
+
+            Assert.Equal("", log);
+            Assert.Equal(0, exitCode);
+            Assert.Equal(File.ReadAllBytes(Path.Combine(dir, "documento.pdf")), File.ReadAllBytes(Path.Combine(store, "1-LOL-documento.pdf")));
+            XmlDocument message = new XmlDocument();
+            message.Load(Path.Combine(store, "1-LOL.xml"));
+            XmlNamespaceManager ns = new XmlNamespaceManager(message.NameTable);
+            ns.AddNamespace("c", "http://www.vendor.example/2007/10/console");
+            Assert.Equal("Studio Bianchi", message.SelectSingleNode("/c:message/c:from/c:lastName", ns).InnerText);
+        }
+
+        [Fact]
         public void DocumentOverThreeMegabytesIsRefusedWithItsOwnMessage()
         {
             int exitCode;

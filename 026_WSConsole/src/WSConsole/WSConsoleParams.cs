@@ -294,6 +294,13 @@ namespace WSConsole
             return retVal;
         }
 
+        private string getColumnParam(DataRow dr, string column)
+        {
+            if (!dr.Table.Columns.Contains(column))
+                return string.Empty;
+            return getParam("", dr[column]);
+        }
+
         private void readProxy()
         {
             try
@@ -305,9 +312,9 @@ namespace WSConsole
                     {
                         _appConfig.ProxyServer = getParam("", dr[C_Proxy_Server]);
                         _appConfig.ProxyPort = getParam("", dr[C_Proxy_Port]);
-                        _appConfig.ProxyDomain = getParam("", dr[C_Proxy_Domain]);
-                        _appConfig.ProxyUserName = getParam("", dr[C_Proxy_User]);
-                        _appConfig.ProxyPassword = getParam("", dr[C_Proxy_Password]);
+                        _appConfig.ProxyDomain = getColumnParam(dr, C_Proxy_Domain);
+                        _appConfig.ProxyUserName = getColumnParam(dr, C_Proxy_User);
+                        _appConfig.ProxyPassword = getColumnParam(dr, C_Proxy_Password);
                     }
                 }
             }
@@ -401,24 +408,24 @@ namespace WSConsole
                     DataRow dr = _dtPostHeader.Rows[0];
                     if (dr != null)
                     {
-                        _appConfig.Title = getParam("", dr[C_Title]);
-                        _appConfig.firstName = getParam("", dr[C_firstName]);
-                        _appConfig.lastName = getParam("", dr[C_lastName]);
-                        _appConfig.company = getParam("", dr[C_company]);
-                        _appConfig.addressType = getParam("", dr[C_addressType]);
-                        _appConfig.street = getParam("", dr[C_street]);
-                        _appConfig.addressNumber = getParam("", dr[C_addressNumber]);
-                        _appConfig.addressDetails = getParam("", dr[C_addressDetails]);
-                        _appConfig.City = getParam("", dr[C_City]);
-                        _appConfig.stateOrProvince = getParam("", dr[C_stateOrProvince]);
-                        _appConfig.countryOrRegion = getParam("", dr[C_countryOrRegion]);
-                        _appConfig.zipOrPostalCode = getParam("", dr[C_zipOrPostalCode]);
-                        _appConfig.postalBox = getParam("", dr[C_postalBox]);
-                        _appConfig.phone = getParam("", dr[C_phone]);
-                        _appConfig.Fax = getParam("", dr[C_Fax]);
-                        _appConfig.mobile = getParam("", dr[C_mobile]);
-                        _appConfig.email = getParam("", dr[C_email]);
-                        _documentPost = getParam("", dr[C_Document]);
+                        _appConfig.Title = getColumnParam(dr, C_Title);
+                        _appConfig.firstName = getColumnParam(dr, C_firstName);
+                        _appConfig.lastName = getColumnParam(dr, C_lastName);
+                        _appConfig.company = getColumnParam(dr, C_company);
+                        _appConfig.addressType = getColumnParam(dr, C_addressType);
+                        _appConfig.street = getColumnParam(dr, C_street);
+                        _appConfig.addressNumber = getColumnParam(dr, C_addressNumber);
+                        _appConfig.addressDetails = getColumnParam(dr, C_addressDetails);
+                        _appConfig.City = getColumnParam(dr, C_City);
+                        _appConfig.stateOrProvince = getColumnParam(dr, C_stateOrProvince);
+                        _appConfig.countryOrRegion = getColumnParam(dr, C_countryOrRegion);
+                        _appConfig.zipOrPostalCode = getColumnParam(dr, C_zipOrPostalCode);
+                        _appConfig.postalBox = getColumnParam(dr, C_postalBox);
+                        _appConfig.phone = getColumnParam(dr, C_phone);
+                        _appConfig.Fax = getColumnParam(dr, C_Fax);
+                        _appConfig.mobile = getColumnParam(dr, C_mobile);
+                        _appConfig.email = getColumnParam(dr, C_email);
+                        _documentPost = getColumnParam(dr, C_Document);
                     }
                 }
             }
