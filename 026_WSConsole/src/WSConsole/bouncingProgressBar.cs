@@ -88,9 +88,9 @@ namespace WSConsole
 			set 
 			{ 
 				this._blockWidth = value;
-				// Negative widths become 1, and widths above _max (the client width after a
-				// resize) are cut down to it. A width of 0 is kept as is.
-				if ( value < 0 )
+				// Widths below 1 become 1, and widths above _max (the client width after a
+				// resize) are cut down to it.
+				if ( value < 1 )
 					this._blockWidth = 1;
 				if ( value > this._max )
 					this._blockWidth = this._max;
