@@ -177,7 +177,6 @@ namespace Start
                         bool bLivepatchClientOk = false;
                         if ((Process.GetProcessesByName("soldebex")).Length != 0)
                         {
-                            bLivepatchClientOk = true;
                             MessageBox.Show("E' presente un nuovo aggiornamento delle componenti clienti,\r\nper poter applicare le novità rilasciate è necessario chiudere \r\ntutte le sessioni aperte prima di premere il tasto \"OK\".\r\n\r\nSe premi il tasto \"OK\" senza chiudere le sessioni, \r\nprocederai con la versione attuale e un nuovo tentativo di completamento \r\ndel processo di aggiornamento sarà eseguito al prossimo avvio. \r\n",
                                 "B.Point Sp", MessageBoxButtons.OK, MessageBoxIcon.Information);
                             Thread.Sleep(1000);
@@ -301,7 +300,14 @@ namespace Start
                         Process[] localByName = Process.GetProcessesByName("soldebex");
                         foreach (Process runningProcess in localByName)
                         {
-                            runningProcess.Kill();
+                            try
+                            {
+                                runningProcess.Kill();
+                            }
+                            catch (Exception exKill)
+                            {
+                                _Registratore.Write("BPointSp - Esegui - Impossibile terminare soldebex.exe: " + exKill.Message);
+                            }
                         }
                         Thread.Sleep(1000);
                         GestioneComponenti(Enumerazioni.AzComponenti.FORCECPY, _sPathClient + @"\bin\cpy\client", _sPathClient + @"\bin");
@@ -333,7 +339,14 @@ namespace Start
                         Process[] localByName = Process.GetProcessesByName("soldebex");
                         foreach (Process runningProcess in localByName)
                         {
-                            runningProcess.Kill();
+                            try
+                            {
+                                runningProcess.Kill();
+                            }
+                            catch (Exception exKill)
+                            {
+                                _Registratore.Write("BPointSp - Esegui - Impossibile terminare soldebex.exe: " + exKill.Message);
+                            }
                         }
                         Thread.Sleep(1000);
 
