@@ -151,15 +151,22 @@ namespace VelvoBex
             }
             else if (data[tagPosition + 2] == 0x04) // Indefinite-length octet string constructed by the concatenation of primitive octet string data values. 
             {
-                // Scans byte by byte for the first 00 00 pair. This takes the first zero pair,
-                // even one that falls inside an octet chunk.
+                // Skips whole octet chunks until one starts with 00 00, so zero bytes inside a
+                // chunk's content are not taken as the end-of-contents marker.
                 int index = 2;
 
                 try
                 {
                     while ((data[tagPosition + index] != 0x00) || (data[tagPosition + index + 1] != 0x00))
                     {
-                        index++;
+                        int next = NextTagPosition(data, tagPosition + index);
+
+                        if (next == -1)
+                        {
+                            throw new IndexOutOfRangeException();
+                        }
+
+                        index = next - tagPosition;
                     }
                 }
                 catch (IndexOutOfRangeException)
