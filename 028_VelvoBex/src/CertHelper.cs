@@ -550,14 +550,15 @@ namespace VelvoBex
 
       if (!Regex.IsMatch(certificate.Subject, "pseudonym=\\w+", RegexOptions.IgnoreCase))
       {
+        if (!Regex.IsMatch(certificate.Subject, "G=\\w+", RegexOptions.IgnoreCase) && !Regex.IsMatch(certificate.Subject, "SN=\\w+", RegexOptions.IgnoreCase))
+          throw new CryptographicException("Il certificato manca dell'attributo \"pseudonym\", o in alternativa, degli attributi \"givenName\" e \"surname\" nel campo \"Subject\".");
+
         if (!Regex.IsMatch(certificate.Subject, "G=\\w+", RegexOptions.IgnoreCase))
           throw new CryptographicException("Il certificato manca dell'attributo \"givenName\" nel campo \"Subject\".");
 
         if (!Regex.IsMatch(certificate.Subject, "SN=\\w+", RegexOptions.IgnoreCase))
           throw new CryptographicException("Il certificato manca dell'attributo \"surname\" nel campo \"Subject\".");
       }
-      else
-        throw new CryptographicException("Il certificato manca dell'attributo \"pseudonym\", o in alternativa, degli attributi \"givenName\" e \"surname\" nel campo \"Subject\".");
 
       if (!Regex.IsMatch(certificate.Subject, "C=\\w+", RegexOptions.IgnoreCase))
         throw new CryptographicException("Il certificato manca dell'attributo \"countryName\" nel campo \"Subject\".");
@@ -605,7 +606,7 @@ namespace VelvoBex
             foundCertPolicyExtension = true;
 
             // must contain the URL that points to the Certificate Practice Statement (CPS) and the OID of the relevant Certificate Policy
-            if (!Regex.IsMatch(extension.Format(false), "=([0-9]+\\.?)+.+=CPS.+(http|ftp)://", RegexOptions.IgnoreCase))
+            if (!Regex.IsMatch(extension.Format(false), "=([0-9]+\\.?)+.+=CPS.+(http|ftp)s?://", RegexOptions.IgnoreCase))
               throw new CryptographicException("Il certificato non ha l'estensione \"certificatePolicies\" correttamente valorizzata; deve contenere l'OID della Certificate Policy e l'URL che punta al Certificate Practice Statement (CPS).");
 
             if (extension.Critical)
@@ -1028,7 +1029,7 @@ namespace VelvoBex
         else
           loadCNIPACertificates(cnipaNewFilePath);
 
-        if (File.Exists(cnipaFilePath))
+        if (File.Exists(cnipaFilePath) && !newCnipaFilename.Equals(Path.GetFileName(cnipaFilePath)))
           File.Delete(cnipaFilePath);
 
         // The caller must store the returned path, because the file name changes with each new
