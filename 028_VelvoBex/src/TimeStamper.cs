@@ -106,9 +106,8 @@ namespace VelvoBex {
                 throw new Exception("Non c'è risposta alla richiesta di creazione della marca temporale.");
             }
 
-            // Relies on the server sending Content-Length; a value of -1 would fail when the array
-            // is allocated.
-            byte[] tstReply = new byte[res.ContentLength];
+            // When the server sends no Content-Length (-1), the whole body is read until the end.
+            byte[] tstReply = new byte[Math.Max(res.ContentLength, 0)];
             using (BufferedStream rs = new BufferedStream(res.GetResponseStream())) {
                 int totalRead = 0;
                 int read;
@@ -117,6 +116,16 @@ namespace VelvoBex {
                 }
                 if (totalRead < res.ContentLength) {
                     throw new Exception("Errore nella ricezione della marca temporale; risposta del server solo parzialmente ricevuta.");
+                }
+                if (res.ContentLength < 0) {
+                    using (MemoryStream body = new MemoryStream()) {
+                        byte[] chunk = new byte[4096];
+                        int count;
+                        while ((count = rs.Read(chunk, 0, chunk.Length)) > 0) {
+                            body.Write(chunk, 0, count);
+                        }
+                        tstReply = body.ToArray();
+                    }
                 }
                 try {
                     int statusPosition = ASN1DERHelper.SequenceFirstTagPosition(tstReply, 0);

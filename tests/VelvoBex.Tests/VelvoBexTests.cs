@@ -8,6 +8,7 @@ using System.Security.Cryptography;
 using System.Security.Cryptography.Pkcs;
 using System.Security.Cryptography.X509Certificates;
 using System.Text;
+using System.Threading;
 using Xunit;
 
 namespace VelvoBex.Tests
@@ -201,6 +202,47 @@ namespace VelvoBex.Tests
             Assert.Equal(1, f.Example(out output, "stamp", f.F("doc.txt"), f.F("bad.tsd"), f.TsaUrl, "utente", "altro"));
             Assert.Contains("401", output);
             Assert.False(File.Exists(f.F("bad.tsd")));
+        }
+
+        [Fact]
+        public void StampTakesAReplySentWithoutContentLength()
+        {
+            // A relay in front of the TSA stand-in sends its reply chunked, as servers without Content-Length do.
+            TcpListener free = new TcpListener(IPAddress.Loopback, 0);
+            free.Start();
+            string url = "http://127.0.0.1:" + ((IPEndPoint)free.LocalEndpoint).Port + "/";
+            free.Stop();
+            HttpListener relay = new HttpListener();
+            relay.Prefixes.Add(url);
+            relay.Start();
+            Thread serve = new Thread(() =>
+            {
+                HttpListenerContext context = relay.GetContext();
+                HttpWebRequest request = (HttpWebRequest)WebRequest.Create(f.TsaUrl);
+                request.Method = "POST";
+                request.ContentType = context.Request.ContentType;
+                request.Headers["Authorization"] = context.Request.Headers["Authorization"];
+                using (Stream body = request.GetRequestStream()) context.Request.InputStream.CopyTo(body);
+                using (WebResponse reply = request.GetResponse())
+                {
+                    context.Response.SendChunked = true;
+                    reply.GetResponseStream().CopyTo(context.Response.OutputStream);
+                }
+                context.Response.Close();
+            });
+            serve.Start();
+            try
+            {
+                string output;
+                Assert.Equal(0, f.Example(out output, "stamp", f.F("doc.txt"), f.F("chunked.tsd"), url, "utente", "segreto"));
+                Assert.Equal(0, f.Example(out output, "info", f.F("chunked.tsd")));
+                Assert.Contains("Tipo: TimestampedData", output);
+            }
+            finally
+            {
+                serve.Join(10000);
+                relay.Close();
+            }
         }
 
         [Fact]
