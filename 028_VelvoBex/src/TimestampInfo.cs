@@ -34,9 +34,9 @@ namespace VelvoBex {
             SerialNumber = BitConverter.ToString(ASN1DERHelper.TagValue(content, tst_serial));
 
             int tst_time = ASN1DERHelper.NextTagPosition(content, tst_serial);
-            // Only a GeneralizedTime with whole seconds and a trailing Z parses; fractional
-            // seconds throw FormatException.
-            GeneralizedTime = DateTime.ParseExact(System.Text.Encoding.ASCII.GetString(ASN1DERHelper.TagValue(content, tst_time)), @"yyyyMMddHHmmss\Z", CultureInfo.InvariantCulture);
+            // A GeneralizedTime with whole seconds, or up to seven fractional digits, and a
+            // trailing Z parses.
+            GeneralizedTime = DateTime.ParseExact(System.Text.Encoding.ASCII.GetString(ASN1DERHelper.TagValue(content, tst_time)), new string[] { @"yyyyMMddHHmmss\Z", @"yyyyMMddHHmmss.FFFFFFF\Z" }, CultureInfo.InvariantCulture, DateTimeStyles.None);
         }
     }
 }
