@@ -115,9 +115,9 @@ namespace VALLAREX.Configuration
 							m_LastWriteTime = System.IO.File.GetLastWriteTime(_documentName);
 
 						}
-						catch( Exception ex2 ) 
+						catch( Exception exRetry ) 
 						{
-							tc.TraceError(ex2);
+							tc.TraceError(exRetry);
 
 							System.Threading.Thread.Sleep(1000); // magic
 
@@ -145,9 +145,9 @@ namespace VALLAREX.Configuration
 						}
 					}
 				}
-				catch (Exception ex3)
+				catch (Exception exLoad)
 				{
-					tc.TraceError(ex3);
+					tc.TraceError(exLoad);
 
 					throw;
 				}
