@@ -133,9 +133,9 @@ namespace VALLAREX.Utils.WCF.Encoders
             // BindingElementExtensionElement, such as the binary, text and MTOM encoding elements,
             // become inner encoders.
             PropertyInformationCollection properties = this.ElementInformation.Properties;
-            foreach (object obj2 in properties)
+            foreach (object property in properties)
             {
-                PropertyInformation information = obj2 as PropertyInformation;
+                PropertyInformation information = property as PropertyInformation;
                 if (information != null)
                 {
                     BindingElementExtensionElement value = information.Value as BindingElementExtensionElement;
@@ -145,11 +145,11 @@ namespace VALLAREX.Utils.WCF.Encoders
                         // reached through reflection. The declared property type must expose it as
                         // a non-public instance method.
                         MethodInfo method = information.Type.GetMethod("CreateBindingElement", BindingFlags.NonPublic | BindingFlags.Instance | BindingFlags.InvokeMethod);
-                        MessageEncodingBindingElement element2 = method.Invoke(value, null) as MessageEncodingBindingElement;
-                        value.ApplyConfiguration(element2);
+                        MessageEncodingBindingElement innerElement = method.Invoke(value, null) as MessageEncodingBindingElement;
+                        value.ApplyConfiguration(innerElement);
                         // Each inner encoder is keyed by its configuration property name, e.g.
                         // "BinaryMessageEncoding".
-                        deb.InnerBindingElements.Add(information.Name, element2);
+                        deb.InnerBindingElements.Add(information.Name, innerElement);
                     }
                 }
             }
