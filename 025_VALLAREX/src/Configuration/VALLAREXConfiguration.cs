@@ -170,7 +170,7 @@ namespace VALLAREX.Configuration {
                         m_LastWriteTime = System.IO.File.GetLastWriteTime(_documentName);
       
                     }
-                    catch (System.Exception e2)
+                    catch (System.Exception eRetry)
                     {
                         System.Threading.Thread.Sleep(1000);
                         XX.Load(_documentName);
