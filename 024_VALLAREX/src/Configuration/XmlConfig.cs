@@ -864,11 +864,11 @@ namespace VALLAREX.Configuration
 					 || 
 						(((osVersionInfoEx.dwMajorVersion == 6 
 						 && osVersionInfoEx.dwMinorVersion == 0 
-						 && osVersionInfoEx.wProductType == (Byte)OSVersionInfoEx.VER_NT_WORKSTATION)
+						 && osVersionInfoEx.wProductType == OSVersionInfoEx.VER_NT_WORKSTATION)
 						|| 
                         (osVersionInfoEx.dwMajorVersion == 6
                          && osVersionInfoEx.dwMinorVersion == 1
-                         && osVersionInfoEx.wProductType == (Byte)OSVersionInfoEx.VER_NT_WORKSTATION)
+                         && osVersionInfoEx.wProductType == OSVersionInfoEx.VER_NT_WORKSTATION)
                         )
                        ))
 				{
