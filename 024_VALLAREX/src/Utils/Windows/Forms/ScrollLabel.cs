@@ -58,7 +58,7 @@ namespace VALLAREX.Utils.Windows.Forms
         }
         // declaring public properties
 
-        [Category("Behavior"), DefaultValue(10)]
+        [Category("Behavior"), DefaultValue(DEF_INITIAL_INTERVAL)]
         [Description("Initial wait interval before start scroling")]
         public int Hesitation
         {
@@ -84,7 +84,7 @@ namespace VALLAREX.Utils.Windows.Forms
             }
         }
 
-        [Category("Behavior"), DefaultValue(100)]
+        [Category("Behavior"), DefaultValue(DEF_SCROLL_INTERVAL)]
         [Description("Scrolling interval")]
         public int Interval
         {

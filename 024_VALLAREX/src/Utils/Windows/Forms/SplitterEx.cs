@@ -166,11 +166,11 @@ namespace VALLAREX.Utils.Windows.Forms
 							// shifted one pixel up and left, then one mid-color pixel. Later fills
 							// cover earlier ones, so the order sets the look.
 							g.FillRectangle(dotBrush2,
-								this.Width / 2, start + i*(3 + 2), 2, 2);
+								this.Width / 2, start + i*(SPACE_BETWEEN_DOT + 2), 2, 2);
 							g.FillRectangle(dotBrush1,
-								this.Width / 2 - 1, start + i*(3 + 2) - 1, 2, 2);
+								this.Width / 2 - 1, start + i*(SPACE_BETWEEN_DOT + 2) - 1, 2, 2);
 							g.FillRectangle(dotBrush3,
-								this.Width / 2, start + i*(3 + 2), 1, 1);
+								this.Width / 2, start + i*(SPACE_BETWEEN_DOT + 2), 1, 1);
 						}
 					}else{
 						// horizontal start
@@ -180,9 +180,9 @@ namespace VALLAREX.Utils.Windows.Forms
 							// This layout draws only the lower and upper squares, with no mid
 							// pixel.
 							g.FillRectangle(dotBrush2,
-								start + i*(3 + 2), this.Height / 2, 2, 2);
+								start + i*(SPACE_BETWEEN_DOT + 2), this.Height / 2, 2, 2);
 							g.FillRectangle(dotBrush1,
-								start + i*(3 + 2) - 1, this.Height / 2 - 1, 2, 2);
+								start + i*(SPACE_BETWEEN_DOT + 2) - 1, this.Height / 2 - 1, 2, 2);
 						}
 					}
 				} // end elements
