@@ -33,10 +33,10 @@ namespace VALLAREX.StartDSNet
                 {
                     // The comparison is case-insensitive because the name is upper-cased first; a
                     // null name would throw here, outside any catch.
-                    string str = ClientPluginInstancesProvider.ConfiguredProvider.ManifestIntegrationName.ToUpper();
+                    string integrationName = ClientPluginInstancesProvider.ConfiguredProvider.ManifestIntegrationName.ToUpper();
                     // For this integration the shortcuts are left for another setup to create, so
                     // nothing is written.
-                    if (str == "CENTRIC")
+                    if (integrationName == "CENTRIC")
                     {
                         context.TraceMessage("Integration name CENTRIC exiting (must be done by GALLEVEX setup).");
                     }
@@ -63,36 +63,36 @@ namespace VALLAREX.StartDSNet
             {
                 try
                 {
-                    string str2;
-                    string str4;
+                    string lFullRoot;
+                    string lDsLinkName2CommonDesktop;
                     context.TraceMessage("pdsInstDir=" + pdsInstDir + " pStartProgramRoot=" + C_StartProgramRoot);
-                    string str = "vallarex.startdsnet.exe";
-                    string pPath = Path.Combine(Path.Combine(pdsInstDir, ConfigManager.PATH_CLIENTSTART_DS), str);
+                    string exeName = "vallarex.startdsnet.exe";
+                    string pPath = Path.Combine(Path.Combine(pdsInstDir, ConfigManager.PATH_CLIENTSTART_DS), exeName);
                     string specialFolderPath = WindowsSpecialFolders.GetSpecialFolderPath(enuCSIDLPhysical.CommonPrograms);
-                    str2 = Path.Combine(specialFolderPath, C_StartProgramRoot);
-                    context.TraceMessage("lfullrott=" + str2);
+                    lFullRoot = Path.Combine(specialFolderPath, C_StartProgramRoot);
+                    context.TraceMessage("lfullrott=" + lFullRoot);
                     // CreateDirectory would succeed on an existing folder as well; the check is
                     // there so that only a real creation gets traced.
-                    if (!Directory.Exists(str2))
+                    if (!Directory.Exists(lFullRoot))
                     {
-                        context.TraceMessage("crea " + str2);
-                        Directory.CreateDirectory(str2);
+                        context.TraceMessage("crea " + lFullRoot);
+                        Directory.CreateDirectory(lFullRoot);
                     }
-                    string str5 = Path.Combine(str2, C_DsLinkName);
-                    string str6 = Path.Combine(str2, C_DsLinkName2);
+                    string lDsLinkName = Path.Combine(lFullRoot, C_DsLinkName);
+                    string lDsLinkName2 = Path.Combine(lFullRoot, C_DsLinkName2);
                     // The link under the older name is always removed, even when menu shortcuts
                     // are turned off, so that only the current name is ever left.
-                    if (File.Exists(str6))
+                    if (File.Exists(lDsLinkName2))
                     {
-                        File.Delete(str6);
+                        File.Delete(lDsLinkName2);
                     }
-                    context.TraceMessage("lDsLinkName=" + str5);
+                    context.TraceMessage("lDsLinkName=" + lDsLinkName);
                     // Creates the menu link only when it is missing and the menu option is on; a
                     // link already in place is left as it is, so its target is never refreshed.
-                    if (!(File.Exists(str5) || !PrivateProgram.ExecOptions.CreateMenuShortCut))
+                    if (!(File.Exists(lDsLinkName) || !PrivateProgram.ExecOptions.CreateMenuShortCut))
                     {
-                        context.TraceMessage("Crea " + str5 + " lstartds=" + pPath);
-                        new ShellShortcut(str5) { 
+                        context.TraceMessage("Crea " + lDsLinkName + " lstartds=" + pPath);
+                        new ShellShortcut(lDsLinkName) { 
                             Path = pPath,
                             IconIndex = 1,
                             WorkingDirectory = Path.Combine(VALLAREXPaths.PathOfSuite, "bin")
@@ -102,20 +102,20 @@ namespace VALLAREX.StartDSNet
                     // so a change in install path reaches it.
                     if (PrivateProgram.ExecOptions.CreateDeskTopShortCut)
                     {
-                        string str7 = WindowsSpecialFolders.GetSpecialFolderPath(enuCSIDLPhysical.CommonDesktopDirectory);
-                        string str8 = Path.Combine(str7, C_DsLinkName);
-                        str4 = Path.Combine(str7, C_DsLinkName2);
-                        if (File.Exists(str4))
+                        string lCommonDesktop = WindowsSpecialFolders.GetSpecialFolderPath(enuCSIDLPhysical.CommonDesktopDirectory);
+                        string lDsLinkNameCommonDesktop = Path.Combine(lCommonDesktop, C_DsLinkName);
+                        lDsLinkName2CommonDesktop = Path.Combine(lCommonDesktop, C_DsLinkName2);
+                        if (File.Exists(lDsLinkName2CommonDesktop))
                         {
-                            File.Delete(str4);
+                            File.Delete(lDsLinkName2CommonDesktop);
                         }
-                        context.TraceMessage("lDsLinkNameCommonDesktop=" + str8);
-                        if (File.Exists(str8))
+                        context.TraceMessage("lDsLinkNameCommonDesktop=" + lDsLinkNameCommonDesktop);
+                        if (File.Exists(lDsLinkNameCommonDesktop))
                         {
-                            File.Delete(str8);
+                            File.Delete(lDsLinkNameCommonDesktop);
                         }
-                        context.TraceMessage("Crea " + str8 + " lstartds=" + pPath);
-                        new ShellShortcut(str8) { 
+                        context.TraceMessage("Crea " + lDsLinkNameCommonDesktop + " lstartds=" + pPath);
+                        new ShellShortcut(lDsLinkNameCommonDesktop) { 
                             Path = pPath,
                             IconIndex = 1,
                             WorkingDirectory = Path.Combine(VALLAREXPaths.PathOfSuite, "bin")
@@ -123,20 +123,20 @@ namespace VALLAREX.StartDSNet
                     }
                     // The utilities subfolder sits inside the Start-menu root and is created only
                     // when menu shortcuts are enabled.
-                    string str9 = Path.Combine(str2, C_dsSubdir);
-                    context.TraceMessage("ldsSubdir =" + str9);
-                    if (!(Directory.Exists(str9) || !PrivateProgram.ExecOptions.CreateMenuShortCut))
+                    string lDsSubdir = Path.Combine(lFullRoot, C_dsSubdir);
+                    context.TraceMessage("ldsSubdir =" + lDsSubdir);
+                    if (!(Directory.Exists(lDsSubdir) || !PrivateProgram.ExecOptions.CreateMenuShortCut))
                     {
-                        context.TraceMessage("crea " + str9);
-                        Directory.CreateDirectory(str9);
+                        context.TraceMessage("crea " + lDsSubdir);
+                        Directory.CreateDirectory(lDsSubdir);
                     }
-                    string str10 = Path.Combine(str9, C_dsUtilita);
+                    string lDsUtilitaLink = Path.Combine(lDsSubdir, C_dsUtilita);
                     // The same exe is launched with the APPPARAM=VALLAREXRun argument to open the
                     // utilities entry point.
-                    if (!(File.Exists(str10) || !PrivateProgram.ExecOptions.CreateMenuShortCut))
+                    if (!(File.Exists(lDsUtilitaLink) || !PrivateProgram.ExecOptions.CreateMenuShortCut))
                     {
-                        context.TraceMessage("Crea " + str10 + " lstartds=" + pPath + " Args=APPPARAM=VALLAREXRun");
-                        new ShellShortcut(str10) { 
+                        context.TraceMessage("Crea " + lDsUtilitaLink + " lstartds=" + pPath + " Args=APPPARAM=VALLAREXRun");
+                        new ShellShortcut(lDsUtilitaLink) { 
                             Path = pPath,
                             Arguments = "APPPARAM=VALLAREXRun",
                             IconIndex = 1,
