@@ -39,15 +39,15 @@ public class ConnectionToServerInfoSaas : Form
         {
             using (TraceContext context = new TraceContext())
             {
-                string text1 = "";
+                string lCustomerCode = "";
 
                 if (m_BrowseConfig)
-                    text1 = ((VALLAREX.Utils.WCF.DSConfigInfo)comboBox_configList.SelectedItem).Code;
+                    lCustomerCode = ((VALLAREX.Utils.WCF.DSConfigInfo)comboBox_configList.SelectedItem).Code;
                 else
-                    text1 = textBox_CustomerCode.Text;
+                    lCustomerCode = textBox_CustomerCode.Text;
 
-                context.TraceMessage("m_BrowseConfig=" + m_BrowseConfig + " CustomerCode=" + text1);
-                return text1;
+                context.TraceMessage("m_BrowseConfig=" + m_BrowseConfig + " CustomerCode=" + lCustomerCode);
+                return lCustomerCode;
             }
         }
     }
