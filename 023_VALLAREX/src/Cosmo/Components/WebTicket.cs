@@ -340,8 +340,7 @@ namespace VALLAREX.Cosmo.Components
 
         private void webticket_KeyDown(object sender, KeyEventArgs e)
         {
-            KeyEventArgs e1 = e;
-            if (e1.KeyCode == Keys.F5) // ricarica listato contatti
+            if (e.KeyCode == Keys.F5) // ricarica listato contatti
             {
                 this.runthread_sap();
             }
