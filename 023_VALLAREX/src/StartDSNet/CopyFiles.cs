@@ -135,7 +135,7 @@ namespace VALLAREX.StartDSNet
                         CWaitForm.displayDynamicMessage("Copia file " + sourceFileFullpath);
                         try
                         {
-                            //#1725:  Eccezione di unicità Mutex per sovrascrittura DLL vallarex.cosmo.runtime.dll durante l'avvio DirectoryStudio
+                            //Eccezione di unicità Mutex per sovrascrittura DLL vallarex.cosmo.runtime.dll durante l'avvio DirectoryStudio
                             if (sourceFileFullpath.ToLower().Contains("mailaddinbpoint") || sourceFileFullpath.ToLower().Contains("microsoft.office.interop.outlook.dll") || sourceFileFullpath.ToLower().Contains("office.dll")
                                 || sourceFileFullpath.ToLower().Contains("vallarex.cosmo.runtime.dll") || sourceFileFullpath.ToLower().Contains("vallarex.utils.dll"))
                             {
