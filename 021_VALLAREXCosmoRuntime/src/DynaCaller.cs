@@ -195,7 +195,7 @@ namespace VALLAREX.Cosmo.Runtime
 						IClientChannelSinkProvider clientProvider = new VALLAREX.Utils.Remoting.ClientSinkProvider();
 						IClientChannelSinkProvider provider = clientProvider;
 						Hashtable prpts = new Hashtable();
-						prpts[@"port"] = (int)0;
+						prpts[@"port"] = 0;
 						prpts[@"typeFilterLevel"] = System.Runtime.Serialization.Formatters.TypeFilterLevel.Low;
 
 						provider.Next = new BinaryClientFormatterSinkProvider();
@@ -229,7 +229,7 @@ namespace VALLAREX.Cosmo.Runtime
 						ms_protocol = @"http://";
 
 						Hashtable httpprops = new Hashtable();
-						httpprops[@"port"] = (int)0;
+						httpprops[@"port"] = 0;
 						httpprops[@"typeFilterLevel"] = System.Runtime.Serialization.Formatters.TypeFilterLevel.Low;
 
 						IClientChannelSinkProvider httpclientProvider = new BinaryClientFormatterSinkProvider();
