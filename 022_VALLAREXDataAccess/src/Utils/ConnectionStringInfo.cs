@@ -295,7 +295,7 @@ namespace VALLAREX.DataAccess.Utils
             get
             {
                 this.pf_DecomposeCnString();
-                return (bool)(m_IntegratedSecurity);
+                return m_IntegratedSecurity;
             }
 
         }

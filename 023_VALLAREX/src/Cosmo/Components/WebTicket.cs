@@ -153,7 +153,7 @@ namespace VALLAREX.Cosmo.Components
                 #endregion
 
                 this.Icon = ResourceData.extractIcon(System.Reflection.Assembly.GetExecutingAssembly(), "Images", "main");
-                this.pictureBox1.Image = (Image)ResourceData.extractImage(System.Reflection.Assembly.GetExecutingAssembly(), "Images", "Solritia_Dalnovik");
+                this.pictureBox1.Image = ResourceData.extractImage(System.Reflection.Assembly.GetExecutingAssembly(), "Images", "Solritia_Dalnovik");
 
                 #region Get last used resource contact 
                 trace.TraceMessage("webticket::webticket(Lettura ultimo contatto usato...)");

@@ -51,7 +51,7 @@ public class IUserServices_wcfproxy : IUserServices
 		// The cast only restates the generic argument. The channel itself is created, cached and
 		// replaced by ChannelCache from the server, port, base address, security parameters and
 		// callback.
-		return (IUserServices) ChannelCache.SmartCreateChannel<IUserServices>(this.mServer, this.mport, this.mwcfbaseaddress, this.mwcfSecurityParameters, this.mCallBack, pDiscardCurrentInstance);
+		return ChannelCache.SmartCreateChannel<IUserServices>(this.mServer, this.mport, this.mwcfbaseaddress, this.mwcfSecurityParameters, this.mCallBack, pDiscardCurrentInstance);
 	}
 
 
