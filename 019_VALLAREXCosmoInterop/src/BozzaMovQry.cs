@@ -73,22 +73,22 @@ namespace VALLAREX.Cosmo.Interop
 		public  int? BozzaId 
 		{
 			get {return _bozzaid.Get();}
-			set {_bozzaid.Set((int?) value);}
+			set {_bozzaid.Set(value);}
 		}
 		public  int? BozzaAnno
 		{
 			get {return _bozzaanno.Get();}
-			set {_bozzaanno.Set((int?) value);}
+			set {_bozzaanno.Set(value);}
 		}
 		public  int? BozzaNr
 		{
 			get {return _bozzanr.Get();}
-			set {_bozzanr.Set((int?) value);}
+			set {_bozzanr.Set(value);}
 		} 
 		public  DateTime? BozzaData
 		{
 			get {return _bozzadata.Get();}
-			set {_bozzadata.Set((DateTime?) value);}
+			set {_bozzadata.Set(value);}
 		}
 		public System.Collections.ArrayList RigoIdList
 		{
@@ -117,12 +117,12 @@ namespace VALLAREX.Cosmo.Interop
 		public  int? ContrattoId
 		{
 			get {return _contrattoId.Get();}
-			set {_contrattoId.Set((int?) value);}
+			set {_contrattoId.Set(value);}
 		}
 		public  int? RigoContrattoId
 		{
 			get {return _rigocontrattoId.Get();}
-			set {_rigocontrattoId.Set((int?) value);}
+			set {_rigocontrattoId.Set(value);}
 		}
 		public string PraticaPrestazione 
 		{

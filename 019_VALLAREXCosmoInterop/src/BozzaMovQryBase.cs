@@ -104,12 +104,12 @@ namespace VALLAREX.Cosmo.Interop
 		public  DateTime? MovimentoDa
 		{
 			get {return _movimentoDa.Get();}
-			set {_movimentoDa.Set((DateTime?) value);}
+			set {_movimentoDa.Set(value);}
 		}
 		public  DateTime? MovimentoA
 		{
 			get {return _movimentoA.Get();}
-			set {_movimentoA.Set((DateTime?) value);}
+			set {_movimentoA.Set(value);}
 		}
 		
 		public System.Collections.ArrayList MovimentoRifIdMS
@@ -200,22 +200,22 @@ namespace VALLAREX.Cosmo.Interop
 		public  DateTime? ParcellaDataDa
 		{
 			get {return _parcellaDataDa.Get();}
-			set {_parcellaDataDa.Set((DateTime?) value);}
+			set {_parcellaDataDa.Set(value);}
 		}
 		public  DateTime? ParcellaDataA
 		{
 			get {return _parcellaDataA.Get();}
-			set {_parcellaDataA.Set((DateTime?) value);}
+			set {_parcellaDataA.Set(value);}
 		}
 		public  int? AnnofatturazioneDa 
 		{
 			get {return _annofatturazioneDa.Get();}
-			set {_annofatturazioneDa.Set((int?) value);}
+			set {_annofatturazioneDa.Set(value);}
 		}
 		public  int? AnnofatturazioneA 
 		{
 			get {return _annofatturazioneA.Get();}
-			set {_annofatturazioneA.Set((int?) value);}
+			set {_annofatturazioneA.Set(value);}
 		}
 		public StrutturaQry.TipoPraticaEnum TipoPratica
 		{
@@ -263,7 +263,7 @@ namespace VALLAREX.Cosmo.Interop
 		public  int? RigoId 
 		{
 			get {return _rigoid.Get();}
-			set {_rigoid.Set((int?) value);}
+			set {_rigoid.Set(value);}
 		}
 		#endregion
 		

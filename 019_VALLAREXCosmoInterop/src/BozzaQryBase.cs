@@ -146,7 +146,7 @@ namespace VALLAREX.Cosmo.Interop
 		public  int? Id 
 		{
 			get {return _id.Get();}
-			set {_id.Set((int?) value);}
+			set {_id.Set(value);}
 		}
 		public string Stato 
 		{
@@ -156,7 +156,7 @@ namespace VALLAREX.Cosmo.Interop
 		public  DateTime? DataDefinitiva
 		{
 			get {return _datadefinitiva.Get();}
-			set {_datadefinitiva.Set((DateTime?) value);}
+			set {_datadefinitiva.Set(value);}
 		} 
 		public System.Collections.ArrayList IdpraticaList
 		{

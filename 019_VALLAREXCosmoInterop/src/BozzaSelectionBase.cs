@@ -122,14 +122,14 @@ namespace VALLAREX.Cosmo.Interop
 		public  DateTime? DataDa
 		{
 			get {return _dataDa.Get();}
-			set {_dataDa.Set((DateTime?) value);}
+			set {_dataDa.Set(value);}
 		}
 
 		private NullableDatetime _dataA = new NullableDatetime();
 		public  DateTime? DataA
 		{
 			get {return _dataA.Get();}
-			set {_dataA.Set((DateTime?) value);}
+			set {_dataA.Set(value);}
 		}
 
 		/// <summary>
@@ -147,13 +147,13 @@ namespace VALLAREX.Cosmo.Interop
 		public  int? AnnoDa
 		{
 			get {return _annoda.Get();}
-			set {_annoda.Set((int?) value);}
+			set {_annoda.Set(value);}
 		}
 		private NullableInt _annoa= new NullableInt();
 		public  int? AnnoA
 		{
 			get {return _annoa.Get();}
-			set {_annoa.Set((int?) value);}
+			set {_annoa.Set(value);}
 		}
 
 		private bool _calcTotals;

@@ -20,23 +20,23 @@ namespace VALLAREX.Cosmo.Interop
 		public  int? BozzaId
 		{
 			get {return _bozzaid.Get();}
-			set {_bozzaid.Set((int?) value);}
+			set {_bozzaid.Set(value);}
 		}
 		public  int? BozzaAnno
 		{
 			get {return _bozzaanno.Get();}
-			set {_bozzaanno.Set((int?) value);}
+			set {_bozzaanno.Set(value);}
 		}
 		
 		public  int? BozzaNr
 		{
 			get {return _bozzanr.Get();}
-			set {_bozzanr.Set((int?) value);}
+			set {_bozzanr.Set(value);}
 		}
 		public  int? RigoBozzaid
 		{
 			get {return _rigobozzaid.Get();}
-			set {_rigobozzaid.Set((int?) value);}
+			set {_rigobozzaid.Set(value);}
 		} 
 		/// <summary>
 		/// Despite its name, this property reads and writes the row date field.
@@ -44,7 +44,7 @@ namespace VALLAREX.Cosmo.Interop
 		public  DateTime? BozzaData
 		{
 			get {return _rigobozzadata.Get();}
-			set {_rigobozzadata.Set((DateTime?) value);}
+			set {_rigobozzadata.Set(value);}
 		}
 		public string ExternalId 
 		{
