@@ -95,7 +95,7 @@ namespace VALLAREX.Cosmo.Interop
 
 			while (i < CalendarioGiornaliero.Count && ! found)
 			{
-				ItemCalendarioGiornaliero item = (ItemCalendarioGiornaliero)CalendarioGiornaliero[i];
+				ItemCalendarioGiornaliero item = CalendarioGiornaliero[i];
 				if (item.Giorno.Date == pGiorno.Date)
 					found = true ;
 				else
@@ -365,7 +365,7 @@ namespace VALLAREX.Cosmo.Interop
 
 				for (int t = 0; t < this.Count ; ++t)
 				{
-					ItemCalendarioGiornaliero myItem = (ItemCalendarioGiornaliero) this[t];
+					ItemCalendarioGiornaliero myItem = this[t];
 
 					// An entry covers NumeroGiorni consecutive days starting at Giorno; the first
 					// matching entry in list order is returned.

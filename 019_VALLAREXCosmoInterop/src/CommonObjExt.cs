@@ -490,7 +490,7 @@ namespace VALLAREX.Cosmo.Interop
 			string[] arrayValues=pString.Split(',');
 			foreach (string curVal in arrayValues) 
 				if (pType==typeof(int)) returnValue.Add(int.Parse(curVal));
-				else if (pType==typeof(string)) returnValue.Add((string)curVal);
+				else if (pType==typeof(string)) returnValue.Add(curVal);
 			return (returnValue);
 			}
 		//scrittura xml lista

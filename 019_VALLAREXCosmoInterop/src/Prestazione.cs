@@ -912,9 +912,9 @@ namespace VALLAREX.Cosmo.Interop
         decimal totalDifference = 0;
 
         if (pAmountGroup.BoundValueTo != null)
-          difference = pValue - (decimal)pAmountGroup.BoundValueTo.Value;
+          difference = pValue - pAmountGroup.BoundValueTo.Value;
         if (pAmountGroup.BoundValueFrom != null)
-          totalDifference = (decimal)pAmountGroup.BoundValueFrom.Value - pValue;
+          totalDifference = pAmountGroup.BoundValueFrom.Value - pValue;
 
         // Math.Max takes the signed values, so the side the value lies beyond (the positive
         // distance) is chosen; a missing bound contributes 0 to the comparison.
@@ -925,7 +925,7 @@ namespace VALLAREX.Cosmo.Interop
         decimal difference = 0;
 
         if (pAmountGroup.BoundValueTo != null)
-          difference = pValue - (decimal)pAmountGroup.BoundValueTo.Value;
+          difference = pValue - pAmountGroup.BoundValueTo.Value;
         else
           difference = int.MaxValue;
 

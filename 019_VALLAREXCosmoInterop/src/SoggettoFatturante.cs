@@ -88,7 +88,7 @@ namespace VALLAREX.Cosmo.Interop
             int pos = FindPos(pComparepSubjectTypeAndCodeDelegate, pSubjectTypeAndCode);
             if (pos >= 0)
             {
-                return (SoggettoFatturante)this[pos];
+                return this[pos];
             }
             else
             {
@@ -107,7 +107,7 @@ namespace VALLAREX.Cosmo.Interop
             int i;
             for (i = 0; i < base.Count && !trovato; i++)
             {
-                SoggettoFatturante sf = (SoggettoFatturante)this[i];
+                SoggettoFatturante sf = this[i];
                 if (pCompareDelegate(sf, pValue))
                 {
                     trovato = true;
@@ -136,7 +136,7 @@ namespace VALLAREX.Cosmo.Interop
                 // prefix in the current culture, and a null Description throws.
                 if (((string.IsNullOrEmpty(text))
                         || ((item.Description.Length >= text.Length)
-                            && (item.Description.StartsWith((string)text, StringComparison.CurrentCultureIgnoreCase)))))
+                            && (item.Description.StartsWith(text, StringComparison.CurrentCultureIgnoreCase)))))
                     {
                         result.Add(item);
                     }

@@ -2128,7 +2128,7 @@ namespace VALLAREX.Cosmo.Interop
                     // An unset level reads as undefined instead of failing on a missing key.
                     if (this.Data.ContainsKey(KEYDATA_LEVEL))
                     {
-                        return (LevelEnum)((LevelEnum)this.Data[KEYDATA_LEVEL]);
+                        return (LevelEnum)this.Data[KEYDATA_LEVEL];
                     }
                     else
                     {

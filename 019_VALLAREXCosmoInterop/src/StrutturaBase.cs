@@ -337,7 +337,7 @@ namespace VALLAREX.Cosmo.Interop
                 int i = FindObjPos(pId);
                 if (i >= 0)
                 {
-                    return (IPlaceHolder)GetElementAt(i);
+                    return GetElementAt(i);
                 }
                 return null;
             }

@@ -382,37 +382,37 @@ namespace VALLAREX.Cosmo.Interop
 
 		public int? SourcePracticeId
 		{
-            get { return (int?)GetIdValue(KEY_S_PRACTICE); }
+            get { return GetIdValue(KEY_S_PRACTICE); }
             set { SetIdValue(KEY_S_PRACTICE, value); }
 		}
         public int? SourceActivityId
         {
-            get { return (int?)GetIdValue(KEY_S_ACTIVITY); }
+            get { return GetIdValue(KEY_S_ACTIVITY); }
             set { SetIdValue(KEY_S_ACTIVITY, value); }
         }
         public int? SourceTaskId
         {
-            get { return (int?)GetIdValue(KEY_S_TASK); }
+            get { return GetIdValue(KEY_S_TASK); }
             set { SetIdValue(KEY_S_TASK, value); }
         }
         public int? SMovementId
         {
-            get { return (int?)GetIdValue(KEY_S_MOVEMENT); }
+            get { return GetIdValue(KEY_S_MOVEMENT); }
             set { SetIdValue(KEY_S_MOVEMENT, value); }
         }
         public int? DestPracticeId
         {
-            get { return (int?)GetIdValue(KEY_D_PRACTICE); }
+            get { return GetIdValue(KEY_D_PRACTICE); }
             set { SetIdValue(KEY_D_PRACTICE, value); }
         }
         public int? DestActivityId
         {
-            get { return (int?)GetIdValue(KEY_D_ACTIVITY); }
+            get { return GetIdValue(KEY_D_ACTIVITY); }
             set { SetIdValue(KEY_D_ACTIVITY, value); }
         }
         public int? DestTaskId
         {
-            get { return (int?)GetIdValue(KEY_D_TASK); }
+            get { return GetIdValue(KEY_D_TASK); }
             set { SetIdValue(KEY_D_TASK, value); }
         }
 

@@ -436,7 +436,7 @@ namespace VALLAREX.Cosmo.Interop
             ThemeList retval = (ThemeList)this.Clone();
             if (pLevel != LevelEnum.template)
             {
-                foreach (Tema t0 in (ThemeList)retval)
+                foreach (Tema t0 in retval)
                 {
                     if (pLevel == LevelEnum.theme)
                         t0.Argomenti.Clear();

@@ -140,7 +140,7 @@ namespace VALLAREX.Cosmo.Interop
         private IDocumentProperties DocumentProperty
         {
             get { return this._documentProperty; }
-            set { this._documentProperty = (IDocumentProperties)value; }
+            set { this._documentProperty = value; }
 
         }
 
