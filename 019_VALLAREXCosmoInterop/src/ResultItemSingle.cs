@@ -36,9 +36,9 @@ namespace VALLAREX.Cosmo.Interop
         /// </summary>
         public void ToXml(XmlDocument pDoc, XmlNode docroot)
         {
-            XmlAttribute attrib1 = pDoc.CreateAttribute(KEY_RESULT);
-            attrib1.Value = ResultItemBase.ConvXmlResultToAttrib(Result);
-            docroot.Attributes.Append(attrib1);
+            XmlAttribute resultAttrib = pDoc.CreateAttribute(KEY_RESULT);
+            resultAttrib.Value = ResultItemBase.ConvXmlResultToAttrib(Result);
+            docroot.Attributes.Append(resultAttrib);
         }
     }
 
@@ -186,19 +186,19 @@ namespace VALLAREX.Cosmo.Interop
                 result.Key = pNode.Name;
 
                 // Type
-                XmlAttribute attrib1 = pNode.Attributes[KEY_TYPE];
-                if (attrib1 != null)
+                XmlAttribute typeAttrib = pNode.Attributes[KEY_TYPE];
+                if (typeAttrib != null)
                 {
-                    result.Type = attrib1.Value;
+                    result.Type = typeAttrib.Value;
                 }
 
                 // Result
                 result.FromXml(pNode);
                 // Message
-                XmlAttribute attrib2 = pNode.Attributes[KEY_MESSAGE];
-                if (attrib2 != null)
+                XmlAttribute messageAttrib = pNode.Attributes[KEY_MESSAGE];
+                if (messageAttrib != null)
                 {
-                    result.Message = attrib2.Value;
+                    result.Message = messageAttrib.Value;
                 }
 
                 // Children other than Warning, Id and Data are ignored.
@@ -207,11 +207,11 @@ namespace VALLAREX.Cosmo.Interop
                     // Warning
                     if (node.Name == KEY_WARNING)
                     {
-                        foreach (XmlNode node2 in node.ChildNodes)
+                        foreach (XmlNode childNode in node.ChildNodes)
                         {
-                            // This takes node2.InnerText, so both element children and text
+                            // This takes childNode.InnerText, so both element children and text
                             // children of the Warning node yield a string.
-                            result.Warnings.Add(node2.InnerText);
+                            result.Warnings.Add(childNode.InnerText);
                         }
                     }
                     else
@@ -219,11 +219,11 @@ namespace VALLAREX.Cosmo.Interop
                         // Id
                         if (node.Name == KEY_ID)
                         {
-                            foreach (XmlNode node2 in node.ChildNodes)
+                            foreach (XmlNode childNode in node.ChildNodes)
                             {
                                 // Hashtable.Add throws on a duplicate name, so two Id children
                                 // with the same tag make the parse fail.
-                                result.Id.Add(node2.Name, node2.InnerText);
+                                result.Id.Add(childNode.Name, childNode.InnerText);
                             }
                         }
                         else
@@ -231,11 +231,11 @@ namespace VALLAREX.Cosmo.Interop
                             // Data
                             if (node.Name == KEY_DATA)
                             {
-                                foreach (XmlNode node2 in node.ChildNodes)
+                                foreach (XmlNode childNode in node.ChildNodes)
                                 {
                                     // Values come back as strings whatever type was rendered, and
                                     // nested result elements collapse to their InnerText.
-                                    result.Data.Add(node2.Name, node2.InnerText);
+                                    result.Data.Add(childNode.Name, childNode.InnerText);
                                 }
                             }
                         }
@@ -358,9 +358,9 @@ namespace VALLAREX.Cosmo.Interop
                 {
                     // Warnings are numbered from 1 as w1, w2, and so on, because element names
                     // cannot start with a digit.
-                    XmlNode node2 = pDoc.CreateElement("w" + i.ToString());
-                    node2.AppendChild(pDoc.CreateTextNode(s.ToString()));
-                    list.AppendChild(node2);
+                    XmlNode warningNode = pDoc.CreateElement("w" + i.ToString());
+                    warningNode.AppendChild(pDoc.CreateTextNode(s.ToString()));
+                    list.AppendChild(warningNode);
                     i++;
                 }
                 node.AppendChild(list);
@@ -404,9 +404,9 @@ namespace VALLAREX.Cosmo.Interop
                     }
                     else
                     {
-                        XmlNode node2 = pDoc.CreateElement(s.ToString());
-                        node2.AppendChild(pDoc.CreateTextNode(sValue));
-                        list.AppendChild(node2);
+                        XmlNode idNode = pDoc.CreateElement(s.ToString());
+                        idNode.AppendChild(pDoc.CreateTextNode(sValue));
+                        list.AppendChild(idNode);
                     }
                 }
                 if (addIdNode)
@@ -424,7 +424,7 @@ namespace VALLAREX.Cosmo.Interop
                     bool appendNode = true;
 
                     object ov = Data[s];
-                    XmlNode node2 = pDoc.CreateElement(s.ToString());
+                    XmlNode dataNode = pDoc.CreateElement(s.ToString());
 
                     if (ov != null)
                     {
@@ -432,7 +432,7 @@ namespace VALLAREX.Cosmo.Interop
                         // element named after the data key.
                         if (ov is IResultTrace)
                         {
-                            node2.AppendChild(((IResultTrace) ov).GetXml(pDoc));
+                            dataNode.AppendChild(((IResultTrace) ov).GetXml(pDoc));
                         }
                         else if (ov is ICollection)
                         {
@@ -445,12 +445,12 @@ namespace VALLAREX.Cosmo.Interop
                                     // Entries are numbered from 1 as value1, value2, and so on,
                                     // as in ResultItem, because element names cannot start with a
                                     // digit.
-                                    XmlNode node3 = pDoc.CreateElement("value" + i.ToString());
+                                    XmlNode valueNode = pDoc.CreateElement("value" + i.ToString());
                                     XmlAttribute att = pDoc.CreateAttribute("value");
                                     att.Value = o.ToString();
-                                    node3.Attributes.Append(att);
+                                    valueNode.Attributes.Append(att);
 
-                                    node2.AppendChild(node3);
+                                    dataNode.AppendChild(valueNode);
                                     i++;
                                 }
                             }
@@ -467,18 +467,18 @@ namespace VALLAREX.Cosmo.Interop
                         }
                         else
                         {
-                            node2.AppendChild(pDoc.CreateTextNode(ov.ToString()));
+                            dataNode.AppendChild(pDoc.CreateTextNode(ov.ToString()));
                         }
                     }
                     else
                     {
                         // A null value is rendered as the literal text "null". DataSet never
                         // stores null, but direct writes to Data can.
-                        node2.AppendChild(pDoc.CreateTextNode("null"));
+                        dataNode.AppendChild(pDoc.CreateTextNode("null"));
                     }
                     if (appendNode)
                     {
-                        list.AppendChild(node2);
+                        list.AppendChild(dataNode);
                     }
                 }
                 // Skips the Data node when every entry was dropped as an empty collection.
