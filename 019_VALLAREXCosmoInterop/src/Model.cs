@@ -158,7 +158,7 @@ namespace VALLAREX.Cosmo.Interop
 				{
 					list.Add(item);
 					item.SearchKey = pSearchKey;
-					foreach (ModelItem item2 in item.Models)
+					foreach (ModelItem childItem in item.Models)
 					{
 						list.AddRange(item.GetSortedList(pSearchKey));
 					}
