@@ -169,9 +169,9 @@ namespace VALLAREX.Cosmo.Interop
                             }
                         }
                     }
-                    catch(Exception ex2)
+                    catch(Exception ex)
                     {
-                        sb.Append(" Error in Aggiornamento stato lavoro log: " + ex2.Message);
+                        sb.Append(" Error in Aggiornamento stato lavoro log: " + ex.Message);
                     }
                     // Errors raised inside the two update sections are written into the text and
                     // never reach the outer catch. Only failures in the header or entry table are
