@@ -1867,17 +1867,17 @@ namespace VALLAREX.Cosmo.Interop
         if ((_parent.GroupTableApplication == GroupTableClass.ApplicationEnum.groups ||
           _parent.GroupTableApplication == GroupTableClass.ApplicationEnum.minmax))
         {
-          AddDescRow(sb, pShowTitle, 12, "BoundFrom", this.BoundValueFrom);
+          AddDescRow(sb, pShowTitle, VALUELEN, "BoundFrom", this.BoundValueFrom);
         }
-        AddDescRow(sb, pShowTitle, 12, "BoundTo", this.BoundValueTo);
-        AddDescRow(sb, pShowTitle, 12, "StartDate", this.StartDate);
-        AddDescRow(sb, pShowTitle, 12, "EndDate", this.EndDate);
-        AddDescRow(sb, pShowTitle, 12, "PercMin", this.PercMin);
-        AddDescRow(sb, pShowTitle, 12, "PercFixed", this.PercFixed);
-        AddDescRow(sb, pShowTitle, 12, "PercMax", this.PercMax);
-        AddDescRow(sb, pShowTitle, 12, "ValueFixed", this.ValueFixed);
-        AddDescRow(sb, pShowTitle, 12, "ValueMin", this.ValueMin);
-        AddDescRow(sb, pShowTitle, 12, "ValueMax", this.ValueMax);
+        AddDescRow(sb, pShowTitle, VALUELEN, "BoundTo", this.BoundValueTo);
+        AddDescRow(sb, pShowTitle, DATELEN, "StartDate", this.StartDate);
+        AddDescRow(sb, pShowTitle, DATELEN, "EndDate", this.EndDate);
+        AddDescRow(sb, pShowTitle, VALUELEN, "PercMin", this.PercMin);
+        AddDescRow(sb, pShowTitle, VALUELEN, "PercFixed", this.PercFixed);
+        AddDescRow(sb, pShowTitle, VALUELEN, "PercMax", this.PercMax);
+        AddDescRow(sb, pShowTitle, VALUELEN, "ValueFixed", this.ValueFixed);
+        AddDescRow(sb, pShowTitle, VALUELEN, "ValueMin", this.ValueMin);
+        AddDescRow(sb, pShowTitle, VALUELEN, "ValueMax", this.ValueMax);
 
         return sb.ToString();
       }
