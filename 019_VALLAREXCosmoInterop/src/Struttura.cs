@@ -231,22 +231,22 @@ namespace VALLAREX.Cosmo.Interop
             {
                 _livello = PianificazioneQry.LivelloEnum.pratica;
                 _indexes = new int[1];
-                _indexes[0] = practiceId;
+                _indexes[INDEX_PRACTICE] = practiceId;
             }
             public GenericItem(int practiceId, int activityId)
             {
                 _livello = PianificazioneQry.LivelloEnum.attivita;
                 _indexes = new int[2];
-                _indexes[0] = practiceId;
-                _indexes[1] = activityId;
+                _indexes[INDEX_PRACTICE] = practiceId;
+                _indexes[INDEX_ACTIVITY] = activityId;
             }
             public GenericItem(int practiceId, int activityId, int taskId)
             {
                 _livello = PianificazioneQry.LivelloEnum.lavoro;
                 _indexes = new int[3];
-                _indexes[0] = practiceId;
-                _indexes[1] = activityId;
-                _indexes[2] = taskId;
+                _indexes[INDEX_PRACTICE] = practiceId;
+                _indexes[INDEX_ACTIVITY] = activityId;
+                _indexes[INDEX_TASK] = taskId;
             }
 
             public PianificazioneQry.LivelloEnum Livello
