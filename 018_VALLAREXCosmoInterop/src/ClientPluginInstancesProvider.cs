@@ -16,8 +16,7 @@ namespace VALLAREX.Cosmo.Interop
                 // Name is fixed, so every call asks for the same client configuration.
                 string confPart = ClientConfigurationName;
 
-                IPluginInstancesProvider providerConfiguredProvider = PluginInstancesProvider.ConfiguredProvider(confPart);
-                return providerConfiguredProvider;
+                return PluginInstancesProvider.ConfiguredProvider(confPart);
             }
         }
 

@@ -150,8 +150,7 @@ namespace VALLAREX.Cosmo.Interop
 
 				// Type and parameters are converted here; types with no plugin match, such as
 				// Drill, become Unknown.
-				WKOperation wkOpe = new WKOperation(pfMapType(this.Type), this.SubType, name, pfMapParams(this.Parameters));
-				return wkOpe; 
+				return new WKOperation(pfMapType(this.Type), this.SubType, name, pfMapParams(this.Parameters));
 			}
 		}
 		/// <summary>

@@ -900,14 +900,12 @@ namespace VALLAREX.Cosmo.Interop
 
             public override DataTableEx Copy()
             {
-                TableExportInfo t = new TableExportInfo(_table.Copy());
-                return t;
+                return new TableExportInfo(_table.Copy());
             }
 
             public override DataTableEx Clone()
             {
-                TableExportInfo t = new TableExportInfo(_table.Clone());
-                return t;
+                return new TableExportInfo(_table.Clone());
             }
             #region DataTableWrapper<TableLang> Members
 
@@ -1006,14 +1004,12 @@ namespace VALLAREX.Cosmo.Interop
 
             public override DataTableEx Copy()
             {
-                TableExportDocumentInfo t = new TableExportDocumentInfo(_table.Copy());
-                return t;
+                return new TableExportDocumentInfo(_table.Copy());
             }
 
             public override DataTableEx Clone()
             {
-                TableExportDocumentInfo t = new TableExportDocumentInfo(_table.Clone());
-                return t;
+                return new TableExportDocumentInfo(_table.Clone());
             }
             #region DataTableWrapper<TableLang> Members
 
@@ -1106,14 +1102,12 @@ namespace VALLAREX.Cosmo.Interop
 
             public override DataTableEx Copy()
             {
-                TableDocument t = new TableDocument(_table.Copy());
-                return t;
+                return new TableDocument(_table.Copy());
             }
 
             public override DataTableEx Clone()
             {
-                TableDocument t = new TableDocument(_table.Clone());
-                return t;
+                return new TableDocument(_table.Clone());
             }
             #region DataTableWrapper<TableLang> Members
 
@@ -1234,14 +1228,12 @@ namespace VALLAREX.Cosmo.Interop
 
             public override DataTableEx Copy()
             {
-                TableLang t = new TableLang(_table.Copy());
-                return t;
+                return new TableLang(_table.Copy());
             }
 
             public override DataTableEx Clone()
             {
-                TableLang t = new TableLang(_table.Clone());
-                return t;
+                return new TableLang(_table.Clone());
             }
             #region DataTableWrapper<TableLang> Members
 

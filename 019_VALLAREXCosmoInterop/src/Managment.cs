@@ -227,8 +227,7 @@ namespace VALLAREX.Cosmo.Interop
 
 			public System.Xml.XmlNode GetXml(System.Xml.XmlDocument pDoc, String pName)
 			{
-				System.Xml.XmlNode aNode = pDoc.CreateElement(pName);
-				return aNode;
+				return pDoc.CreateElement(pName);
 			}
 
 			public static List4LanguageAllegati.DocInstance BuildFromXml(System.Xml.XmlNode pNode)

@@ -128,25 +128,21 @@ namespace VALLAREX.Cosmo.Interop
 		public enum ExcludeFromEnum { undefined = 0, draft = 1, draftpreview = 2, draftNotInDraft = 3 }
 		public static MovementExcludeFromDraftSetClass InitExclude(MovementExclude.ItemClassEnum itemClass, int draftRowId)
 		{
-			MovementExcludeFromDraftSetClass res = new MovementExcludeFromDraftSetClass(itemClass, ActionEnum.exclude, ExcludeFromEnum.draft, draftRowId, null);
-			return res;
+			return new MovementExcludeFromDraftSetClass(itemClass, ActionEnum.exclude, ExcludeFromEnum.draft, draftRowId, null);
 		}
 		public static MovementExcludeFromDraftSetClass InitPreviewExclude(MovementExclude.ItemClassEnum itemClass, int itemId)
 		{
-			MovementExcludeFromDraftSetClass res = new MovementExcludeFromDraftSetClass(itemClass, ActionEnum.exclude, ExcludeFromEnum.draftpreview, null, itemId);
-			return res;
+			return new MovementExcludeFromDraftSetClass(itemClass, ActionEnum.exclude, ExcludeFromEnum.draftpreview, null, itemId);
 		}
 		public static MovementExcludeFromDraftSetClass InitNotInDraftExclude(MovementExclude.ItemClassEnum itemClass, int itemId)
 		{
-			MovementExcludeFromDraftSetClass res = new MovementExcludeFromDraftSetClass(itemClass, ActionEnum.exclude, ExcludeFromEnum.draftNotInDraft, null, itemId);
-			return res;
+			return new MovementExcludeFromDraftSetClass(itemClass, ActionEnum.exclude, ExcludeFromEnum.draftNotInDraft, null, itemId);
 		}
 		public static MovementExcludeFromDraftSetClass InitNotInDraftRestore(MovementExclude.ItemClassEnum itemClass, int itemId)
 		{
 			// A restore passes undefined as its own source, while the inherited ExcludeFrom
 			// resolves to updateRestore in the base constructor.
-			MovementExcludeFromDraftSetClass res = new MovementExcludeFromDraftSetClass(itemClass, ActionEnum.restore, ExcludeFromEnum.undefined, null, itemId);
-			return res;
+			return new MovementExcludeFromDraftSetClass(itemClass, ActionEnum.restore, ExcludeFromEnum.undefined, null, itemId);
 
 		}
 		#endregion
