@@ -386,11 +386,7 @@ namespace CosmoServer
                 response.UpToDate = true;
                 return response;
             }
-            string nextChunkId;
-            bool isLast;
-            response.Content = ReadChunk(file, 0, out nextChunkId, out isLast);
-            response.IsLastChunk = isLast;
-            response.NextChunkId = nextChunkId;
+            response.Content = ReadChunk(file, 0, out response.NextChunkId, out response.IsLastChunk);
             return response;
         }
 
