@@ -239,48 +239,48 @@ namespace VALLAREX.Windows.Forms
         /// </summary>
         protected Rectangle GetCheckBoxRectangle()
         {
-            int num = 0;
-            int num2 = 2;
-            int num3 = 12;
+            int x = 0;
+            int y = 2;
+            int boxSize = 12;
             if (CheckAlign == ContentAlignment.BottomCenter)
             {
                 // Integer division has already truncated, so ToInt32 returns its argument
                 // unchanged here.
-                num = DrawingHelper.ToInt32((Width - num3) / 2) - 1;
-                num2 = (Height - num3) - 2;
+                x = DrawingHelper.ToInt32((Width - boxSize) / 2) - 1;
+                y = (Height - boxSize) - 2;
             }//eof if (this.CheckAlign.Equals(ContentAlignment.BottomCenter)==true)
             else if (CheckAlign == ContentAlignment.BottomLeft)
             {
-                num2 = (Height - num3) - 2;
+                y = (Height - boxSize) - 2;
             }//eof else if (this.CheckAlign.Equals(ContentAlignment.BottomLeft)==true)
             else if (CheckAlign == ContentAlignment.BottomRight)
             {
-                num = (Width - num3) - 2;
-                num2 = (Height - num3) - 2;
+                x = (Width - boxSize) - 2;
+                y = (Height - boxSize) - 2;
             }//eof else if (this.CheckAlign.Equals(ContentAlignment.BottomRight)==true)
             else if (CheckAlign == ContentAlignment.MiddleCenter)
             {
-                num = DrawingHelper.ToInt32((Width - num3) / 2) - 1;
-                num2 = DrawingHelper.ToInt32((Height - num3) / 2) - 1;
+                x = DrawingHelper.ToInt32((Width - boxSize) / 2) - 1;
+                y = DrawingHelper.ToInt32((Height - boxSize) / 2) - 1;
             }//eof else if (this.CheckAlign.Equals(ContentAlignment.MiddleCenter)==true)
             else if (CheckAlign == ContentAlignment.MiddleLeft)
             {
-                num2 = DrawingHelper.ToInt32((Height - num3) / 2) - 1;
+                y = DrawingHelper.ToInt32((Height - boxSize) / 2) - 1;
             }//eof else if (this.CheckAlign.Equals(ContentAlignment.MiddleLeft)==true)
             else if (CheckAlign == ContentAlignment.MiddleRight)
             {
-                num = (Width - num3) - 2;
-                num2 = DrawingHelper.ToInt32((Height - num3) / 2) - 1;
+                x = (Width - boxSize) - 2;
+                y = DrawingHelper.ToInt32((Height - boxSize) / 2) - 1;
             }//eof else if (this.CheckAlign.Equals(ContentAlignment.MiddleRight)==true)
             else if (CheckAlign == ContentAlignment.TopCenter)
             {
-                num = DrawingHelper.ToInt32((Width - num3) / 2) - 1;
+                x = DrawingHelper.ToInt32((Width - boxSize) / 2) - 1;
             }//eof else if (this.CheckAlign.Equals(ContentAlignment.TopCenter)==true)
             else if (CheckAlign == ContentAlignment.TopRight)
             {
-                num = (Width - num3) - 2;
+                x = (Width - boxSize) - 2;
             }//eof else if (this.CheckAlign.Equals(ContentAlignment.TopRight)==true)
-            return new Rectangle(num, num2, num3, num3);
+            return new Rectangle(x, y, boxSize, boxSize);
         }//eof method GetCheckBoxRectangle()
 
         /// <summary>
@@ -545,9 +545,9 @@ namespace VALLAREX.Windows.Forms
                 brush.Blend = blend;
                 
                 Pen pen = new Pen(brush, 1f);
-                Rectangle rect2 = new Rectangle(rect.X + 1, rect.Y + 1, rect.Width - 2, rect.Height - 2);
-                Rectangle rect3= new Rectangle(rect.X + 2, rect.Y + 2, rect.Width - 4, rect.Height - 4);
-                graph.DrawRectangles(pen, new Rectangle[] { rect2, rect3 });
+                Rectangle outerRect = new Rectangle(rect.X + 1, rect.Y + 1, rect.Width - 2, rect.Height - 2);
+                Rectangle innerRect= new Rectangle(rect.X + 2, rect.Y + 2, rect.Width - 4, rect.Height - 4);
+                graph.DrawRectangles(pen, new Rectangle[] { outerRect, innerRect });
                 brush.Dispose();
                 pen.Dispose();
             }//DrawCheckHot(Graphics graph, Rectangle rect)
@@ -599,8 +599,7 @@ namespace VALLAREX.Windows.Forms
             /// </summary>
             public static int ToInt32(double value)
             {
-                decimal num = new decimal(value);
-                return decimal.ToInt32(decimal.Floor(num));
+                return decimal.ToInt32(decimal.Floor(new decimal(value)));
             }
         }
 
