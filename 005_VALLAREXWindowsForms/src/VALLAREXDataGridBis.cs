@@ -162,25 +162,25 @@ namespace VALLAREX.Windows.Forms
                 switch (keyData)
                 {
                     case Keys.LButton | Keys.Back | Keys.Shift | Keys.Control:
-                        KeyEventArgs e = new KeyEventArgs(Keys.LButton | Keys.Back | Keys.Shift | Keys.Control);
-                        this.OnKeyDown(e);
+                        KeyEventArgs ctrlShiftTabArgs = new KeyEventArgs(Keys.LButton | Keys.Back | Keys.Shift | Keys.Control);
+                        this.OnKeyDown(ctrlShiftTabArgs);
                         break;
 
                     case Keys.LButton | Keys.Back | Keys.Control:
-                        KeyEventArgs e1 = new KeyEventArgs(Keys.LButton | Keys.Back | Keys.Control);
-                        this.OnKeyDown(e1);
+                        KeyEventArgs ctrlTabArgs = new KeyEventArgs(Keys.LButton | Keys.Back | Keys.Control);
+                        this.OnKeyDown(ctrlTabArgs);
                         break;
                     // Returning true stops the base class from moving the current cell on Tab.
                     // Plain Tab and Shift+Tab are only raised as KeyDown here.
                     case Keys.Tab: //Tab da gestire anche come forward tab
-                        KeyEventArgs e2 = new KeyEventArgs(Keys.Tab);
-                        this.OnKeyDown(e2);
-                        e2.Handled = true;
+                        KeyEventArgs tabArgs = new KeyEventArgs(Keys.Tab);
+                        this.OnKeyDown(tabArgs);
+                        tabArgs.Handled = true;
                         return true;
                     case Keys.LButton | Keys.Back | Keys.Shift: //Shift+Tab from last input control of the page
-                        KeyEventArgs e3 = new KeyEventArgs(Keys.LButton | Keys.Back | Keys.Shift);
-                        this.OnKeyDown(e3);
-                        e3.Handled = true;
+                        KeyEventArgs shiftTabArgs = new KeyEventArgs(Keys.LButton | Keys.Back | Keys.Shift);
+                        this.OnKeyDown(shiftTabArgs);
+                        shiftTabArgs.Handled = true;
                         return true;
                     // Home and End move the selection and the current cell to the first column of
                     // the first or last row. _rowPressed is kept in step so OnGotFocus can restore
