@@ -497,9 +497,9 @@ namespace VALLAREX.Windows.Forms
                                 {
                                     if (this.SelectionLength == 0)
                                     {
-                                        string s1 = this._pswText.Substring(0, this.SelectionStart - 1);
-                                        string s2 = this._pswText.Substring(this.SelectionStart);
-                                        this._pswText = s1 + s2;
+                                        string sPrima = this._pswText.Substring(0, this.SelectionStart - 1);
+                                        string sDopo = this._pswText.Substring(this.SelectionStart);
+                                        this._pswText = sPrima + sDopo;
                                     }
                                     else
                                     {
@@ -1495,17 +1495,15 @@ namespace VALLAREX.Windows.Forms
 
 				fs = File.OpenRead(psNomefile);
 
-				long l = 0;
-				l = fs.Length;
-				byte[] b1  = new byte[fs.Length];
+				byte[] bContenuto  = new byte[fs.Length];
 				
-				fs.Read(b1,0,Convert.ToInt32(fs.Length));
+				fs.Read(bContenuto,0,Convert.ToInt32(fs.Length));
 				fs.Close();
 
 				// The file is read as Windows-1252, the same encoding ScriviContenutoNelFile
 				// writes. Each "\n" becomes Environment.NewLine so the lines display as separate
 				// rows in a multiline box.
-				byte[] unicodeBytes =Encoding.Convert(Encoding.GetEncoding(1252),Encoding.Unicode,b1);
+				byte[] unicodeBytes =Encoding.Convert(Encoding.GetEncoding(1252),Encoding.Unicode,bContenuto);
 
 				//Trasform Byte to Caracther
 				return Encoding.Unicode.GetString(unicodeBytes).Replace("\n", Environment.NewLine);
@@ -1599,10 +1597,10 @@ namespace VALLAREX.Windows.Forms
 					else {
 						Encoding enc = Encoding.GetEncoding(1252);
 
-						byte[] b1 = enc.GetBytes(line);
-						fsFileToAdd.Write(b1,0,b1.Length);
-						byte[] b2 = enc.GetBytes("\n");
-						fsFileToAdd.Write(b2,0,b2.Length);
+						byte[] bB = enc.GetBytes(line);
+						fsFileToAdd.Write(bB,0,bB.Length);
+						byte[] bBEnd = enc.GetBytes("\n");
+						fsFileToAdd.Write(bBEnd,0,bBEnd.Length);
 					}
 				}
 
