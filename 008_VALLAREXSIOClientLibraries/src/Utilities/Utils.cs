@@ -572,25 +572,25 @@ namespace VALLAREX.SIO.Client.Libraries.Utilities
 			int indiceChiusura_delimtag = str.IndexOf('>');
 			int lung_delimtag = indiceChiusura_delimtag-indiceApertura_delimtag+1;
 			str.Substring(indiceApertura_delimtag, lung_delimtag);
-			string str1 = str.Substring(0,indiceChiusura_delimtag+1);
-			string str3 = str.Substring(str.Length-lung_delimtag-1);
-			string str2 = str.Substring(indiceChiusura_delimtag+1);
-			str2 = str2.Substring(0, str2.Length-lung_delimtag-1);
-			string str2Appoggio;
-			string finaleStr2 = string.Empty;
-			for (int i = 0; i < str2.Length; i++)
+			string tagApertura = str.Substring(0,indiceChiusura_delimtag+1);
+			string tagChiusura = str.Substring(str.Length-lung_delimtag-1);
+			string contenuto = str.Substring(indiceChiusura_delimtag+1);
+			contenuto = contenuto.Substring(0, contenuto.Length-lung_delimtag-1);
+			string carattere;
+			string contenutoFinale = string.Empty;
+			for (int i = 0; i < contenuto.Length; i++)
 			{
-                str2Appoggio = str2.Substring(i, 1);
-                if (_ht[str2Appoggio] != null)
+                carattere = contenuto.Substring(i, 1);
+                if (_ht[carattere] != null)
                 {
-                    finaleStr2 += _ht[str2Appoggio].ToString();
+                    contenutoFinale += _ht[carattere].ToString();
                 }
                 else
                 {
-                    finaleStr2 += str2Appoggio;
+                    contenutoFinale += carattere;
                 }
 			}
-			str = str1 + finaleStr2 + str3;
+			str = tagApertura + contenutoFinale + tagChiusura;
 			sWriter.WriteLine(str);
 			}
 			catch
