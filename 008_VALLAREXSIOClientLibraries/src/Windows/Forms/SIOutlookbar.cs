@@ -337,9 +337,9 @@ namespace VALLAREX.SIO.Client.Libraries.Windows.Forms
                                      _splitter.Width, _splitter.Height);
             // The splitter gradient runs vertically (90 degrees) from the light splitter colour to
             // the dark one.
-            Brush brush1 =  new System.Drawing.Drawing2D.LinearGradientBrush(rectSplitter, 
+            Brush splitterBrush =  new System.Drawing.Drawing2D.LinearGradientBrush(rectSplitter, 
                             Colors.SPLITTER_NORMAL_LIGHT, Colors.SPLITTER_NORMAL_DARK, 90);
-            e.Graphics.FillRectangle(brush1, rectSplitter);
+            e.Graphics.FillRectangle(splitterBrush, rectSplitter);
 
             float top, left, width, height;
 
@@ -351,30 +351,30 @@ namespace VALLAREX.SIO.Client.Libraries.Windows.Forms
             width = 2;
             height = 2;
 
-            Brush brush2 = new SolidBrush(Color.FromArgb(40, 50, 71)); //40,50,71 | 97,116,152 | 249,249,251
-            Brush brush3 = new SolidBrush(Color.FromArgb(97, 116, 152));
-            Brush brush4 = new SolidBrush(Color.FromArgb(249, 249, 251));
+            Brush darkBrush = new SolidBrush(Color.FromArgb(40, 50, 71)); //40,50,71 | 97,116,152 | 249,249,251
+            Brush midBrush = new SolidBrush(Color.FromArgb(97, 116, 152));
+            Brush lightBrush = new SolidBrush(Color.FromArgb(249, 249, 251));
 
             // centrale
-            e.Graphics.FillRectangle(brush2, left, top + 1, width, height);
-            e.Graphics.FillRectangle(brush4, left + 1, top + 2, width, height);
-            e.Graphics.FillRectangle(brush3, left + 1, top + 2, 1, 1);
+            e.Graphics.FillRectangle(darkBrush, left, top + 1, width, height);
+            e.Graphics.FillRectangle(lightBrush, left + 1, top + 2, width, height);
+            e.Graphics.FillRectangle(midBrush, left + 1, top + 2, 1, 1);
 
 
             // positive
             for (int p = 0; p < 5; p++)
             {
-                e.Graphics.FillRectangle(brush2, left + p * 5, top + 1, width, height);
-                e.Graphics.FillRectangle(brush4, left + 1 + p * 5, top + 2, width, height);
-                e.Graphics.FillRectangle(brush3, left + 1 + p * 5, top + 2, 1, 1);
+                e.Graphics.FillRectangle(darkBrush, left + p * 5, top + 1, width, height);
+                e.Graphics.FillRectangle(lightBrush, left + 1 + p * 5, top + 2, width, height);
+                e.Graphics.FillRectangle(midBrush, left + 1 + p * 5, top + 2, 1, 1);
             }
 
             // negative
             for (int n = 0; n < 5; n++)
             {
-                e.Graphics.FillRectangle(brush2, left - n * 5, top + 1, width, height);
-                e.Graphics.FillRectangle(brush4, left - n * 5 + 1, top + 2, width, height);
-                e.Graphics.FillRectangle(brush3, left - n * 5 + 1, top + 2, 1, 1);
+                e.Graphics.FillRectangle(darkBrush, left - n * 5, top + 1, width, height);
+                e.Graphics.FillRectangle(lightBrush, left - n * 5 + 1, top + 2, width, height);
+                e.Graphics.FillRectangle(midBrush, left - n * 5 + 1, top + 2, 1, 1);
             }
 
             _splitter.MouseMove += new MouseEventHandler(_splitter_MouseMove);
