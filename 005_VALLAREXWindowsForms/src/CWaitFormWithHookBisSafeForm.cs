@@ -87,7 +87,7 @@ namespace VALLAREX.Windows.Forms
 
                 _staticMessage = new System.Windows.Forms.Label()
                 {
-                    Font = new System.Drawing.Font("Verdana", 8.25F, (System.Drawing.FontStyle)(System.Drawing.FontStyle.Regular), System.Drawing.GraphicsUnit.Point, ((byte)(0))),
+                    Font = new System.Drawing.Font("Verdana", 8.25F, System.Drawing.FontStyle.Regular, System.Drawing.GraphicsUnit.Point, ((byte)(0))),
                     Location = new System.Drawing.Point(71, 400),
                     Size = new System.Drawing.Size(650, 16),
                     Text = "..Testo Statico...",

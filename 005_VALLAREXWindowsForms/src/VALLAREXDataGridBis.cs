@@ -109,7 +109,7 @@ namespace VALLAREX.Windows.Forms
             this._buttonExcel.Width = 21;
             this._buttonExcel.Height = 21;
 
-            this._buttonExcel.Image = (System.Drawing.Image)ResourceManager.LoadBitmap(this.GetType(), "VALLAREX.Windows.Resources.Excel.bmp");
+            this._buttonExcel.Image = ResourceManager.LoadBitmap(this.GetType(), "VALLAREX.Windows.Resources.Excel.bmp");
             
             this._buttonExcel.Click += new EventHandler(this.ButtonExcel_Click);
             this._buttonExcel.FlatStyle = FlatStyle.Popup;

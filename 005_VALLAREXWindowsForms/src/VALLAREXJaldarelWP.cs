@@ -1530,10 +1530,10 @@ namespace VALLAREX.Windows.Forms
 			IntPtr handle = this.Handle;
 			// Set word wrap option.
 			SendMessage(handle, EM_FMTLINES, 1, IntPtr.Zero);
-			int intTextSize = ((IntPtr)SendMessage(handle, WM_GETTEXTLENGTH, IntPtr.Zero, IntPtr.Zero)).ToInt32();
+			int intTextSize = SendMessage(handle, WM_GETTEXTLENGTH, IntPtr.Zero, IntPtr.Zero).ToInt32();
 			if (intTextSize > 0) {
 				StringBuilder sBuilder = new StringBuilder(intTextSize+1);
-				SendMessage(handle, WM_GETTEXT, (int)sBuilder.Capacity, sBuilder); 
+				SendMessage(handle, WM_GETTEXT, sBuilder.Capacity, sBuilder); 
 				SendMessage(handle, EM_FMTLINES, 0, IntPtr.Zero);
 				string[] st = sBuilder.ToString().Split(new string[] {"\r\n"}, StringSplitOptions.None);
 				for (int z = 0; z < st.Length; z ++) {

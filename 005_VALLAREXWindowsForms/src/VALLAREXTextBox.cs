@@ -2474,7 +2474,7 @@ namespace VALLAREX.Windows.Forms
 				if (pControl.Controls.Count > 0)
 				{
 					Point newPoint = new Point(pPoint.X - pControl.Left, pPoint.Y - pControl.Top);
-					Control childCt = (Control)pControl.GetChildAtPoint(newPoint);
+					Control childCt = pControl.GetChildAtPoint(newPoint);
 					if (childCt != null)
 					{
 						return FindPanel(childCt, newPoint);
