@@ -366,7 +366,7 @@ namespace VALLAREX.SIO.SAP.SoldeBex
                                     }
                                     // Pad the value to the length of element 3. Example: element 3
                                     // is 10 bytes and the value is "123", so 7 spaces are added.
-                                    invLength = (int)Math.Abs(invLength - value.Length); // For win xp + vs2003
+                                    invLength = Math.Abs(invLength - value.Length); // For win xp + vs2003
                                     for(int i=0; i < invLength; i++)
                                     value += " ";
 

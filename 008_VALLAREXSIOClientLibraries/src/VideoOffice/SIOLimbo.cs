@@ -182,7 +182,7 @@ namespace VALLAREX.SIO.Client.Libraries.VideoOffice
 					continue;
 				Control button = _buttons.Controls[quadro.Id - 1];
 				button.Font = new Font(button.Font, quadro.Memorandum != ' ' ? FontStyle.Bold : FontStyle.Regular);
-				button.Text = ((string)button.Text).Split('[')[0].TrimEnd() + " [" + quadro.State + quadro.Number + "]";
+				button.Text = button.Text.Split('[')[0].TrimEnd() + " [" + quadro.State + quadro.Number + "]";
 			}
 		}
 

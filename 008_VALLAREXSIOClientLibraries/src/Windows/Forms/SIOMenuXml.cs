@@ -172,7 +172,7 @@ namespace VALLAREX.SIO.Client.Libraries.Windows.Forms
 			else
 			{
 				_main.Height = _container.Height * 70 / 100;	// 70% dell'altezza massima
-				_main.Width = (int)(_main.Height * pF/100);		// 70% dell'altezza massima * (85 o 73)% 
+				_main.Width = _main.Height * pF/100;		// 70% dell'altezza massima * (85 o 73)% 
 			}
 			_main.BorderStyle = BorderStyle.FixedSingle;
 			_main.SetTitle(_titolo);

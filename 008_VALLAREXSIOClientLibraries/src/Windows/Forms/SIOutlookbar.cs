@@ -607,7 +607,7 @@ namespace VALLAREX.SIO.Client.Libraries.Windows.Forms
 
         private void Button_Selected(MyButton sender)
         {
-            MyButton mb = (MyButton)sender;
+            MyButton mb = sender;
             if (mb.Text.Equals(string.Empty))
             {
                 _labelTitolo.Text = mb.ToolTipText;
