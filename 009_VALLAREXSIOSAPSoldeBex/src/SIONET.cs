@@ -167,10 +167,10 @@ namespace VALLAREX.SIO.SAP.SoldeBex
                     case Costanti.SOLDEBEX.SIO_OPEN_TERM_JALDAREL :
                         // Element 2 is the format name. Element 3 is the serialised layout, copied
                         // into a stream for the Open operation.
-                        this._formatName = Utils.BAToString((byte[])pParametri.GetValue(2));
+                        this._formatName = Utils.BAToString((byte[])pParametri.GetValue(Costanti.PAROP_FORM));
                         
                         // Recupero dello stream del formato da aprire
-                        tmpByteArray = (byte[])pParametri.GetValue(3);                        
+                        tmpByteArray = (byte[])pParametri.GetValue(Costanti.PAROP_STREAM);                        
                         layoutStream = new MemoryStream();
                         // After Write the stream position sits at the end, so the Open operation
                         // must seek back to read it.
@@ -204,14 +204,14 @@ namespace VALLAREX.SIO.SAP.SoldeBex
                         break;                        
                     //*************    
                     case Costanti.SOLDEBEX.SIO_CONN:
-                        String _codTerm = VALLAREX.SIO.Client.Libraries.Utilities.Utils.BAToString((byte[])pParametri.GetValue(2));
-                        String _lavoro = VALLAREX.SIO.Client.Libraries.Utilities.Utils.BAToString((byte[])pParametri.GetValue(3));
-                        String _intest = VALLAREX.SIO.Client.Libraries.Utilities.Utils.BAToString((byte[])pParametri.GetValue(4));
-                        String _msg = VALLAREX.SIO.Client.Libraries.Utilities.Utils.BAToString((byte[])pParametri.GetValue(5));
-                        String _tastoHelp = VALLAREX.SIO.Client.Libraries.Utilities.Utils.BAToString((byte[])pParametri.GetValue(10));
+                        String _codTerm = VALLAREX.SIO.Client.Libraries.Utilities.Utils.BAToString((byte[])pParametri.GetValue(Costanti.PARCO_TERM));
+                        String _lavoro = VALLAREX.SIO.Client.Libraries.Utilities.Utils.BAToString((byte[])pParametri.GetValue(Costanti.PARCO_LAVORO));
+                        String _intest = VALLAREX.SIO.Client.Libraries.Utilities.Utils.BAToString((byte[])pParametri.GetValue(Costanti.PARCO_INTEST));
+                        String _msg = VALLAREX.SIO.Client.Libraries.Utilities.Utils.BAToString((byte[])pParametri.GetValue(Costanti.PARCO_MESSAG));
+                        String _tastoHelp = VALLAREX.SIO.Client.Libraries.Utilities.Utils.BAToString((byte[])pParametri.GetValue(Costanti.PARCO_KEYHELP));
 						// The framework id is read raw from element 1, unlike the other text
 						// fields.
-						string _idFramework = VALLAREX.SIO.Client.Libraries.Utilities.Utils.BAToStringRaw((byte[])pParametri.GetValue(1));
+						string _idFramework = VALLAREX.SIO.Client.Libraries.Utilities.Utils.BAToStringRaw((byte[])pParametri.GetValue(Costanti.PARCO_FRAMEWORK));
                                                 
                         // Parsing the Start operation
                         operationMessage.ClearParameters();
@@ -237,7 +237,7 @@ namespace VALLAREX.SIO.SAP.SoldeBex
                     //*************
                     case Costanti.SOLDEBEX.SIO_OPEN:
                         // Only records the format name. No operation is run.
-                        this._formatName = Utils.BAToString((byte[])pParametri.GetValue(2));
+                        this._formatName = Utils.BAToString((byte[])pParametri.GetValue(Costanti.PAROP_FORM));
                         pParametri.SetValue(Utils.IntToBA(rc, Costanti.DIM_STATUS), 1);
                         break;
                     //*************
@@ -255,7 +255,7 @@ namespace VALLAREX.SIO.SAP.SoldeBex
                         break;
                     //*************    
                     case Costanti.SOLDEBEX.SIO_ACCE:
-                        this._formatName = Utils.BAToString((byte[])pParametri.GetValue(2));
+                        this._formatName = Utils.BAToString((byte[])pParametri.GetValue(Costanti.PARAC_FORM));
                         // Stored statically so other components can see which format is accepting
                         // input.
                         VALLAREX.SIO.Client.Libraries.Utilities.SIOParameter.SIOAcceptFormat = _formatName;
@@ -277,19 +277,19 @@ namespace VALLAREX.SIO.SAP.SoldeBex
 							string returnValue = (string)operationResult.Result;
 							Byte[] myReturnValueBA = new byte[1] ;
 							myReturnValueBA[0] = System.Convert.ToByte(returnValue);
-							pParametri.SetValue(myReturnValueBA, 4);
+							pParametri.SetValue(myReturnValueBA, Costanti.PARAC_CAMPO_DI_GRUPPO);
 						}
 						else
 						{
 							// Blocking accept. Element 1 is the key, element 3 the field name, and
 							// the optional element 4 the group field.
-							string _fieldName = Utils.BAToString((byte[])pParametri.GetValue(3));
+							string _fieldName = Utils.BAToString((byte[])pParametri.GetValue(Costanti.PARAC_CAMPO));
 							string _inputValue = "";
-							byte[] _inputKey = (byte[])pParametri.GetValue(1);
+							byte[] _inputKey = (byte[])pParametri.GetValue(Costanti.PARAC_KEY);
 							byte[] _groupField = null;
 							if(pParametri.Length >= 5)
 							{
-								_groupField = (byte[])pParametri.GetValue(4);
+								_groupField = (byte[])pParametri.GetValue(Costanti.PARAC_CAMPO_DI_GRUPPO);
 								_inputValue = Utils.BAToString(_groupField);
 							}
 							VALLAREX.SIO.Client.Libraries.Utilities.SIOEndCall.Parse((byte[])pParametri.GetValue(pParametri.Length - 1));		
@@ -328,7 +328,7 @@ namespace VALLAREX.SIO.SAP.SoldeBex
                                 if(value.StartsWith("accpocor"))
                                 {
                                     value = value.Substring(8);
-                                    int invLength = ((byte[])pParametri.GetValue(3)).Length;
+                                    int invLength = ((byte[])pParametri.GetValue(Costanti.PARAC_CAMPO)).Length;
 
                                     bool inlineGroup = false;
                                     // Example: "?2?AB" gives value "2" and group "AB". "?2" gives
@@ -381,7 +381,7 @@ namespace VALLAREX.SIO.SAP.SoldeBex
 
                                         // Se il campo di input ha un tipo del campo di gruppo allora aggiungo per intero la stringa che 
                                         // punta al campo di gruppo paddandolo alla lunghezza del campo di gruppo !!
-                                        invLength = ((byte[])pParametri.GetValue(4)).Length;
+                                        invLength = ((byte[])pParametri.GetValue(Costanti.PARAC_CAMPO_DI_GRUPPO)).Length;
                                         // The group value is padded with spaces to the current
                                         // length of element 4. A longer value is left as it is.
                                         if(groupValue.Length < invLength)
@@ -389,15 +389,15 @@ namespace VALLAREX.SIO.SAP.SoldeBex
                                             string toAdd = new String(' ', invLength-groupValue.Length);
                                             groupValue = groupValue + toAdd;
                                         }
-                                        pParametri.SetValue(Utils.StringToBA(groupValue), 4);
+                                        pParametri.SetValue(Utils.StringToBA(groupValue), Costanti.PARAC_CAMPO_DI_GRUPPO);
                                     }
 
                                     // Ritorno solo una parte di stringa con caratteri presi dal campo di input !!
-                                    pParametri.SetValue(fieldValue,3);
+                                    pParametri.SetValue(fieldValue,Costanti.PARAC_CAMPO);
 
 									// Per wilma viene controllato che la lunghezza di pParametri[4] = 1 per effettuare il cambio a spazio
 									// in modo tale che if SI:''; non fallisca!
-									invLength = ((byte[])pParametri.GetValue(4)).Length;
+									invLength = ((byte[])pParametri.GetValue(Costanti.PARAC_CAMPO_DI_GRUPPO)).Length;
                                     // Prompt form: the prompt is padded to the length of element
                                     // 4. Example: 6 bytes with prompt "PR" gives "PR" plus 4
                                     // spaces. A prompt longer than element 4 leaves element 4
@@ -411,7 +411,7 @@ namespace VALLAREX.SIO.SAP.SoldeBex
 										{
 											for(int i=0; i < invLength; i++)
 												includePrompt += " ";
-											pParametri.SetValue(Utils.StringToBA(includePrompt), 4);
+											pParametri.SetValue(Utils.StringToBA(includePrompt), Costanti.PARAC_CAMPO_DI_GRUPPO);
 										}
 									}
 									else if (contRight == false)
@@ -420,7 +420,7 @@ namespace VALLAREX.SIO.SAP.SoldeBex
 										// character of the value.
 										if(invLength == 1 && value.Trim().Length==1)
 										{
-											pParametri.SetValue(Utils.StringToBA(value.Trim()), 4);
+											pParametri.SetValue(Utils.StringToBA(value.Trim()), Costanti.PARAC_CAMPO_DI_GRUPPO);
 										}
                                         // Se tutti quanti (SP, WILMA, EIO) abbiamo un campo con valore iniziale non valorizzato
                                         // una copia di accept non devono valorizzare il campo per default. 
@@ -432,7 +432,7 @@ namespace VALLAREX.SIO.SAP.SoldeBex
 											// space.
 											string sendBack = " ";
 											for(int i=0; i<invLength-1; i++) sendBack += " ";
-											pParametri.SetValue(Utils.StringToBA(sendBack), 4);
+											pParametri.SetValue(Utils.StringToBA(sendBack), Costanti.PARAC_CAMPO_DI_GRUPPO);
 										}
 									}										
                                 }
@@ -442,7 +442,7 @@ namespace VALLAREX.SIO.SAP.SoldeBex
                             {
                                 // The converted value must fit the caller's element 4 length.
                                 // Shorter values are kept, and only DIM-DEC fields are padded.
-                                int dimBADefault = ((byte[])pParametri.GetValue(4)).Length;
+                                int dimBADefault = ((byte[])pParametri.GetValue(Costanti.PARAC_CAMPO_DI_GRUPPO)).Length;
                                 fieldValue = VALLAREX.SIO.Client.Layout.SIOConversion.AcceptToCobolFormat(field, fieldValue);
                                 if(fieldValue.Length <= dimBADefault) 
                                 {
@@ -467,7 +467,7 @@ namespace VALLAREX.SIO.SAP.SoldeBex
                                             fieldValue = Utils.StringToBA(dimDec, dimBADefault);
                                         }
                                     }
-                                    pParametri.SetValue(fieldValue, 4);
+                                    pParametri.SetValue(fieldValue, Costanti.PARAC_CAMPO_DI_GRUPPO);
                                 }
                                 else 
                                 {
@@ -477,7 +477,7 @@ namespace VALLAREX.SIO.SAP.SoldeBex
                                         byte[] tmpArray = new byte[dimBADefault];
                                         for(int i=0; i<dimBADefault; i++)
                                             tmpArray[i] = fieldValue[i];
-                                        pParametri.SetValue(tmpArray, 4);
+                                        pParametri.SetValue(tmpArray, Costanti.PARAC_CAMPO_DI_GRUPPO);
                                     }
                                     else
                                     {
@@ -485,7 +485,7 @@ namespace VALLAREX.SIO.SAP.SoldeBex
                                         byte[] tmpArray = new byte[fieldValue.Length-1];
                                         for(int i=0; i<tmpArray.Length; i++)
                                             tmpArray[i] = fieldValue[i];
-                                        pParametri.SetValue(tmpArray, 4);
+                                        pParametri.SetValue(tmpArray, Costanti.PARAC_CAMPO_DI_GRUPPO);
                                     }
 
                                 }
@@ -510,7 +510,7 @@ namespace VALLAREX.SIO.SAP.SoldeBex
                                     }
 
                                     // Both texts are padded to the length of element 3.
-                                    int lungB = ((byte[])pParametri.GetValue(3)).Length;
+                                    int lungB = ((byte[])pParametri.GetValue(Costanti.PARAC_CAMPO)).Length;
                                     int aus1Len = aus1.Length;
                                     for(int i = 0; i < lungB-aus1Len; i++)
                                         aus1 += " ";
@@ -581,7 +581,7 @@ namespace VALLAREX.SIO.SAP.SoldeBex
                         break;
                     //*************
                     case Costanti.SOLDEBEX.SIO_CLOS :
-                        this._formatName = Utils.BAToString((byte[])pParametri.GetValue(2));                        
+                        this._formatName = Utils.BAToString((byte[])pParametri.GetValue(Costanti.PARCL_FORM));                        
 
                         // Parsing the close operation
                         operationMessage.ClearParameters();
@@ -609,12 +609,12 @@ namespace VALLAREX.SIO.SAP.SoldeBex
 
                         Array.Copy(temp, _scrnVarMap, temp.Length);
                                                 
-                        pParametri.SetValue(_scrnVarMap, 2);
+                        pParametri.SetValue(_scrnVarMap, Costanti.PARRV_VCOBOL);
                         pParametri.SetValue(Utils.IntToBA(rc, Costanti.DIM_STATUS), 1);
                         break;
                     //*************
                     case Costanti.SOLDEBEX.SIO_WVID:
-                        tmpByteArray = (byte[])pParametri.GetValue(3);
+                        tmpByteArray = (byte[])pParametri.GetValue(Costanti.PARWV_VCOBOL);
 
                         // Parsing the writeScreen operation
                         operationMessage.ClearParameters();
