@@ -405,7 +405,7 @@ namespace VALLAREX.SIO.Client.Libraries.Utilities
 		/// </summary>
 		private static bool CheckSumEquals(string pDocPathname, string pCheckSum) 
 		{
-			bool flag = false;
+			bool equal = false;
 			XmlTextReader tReader = null;
 			try 
 			{
@@ -415,7 +415,7 @@ namespace VALLAREX.SIO.Client.Libraries.Utilities
 				tReader.MoveToContent();
 				if (tReader.GetAttribute(LIMBO_CHKSUM_KEY) == pCheckSum) 
 				{
-					flag = true;
+					equal = true;
 				}
 			} 
 			catch 
@@ -429,7 +429,7 @@ namespace VALLAREX.SIO.Client.Libraries.Utilities
 					tReader.Close();
 				}
 			}
-			return flag;
+			return equal;
 		}
 	}
 }
