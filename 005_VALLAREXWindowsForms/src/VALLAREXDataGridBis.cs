@@ -1264,8 +1264,8 @@ namespace VALLAREX.Windows.Forms
                                             // decimal packed ARGB value.
                                             if (pSetBackGroundColor[nCmd].StartsWith("#"))
                                             {
-                                                int i4 = System.Int32.Parse(pSetBackGroundColor[nCmd].Substring(1));
-                                                SetCellBackGround(i, j, Color.FromArgb(i4));
+                                                int argb = System.Int32.Parse(pSetBackGroundColor[nCmd].Substring(1));
+                                                SetCellBackGround(i, j, Color.FromArgb(argb));
                                             }
                                             else
                                                 SetCellBackGround(i, j, Color.FromName(pSetBackGroundColor[nCmd]));
