@@ -763,8 +763,8 @@ namespace VALLAREX.Windows.Forms
                 currColWidth = int.Parse(pDataSet.Tables[pColumnsInfoTableName].Rows[i].ItemArray[2].ToString());
                 if (diffAttenzione > 0)
                 {
-                    float f1 = (Convert.ToSingle(currColWidth) / Convert.ToSingle(width));
-                    currColWidth += Convert.ToInt32(f1 * diffAttenzione);
+                    float quota = (Convert.ToSingle(currColWidth) / Convert.ToSingle(width));
+                    currColWidth += Convert.ToInt32(quota * diffAttenzione);
                 }
 
                 string cPosizione;
@@ -863,8 +863,8 @@ namespace VALLAREX.Windows.Forms
                     diffAttenzione -= this.Columns.Count + 2;
                 for (int i = 0; i < this.Columns.Count; i++)
                 {
-                    float f1 = (Convert.ToSingle(this.Columns[i].Width) / Convert.ToSingle(gridColumnWidth));
-                    this.Columns[i].Width += Convert.ToInt32(f1 * diffAttenzione);
+                    float quota = (Convert.ToSingle(this.Columns[i].Width) / Convert.ToSingle(gridColumnWidth));
+                    this.Columns[i].Width += Convert.ToInt32(quota * diffAttenzione);
                 }
             }
 
