@@ -81,8 +81,8 @@ namespace InstallerSetupClient
                     if (null != key)
                     {
                         log.Write("InstallShield find");
-                        DialogResult result123 = MessageBox.Show("Trovata versione precedente del software di installazione., \n\nRimuoverla e proseguire con l'installazione?", "Direzione Studio Client", MessageBoxButtons.OKCancel);
-                        switch (result123)
+                        DialogResult result = MessageBox.Show("Trovata versione precedente del software di installazione., \n\nRimuoverla e proseguire con l'installazione?", "Direzione Studio Client", MessageBoxButtons.OKCancel);
+                        switch (result)
                         {
                             case DialogResult.OK:
                                 doit = true;
