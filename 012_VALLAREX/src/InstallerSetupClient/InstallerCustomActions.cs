@@ -147,8 +147,7 @@ namespace InstallerSetupClient
 
 
                 log.Write("run stardsnet");
-                string args = startdsnetdst;
-                ProcessStartInfo psi = new ProcessStartInfo(args);
+                ProcessStartInfo psi = new ProcessStartInfo(startdsnetdst);
                 psi.Arguments = "LAUNCHAPPAFTERUPDATE=FALSE CREATEMENUSHORTCUT=TRUE CREATEDESKTOPSHORTCUT=TRUE";
                 // "runas" asks for elevation; if the user refuses, Process.Start throws and the
                 // install fails.

@@ -115,15 +115,13 @@ namespace VALLAREX.Log
         {
             try
             {
-                StreamWriter fileLog;
                 DateTime now = DateTime.Now;
 
                 // Fields are not zero-padded, e.g. 5/3/2024 9:7.4.12.
                 string logDateData = now.Day + "/" + now.Month + "/" + now.Year;
                 string logDateOra = now.Hour + ":" + now.Minute + "." + now.Second + "." + now.Millisecond;
 
-                fileLog = this._fileLog;
-                fileLog.WriteLine(logDateData + " " + logDateOra + "\t" + riga);
+                this._fileLog.WriteLine(logDateData + " " + logDateOra + "\t" + riga);
                 // Flushes every line so the log survives if setup is killed midway.
                 this._fileLog.Flush();
             }
