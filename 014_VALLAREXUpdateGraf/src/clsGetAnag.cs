@@ -859,7 +859,7 @@ namespace VALLAREX.UpdateGraf
         /// </summary>
         private DataTable FiltroDt(dbInterface.NomeDB dbname, string tipo)
         {
-            int Datatable24 = 0;
+            int numRighe = 0;
             string Codice = string.Empty;
             string kCodice = string.Empty;
             string kTipo = string.Empty;
@@ -905,9 +905,9 @@ namespace VALLAREX.UpdateGraf
 
                 AnagGetted(kMessaggio + " Attendere.....");
                 // DefaultView has no filter set here, so this equals the row count.
-                Datatable24 = dt.DefaultView.Count;
+                numRighe = dt.DefaultView.Count;
 
-                for (int i = 0; i <= Datatable24 - 1; i++)
+                for (int i = 0; i <= numRighe - 1; i++)
                 {
                     row = dt.Rows[i];
                     Codice = row[kCodice].ToString().Trim();
@@ -986,7 +986,7 @@ namespace VALLAREX.UpdateGraf
             string sin = string.Empty;
             string sout = string.Empty;
             string sPath = string.Empty;
-            DataTable dt3 = new DataTable();
+            DataTable dtAnagTeseo = new DataTable();
             ArrayList alCodiciPF = new ArrayList();
             DataTable dtIndirizzi = new DataTable();
             DataTable dtIndirizzi2 = new DataTable();
@@ -1002,18 +1002,18 @@ namespace VALLAREX.UpdateGraf
                 string sPathTM = dbi.SetPathDb(dbInterface.NomeDB.TM, PathDati);
                 if (File.Exists(sPathTeseo))
                 {
-                    dt3 = dbi.LeggiDBFisGiur(dbInterface.NomeDB.TESEO, "2");
+                    dtAnagTeseo = dbi.LeggiDBFisGiur(dbInterface.NomeDB.TESEO, "2");
                 }
-                if (dt3.Rows.Count > 0)
+                if (dtAnagTeseo.Rows.Count > 0)
                 {
-                    for (int i = 0; i < dt3.Rows.Count; i++)
+                    for (int i = 0; i < dtAnagTeseo.Rows.Count; i++)
                     {
                         DatiAnag da = new DatiAnag();
-                        da.Tipo = dt3.Rows[i]["TipoAnagrafica"].ToString();
-                        da.Codice = dt3.Rows[i]["CodAnagrafica"].ToString();
-                        da.Cognome = dt3.Rows[i]["Denominazione1"].ToString();
-                        da.Nome = dt3.Rows[i]["Denominazione2"].ToString();
-                        da.CodFis = dt3.Rows[i]["CodFiscale"].ToString();
+                        da.Tipo = dtAnagTeseo.Rows[i]["TipoAnagrafica"].ToString();
+                        da.Codice = dtAnagTeseo.Rows[i]["CodAnagrafica"].ToString();
+                        da.Cognome = dtAnagTeseo.Rows[i]["Denominazione1"].ToString();
+                        da.Nome = dtAnagTeseo.Rows[i]["Denominazione2"].ToString();
+                        da.CodFis = dtAnagTeseo.Rows[i]["CodFiscale"].ToString();
                         // TESEO persons are always added and written. TM persons found later are
                         // checked against them.
                         alCodiciPF.Add(da);
@@ -1181,7 +1181,7 @@ namespace VALLAREX.UpdateGraf
             string sin = string.Empty;
             string sout = string.Empty;
             string sPath = string.Empty;
-            DataTable dt3 = new DataTable();
+            DataTable dtAnagTeseo = new DataTable();
             ArrayList alCodiciPG = new ArrayList();
             DataTable dtIndirizzi = new DataTable();
             DataTable dtIndirizzi2 = new DataTable();
@@ -1197,18 +1197,18 @@ namespace VALLAREX.UpdateGraf
                 string sPathTM = dbi.SetPathDb(dbInterface.NomeDB.TM, PathDati);
                 if (File.Exists(sPathTeseo))
                 {
-                    dt3 = dbi.LeggiDBFisGiur(dbInterface.NomeDB.TESEO, "1");
+                    dtAnagTeseo = dbi.LeggiDBFisGiur(dbInterface.NomeDB.TESEO, "1");
                 }
-                if (dt3.Rows.Count > 0)
+                if (dtAnagTeseo.Rows.Count > 0)
                 {
-                    for (int i = 0; i < dt3.Rows.Count; i++)
+                    for (int i = 0; i < dtAnagTeseo.Rows.Count; i++)
                     {
                         DatiAnag da = new DatiAnag();
-                        da.Tipo = dt3.Rows[i]["TipoAnagrafica"].ToString();
-                        da.Codice = dt3.Rows[i]["CodAnagrafica"].ToString();
-                        da.Cognome = dt3.Rows[i]["Denominazione1"].ToString();
-                        da.Nome = dt3.Rows[i]["Denominazione2"].ToString();
-                        da.CodFis = dt3.Rows[i]["CodFiscale"].ToString();
+                        da.Tipo = dtAnagTeseo.Rows[i]["TipoAnagrafica"].ToString();
+                        da.Codice = dtAnagTeseo.Rows[i]["CodAnagrafica"].ToString();
+                        da.Cognome = dtAnagTeseo.Rows[i]["Denominazione1"].ToString();
+                        da.Nome = dtAnagTeseo.Rows[i]["Denominazione2"].ToString();
+                        da.CodFis = dtAnagTeseo.Rows[i]["CodFiscale"].ToString();
                         alCodiciPG.Add(da);
                     }
                 }
