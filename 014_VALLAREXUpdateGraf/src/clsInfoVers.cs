@@ -168,38 +168,38 @@ namespace VALLAREX.UpdateGraf
         /// </summary>
         private void ReadVersMigr()
         {
-            string xx = string.Empty;
+            string versione = string.Empty;
 
             // A key absent from the migration file leaves the slot at " ", which skips that
             // product in the comparison.
-            xx = IniReadValue("Versioning", "TUTTOMODELLI", _sinimigr);
-            if (xx != string.Empty)
+            versione = IniReadValue("Versioning", "TUTTOMODELLI", _sinimigr);
+            if (versione != string.Empty)
             {
-                GRvers[i_TM] = FormatVers(xx);
+                GRvers[i_TM] = FormatVers(versione);
             }
 
-            xx = IniReadValue("Versioning", "SIAR", _sinimigr);
-            if (xx != string.Empty)
+            versione = IniReadValue("Versioning", "SIAR", _sinimigr);
+            if (versione != string.Empty)
             {
-                GRvers[i_SIAR] = FormatVers(xx);
+                GRvers[i_SIAR] = FormatVers(versione);
             }
 
-            xx = IniReadValue("Versioning", "BILANCIO", _sinimigr);
-            if (xx != string.Empty)
+            versione = IniReadValue("Versioning", "BILANCIO", _sinimigr);
+            if (versione != string.Empty)
             {
-                GRvers[i_BILANCIO] = FormatVers(xx);
+                GRvers[i_BILANCIO] = FormatVers(versione);
             }
 
-            xx = IniReadValue("Versioning", "BASILEA2", _sinimigr);
-            if (xx != string.Empty)
+            versione = IniReadValue("Versioning", "BASILEA2", _sinimigr);
+            if (versione != string.Empty)
             {
-                GRvers[i_BASILEA2] = FormatVers(xx);
+                GRvers[i_BASILEA2] = FormatVers(versione);
             }
 
-            xx = IniReadValue("Versioning", "TESEO", _sinimigr);
-            if (xx != string.Empty)
+            versione = IniReadValue("Versioning", "TESEO", _sinimigr);
+            if (versione != string.Empty)
             {
-                GRvers[i_TESEO] = FormatVers(xx);
+                GRvers[i_TESEO] = FormatVers(versione);
             }
 
         }
@@ -240,42 +240,42 @@ namespace VALLAREX.UpdateGraf
         }      
         private string GetVerTeseo()
         {
-            string xx = string.Empty;
+            string versione = string.Empty;
             string lstrFileini = _spathsearch + @"\wk\teseo\" + TESEO_INI;
 
-            xx = IniReadValue("TESEO", "Versione", lstrFileini);
-            return FormatVers( xx );
+            versione = IniReadValue("TESEO", "Versione", lstrFileini);
+            return FormatVers( versione );
         }
 
         private string GetVerSiar()
         {
-            string xx = string.Empty;
+            string versione = string.Empty;
 
             // SIAR.INI is passed without a directory, so the profile API looks it up in the
             // Windows directory, not under the B.Point path.
-            xx = IniReadValue("SIAR", "Versione", SIAR_INI);
-            return FormatVers(xx);
+            versione = IniReadValue("SIAR", "Versione", SIAR_INI);
+            return FormatVers(versione);
          
         }
 
         //VERSIONE PRODOTTO BILANCIO
         private string GetVerBilancio()
         {
-            string xx = string.Empty;
+            string versione = string.Empty;
             String lstrFileini = _spathsearch + @"\wk\bilancio\" + WKANBIL_INI;
 
-            xx = IniReadValue("AMBIENTE", "VRINST", lstrFileini);
-            return FormatVers(xx); 
+            versione = IniReadValue("AMBIENTE", "VRINST", lstrFileini);
+            return FormatVers(versione); 
         }
 
         //VERSIONE PRODOTTO BASILEA 2
         private string GetVerBasilea()
         {
-            string xx = string.Empty;
+            string versione = string.Empty;
             string lstrFileini = _spathsearch + @"\wk\b2\" + TELVORIX2_INI;
             
-            xx = IniReadValue("AMBIENTE", "VRINST", lstrFileini);
-            return FormatVers(xx);
+            versione = IniReadValue("AMBIENTE", "VRINST", lstrFileini);
+            return FormatVers(versione);
         }
 
         /// <summary>
@@ -284,8 +284,8 @@ namespace VALLAREX.UpdateGraf
         /// </summary>
         private string FormatVers(string s)
         {
-            string xx = s;
-            string vv = string.Empty;
+            string risultato = s;
+            string parte = string.Empty;
 
             if (string.IsNullOrEmpty(s))
             {
@@ -295,23 +295,23 @@ namespace VALLAREX.UpdateGraf
             int sep = s.IndexOf(".");
             if (sep > 0)
             {
-                vv = s.Substring(0, sep).PadLeft(2, '0');
+                parte = s.Substring(0, sep).PadLeft(2, '0');
                 // Assumes the original string has at least two characters; a single-character
                 // value with no dot never gets here, but "4." does and becomes "04".
-                xx = vv + xx.Substring(2);
+                risultato = parte + risultato.Substring(2);
 
                 s = s.Substring(sep + 1);
                 sep = s.IndexOf(".");
                 if (sep > 0)
                 {
-                    vv = s.Substring(0, sep).PadLeft(2, '0');
-                    xx = xx.Substring(0, 2) + vv + s.Substring(sep + 1);
+                    parte = s.Substring(0, sep).PadLeft(2, '0');
+                    risultato = risultato.Substring(0, 2) + parte + s.Substring(sep + 1);
                 }
             }
 
             // Remaining dots are dropped and the result padded to six; strings already longer than
             // six are kept whole, so comparisons are string equality on these forms.
-            return xx.Replace(".","").PadRight(6, '0');
+            return risultato.Replace(".","").PadRight(6, '0');
         }
 
     }
