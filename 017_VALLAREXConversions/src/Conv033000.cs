@@ -43,7 +43,7 @@ namespace VALLAREX.Conversions
 
 				//Si legge il valore corrente della versione del DB
 				string ver = cosmodb.GetVersion();
-				int kl = cosmodb.Internal();
+				int internBuild = cosmodb.Internal();
 
                 // The transaction opens after the version and internal build are read, so those
                 // two reads are not part of it. Every Upd step uses _dbh, so all of their
@@ -53,7 +53,7 @@ namespace VALLAREX.Conversions
 				// When the stored version differs from 03.30.00, the database has not reached this
 				// release yet, so every internal step runs in order. When it already equals
 				// 03.30.00, only the steps whose number is above the stored internal build run.
-				// Example: kl = 2 runs Upd0003 and Upd0004 only.
+				// Example: internBuild = 2 runs Upd0003 and Upd0004 only.
 				if (ver != "03.30.00")
 				{
                     Upd0001();
@@ -63,22 +63,22 @@ namespace VALLAREX.Conversions
 				}
 				else
 				{
-					if (kl < 1)
+					if (internBuild < 1)
 					{
 						Upd0001();
 					}
-					if (kl < 2)
+					if (internBuild < 2)
 					{
 						Upd0002();
 					}
-					if (kl < 3)
+					if (internBuild < 3)
 					{
 						Upd0003();
 					}
                     // Steps run in ascending order and each step expects the earlier ones to have
                     // run. Upd0004 drops and recreates a key that Upd0002 adds, so their order
                     // must not change.
-                    if (kl < 4)
+                    if (internBuild < 4)
                     {
                         Upd0004();
                     }
