@@ -87,8 +87,7 @@ namespace VALLAREX.Conversions
 				try
 				{
 					
-					string[] args2 = args;
-					CosmoDB.MakeConvDriver = MakeConvDriver.Create(args2);
+					CosmoDB.MakeConvDriver = MakeConvDriver.Create(args);
 					if (CosmoDB.MakeConvDriver.IsRemoteMK)
 					{
 						clsMain.formMessage = new clsMain.RemoteConsole();
