@@ -98,8 +98,8 @@ namespace VALLAREX.Conversions
 					}
 					// The job runs on its own thread so the main thread stays free to run the
 					// progress window's message loop.
-					System.Threading.Thread thread1 = new System.Threading.Thread(new System.Threading.ParameterizedThreadStart(clsMain.Run));
-					thread1.Start(args);
+					System.Threading.Thread conversionThread = new System.Threading.Thread(new System.Threading.ParameterizedThreadStart(clsMain.Run));
+					conversionThread.Start(args);
 
                     // A remote run has no message loop; the main thread returns while the job
                     // thread, which is a foreground thread, keeps the process alive.
