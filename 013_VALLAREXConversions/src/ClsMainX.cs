@@ -3,7 +3,6 @@ using System.Diagnostics;
 using VALLAREX.Cosmo.Business;
 using System.Security.Principal;
 using System;
-using System.Diagnostics;
 using System.Reflection;
 using System.IO;
 using System.Windows.Forms;
