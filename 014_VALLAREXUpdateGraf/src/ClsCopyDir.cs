@@ -103,19 +103,19 @@ namespace VALLAREX.UpdateGraf
 			try {
 				//'Dichiara le variabili
 				string StringaTemp;
-				string[] DirInfo = Array.ConvertAll(System.IO.Directory.GetDirectories(Sorgente), d => d.Replace('/', '\\'));
-				string[] FileInfo = System.IO.Directory.GetFiles(Sorgente);
+				string[] ElencoCartelle = Array.ConvertAll(System.IO.Directory.GetDirectories(Sorgente), d => d.Replace('/', '\\'));
+				string[] ElencoFile = System.IO.Directory.GetFiles(Sorgente);
 
 				//'Esce se non ci sono file o directory da copiare
-				if (DirInfo.Length == 0 & FileInfo.Length == 0) {
+				if (ElencoCartelle.Length == 0 & ElencoFile.Length == 0) {
 					return;
 				}
 
 				//'verifica la presenza di ricorsione
 				if (Recursive) {
-					for (int da = 0; da <= DirInfo.GetUpperBound(0); da++) {
-						StringaTemp = Destinazione + DirInfo[da].Substring(DirInfo[da].LastIndexOf('\\'));
-						if (!System.IO.Directory.Exists(Destinazione + DirInfo[da].Substring(DirInfo[da].LastIndexOf('\\')))) {
+					for (int da = 0; da <= ElencoCartelle.GetUpperBound(0); da++) {
+						StringaTemp = Destinazione + ElencoCartelle[da].Substring(ElencoCartelle[da].LastIndexOf('\\'));
+						if (!System.IO.Directory.Exists(Destinazione + ElencoCartelle[da].Substring(ElencoCartelle[da].LastIndexOf('\\')))) {
 							System.IO.Directory.CreateDirectory(StringaTemp);
 							// The new folder takes the access rights of its parent source folder,
 							// not of the subfolder being copied.
@@ -123,21 +123,21 @@ namespace VALLAREX.UpdateGraf
 							if (Environment.OSVersion.Platform != PlatformID.Unix)
 								System.IO.Directory.SetAccessControl(StringaTemp, System.IO.Directory.GetAccessControl(Sorgente));
 						}
-						Copia(DirInfo[da], Destinazione + DirInfo[da].Substring(DirInfo[da].LastIndexOf('\\')));
+						Copia(ElencoCartelle[da], Destinazione + ElencoCartelle[da].Substring(ElencoCartelle[da].LastIndexOf('\\')));
 					}
 				}
 				// Mono joins the names with '/': backslashes as everywhere here, for the name cut below.
-				FileInfo = Array.ConvertAll(System.IO.Directory.GetFiles(Sorgente), f => f.Replace('/', '\\'));
-				for (int fi = 0; fi <= FileInfo.GetUpperBound(0); fi++) {
+				ElencoFile = Array.ConvertAll(System.IO.Directory.GetFiles(Sorgente), f => f.Replace('/', '\\'));
+				for (int fi = 0; fi <= ElencoFile.GetUpperBound(0); fi++) {
 					// Raised before the copy, so a listener sees the bare file name even if the
 					// copy then fails; with no handler attached it is skipped.
-					if (FileCopied != null) FileCopied.Invoke( FileInfo[fi].Substring(FileInfo[fi].LastIndexOf('\\') + 1));
-					if (File.Exists(Destinazione + FileInfo[fi].Substring(FileInfo[fi].LastIndexOf('\\')))) {
+					if (FileCopied != null) FileCopied.Invoke( ElencoFile[fi].Substring(ElencoFile[fi].LastIndexOf('\\') + 1));
+					if (File.Exists(Destinazione + ElencoFile[fi].Substring(ElencoFile[fi].LastIndexOf('\\')))) {
 						// Resetting attributes to Archive clears read-only, which would otherwise
 						// make the overwriting copy below fail.
-						File.SetAttributes(Destinazione + FileInfo[fi].Substring(FileInfo[fi].LastIndexOf('\\')), FileAttributes.Archive);
+						File.SetAttributes(Destinazione + ElencoFile[fi].Substring(ElencoFile[fi].LastIndexOf('\\')), FileAttributes.Archive);
 					}
-					File.Copy(FileInfo[fi], Destinazione + FileInfo[fi].Substring(FileInfo[fi].LastIndexOf('\\')), true);
+					File.Copy(ElencoFile[fi], Destinazione + ElencoFile[fi].Substring(ElencoFile[fi].LastIndexOf('\\')), true);
 				}
 
 			} catch (Exception ex) {
