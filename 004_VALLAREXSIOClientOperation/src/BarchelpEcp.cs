@@ -64,15 +64,15 @@ namespace VALLAREX.SIO.Client.Operation {
 					bool	SkipFineLista = false;
 					if (par.Length == 6 + Client.Libraries.Utilities.Utils.TestSioEndCall(par))
 					{
-						string kk	= VALLAREX.SIO.Client.Libraries.Utilities.Utils.BAToStringRaw((byte[])par.GetValue(4));
+						string stringaCampi	= VALLAREX.SIO.Client.Libraries.Utilities.Utils.BAToStringRaw((byte[])par.GetValue(4));
 						string str	= VALLAREX.SIO.Client.Libraries.Utilities.Utils.BAToStringRaw((byte[])par.GetValue(5));
 						
 						this._layout = GetLayout(pMessage);
 						this._render = RenderFactory.GetRender(_layout);
 						
-						if(!kk.StartsWith("FineLista"))
+						if(!stringaCampi.StartsWith("FineLista"))
 						{
-							((SispacBarcHelpEcpRender) _render).AggiungiCampi(kk, (byte[])par.GetValue(5));
+							((SispacBarcHelpEcpRender) _render).AggiungiCampi(stringaCampi, (byte[])par.GetValue(5));
 						}
 						else
 						{
@@ -122,21 +122,21 @@ namespace VALLAREX.SIO.Client.Operation {
 					break;
 				case 9:
 					// Ritorno da operazione CloseWindow
-					int kkk = Client.Libraries.Utilities.Utils.BAToInt((byte[]) par.GetValue(3), true);
-					string str1 = "";
-					if (kkk ==1)
+					int checkResult = Client.Libraries.Utilities.Utils.BAToInt((byte[]) par.GetValue(3), true);
+					string titoloHelp = "";
+					if (checkResult ==1)
 					{
-						string xxx = Client.Libraries.Utilities.Utils.BAToString((byte[]) par.GetValue(5));
-						str1 = xxx.Substring(0,TITOLO_ELENCO_LENGTH);
-						((BarcHelpLayout) _layout).TitoloHelp = str1;
-						string zz;
-						string yy;
-						string zz1;
-						string yy1;
-						zz = xxx.Substring (TITOLO_ELENCO_LENGTH, 1);
-						yy = xxx.Substring (36, 1);
-						zz1 = xxx.Substring (37, 1);
-						yy1 = xxx.Substring (38, 1);
+						string valTotale = Client.Libraries.Utilities.Utils.BAToString((byte[]) par.GetValue(5));
+						titoloHelp = valTotale.Substring(0,TITOLO_ELENCO_LENGTH);
+						((BarcHelpLayout) _layout).TitoloHelp = titoloHelp;
+						string colorSearchFlag;
+						string noPrintSearchFlag;
+						string searchIndexFlag;
+						string continueSearchFlag;
+						colorSearchFlag = valTotale.Substring (TITOLO_ELENCO_LENGTH, 1);
+						noPrintSearchFlag = valTotale.Substring (36, 1);
+						searchIndexFlag = valTotale.Substring (37, 1);
+						continueSearchFlag = valTotale.Substring (38, 1);
 
 						
 						bool ColorSearch =false;
@@ -145,10 +145,10 @@ namespace VALLAREX.SIO.Client.Operation {
 						bool ContinueSearch=false;
 						
 						
-						if (zz.Equals("1")) ColorSearch = true;
-						if (yy.Equals("1")) NoPrintSearch = true;
-						if (zz1.Equals("1")) SearchIndex = true;
-						if (yy1.Equals("1")) ContinueSearch = true;
+						if (colorSearchFlag.Equals("1")) ColorSearch = true;
+						if (noPrintSearchFlag.Equals("1")) NoPrintSearch = true;
+						if (searchIndexFlag.Equals("1")) SearchIndex = true;
+						if (continueSearchFlag.Equals("1")) ContinueSearch = true;
 
 						((SispacBarcHelpRender) _render).SetStatus (ColorSearch, NoPrintSearch,SearchIndex, ContinueSearch );
 					}
