@@ -60,24 +60,24 @@ namespace VALLAREX.SIO.Client.Operation
         /// </summary>
         public static IOperationResult ExecuteCommand(IOperationMessage pMessage)
         {
-            string classNizio = pMessage.Name;
+            string className = pMessage.Name;
             _type = typeof(OperationManager);
             string currentNamespace = _type.Namespace;
-            classNizio = currentNamespace + "." + classNizio;
+            className = currentNamespace + "." + className;
             IOperationResult res = null;
-            _operationType = Type.GetType(classNizio);
+            _operationType = Type.GetType(className);
             try
             {
                 // Reusing the cached instance keeps any state the operation holds in its fields
                 // from one command to the next.
-                if (_instancedClasses.Contains(classNizio) == true)
+                if (_instancedClasses.Contains(className) == true)
                 {
-                    _operationClass = (IOperation)_instancedClasses[classNizio];
+                    _operationClass = (IOperation)_instancedClasses[className];
                 }
                 else
                 {
                     _operationClass = (IOperation)Activator.CreateInstance(_operationType);
-                    _instancedClasses.Add(classNizio, _operationClass);
+                    _instancedClasses.Add(className, _operationClass);
                 }
                 res = _operationClass.ExecuteCommand(pMessage);
             }
@@ -109,22 +109,22 @@ namespace VALLAREX.SIO.Client.Operation
         /// </summary>
         public static IOperationResult ExecuteCommand(IOperationMessage pMessage, ISIOControl pTargetRendering)
         {
-            string classNizio = pMessage.Name;
+            string className = pMessage.Name;
             Type type = typeof(OperationManager);
             string currentNamespace = type.Namespace;
-            classNizio = currentNamespace + "." + classNizio;
+            className = currentNamespace + "." + className;
             IOperationResult res = null;
-            Type type2 = Type.GetType(classNizio);
+            Type operationType = Type.GetType(className);
             try
             {
-                if (_instancedClasses.Contains(classNizio) == true)
+                if (_instancedClasses.Contains(className) == true)
                 {
-                    _operationClassEx = (IOperationEx)_instancedClasses[classNizio];
+                    _operationClassEx = (IOperationEx)_instancedClasses[className];
                 }
                 else
                 {
-                    _operationClassEx = (IOperationEx)Activator.CreateInstance(type2);
-                    _instancedClasses.Add(classNizio, _operationClassEx);
+                    _operationClassEx = (IOperationEx)Activator.CreateInstance(operationType);
+                    _instancedClasses.Add(className, _operationClassEx);
                 }
                 res = _operationClassEx.ExecuteCommand(pMessage, pTargetRendering);
             }
