@@ -242,12 +242,12 @@ namespace VALLAREX.SIO.Client.Operation
                         
                         if ((CampoAdapt is System.Windows.Forms.TextBox) && tmpLen < tmpLen2)
                         {
-                            byte[] array1 = new byte[tmpLen];
+                            byte[] tmpByteArrayAdapt = new byte[tmpLen];
                             for (int h = tmpFieldAdapt.TabCol; h < tmpLen+tmpFieldAdapt.TabCol; h++)
                             {
-                                array1[h - tmpFieldAdapt.TabCol] = tmpByteArray[h];
+                                tmpByteArrayAdapt[h - tmpFieldAdapt.TabCol] = tmpByteArray[h];
                             }
-                            tmpByteArray = array1;
+                            tmpByteArray = tmpByteArrayAdapt;
                         }
                     }
 
