@@ -2474,7 +2474,7 @@ namespace VALLAREX.SIO.Client.Render {
 			Label l = null;
 			MyPanel panel = null;
 			string value = string.Empty;
-			string value2 = string.Empty;
+			string campo = string.Empty;
 			string SEZIONE = "T";
 			string ENTRY = "V";
 			bool isSection = false;
@@ -2489,7 +2489,7 @@ namespace VALLAREX.SIO.Client.Render {
 				value = ((char) pElemMenu[i]).ToString();
 
 				if (value.Equals(SEPARATORE)) {
-					if (value2.Equals(SEZIONE)) {
+					if (campo.Equals(SEZIONE)) {
 						isSection = true;
 						isEntry = false;
 						// The previous section button is added to the bar only when the next
@@ -2502,30 +2502,30 @@ namespace VALLAREX.SIO.Client.Render {
 						buttonItem.Border = true;
 						buttonItem.Click += new System.EventHandler(this.buttonItem_Click);
 						count = 0;
-					} else if (value2.Equals(ENTRY)) {
+					} else if (campo.Equals(ENTRY)) {
 						isSection = false;
 						isEntry = true;
 						count = 0;
 					} else {
 						if (isSection) {
 							if (count == 0) {
-								buttonItem.Name = value2;
-								buttonItem.Text = value2;
+								buttonItem.Name = campo;
+								buttonItem.Text = campo;
 								count++;
 							} else {
-								buttonItem.Image = System.Drawing.Image.FromFile(path + "\\" + value2);
+								buttonItem.Image = System.Drawing.Image.FromFile(path + "\\" + campo);
 							}
 						}
 
 						if (isEntry) {
 							if (count == 0) {
-								tipo = value2;
+								tipo = campo;
 								count++;
 							} else if (count == 1) {
-								descrVoce = value2;
+								descrVoce = campo;
 								count++;
 							} else if (count == 2) {
-								enabled = value2;
+								enabled = campo;
 								panel = buttonItem.Panel;
 								l = new System.Windows.Forms.Label();
 								l.Text = tipo + " - " + descrVoce;
@@ -2574,9 +2574,9 @@ namespace VALLAREX.SIO.Client.Render {
 							}
 						}
 					}
-					value2 = string.Empty;
+					campo = string.Empty;
 				} else {
-					value2 += value;
+					campo += value;
 				}
 			}
 			if(buttonItem != null) {
@@ -2765,7 +2765,7 @@ namespace VALLAREX.SIO.Client.Render {
 
 			SIOMenuRow row = null;
 			string value = string.Empty;
-			string value2 = string.Empty;
+			string campo = string.Empty;
 			int count = 0;
 			string pStatus = string.Empty;
 			string pTitle = string.Empty;
@@ -2778,13 +2778,13 @@ namespace VALLAREX.SIO.Client.Render {
 				if (value.Equals(SEPARATORE)) {
 
 					if (count == 0) {
-						pStatus = value2;
+						pStatus = campo;
 						count++;
 					} else if (count == 1) {
-						pTitle = value2;
+						pTitle = campo;
 						count++;
 					} else if (count == 2) {
-						tableValue = value2;
+						tableValue = campo;
 						// Eseguo la logica
 	
 						ArrayList rowsList = null;
@@ -2818,9 +2818,9 @@ namespace VALLAREX.SIO.Client.Render {
 						tableValue = string.Empty;
 
 					}
-					value2 = string.Empty;
+					campo = string.Empty;
 				} else {
-					value2 += value;
+					campo += value;
 				}
 			}
 		}
