@@ -1006,7 +1006,7 @@ namespace VALLAREX.SIO.Client.Render
             _record2Read = _maxDisplayedRecords;
             // This is the same starting value ResetListView sets. It is kept together with the
             // insertion point and a full page request.
-            _inputBarcHelpManager.FunSelected = 9;
+            _inputBarcHelpManager.FunSelected = InputBarcHelpManager.KEY_START_READ;
             _mainForm.MaximizeBox = false;
             Application.DoEvents();
         }
@@ -1178,12 +1178,12 @@ namespace VALLAREX.SIO.Client.Render
 
                 if (_opzSelPren)
                 {
-                    _inputBarcHelpManager.FunSelected = 49;
+                    _inputBarcHelpManager.FunSelected = InputBarcHelpManager.KEY_SELECT_GPD;
                     _action = ACTION_SELECT_GPD;
                 }
                 else if (_opzSelSpren)
                 {
-                    _inputBarcHelpManager.FunSelected = 48;
+                    _inputBarcHelpManager.FunSelected = InputBarcHelpManager.KEY_DESELECT_GPD;
                     _action = ACTION_DESELECT_GPD;
                 }
             }
@@ -1543,7 +1543,7 @@ namespace VALLAREX.SIO.Client.Render
         {
             _insertionPoint = 0;
             this._inputBarcHelpManager.LvListView.Items.Clear();
-            _inputBarcHelpManager.FunSelected = 9;
+            _inputBarcHelpManager.FunSelected = InputBarcHelpManager.KEY_START_READ;
             _record2Read = _maxDisplayedRecords;
         }
 
