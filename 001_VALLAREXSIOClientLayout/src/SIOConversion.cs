@@ -21,8 +21,8 @@ namespace VALLAREX.SIO.Client.Layout
 				// Each packed byte holds two decimal digits, high nibble first; the low nibble may
 				// instead be the sign, which ends the number. Example: bytes 0x12 0x3C give
 				// "123+".
-				nNum += (char) (48 + (int) ((pNumComp3[nIndex] & 0xF0) >> 4));
-                int nFirst = (int) (pNumComp3[nIndex] & 0x0F);
+				nNum += (char) (48 + ((pNumComp3[nIndex] & 0xF0) >> 4));
+                int nFirst = pNumComp3[nIndex] & 0x0F;
 				if (nFirst >= 0 && nFirst <= 9)
 					nNum += (char) (48 + nFirst);
 				else if (nFirst == 12) {

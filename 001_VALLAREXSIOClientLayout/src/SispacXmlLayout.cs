@@ -1666,7 +1666,7 @@ namespace VALLAREX.SIO.Client.Layout
                                         {
                                             Stopwatch.Stop();
                                             VALLAREX.SIO.Client.Libraries.Log.SIOLog.WriteElapsedTime("Tempo esecuzione: ", 0L,
-                                                (long)(Stopwatch.ElapsedMilliseconds));
+                                                Stopwatch.ElapsedMilliseconds);
                                         }
                                     }
                                     break;
@@ -2500,7 +2500,7 @@ namespace VALLAREX.SIO.Client.Layout
 							info.SetValue(pControl, (CharacterCasing) Enum.Parse(typeof(CharacterCasing), pAttributeValue, true), null);
 							break;
 						case "passwordchar":
-							info.SetValue(pControl, (char) char.Parse(pAttributeValue), null);
+							info.SetValue(pControl, char.Parse(pAttributeValue), null);
 							break;
 						case "dropdownstyle":
 							info.SetValue(pControl, (ComboBoxStyle) Enum.Parse(typeof(ComboBoxStyle), pAttributeValue, true), null);
