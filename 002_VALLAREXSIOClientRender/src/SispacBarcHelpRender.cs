@@ -400,7 +400,7 @@ namespace VALLAREX.SIO.Client.Render
                                     _inputBarcHelpManager.FunSelected = SispacHotKeyDescriptor.KEYPRESS_NULL;
                                     ShowPanelMessage("");
                                 }
-                                else if (((int)_inputBarcHelpManager.GetListFocusedItem()) >= 0)
+                                else if (_inputBarcHelpManager.GetListFocusedItem() >= 0)
                                 {
                                     _goToItemKey = _inputBarcHelpManager.SelectedItemKey;
                                     _record2Read = 1;
@@ -1754,7 +1754,7 @@ namespace VALLAREX.SIO.Client.Render
         /// </summary>
         protected void LvListView_SelectedIndexChanged(object sender, EventArgs e)
         {
-            if (_cardPanel != null && ((int)_inputBarcHelpManager.GetListFocusedItem()) >= 0)
+            if (_cardPanel != null && _inputBarcHelpManager.GetListFocusedItem() >= 0)
             {
                 this.PanCardDraw();
             }

@@ -734,14 +734,14 @@ namespace VALLAREX.SIO.Client.Render {
                     } else {
                         control.Parent.BackColor = SIOParameter.SIOLabelReverseBackColor;
                         if (this._lastLetFacPanel.TabIndex > 0) {
-                            CercaGruppo(this._lastLetFacPanel.TabIndex, (SispacXmlLayout)pLayout, this._lastLetFacPanel, SIOParameter.SIOLabelReverseBackColor);
+                            CercaGruppo(this._lastLetFacPanel.TabIndex, pLayout, this._lastLetFacPanel, SIOParameter.SIOLabelReverseBackColor);
                         }
                     }
                 } else {
                     if (control.Parent != this._lastLetFacPanel) {
                         this._lastLetFacPanel.BackColor = this._lastLetFacPanelBackColor;
                         if (this._lastLetFacPanel.TabIndex > 0) {
-                            CercaGruppo(this._lastLetFacPanel.TabIndex, (SispacXmlLayout)pLayout, this._lastLetFacPanel, this._lastLetFacPanelBackColor);
+                            CercaGruppo(this._lastLetFacPanel.TabIndex, pLayout, this._lastLetFacPanel, this._lastLetFacPanelBackColor);
                         }
                         this._lastLetFacPanel = control.Parent;
                         this._lastLetFacPanelBackColor = control.Parent.BackColor;
@@ -750,7 +750,7 @@ namespace VALLAREX.SIO.Client.Render {
                         } else {
                             control.Parent.BackColor = SIOParameter.SIOLabelReverseBackColor;
                             if (this._lastLetFacPanel.TabIndex > 0) {
-                                CercaGruppo(this._lastLetFacPanel.TabIndex, (SispacXmlLayout)pLayout, this._lastLetFacPanel, SIOParameter.SIOLabelReverseBackColor);
+                                CercaGruppo(this._lastLetFacPanel.TabIndex, pLayout, this._lastLetFacPanel, SIOParameter.SIOLabelReverseBackColor);
                             }
                         }
                     }
@@ -1357,7 +1357,7 @@ namespace VALLAREX.SIO.Client.Render {
 			}
 
 			if (first != null) {
-				if(!((Control)first).Enabled) {
+				if(!first.Enabled) {
 					return;
 				}
 				System.Reflection.PropertyInfo info = first.GetType().GetProperty("ReadOnly");
@@ -1518,7 +1518,7 @@ namespace VALLAREX.SIO.Client.Render {
 								keyDescriptor._keyDescription = Utils.BAToString(SIOEndCall.FunzFree3);
 								SIOMainToolbar.UpdateKeyDescriptor(keyDescriptor);
 								this._sispacMainRender.MainToolBar.ToolItems[i].ToolTip = Utils.BAToString(SIOEndCall.FunzFree3);
-							} else if (keyDescriptor._winCode == (int) SIOMainToolbar.GetFunzFree04()._winCode && !keyDescriptor._reqShift && !keyDescriptor._reqAlt && !keyDescriptor._reqControl) {
+							} else if (keyDescriptor._winCode == SIOMainToolbar.GetFunzFree04()._winCode && !keyDescriptor._reqShift && !keyDescriptor._reqAlt && !keyDescriptor._reqControl) {
 								keyDescriptor._keyDescription = Utils.BAToString(SIOEndCall.FunzFree4);
 								SIOMainToolbar.UpdateKeyDescriptor(keyDescriptor);
 								this._sispacMainRender.MainToolBar.ToolItems[i].ToolTip = Utils.BAToString(SIOEndCall.FunzFree4);
@@ -2300,7 +2300,7 @@ namespace VALLAREX.SIO.Client.Render {
 					// In 3D, bars are staggered 10% apart, starting from the last series.
 					for(index = chart.Series.Count - 1; index >= 0; index--, cont++) {
 						var serie = (Steema.TeeChart.Styles.Bar) chart.Series[index];
-						serie.OffsetPercent = (int) (10 * cont);
+						serie.OffsetPercent = 10 * cont;
 					    serie.MultiBar = Steema.TeeChart.Styles.MultiBars.None;
 					}
 				} else if(chart.Series[0] is Steema.TeeChart.Styles.HorizBar) {
