@@ -678,11 +678,11 @@ namespace VALLAREX.SIO.Client.Input
 							actualRow ++;
 						}
 					}
-					_funSelected = (int)( InputBarcHelpManager.KEY_REFRESH_FILTER_BUTTONS );
+					_funSelected = InputBarcHelpManager.KEY_REFRESH_FILTER_BUTTONS;
 				}
 				else
 				{
-					_funSelected = (int)( InputBarcHelpManager.KEY_CHANGE_RENDER );
+					_funSelected = InputBarcHelpManager.KEY_CHANGE_RENDER;
 				}
 				StopInput();
 				return;
@@ -702,7 +702,7 @@ namespace VALLAREX.SIO.Client.Input
 
 			if (this is InputBarcHelpFixManager)
 			{
-				_funSelected = (int)( InputBarcHelpManager.KEY_CHANGE_RENDER );
+				_funSelected = InputBarcHelpManager.KEY_CHANGE_RENDER;
 			}
 			else
 			{
@@ -730,7 +730,7 @@ namespace VALLAREX.SIO.Client.Input
 						actualRow ++;
 					}
 				}
-				_funSelected = (int)( InputBarcHelpManager.KEY_REFRESH_FILTER_BUTTONS );
+				_funSelected = InputBarcHelpManager.KEY_REFRESH_FILTER_BUTTONS;
 			}
 
 			StopInput();
@@ -746,7 +746,7 @@ namespace VALLAREX.SIO.Client.Input
 			int keyWin = pKeyDescriptor._winCode;
 			switch (keyWin)
 			{
-				case (int)(InputBarcHelpManager.KEY_DOWN_ASK): 
+				case InputBarcHelpManager.KEY_DOWN_ASK: 
 					confirm = true;
 					break;
 				default:
@@ -761,7 +761,7 @@ namespace VALLAREX.SIO.Client.Input
 			int keyWin = pKeyDescriptor._winCode;
 			switch (keyWin)
 			{
-				case (int)(InputBarcHelpManager.KEY_F10): 
+				case InputBarcHelpManager.KEY_F10: 
 					confirm = true;
 					break;
 				default:

@@ -1568,8 +1568,8 @@ namespace VALLAREX.SIO.Client.Input
                     // added twice.
                     if (!SIOParameter.Framework.Equals("8886"))
                     {
-                        if (Char.IsLetterOrDigit((Char)((KeyPressEventArgs)_keyboardBufferKeyPress[0]).KeyChar)
-                            || Char.IsSymbol((Char)((KeyPressEventArgs)_keyboardBufferKeyPress[0]).KeyChar)
+                        if (Char.IsLetterOrDigit(((KeyPressEventArgs)_keyboardBufferKeyPress[0]).KeyChar)
+                            || Char.IsSymbol(((KeyPressEventArgs)_keyboardBufferKeyPress[0]).KeyChar)
                             || (((KeyPressEventArgs)_keyboardBufferKeyPress[0]).KeyChar == '.')
                             || (((KeyPressEventArgs)_keyboardBufferKeyPress[0]).KeyChar == ',')
                             || (((KeyPressEventArgs)_keyboardBufferKeyPress[0]).KeyChar == '+')
