@@ -93,7 +93,7 @@ namespace VALLAREX.SIO.Client.Operation
                         situazioneLimboDesc[hh] = 0x20;
                     }
                 }
-                string strSituazioneLimboDesc = Utils.BAToString((byte[])situazioneLimboDesc, blank1);
+                string strSituazioneLimboDesc = Utils.BAToString(situazioneLimboDesc, blank1);
 
                 ArrayList strLimboDesc = new ArrayList();
 

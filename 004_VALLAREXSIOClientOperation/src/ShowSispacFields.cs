@@ -36,7 +36,7 @@ namespace VALLAREX.SIO.Client.Operation
 			{
 				// Azzeramento Scroll
                 if ( slyt.Ripetizioni > 1 ){
-                   this.Scroll((SispacLayout)this._layout, (SIOConst.ComandiScroll)SIOConst.ComandiScroll.CHIUSURA);
+                   this.Scroll((SispacLayout)this._layout, SIOConst.ComandiScroll.CHIUSURA);
                 }
 				return _result;
 			}
@@ -47,7 +47,7 @@ namespace VALLAREX.SIO.Client.Operation
 				// Set Scroll Avanti
                 if (slyt.Ripetizioni > 1)
                 {
-                    this.Scroll((SispacLayout)this._layout, (SIOConst.ComandiScroll)SIOConst.ComandiScroll.SETAVANTI);
+                    this.Scroll((SispacLayout)this._layout, SIOConst.ComandiScroll.SETAVANTI);
                 }
 				return _result;
 			}
@@ -58,7 +58,7 @@ namespace VALLAREX.SIO.Client.Operation
 				// Set Scroll Indietro
                 if (slyt.Ripetizioni > 1)
                 {
-                    this.Scroll((SispacLayout)this._layout, (SIOConst.ComandiScroll)SIOConst.ComandiScroll.SETINDIETRO);
+                    this.Scroll((SispacLayout)this._layout, SIOConst.ComandiScroll.SETINDIETRO);
                 }
 				return _result;
 			}

@@ -213,7 +213,7 @@ namespace VALLAREX.SIO.Client.Operation
 				}
 
 				byteOutput = SIOConversion.CobolToDisplayFormat((SispacField)this._layout.GetField(iFieldIndex), byteField);
-				this._render.PrintField(this._layout, (IField)this._layout.GetField(iFieldIndex), byteOutput);
+				this._render.PrintField(this._layout, this._layout.GetField(iFieldIndex), byteOutput);
 
 				}
 				catch
