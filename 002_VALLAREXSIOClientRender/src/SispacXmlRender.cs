@@ -272,7 +272,7 @@ namespace VALLAREX.SIO.Client.Render {
 		/// </summary>
 		public override void Show(ILayout pLayout) {
 
-			bool flag = false;
+			bool alreadyResized = false;
 
 			if (!((ILayoutIdentifier) pLayout).GetId().Equals(SIOParameter.FRM_MENUXML) || !SIOParameter.SoldeBexLight) {
 				Application.DoEvents();         
@@ -295,7 +295,7 @@ namespace VALLAREX.SIO.Client.Render {
 
 				if (!this._layoutsList.Contains(pLayout)) {
 					this.ResizeLayout(pLayout, true);
-					flag = true;
+					alreadyResized = true;
 				}
 
 				if(control.Parent is SIOQuadriPanel) {
@@ -353,13 +353,13 @@ namespace VALLAREX.SIO.Client.Render {
 			if(!this._layoutsList.Contains(pLayout)) {
 				_layoutsList.Add(pLayout);
 				this.AddEvents(pLayout);
-				if (!flag) {
+				if (!alreadyResized) {
 					this.ResizeLayout(pLayout, true);
 				}
 			} else {
 				// Questo è il caso di un controllo memorizzato, e riaperto
 				if(((SispacXmlLayout) pLayout).ExternalContainer == null) {
-					if (!flag) {
+					if (!alreadyResized) {
 						this.ResizeLayout(pLayout, true);
 					}
 				}
