@@ -59,8 +59,7 @@ namespace VALLAREX.SIO.Client.Operation
                          IDictionaryEnumerator enumerator = SispacLayoutManager.GetOpenLayouts().GetEnumerator();
                          while (enumerator.MoveNext())
                         {
-                            object obj = enumerator.Current;
-                            var entry = (System.Collections.DictionaryEntry)obj;
+                            var entry = (System.Collections.DictionaryEntry)enumerator.Current;
                             SispacLayout layout = (SispacLayout)entry.Value;
             
                             if ((layout is SispacXmlLayout) && ((SispacXmlLayout)layout).ExternalContainer != null &&
