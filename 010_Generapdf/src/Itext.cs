@@ -402,11 +402,11 @@ namespace Generapdf
                                 {
                                     for (int k = 0; k < pNumeroTab; k++)
                                     {
-                                        if (Convert.ToInt32(_CampiValori[0, (i + 1)]) == _TabellaTab[0, k])
+                                        if (Convert.ToInt32(_CampiValori[CODICE_CAMPO, (i + 1)]) == _TabellaTab[0, k])
                                         {
                                             //Gestione array cordiante accettate solo quelle nel cnaf che vuole le due linee come indicato
-                                            if (Math.Abs(_TabellaTab[1, k] - _TabellaTab[1, j]) < 7 && Math.Abs(_TabellaTab[2, k] - _TabellaTab[2, j]) < 7 &&
-                                             Math.Abs(_TabellaTab[1, k] - _TabellaTab[1, j]) != 0 && Math.Abs(_TabellaTab[2, k] - _TabellaTab[2, j]) != 0)
+                                            if (Math.Abs(_TabellaTab[TABULAZIONE_RIGA, k] - _TabellaTab[TABULAZIONE_RIGA, j]) < 7 && Math.Abs(_TabellaTab[TABULAZIONE_COLONNA, k] - _TabellaTab[TABULAZIONE_COLONNA, j]) < 7 &&
+                                             Math.Abs(_TabellaTab[TABULAZIONE_RIGA, k] - _TabellaTab[TABULAZIONE_RIGA, j]) != 0 && Math.Abs(_TabellaTab[TABULAZIONE_COLONNA, k] - _TabellaTab[TABULAZIONE_COLONNA, j]) != 0)
                                             {
                                                 //Mett el font di tipo bold e Tolgo di mezzo la seconda riga
                                                 bf = bfAlphaGrassetto;
@@ -483,17 +483,17 @@ namespace Generapdf
                                 sValoreCampo = _CampiValori[VALORE_CAMPO, i];
 
                                 //Immagini 
-                                if (Convert.ToInt32(_CampiValori[0, i]) >= 9900)
+                                if (Convert.ToInt32(_CampiValori[CODICE_CAMPO, i]) >= 9900)
                                 {
                                         //INformazioni sul codice campo
-                                        GestioneImmagine(Convert.ToInt32(_CampiValori[0, i]), sValoreCampo, pNumeroTab, bAziendale, bOrientamentoOrizzontale);
+                                        GestioneImmagine(Convert.ToInt32(_CampiValori[CODICE_CAMPO, i]), sValoreCampo, pNumeroTab, bAziendale, bOrientamentoOrizzontale);
                                 }
                                 else
                                 {
                                     // Codes 9000 to 9899 are vertical text, rotated 90 degrees,
                                     // placed from the bottom-left corner; codes from 9900 go to
                                     // GestioneImmagine.
-                                    if (Convert.ToInt32(_CampiValori[0, i]) >= 9000)
+                                    if (Convert.ToInt32(_CampiValori[CODICE_CAMPO, i]) >= 9000)
                                     {
                                         //-----------------------------------------------------------------------
                                         // Gestione testo verticale
@@ -501,17 +501,17 @@ namespace Generapdf
                                         //-----------------------------------------------------------------------
 
                                         //Calcolo lo spostamento orizzontale
-                                        fPosX = ((float)_TabellaTab[2, j] / 10) + 20;
+                                        fPosX = ((float)_TabellaTab[TABULAZIONE_COLONNA, j] / 10) + 20;
 
                                         //Calcolo lo spostamento verticale 
                                         if (bOrientamentoOrizzontale)
                                         {
                                             // Both orientations use the same Y formula.
-                                            fPosY = ((float)_TabellaTab[1, j] / 10);
+                                            fPosY = ((float)_TabellaTab[TABULAZIONE_RIGA, j] / 10);
                                         }
                                         else
                                         {
-                                            fPosY = ((float)_TabellaTab[1, j] / 10);
+                                            fPosY = ((float)_TabellaTab[TABULAZIONE_RIGA, j] / 10);
                                         }
 
                                         //Stampo il campo
@@ -702,7 +702,7 @@ namespace Generapdf
                             // For 9912 and 9913 the value is the code of a _TabellaTab column,
                             // whose coordinates are converted like text: X plus 15 or 17 and Y
                             // from the top.
-                            _nSXPosX = ((float)_TabellaTab[1, i] / 10) + 15;
+                            _nSXPosX = ((float)_TabellaTab[TABULAZIONE_RIGA, i] / 10) + 15;
                         }
                         else
                         {

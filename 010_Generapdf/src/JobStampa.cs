@@ -120,42 +120,42 @@ namespace Generapdf
                             }
                         }
 
-                        _TabellaTab[1, i] = 0;
+                        _TabellaTab[TABULAZIONE_RIGA, i] = 0;
                         if (cp.Length >= 2)
                         {
                             if (!String.IsNullOrEmpty(cp[1]))
                             {
-                                _TabellaTab[1, i] = Convert.ToInt32(cp[1]);
+                                _TabellaTab[TABULAZIONE_RIGA, i] = Convert.ToInt32(cp[1]);
                             }
                             else
                             {
-                                _TabellaTab[1, i] = 0;
+                                _TabellaTab[TABULAZIONE_RIGA, i] = 0;
                             }
                         }
 
-                        _TabellaTab[2, i] = 0;
+                        _TabellaTab[TABULAZIONE_COLONNA, i] = 0;
                         if (cp.Length >= 3)
                         {
                             if (!String.IsNullOrEmpty(cp[2]))
                             {
-                                _TabellaTab[2, i] = Convert.ToInt32(cp[2]);
+                                _TabellaTab[TABULAZIONE_COLONNA, i] = Convert.ToInt32(cp[2]);
                             }
                             else
                             {
-                                _TabellaTab[2, i] = 0;
+                                _TabellaTab[TABULAZIONE_COLONNA, i] = 0;
                             }
                         }
 
-                        _TabellaTab[3, i] = 0;
+                        _TabellaTab[DIMENSIONE_FONT, i] = 0;
                         if (cp.Length >= 4)
                         {
                             if (!String.IsNullOrEmpty(cp[3]))
                             {
-                                _TabellaTab[3, i] = Convert.ToInt32(cp[3]);
+                                _TabellaTab[DIMENSIONE_FONT, i] = Convert.ToInt32(cp[3]);
                             }
                             else
                             {
-                                _TabellaTab[3, i] = 0;
+                                _TabellaTab[DIMENSIONE_FONT, i] = 0;
                             }
                         }
 
@@ -553,8 +553,8 @@ namespace Generapdf
                         if (Numeroc != 0 && Valore != "")
                         {
                             // The code is stored as its text, not as the parsed number.
-                            _CampiValori[0, i] = cp[0];
-                            _CampiValori[1, i] = Valore;
+                            _CampiValori[CODICE_CAMPO, i] = cp[0];
+                            _CampiValori[VALORE_CAMPO, i] = Valore;
 
                             i++;
                         }
