@@ -100,11 +100,11 @@ namespace Start
                 }
                 // This file check runs before the service check because the service check opens
                 // studisrv.exe. That file is verified here in the non-SAAS case.
-                int num = this.VerificaFileCritici();
-                if (num != 0)
+                int iEsitoFileCritici = this.VerificaFileCritici();
+                if (iEsitoFileCritici != 0)
                 {
                     _Registratore.Write("EseguiStudi - Errore mancano alcuni file fondamentali");
-                    return num;
+                    return iEsitoFileCritici;
                 }
 
                 
@@ -158,19 +158,19 @@ namespace Start
                             if (this._sModalitaTest.Length > 0)
                             {
                                 _Registratore.Write("EseguiStudi - Lancio soldebex in modalita test connessione");
-                                Process process1 = new Process();
-                                process1.StartInfo.FileName = sProgramToRunSTI.Trim('"');
-                                process1.StartInfo.Arguments = sParametri;
-                                process1.StartInfo.WorkingDirectory = this._sPathClient + "\\bin";
-                                process1.StartInfo.CreateNoWindow = false;
-                                process1.StartInfo.WindowStyle = ProcessWindowStyle.Normal;
-                                process1.Start();
-                                process1.WaitForExit();
-                                if (process1.ExitCode != 0)
+                                Process processTestConnessione = new Process();
+                                processTestConnessione.StartInfo.FileName = sProgramToRunSTI.Trim('"');
+                                processTestConnessione.StartInfo.Arguments = sParametri;
+                                processTestConnessione.StartInfo.WorkingDirectory = this._sPathClient + "\\bin";
+                                processTestConnessione.StartInfo.CreateNoWindow = false;
+                                processTestConnessione.StartInfo.WindowStyle = ProcessWindowStyle.Normal;
+                                processTestConnessione.Start();
+                                processTestConnessione.WaitForExit();
+                                if (processTestConnessione.ExitCode != 0)
                                 {
-                                    _Registratore.Write("EseguiStudi - Test connessione KO codice = " + process1.ExitCode.ToString());
+                                    _Registratore.Write("EseguiStudi - Test connessione KO codice = " + processTestConnessione.ExitCode.ToString());
                                     //controllare se errore 5
-                                    if (process1.ExitCode == 5)
+                                    if (processTestConnessione.ExitCode == 5)
                                     {
                                         // vuol dire errore nella gethostbyname del server
                                         _Registratore.Write("EseguiStudi - Test connessione KO errore della gethostbyname");
@@ -188,12 +188,12 @@ namespace Start
                                             _Registratore.Write("EseguiStudi - Ripristinato il nome del server " + sNomeMacchina);
                                         }
                                     }
-                                    return process1.ExitCode;
+                                    return processTestConnessione.ExitCode;
                                 }
                                 else
                                 {
                                     _Registratore.Write("EseguiStudi - Test connessione OK ");
-                                    process1.Dispose();
+                                    processTestConnessione.Dispose();
                                     return 0;
                                 }
                             }
@@ -203,15 +203,15 @@ namespace Start
                             // Normal launch: the client is started without waiting. Disposing the
                             // Process object only releases the handle; it does not stop the
                             // client.
-                            Process process2 = new Process{
+                            Process processSoldebex = new Process{
                                 StartInfo = { 
                                 FileName = sProgramToRunSTI.Trim('"'), 
                                 Arguments = sParametri, 
                                 WorkingDirectory = this._sPathClient + "\\bin", 
                                 CreateNoWindow = false, 
                                 WindowStyle = ProcessWindowStyle.Normal } };
-                            process2.Start();
-                            process2.Dispose();
+                            processSoldebex.Start();
+                            processSoldebex.Dispose();
                             return TRUE;
                             #endregion
                         }
@@ -252,24 +252,24 @@ namespace Start
                 {
                     for (int i = NUM_PARAMETRI_MIN + 1; i < args.Length; i++)
                     {
-                        string str = args[i];
+                        string sParametro = args[i];
                         // The order of these tests matters. "-d" is tested first, so any argument
                         // starting with "-d" is taken as the study parameter. Only "-test" is
                         // stored whole, with its prefix, because it is passed on verbatim to
                         // soldebex.
-                        if (str.Substring(0, 2).Equals("-d"))
+                        if (sParametro.Substring(0, 2).Equals("-d"))
                         {
-                            this._sParametri = str.Substring(2);
+                            this._sParametri = sParametro.Substring(2);
                             _Registratore.Write("Studi - DeterminaParametriStudi - sParametri = " + _sParametri);
                         }
-                        else if (str.Substring(0, 3).Equals("-as"))
+                        else if (sParametro.Substring(0, 3).Equals("-as"))
                         {
-                            this._sAnnoSolare = str.Substring(3);
+                            this._sAnnoSolare = sParametro.Substring(3);
                             _Registratore.Write("Studi - DeterminaParametriStudi - sAnnoSolare = " + _sAnnoSolare);
                         }
-                        else if (str.Substring(0, 5).Equals("-test"))
+                        else if (sParametro.Substring(0, 5).Equals("-test"))
                         {
-                            this._sModalitaTest = str;
+                            this._sModalitaTest = sParametro;
                             _Registratore.Write("Studi - DeterminaParametriStudi - _sModalitaTest = " + _sModalitaTest);
                         }
                     }
@@ -1175,11 +1175,11 @@ namespace Start
                     {
                         _Registratore.Write("Studi - TestConversioniInCorso - Presente il file jstuset.lock ATTENDO");
                         Thread.Sleep(2000);
-                        DateTime time1 = File.GetLastWriteTime(this._sPathServer + @"\prg\etc\jstuset.lock");
-                        _Registratore.Write("Studi - TestConversioniInCorso - Data ultima scrittura del file " + time1.ToString());
+                        DateTime dtUltimaScrittura = File.GetLastWriteTime(this._sPathServer + @"\prg\etc\jstuset.lock");
+                        _Registratore.Write("Studi - TestConversioniInCorso - Data ultima scrittura del file " + dtUltimaScrittura.ToString());
                         DateTime now = DateTime.Now;
                         _Registratore.Write("Studi - TestConversioniInCorso - Ora " + now.ToString());
-                        TimeSpan span = now.Subtract(time1);
+                        TimeSpan span = now.Subtract(dtUltimaScrittura);
                         // 0x2d is 45 seconds since the last write. A lock not touched for that
                         // long is deleted and the launch goes ahead.
                         if (span.TotalSeconds > 0x2d)
