@@ -1437,9 +1437,9 @@ namespace Start
                                     }
                                 }
                             }
-                            catch (Exception ex2)
+                            catch (Exception exSid)
                             {
-                                _Registratore.Write("BPointSp - GetAllUsersWebView2Paths - Errore su SID " + sid + ": " + ex2.Message);
+                                _Registratore.Write("BPointSp - GetAllUsersWebView2Paths - Errore su SID " + sid + ": " + exSid.Message);
                             }
                         }
                     }
@@ -1466,7 +1466,7 @@ namespace Start
             {
                 foreach (string file in Directory.GetFiles(targetDir))
                 {
-                    try { File.Delete(file); } catch (Exception ex2) { _Registratore.Write("BPointSp - DeleteDirectoryWithProgress - file: " + file + " - " + ex2.ToString()); }
+                    try { File.Delete(file); } catch (Exception exFile) { _Registratore.Write("BPointSp - DeleteDirectoryWithProgress - file: " + file + " - " + exFile.ToString()); }
                     progressForm.SetStatus("Eliminazione file: " + Path.GetFileName(file));
                     if (progressForm.ProgressBar.Value < progressForm.ProgressBar.Maximum)
                         progressForm.ProgressBar.Value++;
