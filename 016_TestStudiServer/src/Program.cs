@@ -13,22 +13,22 @@ namespace TestStudiServer
 
 		static int Main(string[] args)
 		{
-			string pippo = "";
+			string nomeServer = "";
 			VALLAREXConfigStorage.GetParameter (
 				"sti",
 				"Server",
 				"Name",
 				"default", "__default_value__",
-				VALLAREXConfigStorage.PARAMETER_TYPE.SYSTEM, ref pippo);
+				VALLAREXConfigStorage.PARAMETER_TYPE.SYSTEM, ref nomeServer);
 
 			// The store returns the sentinel given as default when no host name is configured, so
 			// equality with it means the setting is missing and exit code -2 follows.
-			if (pippo != "__default_value__")
+			if (nomeServer != "__default_value__")
 			{
 				IPHostEntry IPHost;
 				try
 				{
-					IPHost = Dns.Resolve(pippo);
+					IPHost = Dns.Resolve(nomeServer);
 				}
 				catch (SocketException)
 				{
