@@ -259,7 +259,7 @@ namespace VelvoBex
 
               // Key usage is the only extension examined here. Every other extension is only
               // logged.
-              if (extension.Oid.Value == "2.5.29.15")
+              if (extension.Oid.Value == SecurityIDs.OID_KEY_USAGE)
               {
                 // Key Usage 
                 // NonRepudiation  40    0100 0000
@@ -276,7 +276,7 @@ namespace VelvoBex
                 Logger(string.Format("    HasPK:    {0} - {1}", hasPrivateKeyOk ? "OK" : "KO", certificate.HasPrivateKey));
 
                 // Only certificates signed with SHA-256 with RSA are offered.
-                var sigAlgOk = certificate.SignatureAlgorithm.Value == "1.2.840.113549.1.1.11";
+                var sigAlgOk = certificate.SignatureAlgorithm.Value == SecurityIDs.OID_HASHALG_SHA256RSA;
                 Logger(string.Format("    SigAlg:   {0} - {1}", sigAlgOk ? "OK" : "KO", certificate.SignatureAlgorithm.Value));
 
                 var validCert = keyUsageOk && notAfterOk && hasPrivateKeyOk && sigAlgOk;
@@ -587,7 +587,7 @@ namespace VelvoBex
         switch (extension.Oid.Value)
         {
           // Key Usage
-          case "2.5.29.15":
+          case SecurityIDs.OID_KEY_USAGE:
             foundKeyUsageExtension = true;
             X509KeyUsageExtension x509KeyUsageExtension = new X509KeyUsageExtension();
             x509KeyUsageExtension.CopyFrom(extension);
@@ -808,7 +808,7 @@ namespace VelvoBex
         switch (extension.Oid.Value)
         {
           // Key Usage
-          case "2.5.29.15":
+          case SecurityIDs.OID_KEY_USAGE:
             foundKeyUsageExtension = true;
             X509KeyUsageExtension x509KeyUsageExtension = new X509KeyUsageExtension();
             x509KeyUsageExtension.CopyFrom(extension);
