@@ -171,7 +171,7 @@ namespace VelvoBex
             // a 32-byte hash the header is 30 26 30 24 30 22 04 20, which is 40 bytes in total.
             // This only works while each length stays at or below 127. The hash algorithm is left
             // out, so SHA-256 is implied.
-            bytes.AddRange(new byte[] { 0x30, BitConverter.GetBytes(certificateHashValue.Length + 6)[0], 0x30, BitConverter.GetBytes(certificateHashValue.Length + 4)[0], 0x30, BitConverter.GetBytes(certificateHashValue.Length + 2)[0], ASN1.OCTET_STRING_DER, BitConverter.GetBytes(certificateHashValue.Length)[0] });
+            bytes.AddRange(new byte[] { ASN1.SEQUENCE_DER, BitConverter.GetBytes(certificateHashValue.Length + 6)[0], ASN1.SEQUENCE_DER, BitConverter.GetBytes(certificateHashValue.Length + 4)[0], ASN1.SEQUENCE_DER, BitConverter.GetBytes(certificateHashValue.Length + 2)[0], ASN1.OCTET_STRING_DER, BitConverter.GetBytes(certificateHashValue.Length)[0] });
             bytes.AddRange(certificateHashValue);
 
             AsnEncodedData signingCertificateValues = new AsnEncodedData(oid, bytes.ToArray());
@@ -239,7 +239,7 @@ namespace VelvoBex
             // SigningCertificateV2 does not match.
             byte[] certificateHashValue = new SHA256Managed().ComputeHash(certificate.RawData);
             List<byte> bytes = new List<byte>();
-            bytes.AddRange(new byte[] { 0x30, BitConverter.GetBytes(certificateHashValue.Length + 6)[0], 0x30, BitConverter.GetBytes(certificateHashValue.Length + 4)[0], 0x30, BitConverter.GetBytes(certificateHashValue.Length + 2)[0], ASN1.OCTET_STRING_DER, BitConverter.GetBytes(certificateHashValue.Length)[0] });
+            bytes.AddRange(new byte[] { ASN1.SEQUENCE_DER, BitConverter.GetBytes(certificateHashValue.Length + 6)[0], ASN1.SEQUENCE_DER, BitConverter.GetBytes(certificateHashValue.Length + 4)[0], ASN1.SEQUENCE_DER, BitConverter.GetBytes(certificateHashValue.Length + 2)[0], ASN1.OCTET_STRING_DER, BitConverter.GetBytes(certificateHashValue.Length)[0] });
             bytes.AddRange(certificateHashValue);
 
             AsnEncodedData signingCertificateValues = new AsnEncodedData(oid, bytes.ToArray());
