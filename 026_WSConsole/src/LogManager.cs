@@ -85,8 +85,7 @@ public class LogManager
 
     private static string GetTime()
     {
-        string dateTimeString = string.Format("{0:yyyy/MM/dd HH:mm:ss}", DateTime.Now); 
-        return dateTimeString;
+        return string.Format("{0:yyyy/MM/dd HH:mm:ss}", DateTime.Now);
     }
 
     #endregion
