@@ -96,7 +96,7 @@ namespace Start
                         MessageBox.Show(string.Format("Formato Start <ambiente> <nome prodotto> -as -d", new object[0]), "EseguiStudi", MessageBoxButtons.OK, MessageBoxIcon.Hand);
                     }
                     _Registratore.Write("EseguiStudi - Errore parametri su riga di comando");
-                    return 1;
+                    return FALSE;
                 }
                 // This file check runs before the service check because the service check opens
                 // studisrv.exe. That file is verified here in the non-SAAS case.
@@ -121,7 +121,7 @@ namespace Start
                     // ServizioStudiInEsecuzione returns FALSE (1) when studisrv.exe could be
                     // opened for writing, meaning no process holds it. That is read here as
                     // "service not running".
-                    if (ServizioStudiInEsecuzione() == 1)
+                    if (ServizioStudiInEsecuzione() == FALSE)
                     {
                         if (!this._bModalitaSilente)
                         {
