@@ -178,6 +178,7 @@ namespace InstallerSetupClient.Tests
             // No customer code: the launcher asks for it, and the user cancels its form.
             Config("", "");
             Write(Path.Combine(_start, "vallarex.startdsnet.exe"), "vecchio");
+            Write(Path.Combine(_start, "vallarex.startdsnet.exe.config"), "vecchia");
             Write(Path.Combine(_start, "altro.txt"), "altro");
             Write(Path.Combine(_install, "setup.tmp"), "tmp");
 
@@ -187,10 +188,19 @@ namespace InstallerSetupClient.Tests
                 Assert.Equal(1, Wait(p));
             }
 
-            // The launcher's folder is emptied, and the setup's temporary files go; the installer stays.
-            Assert.Empty(Directory.GetFiles(_start));
+            // The old launcher and config are back and the rest of their folder is emptied; the setup's temporary
+            // files go; the installer stays.
+            AssertOldLauncher();
+            Assert.Equal(2, Directory.GetFiles(_start).Length);
             Assert.False(File.Exists(Path.Combine(_install, "setup.tmp")));
             Assert.True(File.Exists(Path.Combine(_install, "InstallerSetupClient.exe")));
+        }
+
+        void AssertOldLauncher()
+        {
+            Assert.Equal("vecchio", File.ReadAllText(Path.Combine(_start, "vallarex.startdsnet.exe")));
+            Assert.Equal("vecchia", File.ReadAllText(Path.Combine(_start, "vallarex.startdsnet.exe.config")));
+            Assert.Empty(Directory.GetFiles(_start, "*.bck"));
         }
 
         [Fact]

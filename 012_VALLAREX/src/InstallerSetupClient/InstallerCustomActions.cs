@@ -186,6 +186,7 @@ namespace InstallerSetupClient
             if (_forcerollback)
             {
                 log.Write("forcerollback");
+                List<string> restored = new List<string>();
                 if (File.Exists(startdsnetdst + ".bck"))
                 {
                     if (File.Exists(startdsnetdst))
@@ -193,21 +194,24 @@ namespace InstallerSetupClient
                     // Restores the previous launcher and config from their .bck copies before the
                     // forced failure.
                     File.Move(startdsnetdst + ".bck", startdsnetdst);
+                    restored.Add(Path.GetFullPath(startdsnetdst));
                 }
                 if (File.Exists(startconfdst + ".bck"))
                 {
                     if (File.Exists(startconfdst))
                         File.Delete(startconfdst);
                     File.Move(startconfdst +  ".bck", startconfdst);
+                    restored.Add(Path.GetFullPath(startconfdst));
                 }
 
                 string path = Path.GetDirectoryName(this.Context.Parameters["assemblypath"]);
                 try
                 {
-                    // Every file in the parent folder is deleted, not just the launcher, so
-                    // anything else placed there is lost too.
+                    // Every file in the parent folder but the restored launcher and config is
+                    // deleted, so anything else placed there is lost too.
                     foreach (string fn in Directory.GetFiles(path + "\\.."))
-                        File.Delete(fn);
+                        if (!restored.Contains(Path.GetFullPath(fn)))
+                            File.Delete(fn);
                     foreach (string fn in Directory.GetFiles(path))
                         if ((fn.ToLower().Contains("microsoft.services.midabase.dll")) ||
                             (fn.ToLower().Contains(".tmp")))
