@@ -249,10 +249,6 @@ namespace VALLAREX.Cosmo.Interop
 			set {m_AutomaticInvoiceIssuerAtStudioCreation = value;}
 		}
 
-		/// <summary>
-		/// Changes raise StudioTypeChanged, but the Changed summary does not include it, nor
-		/// AdvEnabledChanged or LocalitaChanged.
-		/// </summary>
 		public int StudioType
 		{
 			get {return _idStudioType;}
@@ -737,18 +733,20 @@ namespace VALLAREX.Cosmo.Interop
 		/// </summary>
 		public bool Changed
 		{
-			// Studio type, Localita, advertising and the untracked flags are left out, so a change
-			// to only those reports false here.
+			// The untracked flags are left out, so a change to only those reports false here.
 			get{return (
 						_idChanged || 
+						_idStudioTypeChanged || 
 						_nameChanged || 
 						_pivaChanged || 
 						_codfiscChanged || 
 						_studioLegalAddrChanged ||
+						_LocalitaChanged ||
 						_studioOpeAddrChanged || 
 						_telChanged || 
 						_faxChanged || 
 						_emailChanged || 
+						_advEnabledChanged || 
                         _webChanged || 
 						_privacyChanged || 
 						_FiscoUserNameChanged || 
@@ -775,6 +773,7 @@ namespace VALLAREX.Cosmo.Interop
             _pivaChanged = false;
 			_codfiscChanged = false;
             _studioLegalAddrChanged = false;
+			_LocalitaChanged = false;
 			_studioOpeAddrChanged = false;
             _telChanged = false;
 			_faxChanged = false;

@@ -138,6 +138,21 @@ namespace VALLAREX.Cosmo.Interop.Tests
         }
 
         [Fact]
+        public void StudioEditOfTypePlaceOrAdvertisingIsAChange()
+        {
+            var l_studio = new Studio("ST01");
+            l_studio.StudioType = 2;
+            Assert.True(l_studio.Changed);
+            l_studio.Reset();
+            l_studio.Localita = "Milano";
+            Assert.True(l_studio.Changed);
+            l_studio.Reset();
+            Assert.False(l_studio.Changed);
+            l_studio.AdvEnabled = true;
+            Assert.True(l_studio.Changed);
+        }
+
+        [Fact]
         public void MailAndSmsMessagesAreValidated()
         {
             string l_error;
