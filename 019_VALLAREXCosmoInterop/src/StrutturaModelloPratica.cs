@@ -45,12 +45,10 @@ namespace VALLAREX.Cosmo.Interop {
       public Modello TemplateGet(int pIdModello) { using (var tc = new TraceContext()) { return (Modello)ModelloPraticaGet(pIdModello); } }
 
       /// <summary>
-      /// Deep-copies this whole structure with binary serialization, then casts the result to
-      /// Modello. The cast succeeds only if what was serialized is a Modello; the object being
-      /// serialized here is the StrutturaModelloPratica itself. newmodello is never used. All
-      /// referenced objects must be [Serializable].
+      /// Deep-copies this whole structure with binary serialization. newmodello is never used.
+      /// All referenced objects must be [Serializable].
       /// </summary>
-      public Modello Clone(
+      public StrutturaModelloPratica Clone(
          bool pCloneSublevel //per cloning con o senza il sottoalbero mi sa che sia inutile !!!
          )
       {
@@ -59,11 +57,11 @@ namespace VALLAREX.Cosmo.Interop {
          System.IO.MemoryStream s = new System.IO.MemoryStream();
          b.Serialize(s, this);
          s.Flush(); s.Position = 0;
-         Modello cloned = (Modello)b.Deserialize(s);
+         StrutturaModelloPratica cloned = (StrutturaModelloPratica)b.Deserialize(s);
 
-         // With pCloneSublevel false, the activity tree is dropped from the copy only; the source
-         // keeps its tree.
-         if(!pCloneSublevel) cloned.Attivita.Clear(); //elimino l'albero dei livelli inferiori -> clona solo Modello
+         // With pCloneSublevel false, the activity trees are dropped from the copy only; the source
+         // keeps its trees.
+         if(!pCloneSublevel) foreach(Modello m in cloned.Modelli) m.Attivita.Clear(); //elimino l'albero dei livelli inferiori -> clona solo Modello
 
          return cloned;
       }

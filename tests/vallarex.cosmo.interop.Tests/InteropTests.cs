@@ -153,6 +153,21 @@ namespace VALLAREX.Cosmo.Interop.Tests
         }
 
         [Fact]
+        public void TemplateClonesKeepTheirKind()
+        {
+            var l_model = new StrutturaModelloPratica.Modello { Id = 1, Nome = "Dichiarazione" };
+            l_model.AddChild(new StrutturaModelloPratica.Attivita { Id = 10 });
+            var l_struct = new StrutturaModelloPratica();
+            l_struct.AddChild(l_model);
+            var l_copy = (StrutturaModelloPratica.Modello)Assert.Single(Assert.IsType<StrutturaModelloPratica>(l_struct.Clone(false)).Modelli);
+            Assert.Equal("Dichiarazione", l_copy.Nome);
+            Assert.Empty(l_copy.Attivita);
+            Assert.Single(l_model.Attivita);
+            Assert.Single(((StrutturaModelloPratica.Modello)Assert.IsType<StrutturaModelloPratica>(l_struct.Clone(true)).Modelli[0]).Attivita);
+
+        }
+
+        [Fact]
         public void MailAndSmsMessagesAreValidated()
         {
             string l_error;
