@@ -140,12 +140,12 @@ namespace VALLAREX.Cosmo.Interop
 	    }
 
 	    /// <summary>
-	    /// Clone returns a TemplateOperator here, so the cast to TemplateOperatorForStruct can only
-	    /// succeed if TemplateOperator derives from it.
+	    /// The struct of this operator row (its ids, the reverse of the constructor above), with
+	    /// no details.
 	    /// </summary>
 	    public TemplateOperatorForStruct CloneNoDetails()
 	    {
-		TemplateOperatorForStruct res = (TemplateOperatorForStruct)Clone();
+		TemplateOperatorForStruct res = new TemplateOperatorForStruct { Id = _id, IdStudio = _idstudio, TemplateId = _idmodello, ActivityId = ActivityId, TaskId = TaskId };
 		res.Details.Clear();
 		return res;
 	    }

@@ -165,6 +165,14 @@ namespace VALLAREX.Cosmo.Interop.Tests
             Assert.Single(l_model.Attivita);
             Assert.Single(((StrutturaModelloPratica.Modello)Assert.IsType<StrutturaModelloPratica>(l_struct.Clone(true)).Modelli[0]).Attivita);
 
+            var l_operator = new TemplateOperator { Id = 3, IdStudio = "ST01", TemplateId = 1, ActivityId = 10, Operator = "rossi" };
+            TemplateOperatorForStruct l_header = l_operator.CloneNoDetails();
+            Assert.Equal(3, l_header.Id);
+            Assert.Equal("ST01", l_header.IdStudio);
+            Assert.Equal(1, l_header.TemplateId);
+            Assert.Equal(10, l_header.ActivityId);
+            Assert.Null(l_header.TaskId);
+            Assert.Empty(l_header.Details);
         }
 
         [Fact]
