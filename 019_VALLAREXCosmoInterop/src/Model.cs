@@ -656,6 +656,18 @@ namespace VALLAREX.Cosmo.Interop
 				child = (CheckVerTreeTema) item.Clone(pVersionList, pFilterList);
 				if (child != null) v.Theme.Add(child);
 			}
+			CheckVerTreeArgomento subject;
+			foreach (CheckVerTreeArgomento item in _subj)
+			{
+				subject = (CheckVerTreeArgomento) item.Clone(pVersionList, pFilterList);
+				if (subject != null) v.Subject.Add(subject);
+			}
+			CheckVerTreeModello template;
+			foreach (CheckVerTreeModello item in _template)
+			{
+				template = (CheckVerTreeModello) item.Clone(pVersionList, pFilterList);
+				if (template != null) v.Template.Add(template);
+			}
 			return v;
 		}
 	}	
