@@ -196,6 +196,19 @@ namespace InstallerSetupClient.Tests
             Assert.True(File.Exists(Path.Combine(_install, "InstallerSetupClient.exe")));
         }
 
+        [Fact]
+        public void Install_Failing_PutsTheOldLauncherBack()
+        {
+            // The setup lacks the launcher's config: the install fails once the old launcher is set aside.
+            File.Delete(Path.Combine(_install, "vallarex.startdsnet.exe.config"));
+            Write(Path.Combine(_start, "vallarex.startdsnet.exe"), "vecchio");
+            Write(Path.Combine(_start, "vallarex.startdsnet.exe.config"), "vecchia");
+
+            Assert.Equal(1, Wait(InstallUtil("")));
+
+            AssertOldLauncher();
+        }
+
         void AssertOldLauncher()
         {
             Assert.Equal("vecchio", File.ReadAllText(Path.Combine(_start, "vallarex.startdsnet.exe")));

@@ -132,8 +132,8 @@ namespace InstallerSetupClient
 
                 if (File.Exists(startdsnetdst))
                 {
-                    // Any existing launcher is renamed to .bck so Install can restore it on a
-                    // forced rollback; Commit and Rollback delete the backup.
+                    // Any existing launcher is renamed to .bck so Install (on a forced rollback)
+                    // or Rollback can restore it; Commit deletes the backup.
                     File.Move(startdsnetdst, startdsnetdst + ".bck");
                 }
                 // Copy overwrites, but after the move the destination no longer exists anyway.
@@ -289,15 +289,19 @@ namespace InstallerSetupClient
         {
             base.Rollback(savedState);
             log.Write("Rollback");
-            // On rollback the .bck files are dropped; by then Install has already moved them back
-            // if it forced the rollback.
+            // On rollback the .bck files are moved back over the new launcher and config; by then
+            // Install has already moved them back if it forced the rollback.
             if (File.Exists(startdsnetdst + ".bck"))
             {
-                File.Delete(startdsnetdst + ".bck");
+                if (File.Exists(startdsnetdst))
+                    File.Delete(startdsnetdst);
+                File.Move(startdsnetdst + ".bck", startdsnetdst);
             }
             if (File.Exists(startconfdst + ".bck"))
             {
-                File.Delete(startconfdst + ".bck");
+                if (File.Exists(startconfdst))
+                    File.Delete(startconfdst);
+                File.Move(startconfdst + ".bck", startconfdst);
             }
         }
 
