@@ -234,12 +234,12 @@ namespace VALLAREX.Conversions
                         }
                         else
                         {
-                            _log.WriteException(exc);
+                            throw;
                         }
                     }
                     else
                     {
-                        _log.WriteException(exc);
+                        throw;
                     }
                 }
             }

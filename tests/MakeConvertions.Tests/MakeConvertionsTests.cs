@@ -119,7 +119,7 @@ namespace MakeConvertions.Tests
             }
         }
 
-        static void Admin(string pDb, params string[] pSql)
+        public static void Admin(string pDb, params string[] pSql)
         {
             using (SmartConnection l_Conn = new SmartConnection(new ConnectionStringInfo(Postgres + pDb)))
             {
@@ -168,6 +168,28 @@ namespace MakeConvertions.Tests
                 Assert.DoesNotContain("Executing Script", l_Inst.Log);
                 Assert.DoesNotContain("Creating class VALLAREX.Conversions.Conv107000", l_Inst.Log);
                 Assert.Contains("Creating class VALLAREX.Conversions.Conv110200", l_Inst.Log);
+            }
+        }
+
+        [Fact]
+        public void DbconvStopsWhenTheDatabaseCannotBeCreated()
+        {
+            using (Installation l_Inst = new Installation())
+            {
+                // A database server without the product's tablespace, which can't take the product's folder for it
+                // (the folder is not the server's own): the database can't be made, and the run says so.
+                Installation.Admin("postgres", "ALTER TABLESPACE wkicosmo RENAME TO wkicosmo_altrove");
+                try
+                {
+                    Assert.Equal(0, l_Inst.Run("DBCONV"));
+                }
+                finally
+                {
+                    Installation.Admin("postgres", "ALTER TABLESPACE wkicosmo_altrove RENAME TO wkicosmo");
+                }
+                Assert.Equal("GenericError", l_Inst.ExitCode);
+                Assert.Contains("42704: tablespace \"wkicosmo\" does not exist", l_Inst.Log);
+                Assert.DoesNotContain("Database " + l_Inst.Db + ": creazione eseguita", l_Inst.Log);
             }
         }
 
