@@ -1244,9 +1244,9 @@ namespace VALLAREX.UpdateGraf
                                     if (!PresenzaInLista(alCodiciPG, da))
                                     {
                                         sout = dbi.ExportAnagSocioTMG(dtIndirizzi.Rows[j], "A");
-                                        WriteInfo(DatiPF, null, sout);
+                                        WriteInfo(null, DatiPF, sout);
                                         sout = dbi.ExportIndSocioTMG(dtIndirizzi.Rows[j], "A");
-                                        WriteInfo(DatiPF, null, sout);
+                                        WriteInfo(null, DatiPF, sout);
                                         alCodiciPG.Add(da);
                                     }
                                 }
@@ -1261,9 +1261,9 @@ namespace VALLAREX.UpdateGraf
                                     if (!PresenzaInLista(alCodiciPG, da))
                                     {
                                         sout = dbi.ExportAnagSocioTMG(dtIndirizzi.Rows[j], "B");
-                                        WriteInfo(DatiPF, null, sout);
+                                        WriteInfo(null, DatiPF, sout);
                                         sout = dbi.ExportIndSocioTMG(dtIndirizzi.Rows[j], "B");
-                                        WriteInfo(DatiPF, null, sout);
+                                        WriteInfo(null, DatiPF, sout);
                                         alCodiciPG.Add(da);
                                     }
                                 }
