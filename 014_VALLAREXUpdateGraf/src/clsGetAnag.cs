@@ -538,7 +538,7 @@ namespace VALLAREX.UpdateGraf
                             TMCodice2 = string.Empty;
 
                         }
-                        if ((_alTM.IndexOf(TMCodice1) == -1) && (TMCodice2 != string.Empty && _alTM.IndexOf(TMCodice2) == -1))
+                        if ((_alTM.IndexOf(TMCodice1) == -1) && (TMCodice2 == string.Empty || _alTM.IndexOf(TMCodice2) == -1))
                         {
                             if (STipo == "2")
                                 STipo = "P";
