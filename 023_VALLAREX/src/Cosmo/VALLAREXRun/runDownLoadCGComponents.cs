@@ -140,10 +140,10 @@ namespace VALLAREX.Cosmo.VALLAREXRun
                                         }
                                     }
                                 }
-                                if (pRunDownLoadComponentsRequest.ShowWaitFormWhileDownloading)
-                                {
-                                    CWaitForm.removeWaitForm();
-                                }
+                            }
+                            if (pRunDownLoadComponentsRequest.ShowWaitFormWhileDownloading)
+                            {
+                                CWaitForm.removeWaitForm();
                             }
                             return lDownLoadToClientResponse;
                         }
