@@ -428,6 +428,24 @@ namespace VALLAREX.Windows.Forms
 					_styleDataGrid.GridColumnStyles.Add(_decBoxColumnStyle);
 					_totalWidth+=_decBoxColumnStyle.Width;					
 				}
+				else
+				{
+					// The check box code, or any other, still gets a column, so that the styles
+					// and header texts stay one per data column.
+					DataGridTextBoxColumn _otherColumnStyle = _colType.Equals(CHECKBOX) ? new DataGridCheckBoxColumn() : new DataGridTextBoxColumn();
+					_headerText.Add(_headText);
+					_otherColumnStyle.MappingName = pDataSet.Tables[pDataTableName].Columns[i].ColumnName;
+					_otherColumnStyle.Width = _colWidth;
+					_otherColumnStyle.NullText = string.Empty;
+					//if current column is last in the grid and _autoResizeColumns is checked we resize column to fit grid
+					if(i == _numCols-1 && _autoResizeColumns && (_totalWidth + _otherColumnStyle.Width) != this.Width)
+						_otherColumnStyle.Width = this.Width - _totalWidth;
+
+					_otherColumnStyle.WidthChanged += new EventHandler(ColStyle_WidthChanged);
+
+					_styleDataGrid.GridColumnStyles.Add(_otherColumnStyle);
+					_totalWidth+=_otherColumnStyle.Width;
+				}
 			}
 			// These settings are copied from the grid at this moment, so later changes to the
 			// grid's properties do not reach this table style.

@@ -178,5 +178,37 @@ namespace VALLAREX.Windows.Forms.Tests
             }
             Directory.Delete(dir, true);
         }
+
+        [Fact]
+        public void GridKeepsACheckBoxColumnOfTheHostFile()
+        {
+            // As InitializeDataGrid fills the grid from the host's file, whose second column is of
+            // the check box type.
+            string dir = Path.Combine(Path.GetTempPath(), "grid005-" + Guid.NewGuid().ToString("N"));
+            Directory.CreateDirectory(dir);
+            string file = Path.Combine(dir, "dgMesi.xml");
+            File.WriteAllText(file,
+@"<DataSet1>
+  <ColumnsInfo><tipo>01</tipo><titolo>Mese</titolo><dimensione>10</dimensione><info></info></ColumnsInfo>
+  <ColumnsInfo><tipo>07</tipo><titolo>Pagato</titolo><dimensione>40</dimensione><info></info></ColumnsInfo>
+  <ColumnsInfo><tipo>05</tipo><titolo>Importo</titolo><dimensione>8</dimensione><info></info></ColumnsInfo>
+  <Rows><Col0>Gennaio</Col0><Col1>S</Col1><Col2>120</Col2></Rows>
+</DataSet1>");
+            using (Form form = new Form())
+            {
+                VALLAREXDataGrid grid = new VALLAREXDataGrid();
+                grid.Bounds = new Rectangle(5, 5, 340, 150);
+                form.Controls.Add(grid);
+                form.Show();
+                System.Data.DataSet data = grid.XmlFileConnect(file);
+                grid.SetColumns(data, "Rows", "ColumnsInfo", 10);
+                grid.DataSource = data.Tables["Rows"];
+                Assert.Equal(new[] { false, false, true }, new[] { 0, 1, 2 }.Select(grid.IsNumCol));
+                string csv = Path.Combine(dir, "excel1.csv");
+                grid.ExportToCsv(csv);
+                Assert.Equal(new[] { "Mese;Pagato;Importo;", "Gennaio;S;120;" }, File.ReadAllLines(csv));
+            }
+            Directory.Delete(dir, true);
+        }
     }
 }
