@@ -1826,8 +1826,9 @@ namespace VALLAREX.SIO.Client.Render
                     toolTip.IsBalloon = true;
                     if (_inputBarcHelpManager.ColumnsFilter[index] != null)
                     {
-                        // Semicolons in a filter are shown as spaces in the tooltip.
-                        toolTip.SetToolTip(btnFilter, (_inputBarcHelpManager.ColumnsFilter[index].Replace(';', ' ')));
+                        // The semicolons between a filter's fields are shown as spaces in the
+                        // tooltip, its values as they were typed.
+                        toolTip.SetToolTip(btnFilter, BarchelpFilterDialog.FilterValue(_inputBarcHelpManager.ColumnsFilter[index].Replace(';', ' ')));
                     }
                     else
                     {

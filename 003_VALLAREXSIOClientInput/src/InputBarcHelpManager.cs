@@ -1584,6 +1584,9 @@ namespace VALLAREX.SIO.Client.Input
 						// "or" or empty). Splitting "Uguale;A;or;Uguale;B;" gives [Uguale, A, or,
 						// Uguale, B, ""], and the trailing empty join ends the chain.
 						condFilters = _columnsFilter[i].Split(';');
+						// The values come back as they were typed, ';' and '%' included.
+						for (int k = 0; k < condFilters.Length; k++)
+							condFilters[k] = VALLAREX.Windows.Forms.BarchelpFilterDialog.FilterValue(condFilters[k]);
 						
 						string tmp;
 

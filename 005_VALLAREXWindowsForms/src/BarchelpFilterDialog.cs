@@ -63,7 +63,7 @@ namespace VALLAREX.Windows.Forms
 				String[] aInfo = pValue.Split(';');
 			
 				cb_cond1.Text = aInfo[0];
-				tb_cond1.Text = aInfo[1];
+				tb_cond1.Text = FilterValue(aInfo[1]);
 				// A trailing ';' yields an empty last element, so one condition splits into 3
 				// parts and two conditions into 6.
 				if (aInfo.Length > 3)
@@ -77,9 +77,18 @@ namespace VALLAREX.Windows.Forms
 						rb_or.Checked = true;
 					}
 					cb_cond2.Text = aInfo[3];
-					tb_cond2.Text = aInfo[4];
+					tb_cond2.Text = FilterValue(aInfo[4]);
 				}
 			}
+		}
+
+		/// <summary>
+		/// A value of a filter that OK builds, as it was typed: OK writes a value's own ';' as
+		/// "%3B" and '%' as "%25", so that splitting the filter on ';' keeps each value whole.
+		/// </summary>
+		public	static	String	FilterValue(String pValue)
+		{
+			return pValue.Replace("%3B", ";").Replace("%25", "%");
 		}
 
 		public	void	SetColTitle(String pLabel)
@@ -94,10 +103,10 @@ namespace VALLAREX.Windows.Forms
 
 		private void bt_ok_Click(object sender, System.EventArgs e)
 		{
-			// Each field ends with ';', so the parser in setFilterInfo gets an empty last element.
-			// The second condition and its and/or join are written only when a second operator is
-			// chosen.
-			String	filtro = cb_cond1.Text + ";" + tb_cond1.Text + ";";
+			// Each field ends with ';', so the parser in setFilterInfo gets an empty last element;
+			// the values' own ';' and '%' are written as FilterValue reads them back. The second
+			// condition and its and/or join are written only when a second operator is chosen.
+			String	filtro = cb_cond1.Text + ";" + tb_cond1.Text.Replace("%", "%25").Replace(";", "%3B") + ";";
 			if (cb_cond2.Text != String.Empty)
 			{
 				if (rb_and.Checked)
@@ -108,7 +117,7 @@ namespace VALLAREX.Windows.Forms
 				{
 					filtro += "or;";
 				}
-				filtro += cb_cond2.Text + ";" + tb_cond2.Text + ";";
+				filtro += cb_cond2.Text + ";" + tb_cond2.Text.Replace("%", "%25").Replace(";", "%3B") + ";";
 			}
 			_result.Add("Column", groupBox1.Text);
 			_result.Add("Filter", filtro);

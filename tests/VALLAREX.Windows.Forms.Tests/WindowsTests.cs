@@ -1,4 +1,5 @@
 using System;
+using System.Collections;
 using System.Drawing;
 using System.IO;
 using System.Linq;
@@ -209,6 +210,35 @@ namespace VALLAREX.Windows.Forms.Tests
                 Assert.Equal(new[] { "Mese;Pagato;Importo;", "Gennaio;S;120;" }, File.ReadAllLines(csv));
             }
             Directory.Delete(dir, true);
+        }
+
+        [Fact]
+        public void ListFilterComesBackAsTypedWhenReopened()
+        {
+            // As the list help's filter button opens the dialog on the column's last filter, and
+            // takes the filter that OK gives back; values with a semicolon or a percent sign.
+            Func<string, string, string, string, string> ok = (cond1, value1, cond2, value2) =>
+            {
+                Hashtable result = new Hashtable();
+                BarchelpFilterDialog dialog = new BarchelpFilterDialog(ref result);
+                dialog.Show();
+                dialog.Controls.Find("cb_cond1", true)[0].Text = cond1;
+                dialog.Controls.Find("tb_cond1", true)[0].Text = value1;
+                ((RadioButton)dialog.Controls.Find("rb_or", true)[0]).Checked = true;
+                dialog.Controls.Find("cb_cond2", true)[0].Text = cond2;
+                dialog.Controls.Find("tb_cond2", true)[0].Text = value2;
+                ((Button)dialog.Controls.Find("bt_ok", true)[0]).PerformClick();
+                return (string)result["Filter"];
+            };
+            foreach (string[] typed in new[] { new[] { "Contiene", "Ver;di", "", "" }, new[] { "Contiene", "Ver;di", "Uguale", "50%3B" } })
+            {
+                Hashtable result = new Hashtable();
+                using (BarchelpFilterDialog dialog = new BarchelpFilterDialog(ref result))
+                {
+                    dialog.setFilterInfo(ok(typed[0], typed[1], typed[2], typed[3]));
+                    Assert.Equal(typed, new[] { "cb_cond1", "tb_cond1", "cb_cond2", "tb_cond2" }.Select(n => dialog.Controls.Find(n, true)[0].Text));
+                }
+            }
         }
     }
 }
