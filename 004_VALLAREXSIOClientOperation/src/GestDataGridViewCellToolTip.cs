@@ -9,15 +9,15 @@ namespace VALLAREX.SIO.Client.Operation
 {
     /// <summary>
     /// Sets a tooltip on a rectangular range of grid cells, or, for summary grids with first row
-    /// "-1", writes the summary row instead.
+    /// "-1", refreshes the summary row instead, with no values to write.
     /// </summary>
     public class GestDataGridViewCellToolTip : Operation
     {
         protected Array _parametri;
-        protected string[] _valore;
-        protected string[] _immagine;
-        protected string[] _foreColor;
-        protected string[] _backColor;
+        protected string[] _valore = new string[0];
+        protected string[] _immagine = new string[0];
+        protected string[] _foreColor = new string[0];
+        protected string[] _backColor = new string[0];
 
         protected string _layoutId;
         protected string _controlId;
@@ -84,8 +84,8 @@ namespace VALLAREX.SIO.Client.Operation
                     // _dgv was assigned above because a summary grid is also a
                     // VALLAREXDataGridView.
                     VALLAREXDataGridViewSummary localDataGridViewSummary = (VALLAREXDataGridViewSummary)_dgv;
-                    // The value, image and colour arrays are passed as they stand, since this
-                    // operation receives no data for them.
+                    // This operation receives no values, images or colours, so their arrays go
+                    // empty and the summary row keeps what it shows.
                     localDataGridViewSummary.SetValueSummary(_rigaPrimaCella, _colonnaPrimaCella, _rigaUltimaCella, _colonnaUltimaCella,
                         SIOParameter.PathImg, _valore, _immagine, _foreColor , _backColor,localDataGridViewSummary.SummaryRowSispacFormat);
                 }
