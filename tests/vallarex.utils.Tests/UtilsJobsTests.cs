@@ -248,6 +248,27 @@ namespace VALLAREX.Utils.Tests
         }
 
         [Fact]
+        public void DynamicEncoderReadsNoMoreThanTheBindingsMaxReceivedMessageSizeOutOfACompressedMessage()
+        {
+            // The buffered form, which .NET's net.tcp session drives, of the encoder that Mono's transport takes from the
+            // binding's own element once the binding builds its channel factory. Its inner encoding is text, as Mono's
+            // binary encoder has no buffered form; Mono's text encoder fills the whole size it may write.
+            DynamicEncoderMessageBindingElement encoding = RuntimeEncoding();
+            encoding.DefaultMessageEncoding = "TextMessageEncoding";
+            encoding.InnerBindingElements.Add("TextMessageEncoding", new TextMessageEncodingBindingElement());
+            new CustomBinding(encoding, new TcpTransportBindingElement { MaxReceivedMessageSize = 65536 }).BuildChannelFactory<IDuplexSessionChannel>();
+            MessageEncoder encoder = encoding.CreateMessageEncoderFactory().Encoder;
+            BufferManager buffers = BufferManager.CreateBufferManager(0, 1 << 20);
+            Func<string, int, ArraySegment<byte>> write = (body, size) =>
+                encoder.WriteMessage(Message.CreateMessage(encoder.MessageVersion, "urn:job", body), size, buffers);
+
+            Assert.Equal("dichiarazione", encoder.ReadMessage(write("dichiarazione", 65536), buffers).GetBody<string>());
+            ArraySegment<byte> large = write(string.Concat(Enumerable.Repeat("dichiarazione dei redditi ", 5000)), 1 << 20);
+            Assert.True(large.Count < 65536);
+            Assert.Throws<QuotaExceededException>(() => encoder.ReadMessage(large, buffers));
+        }
+
+        [Fact]
         public void ContractWithNetDataContractSerializerCarriesCollectionsAndTheSmartContextOverTheRuntimeBinding()
         {
             TcpListener probe = new TcpListener(IPAddress.Loopback, 0);

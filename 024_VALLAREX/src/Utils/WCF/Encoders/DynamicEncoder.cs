@@ -133,6 +133,11 @@ namespace VALLAREX.Utils.WCF.Encoders
 		public CompressionLevel Levels { get; private set; }
 
 		/// <summary>
+		/// Dimensione massima di un messaggio ricevuto, una volta decompresso (MaxReceivedMessageSize del trasporto).
+		/// </summary>
+		public long MaxReceivedMessageSize { get; private set; }
+
+		/// <summary>
 		/// Gets the supported type used with SOAP
 		/// </summary>
 		public override string ContentType
@@ -219,6 +224,7 @@ namespace VALLAREX.Utils.WCF.Encoders
 			Providers = dynamicEncoderFactory.Providers;
 			Algorithms = dynamicEncoderFactory.Algorithms;
 			Levels = dynamicEncoderFactory.Levels;
+			MaxReceivedMessageSize = dynamicEncoderFactory.MaxReceivedMessageSize;
 
 			_dynamicEncoderSelector = _dynamicEncoderSelectorStaticInstance.Clone();
 			_dynamicEncoderSelector.OnInitialize(this);
@@ -334,6 +340,10 @@ namespace VALLAREX.Utils.WCF.Encoders
 
                                 compressedStream.Write(copyBuffer, 0, count);
                                 totCopiedSize += count;
+                                if (totCopiedSize > MaxReceivedMessageSize)
+                                {
+                                    throw new QuotaExceededException("The maximum message size quota for incoming messages (" + MaxReceivedMessageSize + ") has been exceeded.");
+                                }
                             }
                         }
 

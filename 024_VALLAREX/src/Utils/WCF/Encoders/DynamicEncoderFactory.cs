@@ -40,6 +40,7 @@ namespace VALLAREX.Utils.WCF.Encoders
 			Providers = dynamicEncoderMessageBindingElement.Providers;
 			Algorithms = dynamicEncoderMessageBindingElement.Algorithms;
 			Levels = dynamicEncoderMessageBindingElement.Levels;
+			MaxReceivedMessageSize = dynamicEncoderMessageBindingElement.MaxReceivedMessageSize;
 			// Created last, because the encoder receives this factory after its settings are
 			// copied.
 			_encoder = new DynamicEncoder(this);
@@ -51,6 +52,7 @@ namespace VALLAREX.Utils.WCF.Encoders
 		public string Providers { get; private set; }
 		public CompressionAlgorithm Algorithms { get; private set; }
 		public CompressionLevel Levels { get; private set; }
+		public long MaxReceivedMessageSize { get; private set; }
 
 		public override MessageEncoder Encoder { get { return _encoder; } }
 

@@ -7,7 +7,8 @@ namespace VALLAREX.Utils.WCF.Encoders
 {
 	/// <summary>
 	/// Message encoding element of the dynamic (compressing) encoder: it keeps the inner encodings by name,
-	/// the default one and the providers, algorithms and levels offered, and hands them to DynamicEncoderFactory.
+	/// the default one, the providers, algorithms and levels offered and the transport's largest message, and
+	/// hands them to DynamicEncoderFactory.
 	/// </summary>
 	public class DynamicEncoderMessageBindingElement : MessageEncodingBindingElement
 	{
@@ -18,6 +19,7 @@ namespace VALLAREX.Utils.WCF.Encoders
 			Providers = "CLR";
 			Algorithms = CompressionAlgorithm.All;
 			Levels = CompressionLevel.All;
+			MaxReceivedMessageSize = long.MaxValue;
 		}
 
 		private DynamicEncoderMessageBindingElement(DynamicEncoderMessageBindingElement other)
@@ -31,6 +33,7 @@ namespace VALLAREX.Utils.WCF.Encoders
 			Providers = other.Providers;
 			Algorithms = other.Algorithms;
 			Levels = other.Levels;
+			MaxReceivedMessageSize = other.MaxReceivedMessageSize;
 		}
 
 		public IDictionary<string, MessageEncodingBindingElement> InnerBindingElements { get; private set; }
@@ -38,6 +41,11 @@ namespace VALLAREX.Utils.WCF.Encoders
 		public string Providers { get; set; }
 		public CompressionAlgorithm Algorithms { get; set; }
 		public CompressionLevel Levels { get; set; }
+		/// <summary>
+		/// The largest message, once decompressed, that the encoder reads: the transport's MaxReceivedMessageSize,
+		/// taken when the binding builds its channels.
+		/// </summary>
+		public long MaxReceivedMessageSize { get; set; }
 
 		private MessageEncodingBindingElement DefaultBindingElement
 		{
@@ -86,6 +94,8 @@ namespace VALLAREX.Utils.WCF.Encoders
 		public override IChannelFactory<TChannel> BuildChannelFactory<TChannel>(BindingContext context)
 		{
 			if (context == null) throw new ArgumentNullException("context");
+			TransportBindingElement transport = context.Binding.Elements.Find<TransportBindingElement>();
+			if (transport != null) MaxReceivedMessageSize = transport.MaxReceivedMessageSize;
 			context.BindingParameters.Add(this);
 			return context.BuildInnerChannelFactory<TChannel>();
 		}
@@ -93,6 +103,8 @@ namespace VALLAREX.Utils.WCF.Encoders
 		public override IChannelListener<TChannel> BuildChannelListener<TChannel>(BindingContext context)
 		{
 			if (context == null) throw new ArgumentNullException("context");
+			TransportBindingElement transport = context.Binding.Elements.Find<TransportBindingElement>();
+			if (transport != null) MaxReceivedMessageSize = transport.MaxReceivedMessageSize;
 			context.BindingParameters.Add(this);
 			return context.BuildInnerChannelListener<TChannel>();
 		}
