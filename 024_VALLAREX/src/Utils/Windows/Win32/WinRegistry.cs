@@ -69,7 +69,7 @@ namespace VALLAREX.Utils.Windows.Win32
         /// <returns>if the function succeeds, the return value is ERROR_SUCCESS</returns>
         [DllImport("advapi32.dll", CharSet = CharSet.Auto)]
         public static extern int RegOpenKeyEx(IntPtr hKey, string subKey,
-        int ulOptions, int samDesired, out int phkResult); 
+        int ulOptions, int samDesired, out IntPtr phkResult); 
         #endregion
 
 
@@ -210,7 +210,7 @@ namespace VALLAREX.Utils.Windows.Win32
                 return null;
             }
 
-            int result;
+            IntPtr result;
             // The WOW64 flag is ORed into the access mask. None opens the view matching the
             // process bitness, while KEY_WOW64_64KEY or KEY_WOW64_32KEY force that view from
             // either bitness. ulOptions must stay 0.
@@ -227,7 +227,7 @@ namespace VALLAREX.Utils.Windows.Win32
             }
 
             // get a RegistryKey instance form the pointer
-            RegistryKey subKey = _pointerToRegistryKey((IntPtr)result, writable, false);
+            RegistryKey subKey = _pointerToRegistryKey(result, writable, false);
             // The key is wrapped with ownsHandle false, so disposing the returned RegistryKey does
             // not close the native handle obtained above.
             return subKey;
