@@ -28,6 +28,12 @@ namespace VALLAREX.Utils.Tests
             Assert.Equal("Importo: ", StringBuilder2.Format("Importo: {0:N2}", new object[] { null }));
         }
 
+        [Fact]
+        public void EncryptorGivesBackTheAccentedTextItProtected()
+        {
+            Assert.Equal("Più virtù", Encryptor.Decrypt(Encryptor.Encrypt("Più virtù")));
+        }
+
         // The wrapper of a scheduled job traces what the job throws (source "vallarex.utils"); a plain
         // program would end on an exception that escapes a timer, the test host only swallows it.
         [Fact]

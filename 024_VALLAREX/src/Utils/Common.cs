@@ -378,12 +378,11 @@ namespace VALLAREX.Utils
 
         public static string Decrypt(string blackText)
         {
-            byte[] blackTextBytes = System.Text.Encoding.Unicode.GetBytes(blackText);
             string decryptedText = string.Empty;
 
-            for (int i = 0; i < blackTextBytes.Length; i++)
+            for (int i = 0; i < blackText.Length; i++)
             {
-                if (blackTextBytes[i] != 0) decryptedText += (char)(blackTextBytes[i] - 10);
+                if (blackText[i] != 0) decryptedText += (char)(blackText[i] - 10);
             }
 
             return decryptedText;
