@@ -29,9 +29,11 @@ namespace VALLAREX.Utils.Tests
         }
 
         [Fact]
-        public void EncryptorGivesBackTheAccentedTextItProtected()
+        public void EncryptorAndXDSGiveBackTheAccentedTextTheyProtected()
         {
             Assert.Equal("Più virtù", Encryptor.Decrypt(Encryptor.Encrypt("Più virtù")));
+            using (XDS xds = new XDS("chiave"))
+                Assert.Equal("Città", xds.Decrypt(xds.Crypt("Città")));
         }
 
         // The wrapper of a scheduled job traces what the job throws (source "vallarex.utils"); a plain

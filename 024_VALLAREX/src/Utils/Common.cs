@@ -476,7 +476,7 @@ namespace VALLAREX.Utils
 
             System.Security.Cryptography.ICryptoTransform DESEncrypt = DES.CreateEncryptor();
 
-            byte[] Buffer = System.Text.Encoding.ASCII.GetBytes(t2);
+            byte[] Buffer = System.Text.Encoding.UTF8.GetBytes(t2);
             return Convert.ToBase64String(DESEncrypt.TransformFinalBlock(Buffer, 0, Buffer.Length));
         }
 
