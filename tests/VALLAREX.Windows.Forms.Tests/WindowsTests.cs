@@ -150,17 +150,18 @@ namespace VALLAREX.Windows.Forms.Tests
         {
             // As InfoDataGridView (60/305) fills a grid from the file the host leaves in the
             // temporary folder, and the grid's "Esporta" menu writes it to a CSV for the office
-            // program; the host's second row has no amount.
+            // program; the host's second row has no amount, and its second column is of the check box type.
             string dir = Path.Combine(Path.GetTempPath(), "grid005-" + Guid.NewGuid().ToString("N"));
             Directory.CreateDirectory(dir);
             string file = Path.Combine(dir, "dgMesi.xml");
             File.WriteAllText(file,
 @"<DataSet1>
   <ColumnsInfo><tipo>01</tipo><titolo>Mese</titolo><dimensione>100</dimensione><info></info></ColumnsInfo>
+  <ColumnsInfo><tipo>07</tipo><titolo>Pagato</titolo><dimensione>40</dimensione><info></info></ColumnsInfo>
   <ColumnsInfo><tipo>05</tipo><titolo>Importo</titolo><dimensione>80</dimensione><info></info></ColumnsInfo>
-  <Rows><Col0>Gennaio</Col0><Col1>120</Col1></Rows>
-  <Rows><Col0>Febbraio</Col0></Rows>
-  <Rows><Col0>Marzo</Col0><Col1>200</Col1></Rows>
+  <Rows><Col0>Gennaio</Col0><Col1>S</Col1><Col2>120</Col2></Rows>
+  <Rows><Col0>Febbraio</Col0><Col1>N</Col1></Rows>
+  <Rows><Col0>Marzo</Col0><Col1>S</Col1><Col2>200</Col2></Rows>
 </DataSet1>");
             using (Form form = new Form())
             {
@@ -173,41 +174,10 @@ namespace VALLAREX.Windows.Forms.Tests
                 grid.AutoResizeColumns = false;
                 grid.SetColumns(data, "Rows", "ColumnsInfo", 1);
                 grid.DataSource = data.Tables["Rows"];
-                string csv = Path.Combine(dir, "excel1.csv");
-                grid.ExportToCsv(csv);
-                Assert.Equal(new[] { "Mese;Importo;", "Gennaio;120;", "Febbraio;;", "Marzo;200;" }, File.ReadAllLines(csv));
-            }
-            Directory.Delete(dir, true);
-        }
-
-        [Fact]
-        public void GridKeepsACheckBoxColumnOfTheHostFile()
-        {
-            // As InitializeDataGrid fills the grid from the host's file, whose second column is of
-            // the check box type.
-            string dir = Path.Combine(Path.GetTempPath(), "grid005-" + Guid.NewGuid().ToString("N"));
-            Directory.CreateDirectory(dir);
-            string file = Path.Combine(dir, "dgMesi.xml");
-            File.WriteAllText(file,
-@"<DataSet1>
-  <ColumnsInfo><tipo>01</tipo><titolo>Mese</titolo><dimensione>10</dimensione><info></info></ColumnsInfo>
-  <ColumnsInfo><tipo>07</tipo><titolo>Pagato</titolo><dimensione>40</dimensione><info></info></ColumnsInfo>
-  <ColumnsInfo><tipo>05</tipo><titolo>Importo</titolo><dimensione>8</dimensione><info></info></ColumnsInfo>
-  <Rows><Col0>Gennaio</Col0><Col1>S</Col1><Col2>120</Col2></Rows>
-</DataSet1>");
-            using (Form form = new Form())
-            {
-                VALLAREXDataGrid grid = new VALLAREXDataGrid();
-                grid.Bounds = new Rectangle(5, 5, 340, 150);
-                form.Controls.Add(grid);
-                form.Show();
-                System.Data.DataSet data = grid.XmlFileConnect(file);
-                grid.SetColumns(data, "Rows", "ColumnsInfo", 10);
-                grid.DataSource = data.Tables["Rows"];
                 Assert.Equal(new[] { false, false, true }, new[] { 0, 1, 2 }.Select(grid.IsNumCol));
                 string csv = Path.Combine(dir, "excel1.csv");
                 grid.ExportToCsv(csv);
-                Assert.Equal(new[] { "Mese;Pagato;Importo;", "Gennaio;S;120;" }, File.ReadAllLines(csv));
+                Assert.Equal(new[] { "Mese;Pagato;Importo;", "Gennaio;S;120;", "Febbraio;N;;", "Marzo;S;200;" }, File.ReadAllLines(csv));
             }
             Directory.Delete(dir, true);
         }
