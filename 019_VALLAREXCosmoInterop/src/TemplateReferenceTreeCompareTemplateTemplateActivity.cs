@@ -206,7 +206,7 @@ namespace VALLAREX.Cosmo.Interop
 							break;
 						case FieldFilterEnum.idmodellosubpratica:
 							index = INDEX_idmodellosubpratica;
-							_checkSum[index] = ma1.Type == a2.Type ? CompareResultValueEnum.equal : CompareResultValueEnum.different;
+							_checkSum[index] = _compareBase[index].DoCompare(ma1.LinkedTemplateId, a2.LinkedTemplateId);
 							break;
 					}
 				}

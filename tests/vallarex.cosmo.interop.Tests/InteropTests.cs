@@ -1,5 +1,6 @@
 using System;
 using System.Collections;
+using System.Collections.Generic;
 using System.Data;
 using System.IO;
 using System.Security.Cryptography;
@@ -9,6 +10,7 @@ using VALLAREX.Cosmo.Interop;
 using VALLAREX.Cosmo.Interop.Plugins.BuiltIn;
 using VALLAREX.Cosmo.Interop.Plugins.Manifest;
 using VALLAREX.Cosmo.Interop.Plugins.Operations;
+using VALLAREX.DataAccess.Globalization;
 using Xunit;
 
 [assembly: CollectionBehavior(DisableTestParallelization = true)]
@@ -341,6 +343,19 @@ namespace VALLAREX.Cosmo.Interop.Tests
             ResultItem l_read = ResultItem.BuildFromXml(l_xml);
             Assert.Equal("Controllo", l_read.Key);
             Assert.Equal("Codice non trovato", Assert.Single(l_read.Warnings));
+        }
+
+        [Fact]
+        public void TemplateActivitiesCompareTheirSubPracticeModel()
+        {
+            var l_compare = new TemplateReferenceTree.CompareTemplateActivity(new ProductLanguagesInfo());
+            var l_fields = new List<TemplateReferenceTree.FieldFilterEnum> { TemplateReferenceTree.FieldFilterEnum.idmodellosubpratica };
+            var l_a1 = new StrutturaModelloPratica.Attivita { Type = StrutturaModelloPratica.Attivita.ActivityTypeEnum.linkedpractice, LinkedTemplateId = 5 };
+            var l_a2 = new StrutturaModelloPratica.Attivita { Type = StrutturaModelloPratica.Attivita.ActivityTypeEnum.linkedpractice, LinkedTemplateId = 6 };
+            int l_slot = TemplateReferenceTree.CompareTemplateActivity.INDEX_idmodellosubpratica;
+            Assert.Equal(TemplateReferenceTree.CompareBase.CompareResultValueEnum.different, l_compare.DoCompare(l_a1, l_a2, l_fields)[l_slot]);
+            l_a2.LinkedTemplateId = 5;
+            Assert.Equal(TemplateReferenceTree.CompareBase.CompareResultValueEnum.equal, l_compare.DoCompare(l_a1, l_a2, l_fields)[l_slot]);
         }
 
         [Fact]
