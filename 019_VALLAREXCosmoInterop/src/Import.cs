@@ -3478,7 +3478,7 @@ namespace VALLAREX.Cosmo.Interop
             public const string DOCUPD_COL_OLDNAME = "oldname";
             public const string DOCUPD_COL_CHECK = "check";
             public const string DOCUPD_CHECK_NO = "N";
-            public const string DOCUPD_CHECK_YES = "N";
+            public const string DOCUPD_CHECK_YES = "S";
 
             public TableDocumentUpdate(System.Data.DataTable pData) : base(pData) {}
 

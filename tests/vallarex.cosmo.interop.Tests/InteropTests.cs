@@ -359,6 +359,16 @@ namespace VALLAREX.Cosmo.Interop.Tests
         }
 
         [Fact]
+        public void DocumentUpdateCheckedAndUncheckedRowsDiffer()
+        {
+            var l_yes = new Import.TableDocumentUpdate(null);
+            var l_no = new Import.TableDocumentUpdate(null);
+            l_yes.Rows.Add(Import.DOCUPD_OPERATION_RENAME, "nuovo.doc", "vecchio.doc", Import.TableDocumentUpdate.DOCUPD_CHECK_YES);
+            l_no.Rows.Add(Import.DOCUPD_OPERATION_RENAME, "nuovo.doc", "vecchio.doc", Import.TableDocumentUpdate.DOCUPD_CHECK_NO);
+            Assert.True(l_yes.CompareTable(l_no, false).IsDifferent());
+        }
+
+        [Fact]
         public void ParcellazioneDraftLineCarriesTheDraft()
         {
             var l_row = new RigoParcellazione(7, 15, new DateTime(2024, 3, 5), 10);
