@@ -426,13 +426,13 @@ namespace VALLAREX.Cosmo.Interop
                 docroot.Attributes.Append(attribNome);
 
                 this.ToXml(pDoc, docroot);
-                // The times are formatted with the current culture's date and time patterns, plus
-                // milliseconds. BuildFromXml parses them with the current culture, so a report
-                // should be read under the same culture it was written in. Example: under a
-                // culture with pattern "dd/MM/yyyy HH:mm:ss", a time is written as "25/03/2011
-                // 14:05:09.123".
+                // The times are formatted with the current culture's date and time patterns, with
+                // milliseconds right after the seconds. BuildFromXml parses them with the current
+                // culture, so a report should be read under the same culture it was written in.
+                // Example: under a culture with pattern "dd/MM/yyyy HH:mm:ss", a time is written as
+                // "25/03/2011 14:05:09.123"; under "M/d/yyyy h:mm:ss tt", as "3/25/2011 2:05:09.123 PM".
                 string format_date = System.Globalization.DateTimeFormatInfo.CurrentInfo.ShortDatePattern;
-                string format_time = System.Globalization.DateTimeFormatInfo.CurrentInfo.LongTimePattern + ".fff";
+                string format_time = System.Globalization.DateTimeFormatInfo.CurrentInfo.LongTimePattern.Replace("ss", "ss.fff");
                 string format_full = format_date + " " + format_time;
                 XmlAttribute attribTimeBegin = pDoc.CreateAttribute(KEY_TIMEBEGIN);
                 attribTimeBegin.Value = this.TimeBegin.ToString(format_full);

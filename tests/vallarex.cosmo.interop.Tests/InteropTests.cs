@@ -2,9 +2,11 @@ using System;
 using System.Collections;
 using System.Collections.Generic;
 using System.Data;
+using System.Globalization;
 using System.IO;
 using System.Security.Cryptography;
 using System.Text;
+using System.Threading;
 using System.Xml;
 using VALLAREX.Cosmo.Interop;
 using VALLAREX.Cosmo.Interop.Plugins.BuiltIn;
@@ -366,6 +368,26 @@ namespace VALLAREX.Cosmo.Interop.Tests
             l_yes.Rows.Add(Import.DOCUPD_OPERATION_RENAME, "nuovo.doc", "vecchio.doc", Import.TableDocumentUpdate.DOCUPD_CHECK_YES);
             l_no.Rows.Add(Import.DOCUPD_OPERATION_RENAME, "nuovo.doc", "vecchio.doc", Import.TableDocumentUpdate.DOCUPD_CHECK_NO);
             Assert.True(l_yes.CompareTable(l_no, false).IsDifferent());
+        }
+
+        [Fact]
+        public void ImportPhaseTimesReadBackUnderAnAmPmCulture()
+        {
+            CultureInfo l_culture = Thread.CurrentThread.CurrentCulture;
+            try
+            {
+                Thread.CurrentThread.CurrentCulture = new CultureInfo("en-US");
+                var l_fase = new ImportReport.Fase("Importazione");
+                l_fase.TimeBegin = new DateTime(2011, 3, 25, 14, 5, 9, 123);
+                l_fase.TimeEnd = new DateTime(2011, 3, 25, 14, 6, 10, 456);
+                ImportReport.Fase l_read = ImportReport.Fase.BuildFromXml(l_fase.GetXml(new XmlDocument()));
+                Assert.Equal(l_fase.TimeBegin, l_read.TimeBegin);
+                Assert.Equal(l_fase.TimeEnd, l_read.TimeEnd);
+            }
+            finally
+            {
+                Thread.CurrentThread.CurrentCulture = l_culture;
+            }
         }
 
         [Fact]
