@@ -63,6 +63,9 @@ namespace VALLAREX.SIO.Client.Layout
 		{
 			// _fields is indexed 0..4 below and must already hold at least NUM_COL slots.
 			_numcampi = NUM_COL;
+			// The fixed columns, one 11-character entry each as AggiungiColonne reads them.
+			_campoDiOffset = String.Format("{0:00}{1:00}0      {2:00}{3:00}0      {4:00}{5:00}0      {6:00}{7:00}0      {8:00}{9:00}0      ",
+				CODICE_OFFSET+1, CODICE_LEN, NOME_OFFSET+1, NOME_LEN, DATA_OFFSET+1, DATA_LEN, ORA_OFFSET+1, ORA_LEN, OPERATORE_OFFSET+1, OPERATORE_LEN);
 
 			string src = Helpers.BAToStringRaw(pFormat);
 

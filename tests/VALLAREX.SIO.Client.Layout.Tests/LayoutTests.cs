@@ -1,6 +1,7 @@
 using System;
 using System.Collections.Generic;
 using System.IO;
+using System.Linq;
 using System.Windows.Forms;
 using VALLAREX.ExceptionHandlers;
 using VALLAREX.SIO.Client.Layout;
@@ -113,6 +114,20 @@ namespace VALLAREX.SIO.Client.Layout.Tests
             Assert.IsType<SispacLayoutManager>(LayoutManagerFactory.GetLayoutManager(new LayoutId("SISPAC.Formati", "x.fo", "")));
             Exception e = Assert.Throws<Exception>(() => LayoutManagerFactory.GetLayoutManager(new LayoutId("ALTRO", "x.fo", "")));
             Assert.Contains("ALTRO", e.Message);
+        }
+
+        [Fact]
+        public void EcpHelpColumnsAreBuiltFromItsHeadings()
+        {
+            // As BarchelpEcp 50/1 opens the extended help's layout and initializes it with the headings.
+            ILayoutIdentifier ecp = new LayoutId("SISPAC.BarcHelp", "SispacBarcHelpEcpRender", "");
+            BarcHelpLayoutManager manager = (BarcHelpLayoutManager)LayoutManagerFactory.GetLayoutManager(ecp);
+            manager.Open(ecp);
+            BarcHelpEcpLayout layout = (BarcHelpEcpLayout)manager.GetLayout(ecp);
+            layout.Initialize(Formats.EcpHelp());
+            layout.AggiungiColonne(Utils.BAToStringRaw(Formats.EcpHelp()));
+            Assert.Equal(new[] { "Codice", "Nominativo", "Data", "Ora", "Operatore" }, new[] { 0, 1, 2, 3, 4 }.Select(i => ((SispacField)layout.GetField(i)).Nome.Trim()));
+            Assert.Equal(new[] { 10, 37, 12, 10, 9 }, new[] { 0, 1, 2, 3, 4 }.Select(i => ((SispacField)layout.GetField(i)).Len));
         }
     }
 }
