@@ -147,15 +147,24 @@ namespace VALLAREX.Windows.Forms
 		{
 			//update our params of this valid item object
 			pItem._imageList = _imageList;
-			// The item stores the index it was inserted at, and nothing here updates it when later
-			// inserts or removals shift positions. IndexOf gives the current position.
-			pItem._itemIndex = pIndex;
 
 			// Insert shifts the item at pIndex and the ones after it down by one rather than
 			// replacing any of them.
 			base.Items.Insert ( pIndex, pItem );
+			// The new item and the ones it shifted take their positions.
+			RenumberItems ( pIndex );
 
 			return pIndex;
+		}
+
+		/// <summary>
+		/// give each item from the given position on its current position, after an insert or a removal
+		/// </summary>
+		/// <param name="pFrom">the first position that changed</param>
+		private void RenumberItems ( int pFrom )
+		{
+			for ( int i=pFrom; i<base.Items.Count; i++ )
+				( ( ImageListBoxItem ) base.Items[i] )._itemIndex = i;
 		}
 
 		/// <summary>
@@ -184,12 +193,14 @@ namespace VALLAREX.Windows.Forms
 		private void RemoveItem ( ImageListBoxItem pItem )
 		{
 			base.Items.Remove ( pItem );
+			RenumberItems ( 0 );
 		}
 
 		//remove an item at the given index
 		private void RemoveItemAt ( int pIndex )
 		{
 			base.Items.RemoveAt ( pIndex );
+			RenumberItems ( pIndex );
 		}
 
 		/// <summary>

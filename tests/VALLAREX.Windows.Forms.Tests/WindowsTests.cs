@@ -183,6 +183,23 @@ namespace VALLAREX.Windows.Forms.Tests
         }
 
         [Fact]
+        public void ImageListItemsKnowTheirPositionAfterInsertsAndRemovals()
+        {
+            // A list filled month by month, then given an item before the others and cleared of some.
+            using (ImageListBox list = new ImageListBox())
+            {
+                ImageListBoxItem gennaio = new ImageListBoxItem("Gennaio"), febbraio = new ImageListBoxItem("Febbraio");
+                list.Items.Add(gennaio);
+                list.Items.Add(febbraio);
+                list.Items.Insert(0, new ImageListBoxItem("Dicembre"));
+                Assert.Equal(new[] { 1, 2 }, new[] { gennaio.Index, febbraio.Index });
+                list.Items.RemoveAt(0);
+                list.Items.Remove(gennaio);
+                Assert.Equal(0, febbraio.Index);
+            }
+        }
+
+        [Fact]
         public void ListFilterComesBackAsTypedWhenReopened()
         {
             // As the list help's filter button opens the dialog on the column's last filter, and
