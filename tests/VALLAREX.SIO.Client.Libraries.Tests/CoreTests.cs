@@ -2,9 +2,11 @@ using System;
 using System.Drawing;
 using System.IO;
 using System.Text;
+using System.Windows.Forms;
 using System.Xml;
 using Microsoft.Win32;
 using VALLAREX.SIO.Client.Libraries.Utilities;
+using VALLAREX.SIO.Client.Libraries.Windows.Forms;
 using Xunit;
 
 namespace VALLAREX.SIO.Client.Libraries.Tests
@@ -178,6 +180,34 @@ namespace VALLAREX.SIO.Client.Libraries.Tests
             Assert.False(SIOParameter.ShowToolBar);
             Assert.True(SIOParameter.LockedWindow);
             Assert.Equal(Color.FromArgb(10, 20, 30).ToArgb(), SIOParameter.SIOLabelReverseBackColor.ToArgb());
+        }
+    }
+
+    public class QuadriPanelTests
+    {
+        [Fact]
+        public void NotePanelsStayStackedBehindATitle()
+        {
+            // As SispacXmlLayout fills a fixed quadri panel of a dynamic format: its title, then two
+            // note panels, each at the panel's ChildTop; then GestPanel hides and shows the first.
+            using (SIOQuadriFixedPanel quadro = new SIOQuadriFixedPanel())
+            {
+                quadro.Controls.Add(new Label { Name = "lblTitolo" });
+                Panel[] note = { new Panel { Name = "pn_letfac1", Height = 30 }, new Panel { Name = "pn_letfac2", Height = 40 } };
+                foreach (Panel nota in note)
+                {
+                    nota.Top = quadro.ChildTop;
+                    quadro.ChildTop += nota.Height;
+                    quadro.Controls.Add(nota);
+                }
+                Assert.Equal(new[] { 0, 30 }, new[] { note[0].Top, note[1].Top });
+                note[0].Visible = false;
+                quadro.RicalcolaPosizioni();
+                Assert.Equal(0, note[1].Top);
+                note[0].Visible = true;
+                quadro.RicalcolaPosizioni();
+                Assert.Equal(new[] { 0, 30 }, new[] { note[0].Top, note[1].Top });
+            }
         }
     }
 }

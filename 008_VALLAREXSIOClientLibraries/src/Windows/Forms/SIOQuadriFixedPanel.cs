@@ -116,13 +116,14 @@ namespace VALLAREX.SIO.Client.Libraries.Windows.Forms
 		}
 
 		/// <summary>
-		/// Stacks child panels named pn_letfac or pn_xletfac, starting from the Top of such a panel
-		/// at index 0. A hidden panel gets the current Top but adds no height. For example, a first
+		/// Stacks child panels named pn_letfac or pn_xletfac, starting from the Top of the first
+		/// such panel. A hidden panel gets the current Top but adds no height. For example, a first
 		/// panel at Top 10 with Height 30 places the next visible one at Top 40.
 		/// </summary>
 		public void RicalcolaPosizioni()
 		{
 			Control ctrAnn;
+			bool primo = true;
 			for(int i=0;i<this.Controls.Count;i++)
 			{
 				ctrAnn = this.Controls[i];
@@ -131,11 +132,12 @@ namespace VALLAREX.SIO.Client.Libraries.Windows.Forms
 					// sono un panel di una annotazione meglio faccio i ricacoli
 					if (ctrAnn.Name.StartsWith("pn_letfac") || ctrAnn.Name.StartsWith("pn_xletfac"))
 					{
-						// The start point is reset only when a note panel is the first control;
-						// otherwise stacking continues from the stored _childTop.
-						if(i == 0)
+						// The start point is reset at the first note panel, wherever it stands
+						// among the controls.
+						if(primo)
 						{
 							_childTop = ctrAnn.Top;
+							primo = false;
 						}
 						ctrAnn.Top = _childTop;
 						if (ctrAnn.Visible)
