@@ -1116,17 +1116,25 @@ namespace VALLAREX.Windows.Forms
                 outstream.WriteLine("");
 
                 string cRecord;
+                DataGridViewColumn column;
                 for (int i = 0; i < dTable.Rows.Count; i++)
                 { /* salvo riga */
                     for (int j = 0; j < dTable.Columns.Count; j++)
                     {
+                        // The grid column is found by the data column's name. SetColumnsBis makes
+                        // none, and no header text, for a combo box column or another type it does
+                        // not show (the grid's own column for it has no type code), so its field is
+                        // left out as its header is.
+                        column = this.Columns[dTable.Columns[j].ColumnName];
+                        if (column == null || column.Tag == null)
+                            continue;
                         // Every field is written as its text form, so a DBNull cell gives an
                         // empty field.
                         cRecord = dTable.Rows[i][j].ToString().Trim();
                         // Right-aligned (numeric) columns carry their sign at the end. "12,50-"
                         // becomes "-12,50" and "12,50+" becomes "12,50", so a spreadsheet reads
                         // them as numbers.
-                        if (this.Columns[j].DefaultCellStyle.Alignment == DataGridViewContentAlignment.MiddleRight)
+                        if (column.DefaultCellStyle.Alignment == DataGridViewContentAlignment.MiddleRight)
                         {
                             if (cRecord.EndsWith("+"))
                                 cRecord = cRecord.Substring(0, cRecord.Length - 1);
@@ -1141,7 +1149,10 @@ namespace VALLAREX.Windows.Forms
 
                 for (int i = 0; i < dTable.Columns.Count; i++)
                 {
-                    if (this.Columns[i].DefaultCellStyle.Alignment == DataGridViewContentAlignment.MiddleRight)
+                    column = this.Columns[dTable.Columns[i].ColumnName];
+                    if (column == null || column.Tag == null)
+                        continue;
+                    if (column.DefaultCellStyle.Alignment == DataGridViewContentAlignment.MiddleRight)
                         outstreamFE.Write("NUMERO;");
                     else
                         outstreamFE.Write("TESTO;");

@@ -183,6 +183,38 @@ namespace VALLAREX.Windows.Forms.Tests
         }
 
         [Fact]
+        public void GridBisExportKeepsEachFieldUnderItsHeader()
+        {
+            // The newer grid filled from the host's file in the temporary folder, which it reads
+            // again on binding; the host's second column is a combo box, which the grid leaves out.
+            string dir = Path.Combine(Path.GetTempPath(), "grid005-" + Guid.NewGuid().ToString("N"));
+            Directory.CreateDirectory(dir);
+            Environment.SetEnvironmentVariable("DIR_TEMP_CLI_GRAF", dir);
+            File.WriteAllText(Path.Combine(dir, "dgMesi.xml"),
+@"<DataSet1>
+  <ColumnsInfo><tipo>01</tipo><titolo>Mese</titolo><dimensione>100</dimensione><info></info></ColumnsInfo>
+  <ColumnsInfo><tipo>02</tipo><titolo>Stato</titolo><dimensione>60</dimensione><info></info></ColumnsInfo>
+  <ColumnsInfo><tipo>05</tipo><titolo>Importo</titolo><dimensione>80</dimensione><info></info></ColumnsInfo>
+  <Rows><Col0>Gennaio</Col0><Col1>A</Col1><Col2>120-</Col2></Rows>
+  <Rows><Col0>Febbraio</Col0><Col1>B</Col1><Col2>5+</Col2></Rows>
+</DataSet1>");
+            using (Form form = new Form())
+            {
+                VALLAREXDataGridBis grid = new VALLAREXDataGridBis();
+                grid.Name = "dgMesi";
+                form.Controls.Add(grid);
+                form.Show();
+                System.Data.DataSet data = grid.XmlFileConnect(Path.Combine(dir, "dgMesi.xml"));
+                grid.SetColumnsBis(data, "Rows", "ColumnsInfo", 1, 340);
+                grid.DataSource = data.Tables["Rows"];
+                grid.ExportToCsv(Path.Combine(dir, "excel1.csv"));
+                Assert.Equal(new[] { "Mese;Importo;", "Gennaio;-120;", "Febbraio;5;" }, File.ReadAllLines(Path.Combine(dir, "excel1.csv")));
+                Assert.Equal("TESTO;NUMERO;", File.ReadAllText(Path.Combine(dir, "format_excel.txt")));
+            }
+            Directory.Delete(dir, true);
+        }
+
+        [Fact]
         public void ImageListItemsKnowTheirPositionAfterInsertsAndRemovals()
         {
             // A list filled month by month, then given an item before the others and cleared of some.
