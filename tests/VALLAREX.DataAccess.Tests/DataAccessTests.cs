@@ -247,5 +247,20 @@ namespace VALLAREX.DataAccess.Tests
             Assert.Equal("tipo", error.ColumnName);
             Assert.Single(table.Rows);
         }
+
+        [Fact]
+        public void SmartDSTakesARowLeavingOptionalRuleColumnsEmpty()
+        {
+            SmartDS ds = new SmartDS();
+            DataTable table = ds.Tables.Add("cliente");
+            table.Columns.Add("codice", typeof(string));
+            table.Columns.Add("cap", typeof(string)).ExtendedProperties["regexpconstraint"] = @"^\d{5}$";
+            table.Columns.Add("tipo", typeof(string)).ExtendedProperties["list"] = "A,B";
+            table.Rows.Add("abc");
+            table.Rows.Add("abd", "00100", "B");
+            Assert.Equal(2, table.Rows.Count);
+            SmartDSValidationException error = Assert.Throws<SmartDSValidationException>(() => table.Rows.Add("abe", "001"));
+            Assert.Equal("cap", error.ColumnName);
+        }
     }
 }

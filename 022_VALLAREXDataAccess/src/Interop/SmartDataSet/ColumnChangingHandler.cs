@@ -228,6 +228,10 @@ namespace VALLAREX.DataAccess.Interop.SmartDataSet
 			if(p_e.Column.ExtendedProperties.ContainsKey("list"))
 			{
 				EvaluateRequiredAttribute(p_SmartSession, p_e);
+				// As in minlength, a null or DBNull value that passed the required check is not
+				// tested against the list.
+				if(p_e.ProposedValue == null || p_e.ProposedValue == DBNull.Value)
+					return;
 
 				bool bError = false;
 				bool bCaseSensitive = false;
@@ -266,7 +270,9 @@ namespace VALLAREX.DataAccess.Interop.SmartDataSet
 		}
 		internal static void EvaluateRegExAttribute(SmartContext p_SmartSession, DataColumnChangeEventArgs p_e)
 		{
-			if(p_e.Column.ExtendedProperties.ContainsKey("regexpconstraint"))
+			// A null or DBNull value is left to the required check, as minlength does.
+			if(p_e.Column.ExtendedProperties.ContainsKey("regexpconstraint")
+				&& p_e.ProposedValue != null && p_e.ProposedValue != DBNull.Value)
 			{
 				string sError;
 				int result = CRegExValidate.ValidateRegEx(
