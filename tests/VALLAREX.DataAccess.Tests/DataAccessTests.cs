@@ -262,5 +262,28 @@ namespace VALLAREX.DataAccess.Tests
             SmartDSValidationException error = Assert.Throws<SmartDSValidationException>(() => table.Rows.Add("abe", "001"));
             Assert.Equal("cap", error.ColumnName);
         }
+
+        // A typed set as its schema makes it: the derived constructor adds the tables, after SmartDS's own.
+        class Ordine : SmartDS
+        {
+            public Ordine()
+            {
+                DataTable righe = new DataTable("righe");
+                righe.Columns.Add("articolo", typeof(string)).ExtendedProperties["required"] = "true";
+                righe.ExtendedProperties["genrows"] = "3";
+                Tables.Add(righe);
+            }
+        }
+
+        [Fact]
+        public void TypedSmartDSStartsWithTheRowsItsTablesAskFor()
+        {
+            Ordine ordine = new Ordine();
+            DataTable righe = ordine.Tables["righe"];
+            Assert.Equal(3, righe.Rows.Count);
+            Assert.Throws<SmartDSValidationException>(() => righe.Rows.Add(""));
+            righe.Rows[0]["articolo"] = "A1";
+            Assert.Equal(3, ordine.GetFullChanges("righe", false).Tables["righe"].Rows.Count);
+        }
     }
 }

@@ -86,9 +86,11 @@ namespace VALLAREX.DataAccess.Interop.SmartDataSet {
         /// </summary>
         public SmartDS GetFullChanges(DataRow[] p_RootRows) {
             // Activator is used so the copy keeps the derived typed-dataset schema. The type
-            // therefore needs a public parameterless constructor.
+            // therefore needs a public parameterless constructor. The rows its tables generate
+            // ("genrows") are cleared, so the copy holds only the imported rows.
             SmartDS returnVal =(SmartDS) Activator.CreateInstance(this.GetType());
             returnVal.EnforceConstraints = false;
+            returnVal.Clear();
             foreach(DataRow dr in p_RootRows) {
                 pf_ImportRowAndChildren(returnVal,dr);
             }
@@ -212,12 +214,11 @@ namespace VALLAREX.DataAccess.Interop.SmartDataSet {
         }
 
         /// <summary>
-        /// The Tables collection is already populated here only when a derived typed constructor
-        /// filled it before this base body runs. Otherwise no rows are generated and no table
-        /// events are hooked.
+        /// The Tables collection is still empty here: a derived typed constructor adds its tables
+        /// after this body runs, so their rows are generated and their events hooked as each table
+        /// is added (SchemaChangedHook).
         /// </summary>
         public SmartDS() {
-            pf_createmin();
             Tables.CollectionChanged += new CollectionChangeEventHandler(SchemaChangedHook);
         }
 
@@ -243,12 +244,12 @@ namespace VALLAREX.DataAccess.Interop.SmartDataSet {
         }
 
         /// <summary>
-        /// For each table with a "genrows" property, adds that many empty rows. For example, "3"
-        /// adds three rows. A value that is not an integer throws InvalidCastException.
+        /// For each given table with a "genrows" property, adds that many empty rows. For example,
+        /// "3" adds three rows. A value that is not an integer throws InvalidCastException.
         /// </summary>
-        void pf_createmin() {
+        void pf_createmin(ICollection p_Tables) {
             object v_xCreatemin;
-            foreach(DataTable dt in Tables) {                
+            foreach(DataTable dt in p_Tables) {                
                 v_xCreatemin= dt.ExtendedProperties["genrows"];
                 if(v_xCreatemin == null) continue;
                 int iCreatemin;
@@ -386,6 +387,8 @@ namespace VALLAREX.DataAccess.Interop.SmartDataSet {
         private void SchemaChangedHook( object sender, CollectionChangeEventArgs e) {
             if (e.Action == CollectionChangeAction.Add ) {
                 if (e.Element is DataTable) {
+                    // The rows are generated before the events are hooked, so they are not validated.
+                    pf_createmin(new DataTable[] {(DataTable)e.Element});
                     pf_HookEvents((DataTable)e.Element);
                 }
             }
