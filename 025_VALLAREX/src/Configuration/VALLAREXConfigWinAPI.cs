@@ -30,12 +30,13 @@ namespace VALLAREX.Configuration
             /// <summary>
             /// These are the ANSI entry points of the Windows profile functions, so strings are
             /// marshalled in the system code page. The return value is the number of characters
-            /// copied, not counting the terminating null.
+            /// copied, not counting the terminating null. A section comes back as its key=value
+            /// entries, each ended by a null, so it is read into a char array and split on '\0'.
             /// </summary>
             [DllImport("kernel32", EntryPoint = "GetPrivateProfileSectionA", CharSet = CharSet.Ansi, ExactSpelling = true)]
             public static extern int GetPrivateProfileSection(             
                 string pAppName,           // points to section name  
-                StringBuilder pReturnedString,          // points to return buffer  
+                [Out] char[] pReturnedString,          // points to return buffer  
                 int pSize,                 // size of return buffer  
                 string pFileName           // points to initialization file name  
                 );
