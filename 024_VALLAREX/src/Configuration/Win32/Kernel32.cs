@@ -27,7 +27,7 @@ namespace VALLAREX.Configuration.Win32{
 		// value = GetPrivateProfileString(.....)
 
 		[DllImport("kernel32.dll", CharSet=System.Runtime.InteropServices.CharSet.Ansi)]
-		public static extern int GetPrivateProfileSection(string pAppName, StringBuilder pReturnedString, int pSize, string pFileName); 
+		public static extern int GetPrivateProfileSection(string pAppName, [Out] char[] pReturnedString, int pSize, string pFileName); 
 
 		/// <summary>
 		/// Returns the count of characters copied. pSize bounds the buffer, so the StringBuilder
