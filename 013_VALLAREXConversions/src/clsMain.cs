@@ -3127,7 +3127,7 @@ namespace VALLAREX.Conversions
                     }
                     else if (result == DialogResult.Retry)
                     {
-                        clsMain.CopyFileAndBkp(true);
+                        CopyFile();
                     }
                     Application.DoEvents();
                 }

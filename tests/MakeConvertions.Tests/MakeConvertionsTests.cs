@@ -253,25 +253,42 @@ namespace MakeConvertions.Tests
             }
         }
 
-        /// <summary>The client side of the remote mode, in the test: progress and end, message boxes answered OK.</summary>
+        /// <summary>
+        /// The client side of the remote mode, in the test: progress and end; a Retry/Cancel box answered Retry as many
+        /// times as Retries says, then Cancel; other message boxes answered OK.
+        /// </summary>
         public class CallBack : MarshalByRefObject, IMakeConvCallBack
         {
             public readonly List<string> Progress = new List<string>();
             public readonly ManualResetEvent Done = new ManualResetEvent(false);
+            public int Retries, RetryCancelBoxes;
             public override object InitializeLifetimeService() { return null; }
             public string ProvidesaCredentials(out string pUserName, out string pPwd) { pUserName = ""; pPwd = ""; return "Cancel"; }
             public void ProgressUpdate(string pStatusUpdateValue, StatusUpdateType pStatusUpdateType) { lock (Progress) Progress.Add(pStatusUpdateValue); }
             public void Finished() { Done.Set(); }
-            public string MessageBox_Show(string pMsg, string pTitle, string pButtons, string pIcon) { return "OK"; }
+            public string MessageBox_Show(string pMsg, string pTitle, string pButtons, string pIcon)
+            {
+                if (pButtons != "RetryCancel") return "OK";
+                return Interlocked.Increment(ref RetryCancelBoxes) <= Retries ? "Retry" : "Cancel";
+            }
         }
 
-        [Fact]
-        public void RemoteModeReportsToTheClientThatStartsIt()
+        /// <summary>A port that nothing listens on, for the program's remote mode.</summary>
+        static string FreePort()
         {
             TcpListener l_Free = new TcpListener(IPAddress.Loopback, 0);
             l_Free.Start();
             string l_Port = ((IPEndPoint)l_Free.LocalEndpoint).Port.ToString();
             l_Free.Stop();
+            return l_Port;
+        }
+
+        /// <summary>
+        /// Runs the program in remote mode (REMOTEMK=TRUE) on the installation's remoting port, started by this client,
+        /// and gives back its exit code once the client has been told the end.
+        /// </summary>
+        static int RunRemote(Installation pInst, string pPort, CallBack pCallBack, params string[] pArgs)
+        {
             IDictionary l_Props = new Hashtable();
             l_Props["port"] = 0;
             BinaryServerFormatterSinkProvider l_Server = new BinaryServerFormatterSinkProvider();
@@ -280,30 +297,64 @@ namespace MakeConvertions.Tests
             ChannelServices.RegisterChannel(l_Channel, false);
             try
             {
-                using (Installation l_Inst = new Installation(l_Port))
+                int l_ExitCode = -1;
+                Thread l_Program = new Thread(() => l_ExitCode = pInst.Run(pArgs.Concat(new[] { "REMOTEMK=TRUE" }).ToArray()));
+                l_Program.Start();
+                IMakeConv l_MakeConv = (IMakeConv)Activator.GetObject(typeof(IMakeConv), "tcp://localhost:" + pPort + "/ENDPOINTMK");
+                // The program waits up to a minute for the client.
+                for (int i = 0; ; i++)
                 {
-                    CallBack l_CallBack = new CallBack();
-                    int l_ExitCode = -1;
-                    Thread l_Program = new Thread(() => l_ExitCode = l_Inst.Run("NOTHING", "REMOTEMK=TRUE"));
-                    l_Program.Start();
-                    IMakeConv l_MakeConv = (IMakeConv)Activator.GetObject(typeof(IMakeConv), "tcp://localhost:" + l_Port + "/ENDPOINTMK");
-                    // The program waits up to a minute for the client.
-                    for (int i = 0; ; i++)
-                    {
-                        try { l_MakeConv.Start(l_CallBack); break; }
-                        catch (Exception) { if (i == 200) throw; Thread.Sleep(250); }
-                    }
-                    Assert.True(l_CallBack.Done.WaitOne(120000));
-                    l_Program.Join();
-                    Assert.Equal(0, l_ExitCode);
-                    Assert.Equal("OK", l_Inst.ExitCode);
-                    Assert.Contains("Procedura di aggiornamento in corso...", l_CallBack.Progress);
-                    Assert.Contains("Procedura di aggiornamento terminata", l_CallBack.Progress);
+                    try { l_MakeConv.Start(pCallBack); break; }
+                    catch (Exception) { if (i == 200) throw; Thread.Sleep(250); }
                 }
+                Assert.True(pCallBack.Done.WaitOne(120000));
+                l_Program.Join();
+                return l_ExitCode;
             }
             finally
             {
                 ChannelServices.UnregisterChannel(l_Channel);
+            }
+        }
+
+        [Fact]
+        public void RemoteModeReportsToTheClientThatStartsIt()
+        {
+            string l_Port = FreePort();
+            using (Installation l_Inst = new Installation(l_Port))
+            {
+                CallBack l_CallBack = new CallBack();
+                Assert.Equal(0, RunRemote(l_Inst, l_Port, l_CallBack, "NOTHING"));
+                Assert.Equal("OK", l_Inst.ExitCode);
+                Assert.Contains("Procedura di aggiornamento in corso...", l_CallBack.Progress);
+                Assert.Contains("Procedura di aggiornamento terminata", l_CallBack.Progress);
+            }
+        }
+
+        [Fact]
+        public void ScAsksAgainWhenTheCopyTheUserRetriesFailsAgain()
+        {
+            string l_Port = FreePort();
+            using (Installation l_Inst = new Installation(l_Port))
+            {
+                string l_Cpy = Path.Combine(l_Inst.Cosmo, "prg", "com", "bpoint");
+                foreach (string l_Part in new[] { "3thlib/bin", "bin", "dirstudio/bin" })
+                    foreach (string l_Kind in new[] { "server", "shared" })
+                        Directory.CreateDirectory(Path.Combine(l_Cpy, l_Part, "cpy", l_Kind));
+                string l_Bin = Path.Combine(l_Inst.BPoint, "bin");
+                Directory.CreateDirectory(l_Bin);
+                File.WriteAllText(Path.Combine(l_Cpy, "bin", "cpy", "server", "c.dll"), "c 1");
+                File.SetLastWriteTime(Path.Combine(l_Cpy, "bin", "cpy", "server", "c.dll"), new DateTime(2021, 1, 1));
+                // c.dll cannot be written (its place links into a missing folder), on the retry as at first.
+                using (Process l_Ln = Process.Start("ln", "-s \"" + Path.Combine(l_Inst.Dir, "missing", "c.dll") + "\" \"" + Path.Combine(l_Bin, "c.dll") + "\""))
+                    l_Ln.WaitForExit();
+                CallBack l_CallBack = new CallBack { Retries = 1 };
+
+                Assert.Equal(0, RunRemote(l_Inst, l_Port, l_CallBack, "SC", "UIALLOWED=TRUE"));
+                // The failed retry is put to the user again, who cancels: the update stops.
+                Assert.Equal(2, l_CallBack.RetryCancelBoxes);
+                Assert.Equal("CouldNotCopyFiles", l_Inst.ExitCode);
+                Assert.Contains("Fallita copia di " + Path.Combine(l_Bin, "c.dll"), l_Inst.Log);
             }
         }
     }
