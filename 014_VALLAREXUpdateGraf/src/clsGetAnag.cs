@@ -422,8 +422,9 @@ namespace VALLAREX.UpdateGraf
 
 
         /// <summary>
-        /// Exports SIAR intermediaries that have no key in the TESEO or TM lists. This must run
-        /// after ExportTuttoModelli and ExportTESEO, which fill those lists.
+        /// Exports SIAR intermediaries that have no key in the TESEO list and begin no TM key (TM
+        /// keys end with the id_ditta). This must run after ExportTuttoModelli and ExportTESEO,
+        /// which fill those lists.
         /// </summary>
         private void ExportIntermediariSIAR(DataWriter DatiPF, DataWriter DatiPG)
         {
@@ -446,7 +447,7 @@ namespace VALLAREX.UpdateGraf
                         // padding added by GeneraArray.
                         Codice = _alSIAR[i].ToString().Substring(1, (_alSIAR[i].ToString().Length - 1));
                         STipo = _alSIAR[i].ToString().Substring(0, 1);
-                        if ((_alTESEO.IndexOf(_alSIAR[i].ToString()) == -1 && _alTM.IndexOf(_alSIAR[i].ToString()) == -1))
+                        if ((_alTESEO.IndexOf(_alSIAR[i].ToString()) == -1 && !PresenzaInTM(_alSIAR[i].ToString())))
                         {
                             // Converts the numeric type back to the SIAR letter for the lookup.
                             if (STipo == "2")
@@ -538,7 +539,7 @@ namespace VALLAREX.UpdateGraf
                             TMCodice2 = string.Empty;
 
                         }
-                        if ((_alTM.IndexOf(TMCodice1) == -1) && (TMCodice2 == string.Empty || _alTM.IndexOf(TMCodice2) == -1))
+                        if ((!PresenzaInTM(TMCodice1)) && (TMCodice2 == string.Empty || !PresenzaInTM(TMCodice2)))
                         {
                             if (STipo == "2")
                                 STipo = "P";
@@ -601,7 +602,7 @@ namespace VALLAREX.UpdateGraf
                         TMCodice1 = "3" + _alTESEO[i].ToString().PadRight(7, ' ').Substring(1, 6);
                         TMCodice2 = string.Empty;
                     }
-                    if ((_alTM.IndexOf(TMCodice1) == -1) && (TMCodice2 != string.Empty && _alTM.IndexOf(TMCodice2) == -1))
+                    if ((!PresenzaInTM(TMCodice1)) && (TMCodice2 != string.Empty && !PresenzaInTM(TMCodice2)))
                     {
                         AnagGetted("Export di :  " + Codice);
                         // genero esportazione
@@ -1168,6 +1169,20 @@ namespace VALLAREX.UpdateGraf
              }
             return bTrovato;
 
+        }
+
+        /// <summary>
+        /// True when a TM key begins with the given type and 6-character code. TM keys end with the
+        /// id_ditta, so the id_ditta that follows is not compared.
+        /// </summary>
+        private bool PresenzaInTM(string Chiave)
+        {
+            for (int i = 0; i < _alTM.Count; i++)
+            {
+                if (_alTM[i].ToString().StartsWith(Chiave, StringComparison.Ordinal))
+                    return true;
+            }
+            return false;
         }
         /// <summary>
         /// Writes the company partners of TM companies (TIPO_SOGG not "3") to the company file. The
