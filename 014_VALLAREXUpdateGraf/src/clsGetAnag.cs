@@ -602,7 +602,7 @@ namespace VALLAREX.UpdateGraf
                         TMCodice1 = "3" + _alTESEO[i].ToString().PadRight(7, ' ').Substring(1, 6);
                         TMCodice2 = string.Empty;
                     }
-                    if ((!PresenzaInTM(TMCodice1)) && (TMCodice2 != string.Empty && !PresenzaInTM(TMCodice2)))
+                    if ((!PresenzaInTM(TMCodice1)) && (TMCodice2 == string.Empty || !PresenzaInTM(TMCodice2)))
                     {
                         AnagGetted("Export di :  " + Codice);
                         // genero esportazione
