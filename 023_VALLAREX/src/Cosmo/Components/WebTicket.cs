@@ -1065,12 +1065,13 @@ namespace VALLAREX.Cosmo.Components
                     }
                     // The support archive is moved in only when the folder already holds files,
                     // either user copies or the client archive. ZipDir then writes the whole
-                    // folder back to the original zipsupportlight path.
+                    // folder back to the original zipsupportlight path. With an empty folder the
+                    // archive is sent unchanged.
                     if (Directory.GetFiles(supportocartella).Length > 0)
                     {
                         File.Move(this.zipsupportlight, supportocartella + Path.GetFileName(this.zipsupportlight)); // sposto support
+                        CZip.ZipDir(supportocartella, this.zipsupportlight); // zip di tutto
                     }
-                    CZip.ZipDir(supportocartella, this.zipsupportlight); // zip di tutto
                 }
             }
 
