@@ -174,11 +174,15 @@ namespace VALLAREX.Cosmo.Components
 
                 trace.TraceMessage("webticket::webticket(Lancio del thread(event_preparedlight) ..)");
                 // The handler must be subscribed before t1.Start, because thread_preparelight
-                // invokes _threadfinished directly with no null check.
+                // passes _threadfinished to Invoke with no null check.
                 threadfinished += new MyEventHandler(event_preparedlight); // disclosure evento
-                // Both worker threads write to controls directly. Turning off the cross-thread
-                // check keeps those writes from throwing InvalidOperationException.
+                // The archive step's screenshot moves this form from the worker thread
+                // (FileAssistenza.Screenshot). Turning off the cross-thread check keeps that move
+                // from throwing InvalidOperationException.
                 Control.CheckForIllegalCrossThreadCalls = false;
+                // The worker hands its result to event_preparedlight through Invoke, which needs
+                // the window handle, so the handle is created before the thread starts.
+                this.CreateHandle();
                 System.Threading.Thread t1 = new System.Threading.Thread(new System.Threading.ThreadStart(thread_preparelight));
                 t1.Start();
 
@@ -543,52 +547,62 @@ namespace VALLAREX.Cosmo.Components
         /// </summary>
         private void thread_refreshsap()
         {
-            this.initdtcontacts(); // inizializzo tabella temporanea contacts
+            // The contact table and the controls are set on the UI thread through Invoke; only
+            // the server call runs on this worker thread.
+            this.Invoke((MethodInvoker)delegate
+            {
+                this.initdtcontacts(); // inizializzo tabella temporanea contacts
 
-            // impostazioni sulla combo
-            this.cbContacts.DisplayMember = "nome";
-            // The combo is first bound to an empty local table so it has a source while the server
-            // call runs. It is rebound after the call returns.
-            this.cbContacts.ValueMember = "id" + this.dtContacts.TableName;
-            this.cbContacts.DataSource = this.dtContacts;
+                // impostazioni sulla combo
+                this.cbContacts.DisplayMember = "nome";
+                // The combo is first bound to an empty local table so it has a source while the
+                // server call runs. It is rebound after the call returns.
+                this.cbContacts.ValueMember = "id" + this.dtContacts.TableName;
+                this.cbContacts.DataSource = this.dtContacts;
+            });
 
             try
             {
                 IWebServices webtks = (IWebServices)DynaCaller.Invoke(typeof(IWebServices));
-                this.dtContacts = webtks.GetWebTicketContacts();
+                DataTable contatti = webtks.GetWebTicketContacts();
 
-                this.cbContacts.DataSource = this.dtContacts;
-
-                if (this.cbContacts.Items.Count > 0)
+                this.Invoke((MethodInvoker)delegate
                 {
-                    // The last used contact is matched by name. If no row matches, the selection
-                    // is left as the binding set it.
-                    if (m_lastusedcontact.Length > 0)
+                    this.dtContacts = contatti;
+
+                    this.cbContacts.DataSource = this.dtContacts;
+
+                    if (this.cbContacts.Items.Count > 0)
                     {
-                        // cerco il recordset
-                        for (int i = 0; i < this.dtContacts.Rows.Count; i++)
+                        // The last used contact is matched by name. If no row matches, the
+                        // selection is left as the binding set it.
+                        if (m_lastusedcontact.Length > 0)
                         {
-                            if (this.dtContacts.Rows[i]["nome"].ToString() == m_lastusedcontact)
+                            // cerco il recordset
+                            for (int i = 0; i < this.dtContacts.Rows.Count; i++)
                             {
-                                this.cbContacts.SelectedIndex = i; // sposto il cursore
-                                break;
+                                if (this.dtContacts.Rows[i]["nome"].ToString() == m_lastusedcontact)
+                                {
+                                    this.cbContacts.SelectedIndex = i; // sposto il cursore
+                                    break;
+                                }
                             }
+                        }
+                        else
+                        {
+                            this.cbContacts.SelectedIndex = 0;
                         }
                     }
                     else
                     {
-                        this.cbContacts.SelectedIndex = 0;
+                        // With no contacts, a blank row still lets the grid show its columns and be
+                        // resized.
+                        DataTable dt = this.dtContacts.Copy(); // aggiunta riga in bianco e imposta datasource della grid
+                        dt.Rows.Add();
+                        this.grdweb.DataSource = dt;
+                        this.resizegrdweb();
                     }
-                }
-                else
-                {
-                    // With no contacts, a blank row still lets the grid show its columns and be
-                    // resized.
-                    DataTable dt = this.dtContacts.Copy(); // aggiunta riga in bianco e imposta datasource della grid
-                    dt.Rows.Add();
-                    this.grdweb.DataSource = dt;
-                    this.resizegrdweb();
-                }
+                });
             }
             catch (System.Exception ex)
             {
@@ -908,10 +922,10 @@ namespace VALLAREX.Cosmo.Components
                     this.zipclientlight = FAR.zipclientpath;
                 }
 
-                // This fires on the worker thread, so event_preparedlight touches controls from
-                // here. zipsupportlight is still empty when the archive test failed. In that case
-                // no attachment row is added and Send stays disabled.
-                this._threadfinished(this.zipsupportlight); // invoco l'evento associato al delegato che esegue l'assegnazione del file
+                // Invoke runs event_preparedlight on the UI thread, which owns the controls.
+                // zipsupportlight is still empty when the archive test failed. In that case no
+                // attachment row is added and Send stays disabled.
+                this.Invoke(this._threadfinished, this.zipsupportlight); // invoco l'evento associato al delegato che esegue l'assegnazione del file
             }
 
 
