@@ -1076,6 +1076,9 @@ namespace VALLAREX.Cosmo.Components
                     if (this.zipclientlight.Length > 0)
                     {
                         File.Move(this.zipclientlight, supportocartella + Path.GetFileName(this.zipclientlight)); // sposto context
+                        // The client archive now goes into the support archive, and the work folder
+                        // is deleted below, so a second send after a failed one doesn't move it again.
+                        this.zipclientlight = "";
                     }
                     // The support archive is moved in only when the folder already holds files,
                     // either user copies or the client archive. ZipDir then writes the whole
