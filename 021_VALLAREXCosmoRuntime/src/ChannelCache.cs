@@ -703,8 +703,9 @@ namespace VALLAREX.Cosmo.Runtime
     public static ConnectionParameters ms_ConnectionParametersFromConfigMK;
     /// <summary>
     /// IMakeConv uses its own port and base address and is always unsecured. Every other type
-    /// shares one instance built from configuration. Both are built once and returned by reference,
-    /// so changes made by a caller affect later callers.
+    /// shares one instance built from configuration. Both are built on first use, and again after
+    /// DynaCaller.Server or Port is set, and returned by reference, so changes made by a caller
+    /// affect later callers.
     /// </summary>
     public static ConnectionParameters FromConfig(Type ptype)
     {

@@ -107,13 +107,13 @@ namespace VALLAREX.Cosmo.Runtime
 		public static string Server
 		{
 			get { return ChannelCache.ms_wcfserver; }
-			set { ms_server = value; }
+			set { ChannelCache.ms_wcfserver = value; ConnectionParameters.ms_ConnectionParametersFromConfig = ConnectionParameters.ms_ConnectionParametersFromConfigMK = null; }
 		}
 
 		public static string Port
 		{
 			get { return ChannelCache.ms_wcfPort; }
-			set { ms_channelPort = value; }
+			set { ChannelCache.ms_wcfPort = value; ConnectionParameters.ms_ConnectionParametersFromConfig = null; }
 		}
 
 		public static string Protocol

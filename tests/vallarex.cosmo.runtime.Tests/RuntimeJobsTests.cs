@@ -30,17 +30,8 @@ namespace VALLAREX.Cosmo.Runtime.Tests
                 "<cosmoserver ping='true' pinginterval='1'><parameter key='Setup' attribute='language' value='it-IT'/></cosmoserver>");
             File.WriteAllText(Path.Combine(ServerDir, "menu.xml"),
                 "<menuds><pane><id>1</id><nome>server</nome></pane><operation><id>1</id><nome>opserver</nome></operation></menuds>");
-            string root = Directory.GetParent(AppDomain.CurrentDomain.BaseDirectory).FullName;
-            while (!File.Exists(Path.Combine(root, "VALLAREX.sln")))
-                root = Path.GetDirectoryName(root);
-            ProcessStartInfo info = new ProcessStartInfo("mono", "\"" + Path.Combine(root, "out", "CosmoServer.exe") + "\" \"" + ServerDir + "\" 0")
-            {
-                UseShellExecute = false, RedirectStandardInput = true, RedirectStandardOutput = true
-            };
-            server = Process.Start(info);
-            string listening = server.StandardOutput.ReadLine();
-            Assert.StartsWith("listening net.tcp://localhost:", listening);
-            string port = Port = listening.Split(':')[2].Split('/')[0];
+            server = StartServer(ServerDir, out Port);
+            string port = Port;
 
             Environment.SetEnvironmentVariable("MONO_REGISTRY_PATH", F("registry"));
             using (RegistryKey key = Registry.LocalMachine.CreateSubKey(@"Software\Solritia Dalnovik Italia\SuiteJaldarel"))
@@ -62,6 +53,23 @@ namespace VALLAREX.Cosmo.Runtime.Tests
                 "<MenuExtenders><Client><MenuExtender name='menu' assemblyqualifiedclassname='VALLAREX.Cosmo.Interop.Plugins.BuiltIn.BasicMenuExtenderFromDatasetFile, VALLAREX.Cosmo.Interop.Plugins'>" +
                 "<configuration><filepath value='" + F("plugin/menu.xml") + "'/></configuration></MenuExtender></Client></MenuExtenders></PluginManifest>");
             new ManifestInstallAndUpdate(ClientPluginInstancesProvider.ClientConfigurationName).RegisterPluginsOnRegistry(F("plugin/actual_manifest.xml"));
+        }
+
+        // The stand-in server of the folder dir, started with mono on a free loopback port.
+        public static Process StartServer(string dir, out string port)
+        {
+            string root = Directory.GetParent(AppDomain.CurrentDomain.BaseDirectory).FullName;
+            while (!File.Exists(Path.Combine(root, "VALLAREX.sln")))
+                root = Path.GetDirectoryName(root);
+            ProcessStartInfo info = new ProcessStartInfo("mono", "\"" + Path.Combine(root, "out", "CosmoServer.exe") + "\" \"" + dir + "\" 0")
+            {
+                UseShellExecute = false, RedirectStandardInput = true, RedirectStandardOutput = true
+            };
+            Process server = Process.Start(info);
+            string listening = server.StandardOutput.ReadLine();
+            Assert.StartsWith("listening net.tcp://localhost:", listening);
+            port = listening.Split(':')[2].Split('/')[0];
+            return server;
         }
 
         public string F(string name)
@@ -107,6 +115,38 @@ namespace VALLAREX.Cosmo.Runtime.Tests
             Assert.Equal("it-IT", system.GetServerParameter("setup", "Language"));
             Assert.Equal("", system.GetServerParameter("Setup", "country"));
             Assert.Same(system, DynaCaller.Invoke(typeof(ISystemServices)));
+        }
+
+        [Fact]
+        public void TheCallsThatFollowGoToTheServerAndPortSetOnDynaCaller()
+        {
+            // A second server like the first; the pinger, which calls through DynaCaller every second, pings it next.
+            string dir = m_Installation.F("other server");
+            Directory.CreateDirectory(dir);
+            File.WriteAllText(Path.Combine(dir, "cosmoserver.xml"), "<cosmoserver ping='true' pinginterval='1'/>");
+            string log = Path.Combine(dir, "calls.log");
+            Func<string[]> calls = () => File.Exists(log) ? File.ReadAllLines(log) : new string[0];
+            string port;
+            using (Process other = Installation.StartServer(dir, out port))
+            {
+                try
+                {
+                    DynaCaller.Server = "127.0.0.1";
+                    DynaCaller.Port = port;
+                    for (int i = 0; i < 300 && !calls().Contains("ISystemServices.Ping"); i++)
+                        Thread.Sleep(100);
+
+                    Assert.Contains("ISystemServices.Ping", calls());
+                    Assert.Equal("127.0.0.1", DynaCaller.Server);
+                }
+                finally
+                {
+                    DynaCaller.Server = "localhost";
+                    DynaCaller.Port = m_Installation.Port;
+                    other.StandardInput.Close();
+                    other.WaitForExit(10000);
+                }
+            }
         }
 
         [Fact]
