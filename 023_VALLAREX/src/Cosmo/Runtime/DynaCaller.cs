@@ -93,7 +93,7 @@ namespace VALLAREX.Cosmo.Runtime
         public static string Server
         {
             get { return ChannelCache.ms_wcfserver; }
-            set { ms_server = value; }
+            set { ChannelCache.ms_wcfserver = value; ConnectionParameters.ms_ConnectionParametersFromConfig = ConnectionParameters.ms_ConnectionParametersFromConfigMK = null; }
         }
 
         /// <summary>
@@ -102,7 +102,7 @@ namespace VALLAREX.Cosmo.Runtime
         public static string Port
         {
             get { return ChannelCache.ms_wcfPort; }
-            set { ms_channelPort = value; }
+            set { ChannelCache.ms_wcfPort = value; ConnectionParameters.ms_ConnectionParametersFromConfig = null; }
         }
 
         /// <summary>
