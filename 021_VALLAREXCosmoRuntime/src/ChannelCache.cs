@@ -455,7 +455,8 @@ namespace VALLAREX.Cosmo.Runtime
 
       // With the cache disabled, every call builds a fresh channel, except for IEventServices,
       // which always goes through the cache. The fresh channel is still stored in ms_ChannelCache
-      // by pfCreateChannel, which replaces and aborts or closes the previous one.
+      // by pfCreateChannel, which replaces and closes the previous one, letting a call still
+      // running on it end.
       if (ms_enablechannelcache.ToUpper() != "TRUE" && typeof(I) != typeof(VALLAREX.Cosmo.Interop.IEventServices))
       {
         return pfCreateChannel<I>(pServer, pport, pwcfbaseaddress, pSecurityParameters, pCallBack);
@@ -580,8 +581,8 @@ namespace VALLAREX.Cosmo.Runtime
           
           try
           {
-            //close old channel
-            if (ms_CloseChannelMode.ToUpper() == "CLOSE")
+            //close old channel (with the cache disabled, always: an earlier caller may still be using it)
+            if (ms_CloseChannelMode.ToUpper() == "CLOSE" || (ms_enablechannelcache.ToUpper() != "TRUE" && typeof(I) != typeof(VALLAREX.Cosmo.Interop.IEventServices)))
             {
               lTracer.TraceMessage("Close before " + lFullAddress);
 

@@ -238,6 +238,18 @@ namespace VALLAREX.StartDSNet.Tests
         }
 
         [Fact]
+        public void WithTheChannelCacheOffTheLauncherAsksTheServerForItsCopyCallAfterCall()
+        {
+            Configured("STUDIO1");
+            // each call has a channel of its own; the one before is closed, not aborted (under Mono an abort also ended the
+            // channel factory, and every later call failed)
+            File.WriteAllText(m_Config, File.ReadAllText(m_Config).Replace("<Key name='remoting'>", "<Key name='remoting'><Attribute name='enablechannelcache' value='FALSE'/>"));
+
+            Assert.Equal(0, ExitCode(Launcher("DOCONFIGONLY=TRUE")));
+            Assert.Equal(2, m_Servers.Calls(m_Servers.ServerDir).Count(c => c == "IWKIStream1.GetStream"));
+        }
+
+        [Fact]
         public void ANewerLauncherOnTheServerIsStartedFromTheTempFolderWithTheSameOptionsAndTheNextStartUpdatesAtOnce()
         {
             Configured("STUDIO1");
