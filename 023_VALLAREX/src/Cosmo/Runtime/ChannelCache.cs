@@ -113,7 +113,7 @@ namespace VALLAREX.Cosmo.Runtime
                 VALLAREXConfigStorage.GetParameter(ConfigManager.ProductConfig, "Client", "remoting", "enablechannelcache", "TRUE", VALLAREXConfigStorage.PARAMETER_TYPE.SYSTEM, ref ms_enablechannelcache);
 
                 // Only CLOSE, in any letter case, closes the replaced channel gracefully. Any
-                // other value, including the default, aborts it.
+                // other value, including the default, aborts it, unless caching is off.
                 VALLAREXConfigStorage.GetParameter(ConfigManager.ProductConfig, "Client", "remoting", "CloseChannelMode", "Abort", VALLAREXConfigStorage.PARAMETER_TYPE.SYSTEM, ref ms_CloseChannelMode);
 
                 //----------------------------connection spec--------------------------------
@@ -602,14 +602,15 @@ namespace VALLAREX.Cosmo.Runtime
 
                 //---->CLOSE previous channel
                 object lOldProxy = null;
-                // The previous channel for this key is closed or aborted, so callers still holding
-                // it find it unusable. A failure is only traced, and the entry is still replaced.
+                // The previous channel for this key is closed or aborted. With caching off it is
+                // closed, so that a call an earlier caller still runs on it can end. A failure is
+                // only traced, and the entry is still replaced.
                 if (ms_ChannelCache.TryGetValue(lFullKey, out lOldProxy))
                 {
                     IContextChannel lOldIContextChannel = lOldProxy as IContextChannel;
                     try
                     {
-                        if (ms_CloseChannelMode.ToUpper() == "CLOSE")
+                        if (ms_CloseChannelMode.ToUpper() == "CLOSE" || (ms_enablechannelcache.ToUpper() != "TRUE" && typeof(I) != typeof(IEventServices)))
                         {
                             lTraceContext.TraceMessage("Close before " + lFullAddress);
                             lOldIContextChannel.Close();
