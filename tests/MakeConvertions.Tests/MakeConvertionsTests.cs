@@ -214,17 +214,25 @@ namespace MakeConvertions.Tests
             }
         }
 
+        // The server's copy folders of every part and kind, and the empty client bin folder that SC copies into.
+        static string CopyFolders(Installation pInst, out string pBin)
+        {
+            string l_Cpy = Path.Combine(pInst.Cosmo, "prg", "com", "bpoint");
+            foreach (string l_Part in new[] { "3thlib/bin", "bin", "dirstudio/bin" })
+                foreach (string l_Kind in new[] { "server", "shared" })
+                    Directory.CreateDirectory(Path.Combine(l_Cpy, l_Part, "cpy", l_Kind));
+            pBin = Path.Combine(pInst.BPoint, "bin");
+            Directory.CreateDirectory(pBin);
+            return l_Cpy;
+        }
+
         [Fact]
         public void ScCopiesTheServerFilesAndRollsBackAFailedCopy()
         {
             using (Installation l_Inst = new Installation())
             {
-                string l_Cpy = Path.Combine(l_Inst.Cosmo, "prg", "com", "bpoint");
-                foreach (string l_Part in new[] { "3thlib/bin", "bin", "dirstudio/bin" })
-                    foreach (string l_Kind in new[] { "server", "shared" })
-                        Directory.CreateDirectory(Path.Combine(l_Cpy, l_Part, "cpy", l_Kind));
-                string l_Bin = Path.Combine(l_Inst.BPoint, "bin");
-                Directory.CreateDirectory(l_Bin);
+                string l_Bin;
+                string l_Cpy = CopyFolders(l_Inst, out l_Bin);
                 File.WriteAllText(Path.Combine(l_Cpy, "bin", "cpy", "server", "a.dll"), "a 2");
                 File.WriteAllText(Path.Combine(l_Cpy, "3thlib", "bin", "cpy", "shared", "b.dll"), "b 2");
                 File.WriteAllText(Path.Combine(l_Bin, "a.dll"), "a 1");
@@ -337,12 +345,8 @@ namespace MakeConvertions.Tests
             string l_Port = FreePort();
             using (Installation l_Inst = new Installation(l_Port))
             {
-                string l_Cpy = Path.Combine(l_Inst.Cosmo, "prg", "com", "bpoint");
-                foreach (string l_Part in new[] { "3thlib/bin", "bin", "dirstudio/bin" })
-                    foreach (string l_Kind in new[] { "server", "shared" })
-                        Directory.CreateDirectory(Path.Combine(l_Cpy, l_Part, "cpy", l_Kind));
-                string l_Bin = Path.Combine(l_Inst.BPoint, "bin");
-                Directory.CreateDirectory(l_Bin);
+                string l_Bin;
+                string l_Cpy = CopyFolders(l_Inst, out l_Bin);
                 File.WriteAllText(Path.Combine(l_Cpy, "bin", "cpy", "server", "c.dll"), "c 1");
                 File.SetLastWriteTime(Path.Combine(l_Cpy, "bin", "cpy", "server", "c.dll"), new DateTime(2021, 1, 1));
                 // c.dll cannot be written (its place links into a missing folder), on the retry as at first.
